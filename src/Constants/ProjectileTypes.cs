@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Constants
+{
+    /// <summary>
+    /// Bullet is 0, so a projectile kind left unset reads as Bullet.
+    /// </summary>
+    public enum ProjectileTypes
+    {
+        Bullet,
+        Flame
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using System.Collections;
+
+public class ExitSceneLogic : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		Coroutine coQuit = this.StartCoroutine(QuitGame());
+	}
+	
+		
+	/// <summary>
+	/// Waits one frame so the scene can finish starting before the app quits.
+	/// </summary>
+	IEnumerator QuitGame() {
+		yield return null;
+		Application.Quit();
+	}
+}

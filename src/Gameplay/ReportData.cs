@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Gameplay
+{
+/// <summary>
+/// Holds session statistics and turns them into key/value pairs and a one-line text; every key must
+/// be distinct, since a repeat makes Add throw.
+/// </summary>
+public sealed class ReportData : IDisposable
+{
+    Dictionary<string, string> _tracker;
+	int _level;
+	float _ratio;
+	float _size;
+	bool _enabled;
+    int _score;
+    int _coins;
+    int _lives;
+    int _stage;
+    int _rank;
+    int _health;
+    int _ammo;
+    int _speed;
+    int _armor;
+    bool _muted;
+    string _report = string.Empty;
+	/// <summary>
+	/// The array size is fixed when the object is created from the value table; LoadDefaults writes
+	/// into it but never resizes it.
+	/// </summary>
+	bool[] _flags = new bool[ValueTable.GetInt(63119)];
+
+    public ReportData()
+    {
+        _tracker = new Dictionary<string, string>();
+    }
+
+	public int Level 
+	{ 
+		get { return _level; }
+		set { _level = value; }
+	}
+	public float Ratio { get{ return _ratio; } set{ _ratio = value; } }
+	public float Size { get{ return _size; } set{ _size = value; } }
+	public bool[] Flags
+	{ 
+		get { return _flags; }
+	}
+	public bool Enabled
+	{ 
+		get { return _enabled; }
+		set { _enabled = value; }
+	}
+	public int Score 
+	{ 
+		get { return _score; }
+		set { _score = value; }
+	}
+	public int Coins 
+	{ 
+		get { return _coins; }
+		set { _coins = value; }
+	}
+	public int Lives 
+	{ 
+		get { return _lives; }
+		set { _lives = value; }
+	}
+	public int Stage 
+	{ 
+		get { return _stage; }
+		set { _stage = value; }
+	}
+	public int Rank
+	{ 
+		get { return _rank; }
+		set { _rank = value; }
+	}
+	public int Health
+	{ 
+		get { return _health; }
+		set { _health = value; }
+	}
+	public int Ammo
+	{ 
+		get { return _ammo; }
+		set { _ammo = value; }
+	}
+	public int Speed
+	{ 
+		get { return _speed; }
+		set { _speed = value; }
+	}
+	public int Armor
+	{ 
+		get { return _armor; }
+		set { _armor = value; }
+	}
+	public bool Muted
+	{ 
+		get { return _muted; }
+		set { _muted = value; }
+	}
+
+    public void Dispose()
+    {
+        // After Dispose the tracker is null, so BuildReport and FormatReport throw
+        // NullReferenceException.
+        _tracker.Clear();
+        _tracker = null;
+    }
+
+    public void LoadDefaults()
+    {
+		_level = ValueTable.GetInt(63039);
+		_ratio = ValueTable.GetFloat(63043);
+		_size = ValueTable.GetFloat(63047);
+
+        // Start, step and value all come from the value table; a step of zero would never end the
+        // loop.
+        for (int i = ValueTable.GetInt(63051); i < _flags.Length; i += ValueTable.GetInt(63059))
+        {
+            _flags[i] = ValueTable.GetInt(63055) != 0;
+        }
+
+        _enabled = ValueTable.GetInt(63063) != 0;
+        _score = ValueTable.GetInt(63067);
+        _coins = ValueTable.GetInt(63071);
+        _lives = ValueTable.GetInt(63075);
+        _stage = ValueTable.GetInt(63079);
+        _rank = ValueTable.GetInt(63083);
+        _health = ValueTable.GetInt(63087);
+        _ammo = ValueTable.GetInt(63091);
+        _speed = ValueTable.GetInt(63095);
+        _armor = ValueTable.GetInt(63099);
+    }
+
+    public Dictionary<string, string> BuildReport()
+    {
+		// Cleared first because Dictionary.Add throws on a duplicate key, so a second build would
+		// fail without it.
+		_tracker.Clear();
+		
+        _tracker.Add(StringTable.Get(1304), _level.ToString());
+        // Rank is read from the live PlayerController, not from the stored Rank property, which
+        // goes in under its own key further down.
+        _tracker.Add(StringTable.Get(3239), PlayerController.Instance.Rank.ToString());
+		// Size is scaled by a configured factor and truncated toward zero, e.g. 2.7 scaled by 10
+		// gives 27.
+		_tracker.Add(StringTable.Get(19118), ((int)(_size * ValueTable.GetFloat(63103))).ToString());
+		_tracker.Add(StringTable.Get(19135), _ratio.ToString());
+
+        string s4 = StringTable.Get(19158);
+        string s5;
+        // The three indices come from the value table and must be below the flags array length, or
+        // this throws IndexOutOfRangeException.
+        if (_flags[ValueTable.GetInt(63107)])
+        {
+            s5 = StringTable.Get(19185);
+        }
+        else
+        {
+            s5 = StringTable.Get(19188);
+        }
+		_tracker.Add(s4, s5);
+			
+        string s4b = StringTable.Get(19191);
+        string s5b;
+        if (_flags[ValueTable.GetInt(63111)])
+        {
+            s5b = StringTable.Get(19185);
+        }
+        else
+        {
+            s5b = StringTable.Get(19188);
+        }
+		_tracker.Add(s4b, s5b);
+			
+        string s4c = StringTable.Get(19210);
+        string s5c;
+        if (_flags[ValueTable.GetInt(63115)])
+        {
+            s5c = StringTable.Get(19185);
+        }
+        else
+        {
+            s5c = StringTable.Get(19188);
+        }
+		_tracker.Add(s4c, s5c);
+
+        string s6 = StringTable.Get(19233);
+        string s7;
+        if (_enabled)
+        {
+            s7 = StringTable.Get(19185);
+        }
+        else
+        {
+            s7 = StringTable.Get(19188);
+        }
+        _tracker.Add(s6, s7);
+        _tracker.Add(StringTable.Get(19262), _score.ToString());
+        _tracker.Add(StringTable.Get(19285), _coins.ToString());
+        _tracker.Add(StringTable.Get(19310), _lives.ToString());
+        _tracker.Add(StringTable.Get(19325), _stage.ToString());
+        _tracker.Add(StringTable.Get(19346), _rank.ToString());
+        _tracker.Add(StringTable.Get(19373), _health.ToString());
+        _tracker.Add(StringTable.Get(19394), _ammo.ToString());
+        _tracker.Add(StringTable.Get(19419), _speed.ToString());
+        _tracker.Add(StringTable.Get(19444), _armor.ToString());
+
+        string s8 = StringTable.Get(19483);
+        string s9;
+        if (_muted)
+        {
+            s9 = StringTable.Get(19185);
+        }
+        else
+        {
+            s9 = StringTable.Get(19188);
+        }
+        _tracker.Add(s8, s9);
+        return _tracker;
+    }
+
+    public string FormatReport()
+    {
+        _report = string.Empty;
+
+        BuildReport();
+        // Starts with the formatted platform name; each pair is then appended in the dictionary's
+        // enumeration order.
+        _report = string.Format(StringTable.Get(19494), Application.platform.ToString());
+        foreach (KeyValuePair<string, string> kvp in _tracker)
+        {
+            _report = _report.Insert(_report.Length, string.Format(StringTable.Get(19519), kvp.Key, kvp.Value));
+        }
+        return _report;
+    }
+}
+}

@@ -1,0 +1,222 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Gameplay;
+
+public class PauseGUIController : AnimatedTextBase
+{
+	private Transform SoundButtonSprite;
+	private Transform VibrationButtonSprite;
+	private tk2dSpriteCollectionData guiSpriteData;
+	private GameObject objectiveCompleteGui = null;
+	/// <summary>
+	/// Only the first four slots are assigned, in Start, from children Objective1 to Objective4.
+	/// </summary>
+	private Transform[] targetSpriteNumbers = new Transform[100];
+	
+	public PauseGUIController() : base()
+	{
+	}
+	
+	/// <summary>
+	/// Button transforms are found in Awake so they exist before ShowEffect or Action runs.
+	/// </summary>
+	private void Awake()
+	{
+		SoundButtonSprite = transform.FindChild("VolumeButton").FindChild("SpeakerSprite");
+		VibrationButtonSprite = SoundButtonSprite.parent.FindChild("Line");
+		objectiveCompleteGui = transform.FindChild("Objectives").FindChild("Panel").gameObject;
+	}
+	
+	private void Start()
+	{
+		Localizer2.Instance.Format(transform.FindChild("ObjectiveHeaderLabel").GetComponent<tk2dTextMesh>(), "pause_game_gui_objectives");
+		Localizer2.Instance.Format(objectiveCompleteGui.transform.FindChild("ObjectiveCompleteText").GetComponent<tk2dTextMesh>(), "pause_game_gui_objectives_complete");
+		
+		// Sprite ids for the on and off icons are looked up in the speaker sprite's own
+		// collection.
+		guiSpriteData = SoundButtonSprite.GetComponent<tk2dSprite>().Collection;
+		Transform objectivesContainer = transform.FindChild("Objectives");
+		for (int i = 0; i < 4; i++)
+		{
+			targetSpriteNumbers[i] = objectivesContainer.FindChild("Objective" + (i + 1));
+		}
+	}
+	
+	public override void ShowEffect()
+	{
+		base.ShowEffect();
+		
+		// The sound icon follows CheckpointManager's IsPrimaryUnlocked flag, the same flag the
+		// "sound" action toggles.
+		if (CheckpointManager.Instance.IsPrimaryUnlocked)
+		{
+			SoundButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonSoundOn");
+		}
+		else
+		{
+			SoundButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonSoundOff");
+		}
+		if (PlayerController.Instance2.IsVibrationEnabled)
+		{
+			VibrationButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonVibrationOn");
+		}
+		else
+		{
+			VibrationButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonVibrationOff");
+		}
+		
+		GameObject feedback = GameObject.Find("FeedbackMessage");
+		if (feedback != null)
+		{
+			feedback.GetComponent<FeedbackMessage>().ResetScroll();
+		}
+		
+		GameObject coinsButton = transform.FindChild("Coins").gameObject;
+		tk2dTextMesh coinsLabel = coinsButton.GetComponent<tk2dTextMesh>();
+		string coinsString = Localizer2.Instance.GetTermValue("Coins");
+		string coinsFormat = " : {0}";
+		int coins = PlayerController.Instance2.Score;
+		// Score is printed with group separators, e.g. 12345 becomes "12,345" under an English
+		// culture.
+		coinsLabel.text = coinsString + coinsFormat + coins.ToString("N0");
+		coinsButton.GetComponent<tk2dTextMesh>().Commit();
+		
+		tk2dTextMesh targetLabel = null;
+		GameObject targetEntry;
+		ProgressBar bar;
+		// With no active objectives, all four rows are hidden and the completion panel is shown
+		// instead.
+		if (GameData.Instance.GetActiveObjectiveCount() == 0)
+		{
+			for (int i = 0; i < 4; i++)
+			{
+				targetSpriteNumbers[i].gameObject.SetActive(false);
+			}
+			objectiveCompleteGui.SetActive(true);
+		}
+		else
+		{
+			objectiveCompleteGui.SetActive(false);
+			int row = 0;
+			// Rows are filled in dictionary order, one per objective; more than four active
+			// objectives would reach unbound slots, since only indices 0 to 3 are looked up in
+			// Start.
+			foreach (KeyValuePair<Constants.ObjectiveType, Objective> target in GameData.Instance.Objectives)
+			{
+				targetSpriteNumbers[row].gameObject.SetActive(true);
+				// Set the title
+				targetEntry = targetSpriteNumbers[row].FindChild("Title").gameObject;
+				targetLabel = targetEntry.GetComponent<tk2dTextMesh>();
+				targetLabel.text = target.Value.Title;
+				// maxChars is set to the text length so the mesh can hold the whole string before
+				// committing.
+				targetLabel.maxChars = targetLabel.text.Length;
+				targetLabel.Commit();
+				
+				// Set the explanation
+				targetEntry = targetSpriteNumbers[row].FindChild("Description").gameObject;
+				targetLabel = targetEntry.GetComponent<tk2dTextMesh>();
+				targetLabel.text = target.Value.Description;
+				targetLabel.maxChars = targetLabel.text.Length;
+				targetLabel.Commit();
+				
+				// Set the target progress
+				targetEntry = targetSpriteNumbers[row].FindChild("TargetProgress").gameObject;
+				targetLabel = targetEntry.GetComponent<tk2dTextMesh>();
+				targetLabel.text = string.Format(Localizer2.Instance.GetTermValue("ingame_gui_target_progress"), target.Value.Prize.Amount.ToString(), Data.Catalog.CurrencyNames[(int)target.Value.Prize.ObjectiveKind]);
+				targetLabel.maxChars = targetLabel.text.Length;
+				targetLabel.Commit();
+				
+				// Update the progress bar value
+				targetEntry = targetSpriteNumbers[row].FindChild("ProgressBar").gameObject;
+				bar = targetEntry.GetComponent<ProgressBar>();
+				if (target.Value.Tracker.ObjectiveKind == Constants.CounterType.Up)
+				{
+					// Counting up adds Current to Baseline before dividing by Max, e.g. Current 3,
+					// Baseline 2, Max 10 gives 0.5; a Max of zero yields infinity or NaN.
+					bar.Value = ((float)target.Value.Tracker.Current + (float)target.Value.Tracker.Baseline) / (float)target.Value.Tracker.Max;
+				}
+				else
+				{
+					// Any other counter kind shows only Baseline over Max and ignores Current.
+					bar.Value = (float)target.Value.Tracker.Baseline / (float)target.Value.Tracker.Max;
+				}
+				row = row + 1;
+			}
+			// Rows not used by an objective are hidden so stale entries from a previous showing
+			// don't remain visible.
+			for (int i = row; i < 4; i++)
+			{
+				targetSpriteNumbers[i].gameObject.SetActive(false);
+			}
+		}
+	}
+	
+	public override void Action(string name)
+	{
+		switch (name)
+		{
+		case "back":
+			LevelManager.Instance.GuiManager.ResumeMission();
+			break;
+		case "menu":
+			LevelManager.Instance.GuiManager.BackToMissionsPanel();
+			break;
+		case "sound":
+			if (CheckpointManager.Instance.IsPrimaryUnlocked)
+			{
+				DeactivateSound();
+			}
+			else
+			{
+				ActifySound();
+			}
+			break;
+		case "vibration":
+			if (PlayerController.Instance2.IsVibrationEnabled)
+			{
+				DeactifyVibration();
+			}
+			else
+			{
+				ActifyVibration();
+				// Vibrates once as feedback only after enabling, and only on devices that report
+				// vibration support.
+				if (PlayerController.Instance2.IsVibrationEnabled && SystemInfo.supportsVibration)
+				{
+					Handheld.Vibrate();
+				}
+			}
+			break;
+		case "retry":
+			// Returns to the menu first, then pops this page from the navigator.
+			LevelManager.Instance.ReturnToMenu();
+			PageNavigator.Instance.Pop();
+			break;
+		}
+	}
+	
+	private void DeactivateSound()
+	{
+		SoundButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonSoundOff");
+		CheckpointManager.Instance.DisableSound();
+	}
+	
+	private void ActifySound()
+	{
+		SoundButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonSoundOn");
+		CheckpointManager.Instance.EnableSound();
+	}
+	
+	private void DeactifyVibration()
+	{
+		VibrationButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonVibrationOff");
+		PlayerController.Instance2.IsVibrationEnabled = false;
+	}
+	
+	private void ActifyVibration()
+	{
+		VibrationButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonVibrationOn");
+		PlayerController.Instance2.IsVibrationEnabled = true;
+	}
+}

@@ -1,0 +1,213 @@
+using System.Collections;
+using System.Collections.Generic;
+using Gameplay;
+using UnityEngine;
+
+/// <summary>
+/// Runner death: disables the runner, plays the explosion, injures enemies and the player in range,
+/// fades out and returns to the pool.
+/// </summary>
+public class RunnerDeath : EnemyDeath
+{
+	protected tk2dAnimatedSprite sprite;
+
+	private RunnerMovement movement;
+
+	private RunnerAttack attack;
+
+	private RunnerLife life;
+
+	private EnemyInfo info;
+
+	private List<GameObject> listEnemies;
+
+	private int instanceID;
+
+	private int currentIDAttack;
+
+	private float distance;
+
+	private ParticleSystem explosion;
+
+	private List<int> listIDEnemiesRange = new List<int>();
+
+	private Vector2 enemyPosition = Vector2.zero;
+
+	private float maxExplosionDistance = Defaults.MaxExplosionDistance;
+
+	private Vector2 possitionRadius = Vector2.zero;
+
+	private InjureType typeInjure = (InjureType)ValueTable.GetInt(6000);
+
+	private Color explosionStartColor = new Color(ValueTable.GetFloat(6004), ValueTable.GetFloat(6008), ValueTable.GetFloat(6012), ValueTable.GetFloat(6016));
+
+	private ButtonId dir = (ButtonId)ValueTable.GetInt(6020);
+
+	private void Start()
+	{
+		this.sprite = base.GetComponent<tk2dAnimatedSprite>();
+		this.movement = base.GetComponent<RunnerMovement>();
+		this.attack = base.GetComponent<RunnerAttack>();
+		this.life = base.GetComponent<RunnerLife>();
+		this.info = base.GetComponent<EnemyInfo>();
+		this.listEnemies = LevelManager.Instance.ProgressTracker.AllEnemies;
+		this.instanceID = base.gameObject.GetInstanceID();
+		this.currentIDAttack = base.gameObject.GetComponent<RunnerAttack>().IDAttack;
+		this.explosion = base.transform.GetChild(ValueTable.GetInt(5864)).particleSystem;
+	}
+
+	public override void Die(InjureType injureType)
+	{
+		// Repeated calls are ignored until Despawn clears the flag on the pooled object.
+		if (this.dead)
+		{
+			return;
+		}
+		this.typeInjure = injureType;
+		this.dead = true;
+		// The side is picked by comparing x with the level center; the effect name and the
+		// dialogue both follow it.
+		this.dir = ((base.transform.position.x < LevelManager.Instance.LevelCenter.x) ? (ButtonId)ValueTable.GetInt(5872) : (ButtonId)ValueTable.GetInt(5876));
+		base.GetComponent<FXPlayer>().PlayEffect(StringTable.GetString(6751) + (((int)this.dir == ValueTable.GetInt(5880)) ? StringTable.GetString(6198) : StringTable.GetString(6207)));
+		this.life.ShowDialogue(this.dir);
+		this.movement.enabled = false;
+		this.attack.enabled = false;
+		LevelManager.Instance.ProgressTracker.RemoveInTheList(base.gameObject.GetInstanceID());
+		this.sprite.Play(StringTable.GetString(6780));
+		// One unit toward +z while dying; Despawn moves it back one unit.
+		base.transform.position += Vector3.forward;
+		Color color = this.sprite.color;
+		color.a = 0f;
+		this.sprite.color = color;
+		this.sprite.Resume();
+		this.sprite.animationCompleteDelegate = new tk2dAnimatedSprite.AnimationCompleteDelegate(this.OnEndDeath);
+		this.explosion.startColor *= this.sprite.color;
+		this.explosion.Play();
+	}
+
+	private void OnEndDeath(tk2dAnimatedSprite sprite, int clipId)
+	{
+		GameObject gameObject = PoolManager.Spawn(StringTable.GetString(6803));
+		gameObject.transform.position = base.transform.position + Vector3.forward * 0f;
+		gameObject.transform.rotation = base.transform.rotation;
+		gameObject.GetComponent<tk2dSprite>().color = this.sprite.color;
+		// Damage lands when the death clip completes, not when Die is called.
+		this.ApplyDamage();
+		Coroutine value = base.StartCoroutine(this.UpdateFade(1f));
+	}
+
+	private IEnumerator UpdateFade(float seconds)
+	{
+		float timer = 0f;
+		Color color = this.sprite.color;
+		while (timer < seconds)
+		{
+			// Clamped so the last step reaches seconds exactly and alpha ends at 0. Example:
+			// seconds 1, timer 0.5 gives alpha 0.5.
+			timer = Mathf.Min(timer + Time.deltaTime, seconds);
+			float a;
+			if (seconds == 0f)
+			{
+				a = 0f;
+			}
+			else
+			{
+				a = 1f - timer / seconds;
+			}
+			color.a = a;
+			this.sprite.color = color;
+			yield return null;
+		}
+		this.Despawn();
+		yield break;
+	}
+
+	public override void Despawn()
+	{
+		// sprite is assigned in Start, so a call before Start does nothing.
+		if (this.sprite == null)
+		{
+			return;
+		}
+		LevelManager.Instance.ProgressTracker.RemoveInTheList(base.gameObject.GetInstanceID());
+		// At normal time scale the enemy's own drop chances apply; otherwise a fixed power-up type
+		// and the value 5 are passed instead.
+		if (Time.timeScale == 1f)
+		{
+			LevelManager.Instance.HandleEnemyKilled((Vector2)base.gameObject.transform.position, this.typeInjure == InjureType.BOMB, this.info.Level, this.info.MaxLevel, this.info.ProbProcentageBomb, this.info.ProbProcentagePowerUp, this.info);
+		}
+		else
+		{
+			LevelManager.Instance.HandleEnemyKilled((Vector2)base.gameObject.transform.position, this.typeInjure == InjureType.BOMB, this.info.Level, this.info.MaxLevel, Constants.PowerUpType.BOMBXTIME, 5f, this.info);
+		}
+		this.dead = false;
+		this.explosion.Stop();
+		this.explosion.Clear();
+		Transform transform = base.transform;
+		// 4 units down and one toward -z, undoing the +z from Die.
+		transform.position += Vector3.up * -4f + Vector3.back;
+		this.sprite.color = Color.black;
+		this.sprite.spriteId = this.sprite.GetSpriteIdByName(StringTable.GetString(6834));
+		this.info.ResetJump();
+		this.movement.enabled = false;
+		this.attack.enabled = false;
+		// Life is added before release so the next spawn does not start with the health left at
+		// death.
+		base.GetComponent<Life>().AddLife(5000);
+		// Die multiplies startColor, so it is restored here or the tint would compound over
+		// reuses.
+		this.explosion.startColor = this.explosionStartColor;
+		// Release comes last, after all state is reset.
+		base.GetComponent<PoolObject>().Release();
+	}
+
+	private void ApplyDamage()
+	{
+		// First pass collects IDs of other tracked enemies within maxExplosionDistance; second
+		// pass finds each by ID and injures it.
+		this.listIDEnemiesRange.Clear();
+		for (int i = 0; i < this.listEnemies.Count; i++)
+		{
+			if (this.instanceID != this.listEnemies[i].GetInstanceID())
+			{
+				this.enemyPosition.x = this.listEnemies[i].transform.position.x;
+				this.enemyPosition.y = this.listEnemies[i].transform.position.y;
+				this.distance = Vector2.Distance(this.GetPossitionSelf(), this.enemyPosition);
+				if (this.distance <= this.maxExplosionDistance)
+				{
+					this.listIDEnemiesRange.Add(this.listEnemies[i].GetInstanceID());
+				}
+			}
+		}
+		bool flag = false;
+		int index = 0;
+		for (int j = 0; j < this.listIDEnemiesRange.Count; j++)
+		{
+			// The search stops at the first match, leaving index on that enemy.
+			for (int k = 0; k < this.listEnemies.Count && !flag; k++)
+			{
+				flag = (this.listEnemies[k].GetInstanceID() == this.listIDEnemiesRange[j]);
+				index = k;
+			}
+			if (flag)
+			{
+				this.listEnemies[index].GetComponent<EnemyLife>().ApplyInjury(this.currentIDAttack, (InjureType)ValueTable.GetInt(5980));
+				flag = false;
+				index = 0;
+			}
+		}
+		// The player is taken to stand at the level center.
+		this.distance = Vector2.Distance(this.GetPossitionSelf(), LevelManager.Instance.LevelCenter);
+		if (this.distance <= this.maxExplosionDistance)
+		{
+			LevelManager.Instance.PlayerHealth.ApplyInjury(this.currentIDAttack, (InjureType)ValueTable.GetInt(5996));
+		}
+	}
+
+	private Vector2 GetPossitionSelf()
+	{
+		this.possitionRadius.x = base.transform.position.x;
+		this.possitionRadius.y = base.transform.position.y;
+		return this.possitionRadius;
+	}
+}

@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using Constants;
+using Gameplay;
+using UnityEngine;
+
+/// <summary>
+/// Paged tutorial over filling types: one title, description, highlighter and image per page, with
+/// previous and next buttons.
+/// </summary>
+public class TutorialGUIController : AnimatedTextBase
+{
+	private tk2dTextMesh titleLabel;
+
+	private tk2dTextMesh descriptionLabel;
+
+	private tk2dSprite fillingTypeImageSprite;
+
+	private Button previousButton;
+
+	private Button nextButton;
+
+	private int fillingTypesCount = ValueTable.GetInt(2628);
+
+	private int selectedFillingTypeDataIndex;
+
+	/// <summary>
+	/// This value marks "no previous page", so the first page shown has no highlighter to reset.
+	/// </summary>
+	private int previousFillingTypeDataIndex = ValueTable.GetInt(2632);
+
+	/// <summary>
+	/// Page order follows this array; its entries also build the lookup keys for the localized text
+	/// and image sprite names.
+	/// </summary>
+	private string[] tutorialTitles = new string[]
+	{
+		StringTable.Get(4135), StringTable.Get(4162), StringTable.Get(4193), StringTable.Get(4222), StringTable.Get(4253), StringTable.Get(4288), StringTable.Get(4317), StringTable.Get(4354)
+	};
+
+	private tk2dSprite[] fillingTypeHighlighters = new tk2dSprite[ValueTable.GetInt(2672)];
+
+	private Vector3 originalFillingTypeHighlighterScale = Vector3.zero;
+
+	private tk2dSpriteCollectionData tutorialImagesSpriteCollectionData;
+
+	private int[] tutorialImagesSpriteIds = new int[ValueTable.GetInt(2676)];
+
+	private bool animateImages = ValueTable.GetInt(2680) != 0;
+
+	private float animateImageCheckTimer;
+
+	private float animateImageCheckInterval = ValueTable.GetFloat(2684);
+
+	private int currentAnimatedImageIndex;
+
+	private static Dictionary<string, int> actionMap;
+
+	public TutorialGUIController()
+	{
+	}
+
+	private void Start()
+	{
+		titleLabel = transform.FindChild(StringTable.Get(1)).GetComponent<tk2dTextMesh>();
+		descriptionLabel = transform.FindChild(StringTable.Get(917)).GetComponent<tk2dTextMesh>();
+		fillingTypeImageSprite = transform.FindChild(StringTable.Get(940)).GetComponent<tk2dSprite>();
+		tutorialImagesSpriteCollectionData = fillingTypeImageSprite.Collection;
+		previousButton = transform.FindChild(StringTable.Get(3969)).GetComponent<Button>();
+		nextButton = transform.FindChild(StringTable.Get(3994)).GetComponent<Button>();
+		for (int i = ValueTable.GetInt(2504); i < fillingTypeHighlighters.Length; i += ValueTable.GetInt(2512))
+		{
+			// Child names are built from the loop index plus an offset, so the scene hierarchy
+			// must use matching names.
+			fillingTypeHighlighters[i] = transform.FindChild(StringTable.Get(4011)).FindChild(string.Format(StringTable.Get(4032), i + ValueTable.GetInt(2508))).GetComponent<tk2dSprite>();
+		}
+		// The scale is read from a single highlighter and used to restore every highlighter, so
+		// they must all share it.
+		originalFillingTypeHighlighterScale = fillingTypeHighlighters[ValueTable.GetInt(2516)].transform.localScale;
+	}
+
+	private void Update()
+	{
+		if (animateImages)
+		{
+			// Unscaled real time keeps the image animation running while the game's time scale is
+			// changed or paused.
+			if (Time.realtimeSinceStartup >= animateImageCheckTimer)
+			{
+				// Cycles through a fixed number of frames and wraps back to the first.
+				currentAnimatedImageIndex = (currentAnimatedImageIndex + ValueTable.GetInt(2520)) % ValueTable.GetInt(2524);
+				fillingTypeImageSprite.spriteId = tutorialImagesSpriteIds[currentAnimatedImageIndex];
+				animateImageCheckTimer = Time.realtimeSinceStartup + animateImageCheckInterval;
+			}
+		}
+	}
+
+	public override void ShowEffect()
+	{
+		base.ShowEffect();
+		InitializeUIPanel();
+	}
+
+	private void InitializeUIPanel()
+	{
+		selectedFillingTypeDataIndex = ValueTable.GetInt(2528);
+		previousFillingTypeDataIndex = ValueTable.GetInt(2532);
+		// Every highlighter is reset on each show, so a page selected during an earlier visit does
+		// not stay marked.
+		for (int i = ValueTable.GetInt(2536); i < fillingTypeHighlighters.Length; i += ValueTable.GetInt(2540))
+		{
+			fillingTypeHighlighters[i].color = Color.white;
+			fillingTypeHighlighters[i].gameObject.transform.localScale = originalFillingTypeHighlighterScale;
+		}
+		SetTutorialByIndex(selectedFillingTypeDataIndex);
+	}
+
+	public override void Action(string name)
+	{
+		string text = name;
+		if (text != null)
+		{
+			// The action map is built once on first use and shared by all instances, since it is
+			// static.
+			if (actionMap == null)
+			{
+				Dictionary<string, int> dictionary = new Dictionary<string, int>(ValueTable.GetInt(2544));
+				dictionary.Add(StringTable.Get(955), ValueTable.GetInt(2548));
+				dictionary.Add(StringTable.Get(3994), ValueTable.GetInt(2552));
+				dictionary.Add(StringTable.Get(3969), ValueTable.GetInt(2556));
+				actionMap = dictionary;
+			}
+			int num;
+			if (actionMap.TryGetValue(text, out num))
+			{
+				switch (num)
+				{
+				case 0:
+					PageNavigator.Instance.Pop();
+					break;
+				case 1:
+					ChangeToNextTutorial();
+					break;
+				case 2:
+					ChangeToPreviousTutorial();
+					break;
+				}
+			}
+		}
+	}
+
+	private void SetTutorialByIndex(int tutorialIndex)
+	{
+		Localizer2.Instance.SetLocalizedText(titleLabel, string.Format(StringTable.Get(4047), tutorialTitles[tutorialIndex]));
+		Localizer2.Instance.SetLocalizedText(descriptionLabel, string.Format(StringTable.Get(4064), tutorialTitles[tutorialIndex]));
+		// The new page is highlighted before the old one is reset; if both are the same index, the
+		// reset wins and the highlight is lost.
+		fillingTypeHighlighters[tutorialIndex].color = ColorPalette.DarkGreen;
+		fillingTypeHighlighters[tutorialIndex].gameObject.transform.localScale = Vector3.one;
+		if (previousFillingTypeDataIndex != ValueTable.GetInt(2560))
+		{
+			fillingTypeHighlighters[previousFillingTypeDataIndex].color = Color.white;
+			fillingTypeHighlighters[previousFillingTypeDataIndex].gameObject.transform.localScale = originalFillingTypeHighlighterScale;
+		}
+		// The buttons are disabled at the first and last page, which also re-enables them after a
+		// page change turned both off.
+		previousButton.IsDisabled = (tutorialIndex == ValueTable.GetInt(2564));
+		nextButton.IsDisabled = (tutorialIndex == fillingTypesCount - ValueTable.GetInt(2568));
+		tutorialImagesSpriteIds[ValueTable.GetInt(2572)] = tutorialImagesSpriteCollectionData.GetSpriteIdByName(string.Format(StringTable.Get(4085), tutorialTitles[tutorialIndex]));
+		fillingTypeImageSprite.spriteId = tutorialImagesSpriteIds[ValueTable.GetInt(2576)];
+		// Two pages have only one image, so their second frame is skipped and animation is
+		// switched off.
+		if (tutorialIndex != ValueTable.GetInt(2580) && tutorialIndex != ValueTable.GetInt(2584))
+		{
+			tutorialImagesSpriteIds[ValueTable.GetInt(2588)] = tutorialImagesSpriteCollectionData.GetSpriteIdByName(string.Format(StringTable.Get(4110), tutorialTitles[tutorialIndex]));
+			animateImages = (ValueTable.GetInt(2592) != 0);
+			animateImageCheckTimer = Time.realtimeSinceStartup + animateImageCheckInterval;
+			currentAnimatedImageIndex = ValueTable.GetInt(2596);
+		}
+		else
+		{
+			animateImages = (ValueTable.GetInt(2600) != 0);
+		}
+	}
+
+	private void ChangeToNextTutorial()
+	{
+		if (selectedFillingTypeDataIndex < fillingTypesCount - ValueTable.GetInt(2604))
+		{
+			// Both buttons are disabled before the page changes; SetTutorialByIndex then
+			// re-enables the ones that still apply.
+			SetPreviousNextButtonsDisabled(ValueTable.GetInt(2608) != 0);
+			previousFillingTypeDataIndex = selectedFillingTypeDataIndex;
+			selectedFillingTypeDataIndex += ValueTable.GetInt(2612);
+			SetTutorialByIndex(selectedFillingTypeDataIndex);
+		}
+	}
+
+	private void ChangeToPreviousTutorial()
+	{
+		// The lower bound keeps the index from going below the first page.
+		if (selectedFillingTypeDataIndex > ValueTable.GetInt(2616))
+		{
+			SetPreviousNextButtonsDisabled(ValueTable.GetInt(2620) != 0);
+			previousFillingTypeDataIndex = selectedFillingTypeDataIndex;
+			selectedFillingTypeDataIndex -= ValueTable.GetInt(2624);
+			SetTutorialByIndex(selectedFillingTypeDataIndex);
+		}
+	}
+
+	private void SetPreviousNextButtonsDisabled(bool disabled)
+	{
+		previousButton.IsDisabled = disabled;
+		nextButton.IsDisabled = disabled;
+	}
+}

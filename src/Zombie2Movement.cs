@@ -1,0 +1,99 @@
+using UnityEngine;
+using Gameplay;
+
+public class Zombie2Movement : EnemyMovement
+{
+	private float zRotation;
+	private float targetRotation;
+	private float currentMinDistance = Defaults.ARRIVE_MIN_DISTANCE;
+	private float maxMinDistance = Defaults.ARRIVE_MIN_DISTANCE;
+	private Vector2 myPos = Vector2.zero;
+
+	protected override void Start () 
+	{
+	    base.Start();
+	}
+	
+	private void OnEnable()
+	{
+	    if(spriteAnim == null)
+	    {
+	        spriteAnim = GetComponent<tk2dAnimatedSprite>();
+	    }
+	    if(spriteAnim.CurrentClip == null || !spriteAnim.CurrentClip.name.Equals("Zombie2Walk"))
+	    {
+	        spriteAnim.Play("Zombie2Walk");
+	    }
+	    spriteAnim.Resume();
+	    
+	    tBase = Localizer.RandomUtil.GetRandomDeltaTW(0.3f, 0.5f);
+	}
+	
+	private void OnDisable()
+	{
+	    spriteAnim.Pause();
+	}
+	
+	private void updateIgnoreDist()
+	{
+	    myPos.x = transform.position.x;
+	    myPos.y = transform.position.y;
+	    
+	    // Reset from currentMinDistance every frame, so the one-unit reduction never accumulates.
+	    maxMinDistance = currentMinDistance;
+	    
+	    zRotation = transform.rotation.eulerAngles.z;
+	    // Facing within 100 degrees of zero either way shrinks the stop distance by one unit, so
+	    // the zombie walks that much closer before attacking.
+	    if(zRotation <= 100 || zRotation >= 260)
+	    {
+            maxMinDistance -= 1.0f;
+	    }
+	}
+	
+	private void Update()
+	{
+	    Vector2 target= LevelManager.Instance.LevelCenter;
+	    Vector2 targetForward = target;
+	    
+	    updateIgnoreDist();
+	    
+	    float distToPlayer = Vector2.Distance(target, transOffset());
+	    
+	    if(distToPlayer > maxMinDistance)
+	    {
+	        MoveStep(targetForward);
+	        RepositionWander();
+	        // Atan2 takes (x, y) here, giving an angle from the up axis; rotating about
+	        // Vector3.back makes positive angles turn clockwise.
+	        targetRotation = Mathf.Atan2(targetForward.x - transform.position.x, targetForward.y - transform.position.y) * Mathf.Rad2Deg;
+	        transform.rotation = Quaternion.AngleAxis(targetRotation,Vector3.back);
+	    }
+	    else
+	    {
+            // Snaps the wander point onto the circle of radius maxMinDistance around the target,
+            // on the side the zombie approached from.
+            Vector2 dir = transOffset() - target;
+	        dir.Normalize();
+	        dir *= maxMinDistance;
+	        RotateWander(target + dir);
+	        
+	        // Hands control to Zombie2Attack; this script stays disabled until something
+	        // re-enables it.
+	        enabled = false;
+	        GetComponent<Zombie2Attack>().enabled = true;
+	    }
+	}
+	
+	private void MoveStep(Vector2 target)
+	{
+	    Vector2 step = GetSpeed(target);
+	    Vector2 dir = step * Time.deltaTime;
+	    MoveTw(dir, moveCurve);
+	    CheckAhead();
+	        
+	    // Normalized after the move, so direction holds only the heading, not the frame step.
+	    dir.Normalize();
+	    direction = dir;
+	}
+}

@@ -1,0 +1,95 @@
+using System;
+using UnityEngine;
+using Gameplay;
+
+/// <summary>
+/// Runs toward the level centre each frame, and once within attack range it snaps to the ring edge
+/// and disables itself.
+/// </summary>
+public class Zombie3Movement : EnemyMovement
+{
+	float newTargetRotation;
+	float lookRotation;
+	float attackDistance = Defaults.gridSize;
+	float detectDistance = Defaults.gridSize;
+	Vector2 traceTarget = Vector2.zero;
+
+	protected override void Start(){
+		base.Start ();
+	}
+
+	void OnEnable(){
+		if(sprite == null)
+			sprite = GetComponent<tk2dAnimatedSprite>();
+
+		if(sprite.CurrentClip == null || !sprite.CurrentClip.name.Equals("zombie-running"))
+			sprite.Play("zombie-running");
+		sprite.Resume();
+		speed = Localizer.RandomUtil.Range(Constants.slowMovementSpeed, Constants.fastMovementSpeed);
+	}
+	
+	void OnDisable(){
+		sprite.Pause();
+	}
+	
+	void HandleTransform()
+	{
+		traceTarget.x = transform.position.x;
+		traceTarget.y = transform.position.y;
+		// The range is rebuilt from detectDistance every frame so the grid-size cut below never
+		// accumulates.
+		attackDistance = detectDistance;
+		newTargetRotation = transform.rotation.eulerAngles.z;
+		// Facing roughly downward (z between 135 and 180 degrees) shortens the attack range by one
+		// grid size.
+		if((newTargetRotation >= 135 && newTargetRotation <= 180)
+		   || (newTargetRotation <= -135 && newTargetRotation >= -180)){
+			attackDistance -= Constants.gridSize;
+		}
+	}
+	
+    void Update()
+    {
+        target = LevelManager.Instance.LevelCenter;
+        A_LOS_Target = target;
+
+        HandleTransform();
+        distance = Vector2.Distance(target, GetTargetPosition());
+
+        // Beyond range it keeps chasing; inside range it stops moving.
+        if (distance > attackDistance) // A_LOS
+        {
+            TraceToPlayer();
+            Move();
+            
+			// if zombies was far away from view of player, it will have strange rotation
+			// so it need to retain rotation
+			lookRotation = Mathf.Atan2(A_LOS_Target.x - transform.position.x, A_LOS_Target.y - transform.position.y) * Mathf.Rad2Deg;
+						
+            transform.rotation = Quaternion.AngleAxis(lookRotation, Vector3.back);
+        }
+        else // A_FOV
+        {
+            // Pushes the zombie out to exactly attackDistance from the centre, so a zombie that
+            // overshot in one frame does not end up inside the ring.
+            Vector2 directionAway = GetTargetPosition() - target;
+            directionAway.Normalize();
+            directionAway *= attackDistance;
+            SetTargetPosition(target + directionAway);
+
+            // Once disabled, Update no longer runs, so this branch fires only once per enable.
+            this.enabled = false;
+            this.GetComponent<Zombie3Attack>().enabled = false;
+        }
+    }
+
+    private void TraceToPlayer()
+    {
+        m_seek = SeekTarget(A_LOS_Target);
+        m_velocity = m_seek * Time.deltaTime;
+        TruncateVector(m_velocity, m_maxSpeed);
+        ApplyVelocity();
+        m_velocity.Normalize();
+        m_strength = m_velocity;
+    }
+}
