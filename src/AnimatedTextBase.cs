@@ -21,7 +21,7 @@ class AnimatedTextBase : GUIManager{protected
  // The flag is cleared before the children are hidden.
  SetChildrenVisible(transform,ValueTable.GetInt(3316)
  !=0);}protected override bool IsUnderLimit() {return
- (int)GameSettings.Instance.QualityLevel<
+ (int)GameSettings.Instance.LockLevel<
  ValueTable.GetInt(3320);}protected
  string FormatValue(int value,string
  format){string

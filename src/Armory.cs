@@ -1,7 +1,7 @@
 using UnityEngine;
 using Gameplay;
 
-public class Armory : MonoBehaviour {
+public partial class Armory : MonoBehaviour {
 	
 	//explosion
 	GameObject explosion;
@@ -39,12 +39,12 @@ public class Armory : MonoBehaviour {
 		set
 		{
 			currentWeaponType = value;
-			LevelManager.Instance.Hud.ChangeWeapon(CurrentWeapon);
+			LevelManager.Instance.Hud.SetWeaponIcon(CurrentWeapon);
 			// The HUD temperature is the current ammo as a fraction of burstCount, from 0 to 1.
 			// Example: 3 of 12 gives 0.25. The cast to float keeps the division from truncating to
 			// 0.
-			LevelManager.Instance.Hud.UpdateWeaponTemperature(((float)CurrentAmmunition[(int)CurrentWeapon]) / shopItems[(int)CurrentWeapon].burstCount);
-			LevelManager.Instance.Hud.UpdateCrosshair();
+			LevelManager.Instance.Hud.RotateReloadRing(((float)CurrentAmmunition[(int)CurrentWeapon]) / shopItems[(int)CurrentWeapon].burstCount);
+			LevelManager.Instance.Hud.UpdateAmmoText();
 		}
 	}
 	
@@ -81,12 +81,12 @@ public class Armory : MonoBehaviour {
 	
 	void Start () 
 	{
-		particlesArsenal [(int)Constants.WeaponTypes.Shotgun] = transform.FindChild("ArsenalParticlesShotgun").FindChild("Flare").GetComponent<ParticleSystem> ();
+		particlesArsenal [(int)Constants.WeaponTypes.ShotGun] = transform.FindChild("ArsenalParticlesShotgun").FindChild("Flare").GetComponent<ParticleSystem> ();
 		particlesArsenal [(int)Constants.WeaponTypes.Sniper] = transform.FindChild("ArsenalParticlesSniper").FindChild("Flare").GetComponent<ParticleSystem> ();
-		particlesWeapons [(int)Constants.WeaponTypes.Shotgun] = transform.FindChild ("ArsenalWithoutParticles/Particles/FlareShotgun").GetComponent<ParticleSystem> ();
+		particlesWeapons [(int)Constants.WeaponTypes.ShotGun] = transform.FindChild ("ArsenalWithoutParticles/Particles/FlareShotgun").GetComponent<ParticleSystem> ();
 		particlesWeapons [(int)Constants.WeaponTypes.Sniper] = transform.FindChild ("ArsenalWithoutParticles/Particles/FlareSniper").GetComponent<ParticleSystem> ();
 		// The PlayerShoots component sits on the parent of each arsenal flare.
-		playerShoots [(int)Constants.WeaponTypes.Shotgun] = particlesArsenal[(int)Constants.WeaponTypes.Shotgun].transform.parent.GetComponent<PlayerShoots>();
+		playerShoots [(int)Constants.WeaponTypes.ShotGun] = particlesArsenal[(int)Constants.WeaponTypes.ShotGun].transform.parent.GetComponent<PlayerShoots>();
 		playerShoots [(int)Constants.WeaponTypes.Sniper] = particlesArsenal[(int)Constants.WeaponTypes.Sniper].transform.parent.GetComponent<PlayerShoots>();
 		StopExplosionEffects ();
 		// The particle references must be assigned before SelectWeapon, because it resets spin on
@@ -106,7 +106,7 @@ public class Armory : MonoBehaviour {
 		}
 		else if(PlayerController.Instance.CurrentAmmoClips[(int)CurrentWeapon] == 0)
 		{
-			LevelManager.Instance.GuiManager.Notify ("No Ammo Clips", Color.red, 3);
+			LevelManager.Instance.GuiManager.EnqueueFeedbackMessage ("No Ammo Clips", Color.red, 3);
 			SelectWeapon (Constants.WeaponTypes.SMG);
 		}
 		else
@@ -121,7 +121,7 @@ public class Armory : MonoBehaviour {
 	
 	public void SelectWeapon(Constants.WeaponTypes n)
 	{
-		playerShoots [(int)Constants.WeaponTypes.Shotgun].ResetSpin ();
+		playerShoots [(int)Constants.WeaponTypes.ShotGun].ResetSpin ();
 		playerShoots [(int)Constants.WeaponTypes.Sniper].ResetSpin();
 		CurrentWeapon = n;
 	}
@@ -140,7 +140,7 @@ public class Armory : MonoBehaviour {
 			if(CurrentAmmunition [(int)CurrentWeapon] == 0)
 				b = Shoot();
 			else
-				LevelManager.Instance.Hud.UpdateWeaponTemperature(((float)CurrentAmmunition[(int)CurrentWeapon]) / shopItems[(int)CurrentWeapon].burstCount);
+				LevelManager.Instance.Hud.RotateReloadRing(((float)CurrentAmmunition[(int)CurrentWeapon]) / shopItems[(int)CurrentWeapon].burstCount);
 		}
 		return b;
 	}
@@ -153,7 +153,7 @@ public class Armory : MonoBehaviour {
 
 	public void PurchaseItem(Constants.ShopItemCategory category, PurchaseResult type)
 	{
-		ShopItem item = Data.Catalog.GetItem ("Explosion");
+		ShopItem item = Data.Catalog.GetItemByName("Explosion");
 		if(type == PurchaseResult.Success)
 		{
 			if(category == Constants.ShopItemCategory.GrenadeLauncher)
@@ -167,21 +167,21 @@ public class Armory : MonoBehaviour {
 				if(category == Constants.ShopItemCategory.GrenadeMagazine)
 				{
 					// The price is negated so the message shows an amount spent.
-					LevelManager.Instance.GuiManager.ShowMessage(string.Format(Localizer2.Instance.Localize("PurchaseSpent"),
+					LevelManager.Instance.GuiManager.ShowFeedbackMessage(string.Format(Localizer2.Instance.GetLocalizedString("PurchaseSpent"),
 						-item.Price, Data.Catalog.CurrencyNames[(int)item.Currency]));
 				}
 				// The object is activated before RestoreState, since Start leaves it inactive.
 				explosion.SetActive (true);
 				explosion.GetComponent<Explosion> ().RestoreState ();
-				LevelManager.Instance.Hud.ResetExplosionIndicator ();
+				LevelManager.Instance.Hud.SyncExplosionPanelState ();
 				PlayerController.Instance.AddExplosions (1);
-				LevelManager.Instance.Hud.UpdateExplosionCount ();
-				LevelManager.Instance.Hud.RefreshShop ();
-				AnalyticsManager.Instance.Tracker.Stats.ExplosionsBought += 1;
-				GameData.Instance.SetObjective (ObjectiveFlag.BuyExplosion, 1u);
+				LevelManager.Instance.Hud.UpdateExplosionText ();
+				LevelManager.Instance.Hud.SetStatText ();
+				AnalyticsManager.Instance.Tracker.Data.ExplosionsBought += 1;
+				GameData.Instance.AwardFlag (ObjectiveFlag.BuyExplosion, 1u);
 			}
 		} else
-			LevelManager.Instance.GuiManager.Notify ("Not enough " + Data.Catalog.CurrencyNames[(int)item.Currency] + "s",
+			LevelManager.Instance.GuiManager.EnqueueFeedbackMessage ("Not enough " + Data.Catalog.CurrencyNames[(int)item.Currency] + "s",
 				Color.red, 3);
 	}
 
@@ -189,13 +189,13 @@ public class Armory : MonoBehaviour {
 	{
 		PlayerController.Instance.AddAmmo (type, n);
 		if(type == CurrentWeapon)
-			LevelManager.Instance.Hud.UpdateCrosshair();
+			LevelManager.Instance.Hud.UpdateAmmoText();
 	}
 
 	public void ApplyAmmoBonus(int n)
 	{
 		PlayerController.Instance.AddExplosions (n);
-		LevelManager.Instance.Hud.UpdateExplosionCount();
+		LevelManager.Instance.Hud.UpdateExplosionText();
 	}
 
 	public void UpdateEffectSizes()
@@ -251,27 +251,27 @@ public class Armory : MonoBehaviour {
 	{
 		if(status)
 		{
-			particlesArsenal [(int)Constants.WeaponTypes.Shotgun].renderer.enabled = true;
+			particlesArsenal [(int)Constants.WeaponTypes.ShotGun].renderer.enabled = true;
 			particlesArsenal [(int)Constants.WeaponTypes.Sniper].renderer.enabled = true;
 			// Each system that is started stops the other one, so when both are empty only the
 			// Sniper flare ends up playing.
-			if(particlesArsenal [(int)Constants.WeaponTypes.Shotgun].particleCount == 0)
+			if(particlesArsenal [(int)Constants.WeaponTypes.ShotGun].particleCount == 0)
 			{
-				particlesArsenal [(int)Constants.WeaponTypes.Shotgun].Play ();
+				particlesArsenal [(int)Constants.WeaponTypes.ShotGun].Play ();
 				particlesArsenal [(int)Constants.WeaponTypes.Sniper].Stop ();
 			}
 			if(particlesArsenal [(int)Constants.WeaponTypes.Sniper].particleCount == 0)
 			{
 				particlesArsenal [(int)Constants.WeaponTypes.Sniper].Play ();
-				particlesArsenal [(int)Constants.WeaponTypes.Shotgun].Stop ();
+				particlesArsenal [(int)Constants.WeaponTypes.ShotGun].Stop ();
 			}
 		}
 		else
 		{
-			if(particlesArsenal [(int)Constants.WeaponTypes.Shotgun].particleCount > 0)
+			if(particlesArsenal [(int)Constants.WeaponTypes.ShotGun].particleCount > 0)
 			{
-				particlesArsenal [(int)Constants.WeaponTypes.Shotgun].Pause ();
-				particlesArsenal [(int)Constants.WeaponTypes.Shotgun].renderer.enabled = false;
+				particlesArsenal [(int)Constants.WeaponTypes.ShotGun].Pause ();
+				particlesArsenal [(int)Constants.WeaponTypes.ShotGun].renderer.enabled = false;
 			}
 			if(particlesArsenal [(int)Constants.WeaponTypes.Sniper].particleCount > 0)
 			{
@@ -283,8 +283,8 @@ public class Armory : MonoBehaviour {
 	
 	public void StopMuzzleEffects()
 	{
-		particlesArsenal [(int)Constants.WeaponTypes.Shotgun].Stop ();
-		particlesArsenal [(int)Constants.WeaponTypes.Shotgun].Clear ();
+		particlesArsenal [(int)Constants.WeaponTypes.ShotGun].Stop ();
+		particlesArsenal [(int)Constants.WeaponTypes.ShotGun].Clear ();
 		particlesArsenal [(int)Constants.WeaponTypes.Sniper].Stop ();
 		particlesArsenal [(int)Constants.WeaponTypes.Sniper].Clear ();
 	}
@@ -293,11 +293,11 @@ public class Armory : MonoBehaviour {
 	{
 		if(status)
 		{
-			particlesWeapons [(int)Constants.WeaponTypes.Shotgun].renderer.enabled = true;
+			particlesWeapons [(int)Constants.WeaponTypes.ShotGun].renderer.enabled = true;
 			particlesWeapons [(int)Constants.WeaponTypes.Sniper].renderer.enabled = true;
-			if(particlesWeapons [(int)Constants.WeaponTypes.Shotgun].particleCount == 0)
+			if(particlesWeapons [(int)Constants.WeaponTypes.ShotGun].particleCount == 0)
 			{
-				particlesWeapons [(int)Constants.WeaponTypes.Shotgun].Play ();
+				particlesWeapons [(int)Constants.WeaponTypes.ShotGun].Play ();
 			}
 			if(particlesWeapons [(int)Constants.WeaponTypes.Sniper].particleCount == 0)
 			{
@@ -306,10 +306,10 @@ public class Armory : MonoBehaviour {
 		}
 		else
 		{
-			if(particlesWeapons [(int)Constants.WeaponTypes.Shotgun].particleCount > 0)
+			if(particlesWeapons [(int)Constants.WeaponTypes.ShotGun].particleCount > 0)
 			{
-				particlesWeapons [(int)Constants.WeaponTypes.Shotgun].Pause ();
-				particlesWeapons [(int)Constants.WeaponTypes.Shotgun].renderer.enabled = false;
+				particlesWeapons [(int)Constants.WeaponTypes.ShotGun].Pause ();
+				particlesWeapons [(int)Constants.WeaponTypes.ShotGun].renderer.enabled = false;
 			}
 			if(particlesWeapons [(int)Constants.WeaponTypes.Sniper].particleCount > 0)
 			{
@@ -321,12 +321,12 @@ public class Armory : MonoBehaviour {
 
 	public void StopFlameEffects()
 	{
-		particlesWeapons [(int)Constants.WeaponTypes.Shotgun].Stop ();
-		particlesWeapons [(int)Constants.WeaponTypes.Shotgun].Clear ();
+		particlesWeapons [(int)Constants.WeaponTypes.ShotGun].Stop ();
+		particlesWeapons [(int)Constants.WeaponTypes.ShotGun].Clear ();
 		// Child 0 of each flame flare is a separate system, and it has to be stopped and cleared
 		// as well.
-		particlesWeapons [(int)Constants.WeaponTypes.Shotgun].transform.GetChild(0).particleSystem.Stop();
-		particlesWeapons [(int)Constants.WeaponTypes.Shotgun].transform.GetChild(0).particleSystem.Clear();
+		particlesWeapons [(int)Constants.WeaponTypes.ShotGun].transform.GetChild(0).particleSystem.Stop();
+		particlesWeapons [(int)Constants.WeaponTypes.ShotGun].transform.GetChild(0).particleSystem.Clear();
 		particlesWeapons [(int)Constants.WeaponTypes.Sniper].Stop ();
 		particlesWeapons [(int)Constants.WeaponTypes.Sniper].Clear ();
 		particlesWeapons [(int)Constants.WeaponTypes.Sniper].transform.GetChild(0).particleSystem.Stop();
@@ -338,7 +338,7 @@ public class Armory : MonoBehaviour {
 		shopItems = new FireSettings[PlayerController.Instance.WeaponPresets.Length];
 
 		for(int i = 0; i < shopItems.Length; i++)
-			shopItems[i] = PlayerController.Instance.WeaponPresets[i].Levels [PlayerController.Instance.GetNamedCounter(PlayerController.Instance.WeaponPresets[i].weaponType.ToString())];
+			shopItems[i] = PlayerController.Instance.WeaponPresets[i].Levels [PlayerController.Instance.GetNamedCounter(PlayerController.Instance.WeaponPresets[i].WeaponType.ToString())];
 
 		CurrentAmmunition = new int [shopItems.Length];
 		for(int i = 0; i < CurrentAmmunition.Length; i++)

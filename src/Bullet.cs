@@ -44,7 +44,7 @@ public class Bullet : MonoBehaviour
 		fxPlayer.Play((Constants.Prefabs.Sfx + side + type).ToLower());
 		if (isShootedByPlayer)
 		{
-			LevelManager.Instance.PlayerStats.HistoryData.AddShotFired();
+			LevelManager.Instance.PlayerStats.Stats.IncrementSampleCount();
 		}
 	}
 
@@ -53,10 +53,10 @@ public class Bullet : MonoBehaviour
 		if (isMoving)
 		{
 			// Every collider this bullet touches must carry a Life component.
-			other.GetComponent<Life>().TakeLife(damage, (InjureType)this.thisWeaponType);
+			other.GetComponent<Life>().TakeDamage(damage, (InjureType)this.thisWeaponType);
 			if (other.GetComponent<ImpactBlood>() != null)
 			{
-				other.GetComponent<ImpactBlood>().Appear(transform, this.thisWeaponType);
+				other.GetComponent<ImpactBlood>().PlayImpact(transform, this.thisWeaponType);
 			}
 			if (!piercing)
 			{
@@ -66,7 +66,7 @@ public class Bullet : MonoBehaviour
 			// targets it passes through.
 			if (isShootedByPlayer)
 			{
-				LevelManager.Instance.PlayerStats.HistoryData.AddShotHit();
+				LevelManager.Instance.PlayerStats.Stats.AddSampleTotal();
 				isShootedByPlayer = false;
 			}
 		}
@@ -80,7 +80,7 @@ public class Bullet : MonoBehaviour
 	{
 		if ((fxPlayer == null) || (! fxPlayer.IsPlaying))
 		{
-			GetComponent<PoolObject>().SetNotActive();
+			GetComponent<PoolObject>().ReturnToPool();
 		}
 		if (isMoving)
 		{

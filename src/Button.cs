@@ -124,7 +124,7 @@ public abstract class Button : MonoBehaviour
     {
 		// Skips input while animating or selected, without an active manager, or when
 		// ignoreBlocking is set and the manager is disabled.
-		if (IsActive || Selected || (Manager == null || (!Manager.Active || (ignoreBlocking && Manager.Disabled)))) 
+		if (IsActive || Selected || (Manager == null || (!Manager.IsInputEnabled || (ignoreBlocking && Manager.InputBlocked)))) 
 			return;
 
 		// Execute the clicked sprite logic
@@ -166,7 +166,7 @@ public abstract class Button : MonoBehaviour
 
 		// Play part of the clicked animation
 		if (Effects != null)
-			Effects.PlayShootingEffect();
+			Effects.Play();
 
 		if(!AnimationType.Equals(ButtonAnimations.None))
 		{

@@ -5,7 +5,7 @@ public class CreditsGUIController : GUIManager
 {
 	void Awake ()
     {
-        AnalyticsManager.Instance.SetDetailsForGUI(Application.loadedLevelName);
+        AnalyticsManager.Instance.LogEvent(Application.loadedLevelName);
     }
 	void Start () 
 	{
@@ -22,7 +22,7 @@ public class CreditsGUIController : GUIManager
 			case "Back to Menu":
 			    // The key and value come from lookup tables; the stored flag is true whenever the
 			    // table entry is nonzero.
-			    Preferences.Instance.SetBool(StringTable.Get(352), ValueTable.Get(648) != 0);
+			    Preferences.Instance.LoadScene(StringTable.Get(352), ValueTable.Get(648) != 0);
 				break;
 			case "Alex Morrow":
 	            Application.OpenURL("http://alexmorrow.example");

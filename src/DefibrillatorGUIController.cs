@@ -190,7 +190,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 	private IEnumerator GameOverShowGUI2()
 	{
 		_revivesTextMesh.gameObject.SetActive(ValueTable.GetInt(71402) != 0);
-		Localizer2.Instance.SetText(_revivesTextMesh, StringTable.Get(21965));
+		Localizer2.Instance.ApplyText(_revivesTextMesh, StringTable.Get(21965));
 
 		// Shows a random placeholder number. maxChars is set to the text length before Commit so
 		// the mesh can hold all of it.
@@ -208,7 +208,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 
 	private IEnumerator ClearStatus()
 	{
-		Localizer2.Instance.SetText(_revivesTextMesh, StringTable.Get(21992));
+		Localizer2.Instance.ApplyText(_revivesTextMesh, StringTable.Get(21992));
 		_healthTextMesh.text = StringTable.Get(1500);
 		_healthTextMesh.Commit();
 
@@ -221,7 +221,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 	{
 		if (_leaderboardPosIsLow)
 		{
-			Localizer2.Instance.SetText(_revivesTextMesh, StringTable.Get(22011));
+			Localizer2.Instance.ApplyText(_revivesTextMesh, StringTable.Get(22011));
 			StartCoroutine(ResetCharge());
 			_readyLight.gameObject.SetActive(ValueTable.GetInt(71482) != 0);
 			_realtimeTimestamps[ValueTable.GetInt(71486)] = ValueTable.GetFloat(71490);
@@ -229,7 +229,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		}
 		else
 		{
-			Localizer2.Instance.SetText(_revivesTextMesh, StringTable.Get(22036));
+			Localizer2.Instance.ApplyText(_revivesTextMesh, StringTable.Get(22036));
 			_isBlinking = ValueTable.GetInt(71502) != 0;
 		}
 
@@ -238,7 +238,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 
 	private IEnumerator HideTimer()
 	{
-		Localizer2.Instance.SetText(_revivesTextMesh, StringTable.Get(22065));
+		Localizer2.Instance.ApplyText(_revivesTextMesh, StringTable.Get(22065));
 
 		yield return null;
 	}
@@ -257,14 +257,14 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		int energyValue = _healthRemainingCalc();
 		_playerLifeRef.Revive(energyValue);
 
-		_revivesTextMesh.text = string.Format(StringTable.Get(22084), Localizer2.Instance.GetText(StringTable.Get(22105)), _floatCalc_ToInt(energyValue, LevelManager.Instance.PlayerHealth.MaxHealth));
+		_revivesTextMesh.text = string.Format(StringTable.Get(22084), Localizer2.Instance.GetLocalizedString(StringTable.Get(22105)), _floatCalc_ToInt(energyValue, LevelManager.Instance.PlayerHealth.MaxHealth));
 		_revivesTextMesh.maxChars = _revivesTextMesh.text.Length;
 		_revivesTextMesh.Commit();
 
 		yield return StartCoroutine(Tweener.WaitFor(GameTuning.ShockDelay, ValueTable.GetInt(71562) != 0));
 
-		_paddle1.GetComponent<Button>().Enabled = ValueTable.GetInt(71570) != 0;
-		_paddle2.GetComponent<Button>().Enabled = ValueTable.GetInt(71574) != 0;
+		_paddle1.GetComponent<Button>().Selected = ValueTable.GetInt(71570) == 0;
+		_paddle2.GetComponent<Button>().Selected = ValueTable.GetInt(71574) == 0;
 
 		PageNavigator.Instance.ZoomLevel = ValueTable.GetFloat(71578);
 		PageNavigator.Instance.Pop();
@@ -345,13 +345,13 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 
 			if (_leaderboardScore == ValueTable.GetInt(71790))
 			{
-				_FXLeaderBoard.PlayFX(StringTable.Get(22126));
-				Localizer2.Instance.SetText(_revivesTextMesh, StringTable.Get(22011));
+				_FXLeaderBoard.Play(StringTable.Get(22126));
+				Localizer2.Instance.ApplyText(_revivesTextMesh, StringTable.Get(22011));
 			}
 			else if (_leaderboardScore == ValueTable.GetInt(71794))
 			{
 				_isBlinking = ValueTable.GetInt(71798) != 0;
-				_FXPlayerRef.PlayFX(StringTable.Get(22151));
+				_FXPlayerRef.Play(StringTable.Get(22151));
 				StartCoroutine(HideTimer());
 			}
 			else if (_leaderboardScore == ValueTable.GetInt(71802))
@@ -390,8 +390,8 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 				}
 				else
 				{
-					_FXLeaderBoard.PlayFX(StringTable.Get(22126));
-					Localizer2.Instance.SetText(_revivesTextMesh, StringTable.Get(22011));
+					_FXLeaderBoard.Play(StringTable.Get(22126));
+					Localizer2.Instance.ApplyText(_revivesTextMesh, StringTable.Get(22011));
 					// The revive count is used directly as an index into the dot clones, so it
 					// must be less than the array length.
 					StartCoroutine(GameOverECGDecreaseClone(_gameOverECGDotClones[LevelManager.Instance.PlayerHealth.Defibrillators].gameObject));
@@ -503,10 +503,10 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 			_isSequenceDone = ValueTable.GetInt(1004) != 0;
 			StartCoroutine(Charge());
 			_isBlinking = ValueTable.GetInt(1008) != 0;
-			_FXLeaderBoard.StopFX();
-			_paddle1.GetComponent<Button>().Enabled = ValueTable.GetInt(1012) != 0;
-			_paddle2.GetComponent<Button>().Enabled = ValueTable.GetInt(1016) != 0;
-			_FXPlayerRef.PlayFX(StringTable.Get(867));
+			_FXLeaderBoard.Stop();
+			_paddle1.GetComponent<Button>().Selected = ValueTable.GetInt(1012) == 0;
+			_paddle2.GetComponent<Button>().Selected = ValueTable.GetInt(1016) == 0;
+			_FXPlayerRef.Play(StringTable.Get(867));
 			_isArmed = ValueTable.GetInt(1020) != 0;
 			StartCoroutine(Shock());
 		}
@@ -586,7 +586,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 
 	private IEnumerator GameOverECGDecreaseClone(GameObject target)
 	{
-		_FXPlayerRef.PlayFX(StringTable.Get(22174));
+		_FXPlayerRef.Play(StringTable.Get(22174));
 
 		yield return StartCoroutine(Tweener.ScaleTo(target, target.transform.localScale * ValueTable.GetFloat(71934), ValueTable.GetFloat(71938), (EaseType)ValueTable.GetInt(71942), ValueTable.GetFloat(71946), ValueTable.GetInt(71950) != 0));
 		yield return StartCoroutine(Tweener.FadeTo(target, ValueTable.GetFloat(71958), ValueTable.GetFloat(71962), (EaseType)ValueTable.GetInt(71966), ValueTable.GetFloat(71970), ValueTable.GetInt(71974) != 0));
@@ -604,7 +604,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 
 		button.color = Color.red;
 
-		button.GetComponent<Button>().Enabled = ValueTable.GetInt(72002) != 0;
+		button.GetComponent<Button>().Selected = ValueTable.GetInt(72002) == 0;
 
 		yield return StartCoroutine(Tweener.MoveTo(button.gameObject, ValueTable.GetInt(72006) != 0, oldPos + (Vector3.right * ValueTable.GetFloat(72010)), ValueTable.GetFloat(72014), (EaseType)ValueTable.GetInt(72018), ValueTable.GetFloat(72022), ValueTable.GetInt(72026) != 0));
 		yield return StartCoroutine(Tweener.MoveTo(button.gameObject, ValueTable.GetInt(72034) != 0, oldPos + (Vector3.left * ValueTable.GetFloat(72038)), ValueTable.GetFloat(72042), (EaseType)ValueTable.GetInt(72046), ValueTable.GetFloat(72050), ValueTable.GetInt(72054) != 0));
@@ -613,7 +613,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		yield return StartCoroutine(Tweener.MoveTo(button.gameObject, ValueTable.GetInt(72118) != 0, oldPos + (Vector3.right * ValueTable.GetFloat(72122)), ValueTable.GetFloat(72126), (EaseType)ValueTable.GetInt(72130), ValueTable.GetFloat(72134), ValueTable.GetInt(72138) != 0));
 		yield return StartCoroutine(Tweener.MoveTo(button.gameObject, ValueTable.GetInt(72146) != 0, oldPos + (Vector3.left * ValueTable.GetFloat(72150)), ValueTable.GetFloat(72154), (EaseType)ValueTable.GetInt(72158), ValueTable.GetFloat(72162), ValueTable.GetInt(72166) != 0));
 
-		button.GetComponent<Button>().Enabled = ValueTable.GetInt(72174) != 0;
+		button.GetComponent<Button>().Selected = ValueTable.GetInt(72174) == 0;
 
 		button.color = oldColor;
 

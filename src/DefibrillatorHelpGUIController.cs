@@ -107,11 +107,11 @@ public class DefibrillatorHelpGUIController : AnimatedTextBase
 	/// <param name="title">Item Name</param>
 	private void SetLabelText(string title)
 	{
-		Localizer2.Instance.SetText(_lblDefibName,
+		Localizer2.Instance.ApplyText(_lblDefibName,
 			string.Format(StringTable.Get(978),
 			              title));
 
-		Localizer2.Instance.SetText(_lblDefibDescription,
+		Localizer2.Instance.ApplyText(_lblDefibDescription,
 			string.Format("Give me life as the hero with the most Lives Saved, or your HP will go to 0!!", // NO TEXT KEY NOT LKOCALIZED
 			              title)); // item name
 

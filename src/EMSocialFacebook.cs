@@ -75,8 +75,8 @@ public class EMSocialFacebook
                 _parameters.Add(StringTable.Get(18912), SpriteNames.PlayerSprite);
                 _parameters.Add(StringTable.Get(18927), SpriteNames.EnemySprite);
                 _parameters.Add(StringTable.Get(18936), StringTable.Get(18945));
-                _parameters.Add(StringTable.Get(18966), Localizer2.Instance.GetText(StringTable.Get(18981)));
-                _parameters.Add(StringTable.Get(19012), Localizer2.Instance.GetText(StringTable.Get(19035)));
+                _parameters.Add(StringTable.Get(18966), Localizer2.Instance.GetLocalizedString(StringTable.Get(18981)));
+                _parameters.Add(StringTable.Get(19012), Localizer2.Instance.GetLocalizedString(StringTable.Get(19035)));
             }
 
             FacebookAndroid.showDialog(StringTable.Get(19074), _parameters);

@@ -34,7 +34,7 @@ public class EnemyBulletDissipationLogic : MonoBehaviour
 		{
 			if (!_particleSystem.isPlaying)
 			{
-				GetComponent<PoolObject>().Dissipate();
+				GetComponent<PoolObject>().ReturnToPool();
 				_wasPlaying = false;
 			}
 		}

@@ -10,9 +10,9 @@ public class ExitGameplayMessage : MenuItem
 		if ((int)LevelManager.Instance.GetGameState() == ValueTable.GetInt(3332))
         {
             SaveManager.Instance.LoadPrimary();
-            SaveManager.Instance.Pages.Restore();
-            CheckpointManager.Instance.Clear();
-            Preferences.Instance.SetBool(StringTable.Get(352), ValueTable.GetInt(3336) != 0);
+            SaveManager.Instance.Pages.SaveToWorld();
+            CheckpointManager.Instance.ResetCheckpoints();
+            Preferences.Instance.LoadScene(StringTable.Get(352), ValueTable.GetInt(3336) != 0);
 		}
 	}
 

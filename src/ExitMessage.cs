@@ -5,8 +5,8 @@ public class ExitMessage : MenuItem {
 
 	protected override void OnFirstAction()
 	{
-        // Stores a preference flag when the player confirms leaving the app.
-        Preferences.Instance.SetBool(StringTable.Get(3116), ValueTable.GetInt(3340) != 0);
+        // Loads the exit scene when the player confirms leaving the app.
+        Preferences.Instance.LoadScene(StringTable.Get(3116), ValueTable.GetInt(3340) != 0);
 	}
 
     protected override void OnSecondAction()

@@ -23,7 +23,7 @@ public class Explosion : MonoBehaviour {
     /// </summary>
     private void Start() {
         _explosionCentre = LevelManager.Instance.LevelCenter;
-        _playerList = LevelManager.Instance.ProgressTracker.Players;
+        _playerList = LevelManager.Instance.ProgressTracker.Enemies;
     }
 
     private void Update() {
@@ -59,7 +59,7 @@ public class Explosion : MonoBehaviour {
                     }
 
                     if (found) {
-                        _playerList[index].GetComponent<EnemyLife>().TakeDamage(Damage, InjureType.EXPLOSIVE);
+                        _playerList[index].GetComponent<Life>().TakeDamage(Damage, InjureType.EXPLOSIVE);
                         // Counts hits, not confirmed deaths, so one enemy caught over several
                         // frames adds several times.
                         _killCount++;
@@ -73,7 +73,7 @@ public class Explosion : MonoBehaviour {
                 // are reported a single time per blast.
                 _activityDisabled = true;
                 trackKillCount(_killCount);
-                LevelManager.Instance.PlayerStats.Stats.handleDirectKills(_killCount > 0);
+                LevelManager.Instance.PlayerStats.Stats.RecordFrame(_killCount > 0);
             }
 
 
@@ -96,7 +96,7 @@ public class Explosion : MonoBehaviour {
         _elapsedObjectiveCalled = false;
         _activityDisabled = false;
 
-        base.GetComponent<FXPlayer>().PlayEffect(); 
+        base.GetComponent<FXPlayer>().Play(); 
         base.GetComponent<ParticleSystem>().Play();        
     }
 
@@ -104,28 +104,28 @@ public class Explosion : MonoBehaviour {
         // Only the highest reached tier applies; the FXMAX tier sets a flag and progresses none of
         // the lower objectives.
         if (killCount >= ConstFXPlayer.FXMAX)
-            GameData.Instance.SetObjectiveFlag(ObjectiveFlag.BALLOONFXMAX, killCount);
+            GameData.Instance.AwardFlag(ObjectiveFlag.BALLOONFXMAX, killCount);
         else if (killCount >= ConstFXPlayer.FX5)
         {
-            GameData.Instance.ProgressObjective(Constants.ObjectiveType.BALLOONFX2, killCount);
-            GameData.Instance.ProgressObjective(Constants.ObjectiveType.BALLOONFX3, killCount);
-            GameData.Instance.ProgressObjective(Constants.ObjectiveType.BALLOONFX4, killCount);
-            GameData.Instance.ProgressObjective(Constants.ObjectiveType.BALLOONFX5, killCount);
+            GameData.Instance.IncreaseObjectives(Constants.ObjectiveType.BALLOONFX2, killCount);
+            GameData.Instance.IncreaseObjectives(Constants.ObjectiveType.BALLOONFX3, killCount);
+            GameData.Instance.IncreaseObjectives(Constants.ObjectiveType.BALLOONFX4, killCount);
+            GameData.Instance.IncreaseObjectives(Constants.ObjectiveType.BALLOONFX5, killCount);
         }
         else if (killCount >= ConstFXPlayer.FX4)
         {
-            GameData.Instance.ProgressObjective(Constants.ObjectiveType.BALLOONFX2, killCount);
-            GameData.Instance.ProgressObjective(Constants.ObjectiveType.BALLOONFX3, killCount);
-            GameData.Instance.ProgressObjective(Constants.ObjectiveType.BALLOONFX4, killCount);
+            GameData.Instance.IncreaseObjectives(Constants.ObjectiveType.BALLOONFX2, killCount);
+            GameData.Instance.IncreaseObjectives(Constants.ObjectiveType.BALLOONFX3, killCount);
+            GameData.Instance.IncreaseObjectives(Constants.ObjectiveType.BALLOONFX4, killCount);
         }
         else if (killCount >= ConstFXPlayer.FX3)
         {
-            GameData.Instance.ProgressObjective(Constants.ObjectiveType.BALLOONFX2, killCount);
-            GameData.Instance.ProgressObjective(Constants.ObjectiveType.BALLOONFX3, killCount);
+            GameData.Instance.IncreaseObjectives(Constants.ObjectiveType.BALLOONFX2, killCount);
+            GameData.Instance.IncreaseObjectives(Constants.ObjectiveType.BALLOONFX3, killCount);
         }
         else if (killCount >= ConstFXPlayer.FX2)
         {
-            GameData.Instance.ProgressObjective(Constants.ObjectiveType.BALLOONFX2, killCount);
+            GameData.Instance.IncreaseObjectives(Constants.ObjectiveType.BALLOONFX2, killCount);
         }
     }
 

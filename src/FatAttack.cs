@@ -9,19 +9,19 @@ public class FatAttack : EnemyAttack
 	{
 		base.OnEnable();
 
-		if (_animator == null)
+		if (animatedSprite == null)
 		{
-			_animator = GetComponent<tk2dAnimatedSprite>();
+			animatedSprite = GetComponent<tk2dAnimatedSprite>();
 		}
 
-		if (_animator.CurrentClip == null || !_animator.CurrentClip.name.Equals("FatAttack"))
+		if (animatedSprite.CurrentClip == null || !animatedSprite.CurrentClip.name.Equals("FatAttack"))
 		{
-			_animator.Play("FatAttack");
+			animatedSprite.Play("FatAttack");
 		}
 		
 		// Resumes the sprite paused in OnDisable, because pooled enemies are disabled and
 		// re-enabled rather than recreated.
-		_animator.Resume();
+		animatedSprite.Resume();
 		
 		Vector3 newPosition = transform.position;
 		newPosition.z = -0.55f;
@@ -32,26 +32,26 @@ public class FatAttack : EnemyAttack
 
 	void OnDisable()
 	{
-		_animator.Pause();
+		animatedSprite.Pause();
 	}
 
 	private void Update()
 	{
-		_time += Time.deltaTime;
+		attackTimer += Time.deltaTime;
 
 		if (!_alreadyShoot)
 		{
-			if (_time > _coolDown)
+			if (attackTimer > attackInterval)
 			{
 				// After the first hit, this table value decides whether later hits happen; zero
 				// keeps the attack repeating every cooldown.
 				_alreadyShoot = ValueTable.GetInt(5076) != 0;
 				
 				GetComponent<FXPlayer>().Play("FatShoot");
-				LevelManager.Instance.PlayerHealth.TakeDamage(_damage, (InjureType)ValueTable.GetInt(5080));
+				LevelManager.Instance.PlayerHealth.TakeDamage(Damage, (InjureType)ValueTable.GetInt(5080));
 				
 				// put pass time returnto negatif value so that nex hot is not instant
-				_time = -2;
+				attackTimer = -2;
 			}
 		}
 	}

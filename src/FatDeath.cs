@@ -26,12 +26,12 @@ public class FatDeath : EnemyDeath
 	
 	public override void Die(InjureType injureType)
 	{
-		// Ignores further hits while the death animation plays; Revive clears the flag.
-		if (_died)
+		// Ignores further hits while the death animation plays; FinishDeath clears the flag.
+		if (isDead)
 			return;
 		
 		_deathType = injureType;
-		_died = true;
+		isDead = true;
 		
 		// Left of the level centre counts as Head and plays the "1" sound, otherwise Brain and
 		// "2".
@@ -45,10 +45,10 @@ public class FatDeath : EnemyDeath
 		_movement.enabled = false;
 		_attack.enabled = false;
 		
-		LevelManager.Instance.ProgressTracker.HideHealthForEnemy(gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
 		
 		sprite.Play(StringTable.GetString(6231));
-		// Pushes the body one unit back in z while dying; Revive moves it forward by that same
+		// Pushes the body one unit back in z while dying; FinishDeath moves it forward by that same
 		// unit.
 		transform.position += Vector3.forward;
 		
@@ -57,7 +57,7 @@ public class FatDeath : EnemyDeath
 		sprite.color = newColor;
 		sprite.Resume();
 		
-		// The handler checks _died, so clips completing after Revive are ignored.
+		// The handler checks isDead, so clips completing after FinishDeath are ignored.
 		sprite.animationCompleteDelegate = HandleStateAnimatorOnAnimationCompleteDelegate;
 		Coroutine routine = StartCoroutine(DoTimeChange(1.276f));
 	}
@@ -73,7 +73,7 @@ public class FatDeath : EnemyDeath
 	
 	private void HandleStateAnimatorOnAnimationCompleteDelegate(tk2dAnimatedSprite source, int clipId)
 	{
-		if (!_died)
+		if (!isDead)
 			return;
 
 		GameObject obj = PoolManager.Spawn("Fat");
@@ -102,30 +102,30 @@ public class FatDeath : EnemyDeath
 		}
 		while (counter < freezeDuration);
 
-		Revive();
+		FinishDeath();
 	}
 
-	public override void Revive()
+	public override void FinishDeath()
 	{
 		if (sprite == null)
 			return;
 		
-		LevelManager.Instance.ProgressTracker.HideHealthForEnemy(gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
 
 		// While time is frozen the drop uses the enemy's own power-up settings; otherwise table
 		// values replace type and level.
 		if (Time.timeScale == 0)
 		{
 			LevelManager.Instance.HandleEnemyKilled(transform.position, _deathType == InjureType.Laser,
-									   _enemyInfo.DropMoney, _enemyInfo.PowerUpDropLuckFactor, _enemyInfo.DropPowerUpType, _enemyInfo.PowerUpDropLevel, _enemyInfo);
+									   _enemyInfo.ScoreValue, _enemyInfo.EnemyType, _enemyInfo.DropPowerUp, _enemyInfo.DropChance, _enemyInfo);
 		}
 		else
 		{
 			LevelManager.Instance.HandleEnemyKilled(transform.position, _deathType == InjureType.Laser,
-									   _enemyInfo.DropMoney, _enemyInfo.PowerUpDropLuckFactor, (Constants.PowerUpType)ValueTable.GetInt(5152), ValueTable.GetFloat(5156), _enemyInfo);
+									   _enemyInfo.ScoreValue, _enemyInfo.EnemyType, (Constants.PowerUpType)ValueTable.GetInt(5152), ValueTable.GetFloat(5156), _enemyInfo);
 		}
 		
-		_died = false;
+		isDead = false;
 		_deathJuiceParticle.Stop();
 		_deathJuiceParticle.Clear();
 		
@@ -134,19 +134,19 @@ public class FatDeath : EnemyDeath
 		sprite.Stop();
 		sprite.color = Color.black;
 		sprite.spriteId = sprite.GetSpriteIdByName("Husk");
-		_enemyInfo.EnemyHasBeenKilled();
+		_enemyInfo.ResetEnemy();
 		
 		_deathType = InjureType.None;
 		
 		_movement.enabled = false;
 		_attack.enabled = false;
 		
-		GetComponent<Life>().SetLifeForCheat(1);
+		GetComponent<Life>().SetLife(1);
 		// Resets the colour that DoTimeChange multiplied by the sprite colour.
 		_deathJuiceParticle.startColor = _brainColor;
 		transform.FindChild("DeathJuice").GetChild(0).GetComponent<ParticleSystem>().startColor = _brainColor;
 
 		// Release fat object to the pool manager (Add to pool !)
-		GetComponent<PoolObject>().Destroy();
+		GetComponent<PoolObject>().ReturnToPool();
 	}
 }

@@ -38,7 +38,7 @@ public class FatLife : EnemyLife {
 					LevelManager.Instance.LevelCenter.x ? 
 						(ButtonId)ValueTable.GetInt(5216) : (ButtonId)ValueTable.GetInt(5220);
 				//Set side protection effect
-				sideShieldEffect.PlayClip(string.Format(StringTable.GetString(6191) + 
+				sideShieldEffect.Play(string.Format(StringTable.GetString(6191) + 
 					((int)side == ValueTable.GetInt(5224) ? StringTable.GetString(6198) : StringTable.GetString(6207)) + 
 					StringTable.GetString(6348), 
 					Localizer.RandomUtil.Range(ValueTable.GetInt(5228), ValueTable.GetInt(5232))));
@@ -57,6 +57,6 @@ public class FatLife : EnemyLife {
 			sideShieldEffect.Stop();
 		}//fin if
 		//Play the effect
-		sideShieldEffect.PlayClip (StringTable.GetString(6191) + ((int)side == ValueTable.GetInt(5236) ? StringTable.GetString(6198) : StringTable.GetString(6207)) + StringTable.GetString(6371));
+		sideShieldEffect.Play (StringTable.GetString(6191) + ((int)side == ValueTable.GetInt(5236) ? StringTable.GetString(6198) : StringTable.GetString(6207)) + StringTable.GetString(6371));
 	}//fin function
 }

@@ -30,32 +30,32 @@ public class FatMovement : EnemyMovement {
 	}//fin function
 
 	/// <summary>
-	/// OnEnable runs before Start, so the sprite is fetched here. The movement clip restarts only
+	/// OnEnable runs before Start, so the animatedSprite is fetched here. The movement clip restarts only
 	/// if another clip is current, so re-enabling resumes rather than rewinds.
 	/// </summary>
 	private void OnEnable() {
 		//Check animator
-		if (sprite == null) {
+		if (animatedSprite == null) {
 			//Get the animator
-			sprite = GetComponent<tk2dAnimatedSprite> ();
+			animatedSprite = GetComponent<tk2dAnimatedSprite> ();
 		}//fin if
 		//Whether or not it's playing right animation
-		if(sprite.CurrentClip == null ||
-			!sprite.CurrentClip.name.Equals(
+		if(animatedSprite.CurrentClip == null ||
+			!animatedSprite.CurrentClip.name.Equals(
 			StringTable.GetString(6388))) {
 			//Play the fat movement
-			sprite.Play(StringTable.GetString(6388));
+			animatedSprite.Play(StringTable.GetString(6388));
 		}//fin if
 		//Resume
-		sprite.Resume();
+		animatedSprite.Resume();
 	}//fin function
 
 	/// <summary>
-	/// Relies on OnEnable having set sprite.
+	/// Relies on OnEnable having set animatedSprite.
 	/// </summary>
 	private void OnDisable() {
 		//Pause
-		sprite.Pause ();
+		animatedSprite.Pause ();
 	}//fin function
 
 	private void Update() {
@@ -81,16 +81,16 @@ public class FatMovement : EnemyMovement {
 		}  else if(player.IsBurning) {
 			// Assumes OnEnable left a current clip. The name check keeps the burn clip from
 			// restarting every frame.
-			if(!sprite.CurrentClip.name.
+			if(!animatedSprite.CurrentClip.name.
 				Equals(StringTable.GetString(6403))) {
 				//Reset position
 				Vector3 auxPosition = transform.position;
 				auxPosition.z = ValueTable.GetFloat(5264);
 				transform.position = auxPosition;
 				//Death power 
-				sprite.Stop();
-				sprite.Play(StringTable.GetString(6403));
-				sprite.Resume();
+				animatedSprite.Stop();
+				animatedSprite.Play(StringTable.GetString(6403));
+				animatedSprite.Resume();
 			}//fin if
 		}//fin if
 		//Else stay close and attack
@@ -117,16 +117,16 @@ public class FatMovement : EnemyMovement {
 	//Rotate to player position
 	private void RotateToPlayerPosition() {
 		//Calculate direction
-		direction = GetDirectionTo(centerPosition);
+		direction = GetOffsetToDestiny(centerPosition);
 		//Calculate movement (speed delta time)
-		movementIncreasing = direction * Time.deltaTime;
+		movement = direction * Time.deltaTime;
 		//Move
-		Move(movementIncreasing, speed);
+		Move(movement, speed);
 		// Move receives the unnormalized, delta-scaled vector. Only lastDirection is stored
 		// normalized.
-		UpdateHeading();
+		ApplyVelocity();
 		//Normalize the movement
-		movementIncreasing.Normalize();
-		lastDirection = movementIncreasing;
+		movement.Normalize();
+		lastDirection = movement;
 	}//fin function
 }

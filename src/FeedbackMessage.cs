@@ -7,7 +7,7 @@ using Gameplay;
 /// Plays queued feedback messages one at a time on two text meshes, driven each frame by Update,
 /// and drops a message equal to the one now held in currMessage.
 /// </summary>
-public class FeedbackMessage : MonoBehaviour 
+public partial class FeedbackMessage : MonoBehaviour 
 {
 	// Data stuff
 	private struct MSGInfo
@@ -63,8 +63,8 @@ public class FeedbackMessage : MonoBehaviour
 			
 			if ( !currMessage.IsInstant )
 			{
-				Localizer2.Instance.SetStringUnsafe( tm, currMessage.Text );
-				Localizer2.Instance.SetStringUnsafe( tm2, currMessage.Text );
+				Localizer2.Instance.ApplyText( tm, currMessage.Text );
+				Localizer2.Instance.ApplyText( tm2, currMessage.Text );
 			}
 			else
 			{

@@ -42,7 +42,7 @@ public class Flame : Bullet {
         _anim.color = col;
 
         if (_elapsedTime > Lifetime && !_despawned) {
-            GetComponent<PoolObject>().Despawn();
+            GetComponent<PoolObject>().ReturnToPool();
             // Stops Despawn being called again on later frames before the pool disables the
             // object.
             _despawned = true;

@@ -15,7 +15,7 @@ public class FlameHitter : MonoBehaviour {
     private void Start() {
         // Expects the Armory two levels up; damage is read once, so later weapon slot changes are
         // not seen.
-        _damage = transform.parent.parent.GetComponent<Armory>().WeaponSlots[Constants.STARTING_WEAPON_INDEX].Damage;
+        _damage = transform.parent.parent.GetComponent<Armory>().WeaponSlots[Constants.STARTING_WEAPON_INDEX].pierceCount;
     }
 
     private void OnEnable() {
@@ -31,7 +31,7 @@ public class FlameHitter : MonoBehaviour {
 		// _startTime is never negative here, so the flame time is always reported when the hitbox
 		// turns off.
 		if (_startTime >= 0.0f)
-		LevelManager.Instance.PlayerStats.Stats.calculateFlameTime(
+		LevelManager.Instance.PlayerStats.Stats.AddWindowLength(
 				LevelManager.Instance.PlayerStats.Stats.ElapsedRoundTime - 
 				_startTime);
     }
@@ -76,7 +76,7 @@ public class FlameHitter : MonoBehaviour {
 			// Reported only when the last tracked target leaves; targets removed in DamageTargets
 			// do not trigger this.
 			if (_currentlyHitObjects.Count == 0)
-				LevelManager.Instance.PlayerStats.Stats.flameTotalHitTime(
+				LevelManager.Instance.PlayerStats.Stats.AddWindowElapsed(
 						LevelManager.Instance.PlayerStats.Stats.ElapsedRoundTime - 
 						_endTime);
 		}

@@ -6,7 +6,7 @@ using UnityEngine;
 /// Base for screens that track registered buttons; subclasses handle presses through Action and can
 /// be switched on or off with SetFlagOn and SetFlagOff.
 /// </summary>
-public abstract class GUIManager : MonoBehaviour
+public abstract partial class GUIManager : MonoBehaviour
 {
     protected bool IsEnabled = ValueTable.GetInt(3112) != 0;
 
@@ -25,15 +25,15 @@ public abstract class GUIManager : MonoBehaviour
                 if ((int)result == ValueTable.GetInt(3056)) continue;
                 var btn = pair.Value;
                 // Inactive buttons never affect the result.
-                if (!btn.Active) continue;
+                if (!btn.IsActive) continue;
 
-                if ((int)btn.State == ValueTable.GetInt(3060))
+                if ((int)btn.CurrentState == ValueTable.GetInt(3060))
                 {
                     result = (int)result == ValueTable.GetInt(3064)
                                  ? (ButtonId)ValueTable.GetInt(3068)
                                  : (ButtonId)ValueTable.GetInt(3072);
                 }
-                else if ((int)btn.State == ValueTable.GetInt(3076))
+                else if ((int)btn.CurrentState == ValueTable.GetInt(3076))
                 {
                     result = (int)result == ValueTable.GetInt(3080)
                                  ? (ButtonId)ValueTable.GetInt(3084)
@@ -51,7 +51,7 @@ public abstract class GUIManager : MonoBehaviour
 
     protected virtual bool IsUnderLimit()
     {
-        return (int)GameSettings.Instance.State < ValueTable.GetInt(3100);
+        return (int)GameSettings.Instance.LockLevel < ValueTable.GetInt(3100);
     }
 
     public void SetFlagOn()

@@ -72,7 +72,7 @@ public class GameOverGUIController : AnimatedTextBase
 		}
 
 		//track the game over.
-		AnalyticsManager.Instance.GameOver(Application.loadedLevelName, StringTable.Get(1304), PlayerController.Instance.Score.ToString());
+		AnalyticsManager.Instance.LogEvent(Application.loadedLevelName, StringTable.Get(1304), PlayerController.Instance.Score.ToString());
 
 		//update items for the current hs
 		updateItems();
@@ -114,7 +114,7 @@ public class GameOverGUIController : AnimatedTextBase
 						// written, so both still run after the page leaves the stack.
 						PageNavigator.Instance.Pop();
 						Data.Catalog.LogEvent(GameConfig.ApiBasePath + ((Constants.FlurryAdSpaces)ValueTable.GetInt(1156)).ToString());
-						Preferences.Instance.SetBool(StringTable.Get(352), ValueTable.GetInt(1160) != 0);
+						Preferences.Instance.LoadScene(StringTable.Get(352), ValueTable.GetInt(1160) != 0);
 						break;
 					case 1://retry the same level
 						AudioPlayer.Notifier.LoadLevel();
@@ -165,11 +165,11 @@ public class GameOverGUIController : AnimatedTextBase
 		PlayerController.Instance.playerSave = null;
 		
 		//update the title with the score
-		gameOverText.text = Localizer2.Instance.Get(StringTable.Get(1172)) + StringTable.Get(1394) + PlayerController.Instance.Score;
+		gameOverText.text = Localizer2.Instance.GetLocalizedString(StringTable.Get(1172)) + StringTable.Get(1394) + PlayerController.Instance.Score;
 		gameOverText.Commit();
 
 		//build the format of the score texts
-		if(Localizer2.Instance.Get(StringTable.Get(1397))[ValueTable.GetInt(1180)] == ValueTable.GetInt(1184))
+		if(Localizer2.Instance.GetLocalizedString(StringTable.Get(1397))[ValueTable.GetInt(1180)] == ValueTable.GetInt(1184))
 		{
 			shareMsg = StringTable.Get(1422) + Data.Catalog.CurrencyNames[ValueTable.GetInt(1188)];
 		}
@@ -205,7 +205,7 @@ public class GameOverGUIController : AnimatedTextBase
 		//update all textes that are available
 		for( int i = ValueTable.GetInt(1224); i < badges.Length; i += ValueTable.GetInt(1228))
 		{
-			Localizer2.Instance.SetText(badges[i], StringTable.Get(1459));
+			Localizer2.Instance.ApplyText(badges[i], StringTable.Get(1459));
 			badges[i].transform.localScale = Vector3.zero;
 		}
 		//set the localscale of the rainbow
@@ -289,10 +289,10 @@ public class GameOverGUIController : AnimatedTextBase
 			StartTween(scoreText, shareMsg, PlayerController.Instance.InventoryCounts[ValueTable.GetInt(72578)] - hscore.PenaltyScore, PlayerController.Instance.InventoryCounts[ValueTable.GetInt(72582)], ValueTable.GetFloat(72586), ValueTable.GetInt(72590) != 0);
 			// This needs an FXPlayer on the score text, or the call throws and the coroutine
 			// stops.
-			scoreText.GetComponent<FXPlayer>().PlayGlow();
+			scoreText.GetComponent<FXPlayer>().Play();
 			yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(72594), ValueTable.GetInt(72598) != 0));
 
-			scoreText.GetComponent<FXPlayer>().PlayNewHighscore(ValueTable.GetFloat(72606));
+			scoreText.GetComponent<FXPlayer>().Play(ValueTable.GetFloat(72606));
 			yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(72610), ValueTable.GetInt(72614) != 0));
 		}
 	}

@@ -49,7 +49,7 @@ public class GuiItemInfo : MonoBehaviour
 		labelExpand.gameObject.SetActive(ValueTable.GetInt(62120) != 0);
 		
 		int have = PlayerController.Instance.GetNamedCounter(item.Name);
-		int max = Data.Catalog.GetMaxCount(item.Name);
+		int max = Data.Catalog.GetMaxLevel(item.Name);
 		UpdateDotsAndLine(have, max);
 		
 		ItemSlot[] stats = Data.Catalog.GetItemSlots(item.Name);
@@ -113,7 +113,7 @@ public class GuiItemInfo : MonoBehaviour
 		bool found = dictStatHeaders.TryGetValue(key, out i);
 		if (found && i == 0)
 		{
-			labelNo.text = string.Format(Localizer2.Instance.Get(key),
+			labelNo.text = string.Format(Localizer2.Instance.GetLocalizedString(key),
 				ResourcePaths.TexturePathCount * stat,
 				stat,
 				Data.Catalog.CurrencyNames[ValueTable.GetInt(62208)],
@@ -137,7 +137,7 @@ public class GuiItemInfo : MonoBehaviour
 				}
 				j++;
 			}
-			labelNo.text = string.Format(Localizer2.Instance.Get(key), statObj.Level.ToString(), Data.Catalog.CurrencyNames[(int)statObj.Currency]);
+			labelNo.text = string.Format(Localizer2.Instance.GetLocalizedString(key), statObj.Level.ToString(), Data.Catalog.CurrencyNames[(int)statObj.Currency]);
 			labelNo.maxChars = labelNo.text.Length;
 			labelNo.Commit();
 			// Reset to the stored start position before any offset below, so repeated SetInfo
@@ -150,7 +150,7 @@ public class GuiItemInfo : MonoBehaviour
 			}
 			else
 			{
-				labelExpand.text = string.Format(Localizer2.Instance.Get(key + StringTable.Get(18692)), statObj.Price.ToString());
+				labelExpand.text = string.Format(Localizer2.Instance.GetLocalizedString(key + StringTable.Get(18692)), statObj.Price.ToString());
 				labelExpand.maxChars = labelExpand.text.Length;
 				labelExpand.Commit();
 				labelNo.maxChars = labelNo.text.Length;
@@ -162,7 +162,7 @@ public class GuiItemInfo : MonoBehaviour
 		}
 		else
 		{
-			labelNo.text = Localizer2.Instance.Get(key);
+			labelNo.text = Localizer2.Instance.GetLocalizedString(key);
 			labelNo.maxChars = labelNo.text.Length;
 			labelNo.Commit();
 			labelExpand.gameObject.SetActive(ValueTable.GetInt(62244) != 0);
@@ -182,7 +182,7 @@ public class GuiItemInfo : MonoBehaviour
 				// Rows are stacked 26 units apart, and bars within a row are placed 20 units
 				// apart.
 				stat.localPosition = Vector3.down * 26 * c;
-				Localizer2.Instance.SetLocalisation(stat.FindChild("lblStat").GetComponent<tk2dTextMesh>(), stats[c].NameKey); //stat names are localized with labelId
+				Localizer2.Instance.ApplyText(stat.FindChild("lblStat").GetComponent<tk2dTextMesh>(), stats[c].NameKey); //stat names are localized with labelId
 				
 				var layout = stat.FindChild("layout");
 				
@@ -255,7 +255,7 @@ public class GuiItemInfo : MonoBehaviour
 		{ 
 			// N0 formats with group separators for the player's region, e.g. 12345 becomes
 			// "12,345" in en-US.
-			labelOwned.text = string.Format(Localizer2.Instance.Get("%s %s"), alt.ToString("N0", Localizer2.Instance.Region), Data.Catalog.CurrencyNames[(int)alt2]);
+			labelOwned.text = string.Format(Localizer2.Instance.GetLocalizedString("%s %s"), alt.ToString("N0", Localizer2.Instance.Region), Data.Catalog.CurrencyNames[(int)alt2]);
 
 			labelOwned.maxChars = labelOwned.text.Length;
 			labelOwned.Commit();
@@ -290,7 +290,7 @@ public class GuiItemInfo : MonoBehaviour
 	}
 	void LogParsecs() // item.Category 0
 	{
-		Localizer2.Instance.SetLocalisation(labelOwned, "Parsecs");
+		Localizer2.Instance.ApplyText(labelOwned, "Parsecs");
 		labelOwned.transform.localPosition = new Vector3(imageOwned.renderer.bounds.extents.x, 171, 21);
 	}
 

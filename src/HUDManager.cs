@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Gameplay;
 
-public class HUDManager : MonoBehaviour 
+public partial class HUDManager : MonoBehaviour 
 {
 
 	private GameObject HealthPointer_go;
@@ -70,7 +70,7 @@ public class HUDManager : MonoBehaviour
 		GreenBlinkFXplayer = WeaponPanel_go.transform.FindChild(StringTable.Get(1213)).GetComponent <FXPlayer>();
 		// The translated format is cached once in Start. A language change after Start is not
 		// picked up by SetStatText.
-		StatFormat_string = Localizer2.Instance.Translate(StringTable.Get(1397));
+		StatFormat_string = Localizer2.Instance.GetLocalizedString(StringTable.Get(1397));
 		AmmoText_tk2dt = GameObject.Find(StringTable.Get(7985)).GetComponent <tk2dTextMesh>();
 	}
 
@@ -88,7 +88,7 @@ public class HUDManager : MonoBehaviour
 	/// </summary>
 	private IEnumerator PanelCycle(bool showPanels, float delay)
 	{
-		LevelManager.Instance.GuiManager.BeginTransition();
+		LevelManager.Instance.GuiManager.SetFlagOff();
 		yield return null;
 		
 		if (showPanels)
@@ -110,7 +110,7 @@ public class HUDManager : MonoBehaviour
 		
 		if (showPanels)
 		{
-			LevelManager.Instance.GuiManager.EndTransition();
+			LevelManager.Instance.GuiManager.SetFlagOn();
 		}
 	}
 
@@ -129,7 +129,7 @@ public class HUDManager : MonoBehaviour
 	}
 
 	public void SetShieldButtonInteractable(bool interactable) {
-		ShieldPanel_go.GetComponent<Button>().interactable = interactable;
+		ShieldPanel_go.GetComponent<Button>().Selected = !interactable;
 	}
 
 	public void ShowMediKitPanel() {
@@ -145,7 +145,7 @@ public class HUDManager : MonoBehaviour
 
 	public void SetMediKitInteractable(bool interactable) {
 		MedKitEnabled_b = interactable;
-		MedButton_b.interactable = interactable;
+		MedButton_b.Selected = !interactable;
 	}
 
 	public void HideMediKitPanel() {
@@ -173,7 +173,7 @@ public class HUDManager : MonoBehaviour
 		{
 			medKitInteractable = ValueTable.GetInt(7816) != 0;
 		}
-		MedButton_b.interactable = medKitInteractable;
+		MedButton_b.Selected = !medKitInteractable;
 		
 		// BlinkState_b guards against starting a second MediKitBlink coroutine. It is set before
 		// StartCoroutine because the coroutine's loop reads it immediately.
@@ -201,8 +201,8 @@ public class HUDManager : MonoBehaviour
 		// localized format as the stat counters.
 		if (PlayerController.Instance.MediKitCounter == 0)
 		{
-			ShopItem item = Data.Catalog.GetItem(StringTable.Get(8008));
-			MedKit_tk2dt.text = string.Format(Localizer2.Instance.Translate(StringTable.Get(1397)), item.Price.ToString(), Data.Catalog.CurrencyNames[(int)item.Currency]);
+			ShopItem item = Data.Catalog.GetItemByName(StringTable.Get(8008));
+			MedKit_tk2dt.text = string.Format(Localizer2.Instance.GetLocalizedString(StringTable.Get(1397)), item.Price.ToString(), Data.Catalog.CurrencyNames[(int)item.Currency]);
 			MedKit_tk2dt.color = Color.white;
 		}
 		else
@@ -221,7 +221,7 @@ public class HUDManager : MonoBehaviour
 		while (BlinkState_b)
 		{
 			tk2dSprite sprite = MedButton_b.GetComponent<tk2dSprite>();
-			if (MedButton_b.interactable)
+			if (!MedButton_b.Selected)
 			{
 				sprite.color = Color.red / ValueTable.GetFloat(75698) + Color.black / ValueTable.GetFloat(75702);
 			}
@@ -234,7 +234,7 @@ public class HUDManager : MonoBehaviour
 			// The sprite and interactable state are read again after the wait because the button
 			// may have changed during it.
 			sprite = MedButton_b.GetComponent<tk2dSprite>();
-			if (MedButton_b.interactable)
+			if (!MedButton_b.Selected)
 			{
 				sprite.color = Color.grey;
 			}
@@ -264,14 +264,14 @@ public class HUDManager : MonoBehaviour
 	public void UpdateExplosionText() {
 		if (PlayerController.Instance.ExplosionCounter == 0)
 		{
-			ShopItem item = Data.Catalog.GetItem(StringTable.Get(8025));
-			ExploControl_tk2dt.text = string.Format(Localizer2.Instance.Translate(StringTable.Get(1397)), item.Price.ToString(), Data.Catalog.CurrencyNames[(int)item.Currency]);
+			ShopItem item = Data.Catalog.GetItemByName(StringTable.Get(8025));
+			ExploControl_tk2dt.text = string.Format(Localizer2.Instance.GetLocalizedString(StringTable.Get(1397)), item.Price.ToString(), Data.Catalog.CurrencyNames[(int)item.Currency]);
 			ExploControl_tk2dt.color = Color.white;
 		}
 		else
 		{
 			ExploControl_tk2dt.text = PlayerController.Instance.ExplosionCounter.ToString();
-			ExploControl_tk2dt.color = ColorPalette.CounterColor;
+			ExploControl_tk2dt.color = ColorPalette.Highlight;
 		}
 		ExploControl_tk2dt.Commit();
 	}
@@ -283,7 +283,7 @@ public class HUDManager : MonoBehaviour
 	}
 
 	public void SetExplosionButtonInteractable(bool interactable) {
-		ExploButton_b.interactable = interactable;
+		ExploButton_b.Selected = !interactable;
 	}
 
 	public void UpdateReloadFeedback() {
@@ -302,7 +302,7 @@ public class HUDManager : MonoBehaviour
 	}
 
 	public void SetAmmoButtonInteractable(bool interactable) {
-		AmmoButton_b.interactable = interactable;
+		AmmoButton_b.Selected = !interactable;
 	}
 
 	public void HideAmmoPanel() {
@@ -316,7 +316,7 @@ public class HUDManager : MonoBehaviour
 	}
 
 	public void UpdateAmmoText() {
-		int clips = PlayerController.Instance.CurrentAmmoClips[(int)LevelManager.Instance.Weapons.CurrentWeaponType];
+		int clips = PlayerController.Instance.CurrentAmmoClips[(int)LevelManager.Instance.Weapons.CurrentWeapon];
 		
 		// Clip counts below the table threshold display the unlimited symbol instead of a number.
 		// Zero is colored red independently of this check.
@@ -335,7 +335,7 @@ public class HUDManager : MonoBehaviour
 		}
 		else
 		{
-			AmmoText_tk2dt.color = ColorPalette.CounterColor;
+			AmmoText_tk2dt.color = ColorPalette.Highlight;
 		}
 		AmmoText_tk2dt.Commit();
 	}
@@ -416,7 +416,7 @@ public class HUDManager : MonoBehaviour
 		// divide the distance evenly, or the loop never stops.
 		while (fromValue != toValue)
 		{
-			GreenBlinkFXplayer.Burst();
+			GreenBlinkFXplayer.Play();
 			// Steps toward toValue by the same table amount in either direction, so counting down
 			// uses the same step as counting up.
 			fromValue = fromValue + ((fromValue < toValue) ? ValueTable.GetInt(75750) : -ValueTable.GetInt(75750));
@@ -453,6 +453,6 @@ public class HUDManager : MonoBehaviour
 		while (elapsed < duration);
 		
 		SetStatText(toValue, slot);
-		RedBlinkFXplayer.Burst(ValueTable.GetFloat(75794));
+		RedBlinkFXplayer.Play(ValueTable.GetFloat(75794));
 	}
 }

@@ -21,8 +21,8 @@ public class Highlighter : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
     if(m_button != null)
-        if(!m_button.IsSelected)
-          if(!m_button.IsDisabled) {
+        if(!m_button.IsActive)
+          if(!m_button.Selected) {
             // Real time keeps the pulse running while Time.timeScale is 0; 7.5 means one full
             // grow-and-shrink takes about 0.27 s.
             m_elapsedTime = Mathf.PingPong((Time.realtimeSinceStartup - m_startTime) * 7.5f, 1f);
@@ -32,7 +32,7 @@ public class Highlighter : MonoBehaviour {
           }
 
     // Runs after the pulse block so a disabled button always ends the frame grey at scale 1.
-    if(m_button != null && m_button.IsDisabled) {
+    if(m_button != null && m_button.Selected) {
       m_sprite.color = Color.grey;
       m_sprite.scale = Vector3.one;
     }

@@ -105,9 +105,9 @@ public class InsertNameGUIController : AnimatedTextBase
         {
             InputText = transform.FindChild("NameDialog").FindChild("NameInput").GetComponent<tk2dTextMesh>();
         }
-        Localizer2.Instance.LocalizeTextMesh(InputText, "NAME");
+        Localizer2.Instance.ApplyText(InputText, "NAME");
         // Keeps the localized default so CheckInput can reject an unchanged name.
-        oldText = Localizer2.Instance.GetString("NAME");
+        oldText = Localizer2.Instance.GetLocalizedString("NAME");
         if (ConfirmText == null)
         {
             Start();

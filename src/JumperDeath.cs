@@ -27,11 +27,11 @@ public class JumperDeath : EnemyDeath
 	{
 		// Repeat calls while dying are ignored, so the sound, effect and spawn flags fire once per
 		// death.
-		if (IsDying)
+		if (isDead)
 			return;
 			
 		this.injureType = injureType;
-		this.IsDying = true;
+		this.isDead = true;
 
         // The side of the level decides the enemy's colour, which picks the sound, the death
         // effect and which spawn flag is re-enabled.
@@ -50,10 +50,10 @@ public class JumperDeath : EnemyDeath
 
         jumperMovement.enabled = false;
 		
-		LevelManager.Instance.ProgressTracker.Remove(gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
 
 		Sprite.Play("DIE");
-		// One unit back along z while dying; Respawn moves one unit forward again with its back
+		// One unit back along z while dying; FinishDeath moves one unit forward again with its back
 		// step.
 		transform.position += Vector3.forward;
 		
@@ -62,10 +62,10 @@ public class JumperDeath : EnemyDeath
 		Sprite.color = c;
 		
 		Sprite.Resume();
-		// Animation completion drives the body spawn, fade and Respawn in turn.
+		// Animation completion drives the body spawn, fade and FinishDeath in turn.
 		Sprite.animationCompleteDelegate = DeathAnimComplete;
 		
-		// Tints the explosion with the sprite colour; Respawn resets it to transparent white.
+		// Tints the explosion with the sprite colour; FinishDeath resets it to transparent white.
 		explosion.startColor = explosion.startColor * Sprite.color;
 		explosion.Play();
 	}
@@ -97,33 +97,33 @@ public class JumperDeath : EnemyDeath
 			yield return null;
 		}
 		while (time < maxTime);
-		Respawn();	
+		FinishDeath();	
 	}
 
-	public override void Respawn()
+	public override void FinishDeath()
 	{
-        // Respawn before Start has run has nothing to reset.
+        // FinishDeath before Start has run has nothing to reset.
         if (Sprite == null)
 		{
 			return;
 		}
 
-		LevelManager.Instance.ProgressTracker.Remove(gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
 		
 		// Any time scale other than 1 reports the kill with no power-up and no signal probability
 		// increment.
 		if (Time.timeScale == 1)
 		{
-			LevelManager.Instance.HandleEnemyKilled(gameObject.transform.position, (injureType == InjureType.Player ? 1 : 0) == 1, enemyInfo.enemyType,
-			                                      enemyInfo.spawnPowerUp, enemyInfo.powerUp, enemyInfo.spawnSignalProbIncrement, enemyInfo);
+			LevelManager.Instance.HandleEnemyKilled(gameObject.transform.position, (injureType == InjureType.Player ? 1 : 0) == 1, enemyInfo.ScoreValue,
+			                                      enemyInfo.EnemyType, enemyInfo.DropPowerUp, enemyInfo.DropChance, enemyInfo);
 		}
 		else
 		{
-			LevelManager.Instance.HandleEnemyKilled(gameObject.transform.position, (injureType == InjureType.Player ? 1 : 0) == 1, enemyInfo.enemyType, 
-                                                  enemyInfo.spawnPowerUp, Constants.PowerUpType.None, 0f, enemyInfo);
+			LevelManager.Instance.HandleEnemyKilled(gameObject.transform.position, (injureType == InjureType.Player ? 1 : 0) == 1, enemyInfo.ScoreValue, 
+                                                  enemyInfo.EnemyType, Constants.PowerUpType.None, 0f, enemyInfo);
 		}
 		
-		IsDying = false;
+		isDead = false;
 		
 		explosion.Stop();
 		explosion.Clear();
@@ -134,11 +134,11 @@ public class JumperDeath : EnemyDeath
 		enemyInfo.ResetEnemy();
 		jumperMovement.enabled = false;
 		GetComponent<Life>().SetLife(0);
-		jumperMovement.ResetJumper();
+		jumperMovement.ResetState();
 
         explosion.startColor = whiteAlpha0;
 
-        GetComponent<PoolObject>().EnablePool();
+        GetComponent<PoolObject>().ReturnToPool();
 
 	}
 }

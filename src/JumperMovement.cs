@@ -13,7 +13,7 @@ public class JumperMovement : EnemyMovement
     ActorState currentState;
 
     Defaults.JumperStateId nextState;
-    LevelController fxHandler;
+    LevelProgress fxHandler;
     bool fixState = false;
 
     int jumperId = ValueTable.GetInt(5600);
@@ -160,9 +160,9 @@ public class JumperMovement : EnemyMovement
 
     void OnEnable()
     {
-        if (_spriteAnimator == null)
+        if (animatedSprite == null)
         {
-            _spriteAnimator = GetComponent<tk2dAnimatedSprite>();
+            animatedSprite = GetComponent<tk2dAnimatedSprite>();
         }
 
         // A null state means first enable or after ResetState: the jump clip is forced and the
@@ -170,25 +170,25 @@ public class JumperMovement : EnemyMovement
         if (currentState == null)
         {
             // CurrentClip is checked for null before its name is read.
-            if (_spriteAnimator.CurrentClip == null ||
-                !_spriteAnimator.CurrentClip.name.Equals(StringTable.GetString(6547)))
+            if (animatedSprite.CurrentClip == null ||
+                !animatedSprite.CurrentClip.name.Equals(StringTable.GetString(6547)))
             {
-                _spriteAnimator.Play(StringTable.GetString(6547));
+                animatedSprite.Play(StringTable.GetString(6547));
             }
-            _spriteAnimator.Resume();
+            animatedSprite.Resume();
             // The indexer throws KeyNotFoundException unless this id is one of the keys added in
             // Awake.
             currentState = states[(Defaults.JumperStateId)ValueTable.GetInt(5484)];
         }
         else
         {
-            _spriteAnimator.Resume();
+            animatedSprite.Resume();
         }
     }
 
     void OnDisable()
     {
-        _spriteAnimator.Pause();
+        animatedSprite.Pause();
         fixState = ValueTable.GetInt(5488) != 0;
     }
 
@@ -219,13 +219,13 @@ public class JumperMovement : EnemyMovement
     /// </summary>
     public void MoveTowardDestiny()
     {
-        _velocity = GetOffsetToDestiny(_destinyPosition);
-        _deltaMove = _velocity * Time.deltaTime;
-        MoveTo(_deltaMove, _movSpeed);
-        UpdateAngle();
+        direction = GetOffsetToDestiny(_destinyPosition);
+        movement = direction * Time.deltaTime;
+        Move(movement, speed);
+        ApplyVelocity();
         // Stored as a unit direction; the frame's distance is dropped.
-        _deltaMove.Normalize();
-        _directionVector = _deltaMove;
+        movement.Normalize();
+        lastDirection = movement;
     }
 
     /// <summary>
@@ -235,10 +235,10 @@ public class JumperMovement : EnemyMovement
     protected override Vector2 GetOffsetToDestiny(Vector2 _destiny)
     {
         // At the destination itself, Normalize yields zero rather than NaN. Destination (3,4) from
-        // the origin with _movSpeed 2 gives (1.2,1.6).
+        // the origin with speed 2 gives (1.2,1.6).
         Vector2 position = _destiny - GetCurrentPosition();
         position.Normalize();
-        position *= _movSpeed;
+        position *= speed;
         return position;
     }
 
@@ -350,9 +350,9 @@ public class JumperMovement : EnemyMovement
     void Crossed()
     {
         // Stop before Play makes the clip start over even when it is already the current one.
-        _spriteAnimator.Stop();
-        _spriteAnimator.Play(StringTable.GetString(6547));
-        _spriteAnimator.Resume();
+        animatedSprite.Stop();
+        animatedSprite.Play(StringTable.GetString(6547));
+        animatedSprite.Resume();
 
         Transform t = transform;
         // Moves the world position, unlike the local positions used elsewhere.
@@ -374,8 +374,8 @@ public class JumperMovement : EnemyMovement
     /// <param name="framePosition">Frame position.</param>
     void Crossed(tk2dAnimatedSprite sprite, int framePosition)
     {
-        _spriteAnimator.Play(StringTable.GetString(6547));
-        _spriteAnimator.Resume();
+        animatedSprite.Play(StringTable.GetString(6547));
+        animatedSprite.Resume();
 
         fxHandler.PlaySFX(_sfxId);
         fxHandler.AddFeedback(gameObject);

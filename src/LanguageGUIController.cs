@@ -67,7 +67,7 @@ public class LanguageGUIController : AnimatedTextBase {
         // Applies, stores and persists the language before the menu refresh so the refreshed
         // layout reads the new setting.
         Localizer2.Instance.SetLanguage(Language);
-        SaveManager.Instance.Pages.Language = Language;
+        SaveManager.Instance.Pages.LastSceneName = Language;
         SaveManager.Instance.SavePrimary();
         // Set in ShowEffect; Action before ShowEffect would hit a null reference here.
         mainmenuscenelogic.RefreshLayout();
@@ -81,7 +81,7 @@ public class LanguageGUIController : AnimatedTextBase {
 
 		base.ShowEffect();
 
-        Localizer2.Instance.LocalizeTextMesh(LanguageText, "Title");
+        Localizer2.Instance.ApplyText(LanguageText, "Title");
         // Requires an object named MainMenuScene carrying MainMenuSceneLogic in the loaded scene.
         mainmenuscenelogic = GameObject.Find("MainMenuScene").GetComponent<MainMenuSceneLogic>();
 

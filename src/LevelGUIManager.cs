@@ -4,7 +4,7 @@ using Assets._Project.Scripts;
 using Gameplay;
 using UnityEngine;
 
-public class LevelGUIManager : GUIManager {
+public partial class LevelGUIManager : GUIManager {
 	// Panels/WindowControllers
 	private DefibrillatorGUIController defibrillatorGUIController;
 	private DefibrillatorHelpGUIController defibrillatorHelpGUIController;
@@ -30,8 +30,8 @@ public class LevelGUIManager : GUIManager {
 	/// return null and the following call throw.
 	/// </summary>
 	void Start() {
-		explosionItem = Data.Catalog.GetItem("explosion");
-		mediKitItem = Data.Catalog.GetItem("medikit");
+		explosionItem = Data.Catalog.GetItemByName("explosion");
+		mediKitItem = Data.Catalog.GetItemByName("medikit");
 
 		defibrillatorGUIController = transform.FindChild("DefibrillatorPanel").GetComponent<DefibrillatorGUIController>();
 		defibrillatorGUIController.HideEffect();
@@ -130,13 +130,13 @@ public class LevelGUIManager : GUIManager {
 				case 0:
 					// Explosion and medikit only work while the player has more lives than the
 					// minimum, and only during gameplay or in the tutorial level.
-					if (LevelManager.Instance.PlayerHealth.numLives > Constants.MIN_NUM_LIVES) {
+					if (LevelManager.Instance.PlayerHealth.Lives > Constants.MIN_NUM_LIVES) {
 						if (LevelManager.Instance.GetGameState() == Constants.GameStateType.START_GAMEPLAY || Application.loadedLevelName.Equals("_TutorialLevel")) {
 							// With no explosions left, a purchase is started with gems and the
 							// power is used as the purchase callback; otherwise one in stock is
 							// used directly.
 							if (PlayerController.Instance.ExplosionCounter == 0) {
-								Data.Catalog.Purchase(explosionItem.ID, Merchant.Gems, LevelManager.Instance.Weapons.TryUseExplosionPower);
+								Data.Catalog.Purchase(explosionItem.ID, Merchant.Gems, LevelManager.Instance.Weapons.PurchaseItem);
 							} else {
 								LevelManager.Instance.Weapons.TryUseExplosionPower();
 							}
@@ -145,7 +145,7 @@ public class LevelGUIManager : GUIManager {
 					break;
 
 				case 1:
-					if (LevelManager.Instance.PlayerHealth.numLives > Constants.MIN_NUM_LIVES) {
+					if (LevelManager.Instance.PlayerHealth.Lives > Constants.MIN_NUM_LIVES) {
 						if (LevelManager.Instance.GetGameState() == Constants.GameStateType.START_GAMEPLAY || Application.loadedLevelName.Equals("_TutorialLevel")) {
 							// Same rule as the explosion: an empty medikit stock triggers a gem
 							// purchase that uses the medikit on completion.
@@ -179,27 +179,27 @@ public class LevelGUIManager : GUIManager {
 					break;
 
 				case 5:
-					LevelManager.Instance.Weapons.SetWeapon(Constants.WeaponTypes.NORMAL);
+					LevelManager.Instance.Weapons.SelectWeapon(Constants.WeaponTypes.NORMAL);
 					break;
 
 				case 6:
-					LevelManager.Instance.Weapons.SetWeapon(Constants.WeaponTypes.MULTI);
+					LevelManager.Instance.Weapons.SelectWeapon(Constants.WeaponTypes.MULTI);
 					break;
 
 				case 7:
-					LevelManager.Instance.Weapons.SetWeapon(Constants.WeaponTypes.SPREAD);
+					LevelManager.Instance.Weapons.SelectWeapon(Constants.WeaponTypes.SPREAD);
 					break;
 
 				case 8:
-					LevelManager.Instance.Weapons.SetWeapon(Constants.WeaponTypes.HEATSEAKER);
+					LevelManager.Instance.Weapons.SelectWeapon(Constants.WeaponTypes.HEATSEAKER);
 					break;
 				case 9:
-					LevelManager.Instance.Weapons.SetWeapon(Constants.WeaponTypes.CONVECTRON);
+					LevelManager.Instance.Weapons.SelectWeapon(Constants.WeaponTypes.CONVECTRON);
 					break;
 
 				case 10:
 					PlayerController.Instance.AddExplosions(Constants.PENDING_PASSIVE);
-					LevelManager.Instance.Hud.RefreshExplosions();
+					LevelManager.Instance.Hud.UpdateExplosionText();
 					EnqueueFeedbackMessage(Constants.PASSIVE_FEEDBACK, ColorPalette.Highlight, Constants.MAX_FEEDBACK_TIME);
 					break;
 
@@ -216,12 +216,12 @@ public class LevelGUIManager : GUIManager {
 					}
 					if (isTuto) {
 						EnqueueFeedbackMessage(Constants.TUTORIAL_FEEDBACK, Color.green, Constants.FOREVER_DURATION);
-						fxPlayer.StopFX(Constants.DEFAULT_AUDIO);
+						fxPlayer.Stop(Constants.DEFAULT_AUDIO);
 					} else {
 						// The count shown is the gem count modulo Constants.INDEXER, not the raw
 						// total.
-						ShowFeedbackMessage(string.Format(Constants.MULTI_FEEDBACK, Localizer2.Instance.Translate("GEMS"), (cardType % Constants.INDEXER).ToString()), Color.white, Constants.FOREVER_DURATION);
-						fxPlayer.StopFX(Constants.SHORT_DURATION_AUDIO);
+						ShowFeedbackMessage(string.Format(Constants.MULTI_FEEDBACK, Localizer2.Instance.GetLocalizedString("GEMS"), (cardType % Constants.INDEXER).ToString()), Color.white, Constants.FOREVER_DURATION);
+						fxPlayer.Stop(Constants.SHORT_DURATION_AUDIO);
 					}
 						
 					break;
@@ -230,20 +230,20 @@ public class LevelGUIManager : GUIManager {
 					// Lives are topped up to the revive count only when below it; the difference
 					// is passed, so a player already at or above it gets nothing and sees no
 					// message.
-					if (LevelManager.Instance.PlayerHealth.NumReviveLives > LevelManager.Instance.PlayerHealth.numLives) {
-						LevelManager.Instance.PlayerHealth.UpdateNumLives(LevelManager.Instance.PlayerHealth.NumReviveLives - LevelManager.Instance.PlayerHealth.numLives);
+					if (LevelManager.Instance.PlayerHealth.NumReviveLives > LevelManager.Instance.PlayerHealth.Lives) {
+						LevelManager.Instance.PlayerHealth.UpdateNumLives(LevelManager.Instance.PlayerHealth.NumReviveLives - LevelManager.Instance.PlayerHealth.Lives);
 						EnqueueFeedbackMessage(Constants.DEFIBRILLATOR_FEEDBACK, Color.green, Constants.MID_SHORT_DURATION);
 					}
 					break;
 
 				case 13:
 					PlayerController.Instance.AddMediKits(Constants.PENDING_DISCOUNT);
-					LevelManager.Instance.Hud.RefreshMediKits();
+					LevelManager.Instance.Hud.UpdateMediKitText();
 					EnqueueFeedbackMessage(Constants.DISCOUNT_FEEDBACK, Color.green, Constants.MID_SHORT_DURATION);
 					break;
 
 				case 14:
-					LevelManager.Instance.Weapons.AddAmmo(Constants.WeaponTypes.CONVECTRON, Constants.AMMO_CARD_1);
+					LevelManager.Instance.Weapons.AddAmmunition(Constants.WeaponTypes.CONVECTRON, Constants.AMMO_CARD_1);
 					EnqueueFeedbackMessage(Constants.NEW_WEAPON_FEEDBACK_0, Color.white, Constants.MID_LONG_DURATION);
 					// During gameplay the level manager is cast to TutorialManager; outside a
 					// tutorial level the cast yields null and the call would fail.
@@ -253,7 +253,7 @@ public class LevelGUIManager : GUIManager {
 					break;
 
 				case 15:
-					LevelManager.Instance.Weapons.AddAmmo(Constants.WeaponTypes.CONVECTRON, Constants.AMMO_CARD_2);
+					LevelManager.Instance.Weapons.AddAmmunition(Constants.WeaponTypes.CONVECTRON, Constants.AMMO_CARD_2);
 					EnqueueFeedbackMessage(Constants.NEW_WEAPON_FEEDBACK_1, Color.white, Constants.MID_LONG_DURATION);
 					if (LevelManager.Instance.GetGameState() == Constants.GameStateType.START_GAMEPLAY) {
 						(LevelManager.Instance as TutorialManager).FirstWeaponGrab(Constants.PowerUpType.AMMO);
@@ -261,7 +261,7 @@ public class LevelGUIManager : GUIManager {
 					break;
 
 				case 16:
-					LevelManager.Instance.Weapons.AddAmmo(Constants.WeaponTypes.CONVECTRON, Constants.AMMO_CARD_3);
+					LevelManager.Instance.Weapons.AddAmmunition(Constants.WeaponTypes.CONVECTRON, Constants.AMMO_CARD_3);
 					EnqueueFeedbackMessage(Constants.NEW_WEAPON_FEEDBACK_2, Color.white, Constants.MID_LONG_DURATION);
 					break;
 			}
@@ -294,17 +294,17 @@ public class LevelGUIManager : GUIManager {
 	/// </summary>
 	IEnumerator LevelIntroRoutine() {
 		LevelManager.Instance.BeginRingSpin();
-		SaveManager.Instance.Pages.Refresh();
-		SaveManager.Instance.Items.Refresh();
+		SaveManager.Instance.Pages.LoadFromWorld();
+		SaveManager.Instance.Items.CaptureFromGame();
 
 		yield return StartCoroutine(SaveManager.Instance.SaveAllRoutine());
 		yield return null;
 
 		PageNavigator.Instance.Push(roundGUIController);
-		LevelManager.Instance.Hud.ShowRoundCounter();
+		LevelManager.Instance.Hud.ShowWeaponPanel();
 		// The shown gem count subtracts the selected power-up's price, so powerUpSelected must be
 		// set before the intro runs.
-		LevelManager.Instance.Hud.SetGemCounter(PlayerController.Instance.InventoryCounts[Constants.GEMS_INDEX] - LevelManager.Instance.PlayerStats.powerUpSelected.Price, CoroutineTarget.None);
+		LevelManager.Instance.Hud.SetStatText(PlayerController.Instance.InventoryCounts[Constants.GEMS_INDEX] - LevelManager.Instance.PlayerStats.powerUpSelected.Price, CoroutineTarget.Gems);
 	}
 
 	public void OpenNextRoundGui() {

@@ -160,7 +160,7 @@ public partial class LevelManager : MonoBehaviour
 	{
 		m_playerTransform = GameObject.Find("PlayerSlider").transform;
 		m_bankAlarmFlashingLight = GameObject.Find("BankAlarmLight");
-		AnalyticsManager.Instance.TrackLevelLoaded(Application.loadedLevelName);
+		AnalyticsManager.Instance.LogEvent(Application.loadedLevelName);
 		
 		// LoadLevel only takes effect later, so the rest of Awake still runs in this scene.
 		if (GameObject.Find("Base") == null)
@@ -199,7 +199,7 @@ public partial class LevelManager : MonoBehaviour
 		// makes on the first frame.
 		RegisterStates();
 
-		CheckpointManager.Instance.Initialize();
+		CheckpointManager.Instance.ResetCheckpoints();
 
 		PageNavigator.Instance.SetZoomRoot(GameObject.Find("ScreenBriefing"));
 
@@ -270,7 +270,7 @@ public partial class LevelManager : MonoBehaviour
 
 	public void StartLevelSequence()
 	{
-		AnalyticsManager.Instance.Tracker.LevelStats.Attempts += ValueTable.GetInt(8364);
+		AnalyticsManager.Instance.Tracker.Data.Attempts += ValueTable.GetInt(8364);
 		PlayerController.Instance.CoinCount = m_levelKeys.spriteId;
 		
 		m_playerLife.HealUp();
@@ -282,7 +282,7 @@ public partial class LevelManager : MonoBehaviour
 	{
 		// Input stays locked through both waits and the state change. It is unlocked only after
 		// the next state has been chosen.
-		GameSettings.Instance.RequestInputLock((InputLockLevel)ValueTable.GetInt(75854));
+		GameSettings.Instance.RaiseLockLevel((InputLockLevel)ValueTable.GetInt(75854));
 		yield return new WaitForSeconds(GameTuning.EndSequenceDelay);
 
 		PlayOutroEffect();
@@ -302,7 +302,7 @@ public partial class LevelManager : MonoBehaviour
 			ChangeGameState((Constants.GameStateType)ValueTable.GetInt(75882));
 		}
 
-		GameSettings.Instance.RequestInputUnlock((InputLockLevel)ValueTable.GetInt(75886));
+		GameSettings.Instance.ReduceLockLevel((InputLockLevel)ValueTable.GetInt(75886));
 	}
 
 	public virtual void HandleEnemyKilled(Vector2 pPosition, bool pIsBonus, uint pPoints, ZombieKind pKind, Constants.PowerUpType pPowerUpType, float pDropChance, EnemyInfo pEnemyInfoContainer)
@@ -324,7 +324,7 @@ public partial class LevelManager : MonoBehaviour
 			IncreaseZoneRankStats(pEnemyInfoContainer);
 		}
 
-		m_playerStats.Info.RegisterKill(pPosition);
+		m_playerStats.Info.RouteAimInput(pPosition);
 	}
 
 	#region STATE MANAGEMENT
@@ -355,12 +355,12 @@ public partial class LevelManager : MonoBehaviour
 		{
 			// Moves the carried ammunition of the given slot into the target weapon before
 			// switching to it.
-			bool success = m_armory.AddAmmunition((Constants.WeaponTypes)ValueTable.GetInt(8460), m_armory.WeaponSlots[ValueTable.GetInt(8464)].CarryAmmunition);
+			bool success = m_armory.AddAmmunition((Constants.WeaponTypes)ValueTable.GetInt(8460), m_armory.WeaponSlots[ValueTable.GetInt(8464)].burstCount);
 			LevelManager.Instance.SetWeapon((Constants.WeaponTypes)ValueTable.GetInt(8468));
 		}
 		else
 		{
-			LevelManager.Instance.GuiManager.AddNotification("SID_NOTIF_INFO_MOTION_DETECTOR_02", Color.red, ValueTable.GetFloat(8472));
+			LevelManager.Instance.GuiManager.EnqueueFeedbackMessage("SID_NOTIF_INFO_MOTION_DETECTOR_02", Color.red, ValueTable.GetFloat(8472));
 		}
 	}
 
@@ -396,12 +396,12 @@ public partial class LevelManager : MonoBehaviour
 
 	public void PlayIntroEffect()
 	{
-		m_FXPlayer.PlayOneShot(StringTable.Get(9443));
+		m_FXPlayer.Play(StringTable.Get(9443));
 	}
 
 	public void PlayOutroEffect()
 	{
-		m_FXPlayer.PlayOneShot(StringTable.Get(9466));
+		m_FXPlayer.Play(StringTable.Get(9466));
 	}
 
 	public void BeginRingSpin()
@@ -558,7 +558,7 @@ public partial class LevelManager : MonoBehaviour
 			// pNewPosition is a struct copy, so setting z changes only the position written below.
 			pNewPosition.z = ValueTable.GetFloat(8808);
 
-			pItem.GetComponent<Mine>().RegisterRemoteData(pListIndex);
+			pItem.GetComponent<Mine>().Initialize(pListIndex);
 
 			// pItemHeight is used as a rotation angle around the local forward axis.
 			pItem.transform.RotateAroundLocal(Vector3.forward, pItemHeight);

@@ -39,7 +39,7 @@ public class LockOn : MonoBehaviour
     {
         // Holds the tracker's list itself rather than a copy, so enemies added or removed later
         // are seen on the next frame.
-        enemyList = LevelManager.Instance.ProgressTracker._enemyList;
+        enemyList = LevelManager.Instance.ProgressTracker.Enemies;
     }
 
     void OnEnable()
@@ -112,7 +112,7 @@ public class LockOn : MonoBehaviour
             if (Mathf.Abs(Delta_angle) <= rotationSpeed * Time.deltaTime)  //Reached target
             {
                 // instantiate the bullet
-                tshoot.TryFire (PlayerController.Instance.SpecialLoadout._DictionaryOfWeaponTypes [tshoot.Level], (transform.rotation.eulerAngles.z > ValueTable.GetFloat(56002)) ? (Side)ValueTable.GetInt(56006) : (Side)ValueTable.GetInt(56010), ValueTable.GetFloat(56014), (ValueTable.GetInt(56018) != 0));
+                tshoot.TryFire (PlayerController.Instance.SpecialLoadout.Levels [tshoot.Level], (transform.rotation.eulerAngles.z > ValueTable.GetFloat(56002)) ? (Side)ValueTable.GetInt(56006) : (Side)ValueTable.GetInt(56010), ValueTable.GetFloat(56014), (ValueTable.GetInt(56018) != 0));
             }
             else
             {

@@ -122,21 +122,21 @@ public partial class MainMenuSceneLogic : GUIManager
 
 		// The same object as _pressAnyKeyTextMesh is looked up again here, so renaming it in the
 		// scene affects both lookups.
-		Localizer2.Instance.SetTerm(GameObject.Find(StringTable.Get(2223)).GetComponent<tk2dTextMesh>(), StringTable.Get(16614));
+		Localizer2.Instance.ApplyText(GameObject.Find(StringTable.Get(2223)).GetComponent<tk2dTextMesh>(), StringTable.Get(16614));
 
 		// The label chosen here must match action 1, which continues when a backup exists and
 		// starts a new game otherwise. RefreshLayout repeats this check after a language change.
 		if (!SaveManager.Instance.BackupExists())
 		{
-			Localizer2.Instance.SetTerm(_latestVersionTextMesh, StringTable.Get(16639));
+			Localizer2.Instance.ApplyText(_latestVersionTextMesh, StringTable.Get(16639));
 		}
 		else
 		{
-			Localizer2.Instance.SetTerm(_latestVersionTextMesh, StringTable.Get(16654));
+			Localizer2.Instance.ApplyText(_latestVersionTextMesh, StringTable.Get(16654));
 		}
 
-		Localizer2.Instance.SetTerm(_restoreSubtitleTextMesh, StringTable.Get(16159));
-		Localizer2.Instance.SetTerm(_welcomeBackTextMesh, StringTable.Get(2651));
+		Localizer2.Instance.ApplyText(_restoreSubtitleTextMesh, StringTable.Get(16159));
+		Localizer2.Instance.ApplyText(_welcomeBackTextMesh, StringTable.Get(2651));
 
 		_pressAnyKeyPanelGameObject = GameObject.Find(StringTable.Get(16671)).gameObject;
 		_pressAnyKeyPanelSprite = _pressAnyKeyPanelGameObject.GetComponent<tk2dSprite>();
@@ -167,7 +167,7 @@ public partial class MainMenuSceneLogic : GUIManager
 		{
 			if (IsInputEnabled)
 			{
-				if (!IsPopupOpen)
+				if (!PageNavigator.Instance.HasCurrentPage)
 					PageNavigator.Instance.Show(_exitMessage);
 			}
 		}
@@ -221,12 +221,12 @@ public partial class MainMenuSceneLogic : GUIManager
 				}
 				break;
 			case 2:
-				Preferences.Instance.SetBool(StringTable.Get(16159), ValueTable.GetInt(57218) != 0);
+				Preferences.Instance.LoadScene(StringTable.Get(16159), ValueTable.GetInt(57218) != 0);
 				break;
 			case 3:
 				Data.Catalog.IsContinuing = ValueTable.GetInt(57222) != 0;
 				Data.Catalog.LevelIndex = ValueTable.GetInt(57226);
-				Preferences.Instance.SetBool(StringTable.Get(2651), ValueTable.GetInt(57230) != 0);
+				Preferences.Instance.LoadScene(StringTable.Get(2651), ValueTable.GetInt(57230) != 0);
 				SetFlagOff();
 				break;
 			case 4:
@@ -286,7 +286,7 @@ public partial class MainMenuSceneLogic : GUIManager
 				}
 				break;
 			case 8:
-				Preferences.Instance.SetBool(StringTable.Get(1198), ValueTable.GetInt(57250) != 0);
+				Preferences.Instance.LoadScene(StringTable.Get(1198), ValueTable.GetInt(57250) != 0);
 				SetFlagOff();
 				break;
 			case 9:
@@ -310,7 +310,7 @@ public partial class MainMenuSceneLogic : GUIManager
 				}
 				// The state is read back after the toggle, so the save stores the new value, not
 				// the one that decided the branch.
-				SaveManager.Instance.Pages.PrimaryUnlocked = CheckpointManager.Instance.IsPrimaryUnlocked;
+				SaveManager.Instance.Pages.IsSoundOn = CheckpointManager.Instance.IsPrimaryUnlocked;
 				SaveManager.Instance.SavePrimary();
 				break;
 			case 12:
@@ -334,7 +334,7 @@ public partial class MainMenuSceneLogic : GUIManager
 				}
 				// The value is saved only after the toggle and the pulse, so it matches what the
 				// button now shows.
-				SaveManager.Instance.Pages.IsVibrationEnabled = PlayerController.Instance.IsMuted;
+				SaveManager.Instance.Pages.IsAutoAim = PlayerController.Instance.IsMuted;
 				SaveManager.Instance.SavePrimary();
 				break;
 			}
@@ -378,13 +378,13 @@ public partial class MainMenuSceneLogic : GUIManager
 
 		// The flag written depends on whether the intro has already been seen in the saved pages.
 		// For a new game this reflects the state after ResetState.
-		if (SaveManager.Instance.Pages.IntroSeen)
+		if (SaveManager.Instance.Pages.IntroPlayed)
 		{
-			Preferences.Instance.SetBool(StringTable.Get(17179), ValueTable.GetInt(76462) != 0);
+			Preferences.Instance.LoadScene(StringTable.Get(17179), ValueTable.GetInt(76462) != 0);
 		}
 		else
 		{
-			Preferences.Instance.SetBool(StringTable.Get(3579), ValueTable.GetInt(76466) != 0);
+			Preferences.Instance.LoadScene(StringTable.Get(3579), ValueTable.GetInt(76466) != 0);
 		}
 	}
 
@@ -409,7 +409,7 @@ public partial class MainMenuSceneLogic : GUIManager
 	private IEnumerator TutorialCoroutine()
 	{
 		SetFlagOff();
-		GameObject.Find(StringTable.Get(2223)).GetComponent<Button>().IsDisabled = ValueTable.GetInt(76546) != 0;
+		GameObject.Find(StringTable.Get(2223)).GetComponent<Button>().Selected = ValueTable.GetInt(76546) != 0;
 		CheckpointManager.Instance.SetCheckpoint(StringTable.Get(17095), ValueTable.GetInt(76550) != 0);
 		_pressAnyKeyPanelGameObject.SetActive(ValueTable.GetInt(76554) != 0);
 		SetAlpha(_pressAnyKeyPanelSprite, ValueTable.GetFloat(76558));
@@ -454,7 +454,7 @@ public partial class MainMenuSceneLogic : GUIManager
 	{
 		// Input stays locked until the last tween finishes. If this coroutine is stopped early,
 		// the unlock below never runs.
-		GameSettings.Instance.LockInput((InputLockLevel)ValueTable.GetInt(76706));
+		GameSettings.Instance.RaiseLockLevel((InputLockLevel)ValueTable.GetInt(76706));
 		SetOptionsButtonsVisible(ValueTable.GetInt(76710) != 0);
 		SetOptionsButtonsEnabled(ValueTable.GetInt(76714) != 0);
 		// Only the language button tween is awaited. The other two run on their own, so their
@@ -463,12 +463,12 @@ public partial class MainMenuSceneLogic : GUIManager
 		StartCoroutine(Tweener.MoveTo(_soundButtonGo, ValueTable.GetInt(76750) != 0, new Vector3(ValueTable.GetFloat(76754), ValueTable.GetFloat(76758), ValueTable.GetFloat(76762)), ValueTable.GetFloat(76766), (EaseType)ValueTable.GetInt(76770), ValueTable.GetFloat(76774), ValueTable.GetInt(76778) != 0));
 		yield return StartCoroutine(Tweener.MoveTo(_languageButtonGo, ValueTable.GetInt(76782) != 0, new Vector3(ValueTable.GetFloat(76786), ValueTable.GetFloat(76790), ValueTable.GetFloat(76794)), ValueTable.GetFloat(76798), (EaseType)ValueTable.GetInt(76802), ValueTable.GetFloat(76806), ValueTable.GetInt(76810) != 0));
 
-		GameSettings.Instance.UnlockInput((InputLockLevel)ValueTable.GetInt(76818));
+		GameSettings.Instance.ReduceLockLevel((InputLockLevel)ValueTable.GetInt(76818));
 	}
 
 	private IEnumerator HideOptionsCoroutine()
 	{
-		GameSettings.Instance.LockInput((InputLockLevel)ValueTable.GetInt(76842));
+		GameSettings.Instance.RaiseLockLevel((InputLockLevel)ValueTable.GetInt(76842));
 		StartCoroutine(Tweener.MoveTo(_vibrateButtonGo, ValueTable.GetInt(76846) != 0, new Vector3(ValueTable.GetFloat(76850), ValueTable.GetFloat(76854), ValueTable.GetFloat(76858)), ValueTable.GetFloat(76862), (EaseType)ValueTable.GetInt(76866), ValueTable.GetFloat(76870), ValueTable.GetInt(76874) != 0));
 		StartCoroutine(Tweener.MoveTo(_soundButtonGo, ValueTable.GetInt(76878) != 0, new Vector3(ValueTable.GetFloat(76882), ValueTable.GetFloat(76886), ValueTable.GetFloat(76890)), ValueTable.GetFloat(76894), (EaseType)ValueTable.GetInt(76898), ValueTable.GetFloat(76902), ValueTable.GetInt(76906) != 0));
 		yield return StartCoroutine(Tweener.MoveTo(_languageButtonGo, ValueTable.GetInt(76910) != 0, new Vector3(ValueTable.GetFloat(76914), ValueTable.GetFloat(76918), ValueTable.GetFloat(76922)), ValueTable.GetFloat(76926), (EaseType)ValueTable.GetInt(76930), ValueTable.GetFloat(76934), ValueTable.GetInt(76938) != 0));
@@ -477,31 +477,31 @@ public partial class MainMenuSceneLogic : GUIManager
 		// still take a tap.
 		SetOptionsButtonsEnabled(ValueTable.GetInt(76946) != 0);
 		SetOptionsButtonsVisible(ValueTable.GetInt(76950) != 0);
-		GameSettings.Instance.UnlockInput((InputLockLevel)ValueTable.GetInt(76954));
+		GameSettings.Instance.ReduceLockLevel((InputLockLevel)ValueTable.GetInt(76954));
 	}
 
 	private IEnumerator ShowOnlineCoroutine()
 	{
-		GameSettings.Instance.LockInput((InputLockLevel)ValueTable.GetInt(76978));
+		GameSettings.Instance.RaiseLockLevel((InputLockLevel)ValueTable.GetInt(76978));
 		SetOnlineButtonsVisible(ValueTable.GetInt(76982) != 0);
 		SetOnlineButtonsEnabled(ValueTable.GetInt(76986) != 0);
 		// Only the second button's tween is awaited, so its duration sets when input unlocks.
 		StartCoroutine(Tweener.MoveTo(_onlineFirstButtonGo, ValueTable.GetInt(76990) != 0, new Vector3(ValueTable.GetFloat(76994), ValueTable.GetFloat(76998), ValueTable.GetFloat(77002)), ValueTable.GetFloat(77006), (EaseType)ValueTable.GetInt(77010), ValueTable.GetFloat(77014), ValueTable.GetInt(77018) != 0));
 		yield return StartCoroutine(Tweener.MoveTo(_onlineSecondButtonGo, ValueTable.GetInt(77022) != 0, new Vector3(ValueTable.GetFloat(77026), ValueTable.GetFloat(77030), ValueTable.GetFloat(77034)), ValueTable.GetFloat(77038), (EaseType)ValueTable.GetInt(77042), ValueTable.GetFloat(77046), ValueTable.GetInt(77050) != 0));
 
-		GameSettings.Instance.UnlockInput((InputLockLevel)ValueTable.GetInt(77058));
+		GameSettings.Instance.ReduceLockLevel((InputLockLevel)ValueTable.GetInt(77058));
 	}
 
 	private IEnumerator HideOnlineCoroutine()
 	{
-		GameSettings.Instance.LockInput((InputLockLevel)ValueTable.GetInt(77082));
+		GameSettings.Instance.RaiseLockLevel((InputLockLevel)ValueTable.GetInt(77082));
 		StartCoroutine(Tweener.MoveTo(_onlineFirstButtonGo, ValueTable.GetInt(77086) != 0, new Vector3(ValueTable.GetFloat(77090), ValueTable.GetFloat(77094), ValueTable.GetFloat(77098)), ValueTable.GetFloat(77102), (EaseType)ValueTable.GetInt(77106), ValueTable.GetFloat(77110), ValueTable.GetInt(77114) != 0));
 		yield return StartCoroutine(Tweener.MoveTo(_onlineSecondButtonGo, ValueTable.GetInt(77118) != 0, new Vector3(ValueTable.GetFloat(77122), ValueTable.GetFloat(77126), ValueTable.GetFloat(77130)), ValueTable.GetFloat(77134), (EaseType)ValueTable.GetInt(77138), ValueTable.GetFloat(77142), ValueTable.GetInt(77146) != 0));
 
 		// This uses the same order as hiding the options: disable first, then hide, then unlock.
 		SetOnlineButtonsEnabled(ValueTable.GetInt(77154) != 0);
 		SetOnlineButtonsVisible(ValueTable.GetInt(77158) != 0);
-		GameSettings.Instance.UnlockInput((InputLockLevel)ValueTable.GetInt(77162));
+		GameSettings.Instance.ReduceLockLevel((InputLockLevel)ValueTable.GetInt(77162));
 	}
 
 	private void SetupOptionsButtons()
@@ -550,13 +550,13 @@ public partial class MainMenuSceneLogic : GUIManager
 	private void TurnSoundOn()
 	{
 		_soundButtonGo.GetComponent<tk2dSprite>().spriteId = _optionsPanelCollectionData.GetSpriteIdByName(StringTable.Get(2858));
-		CheckpointManager.Instance.UnlockPrimary();
+		CheckpointManager.Instance.EnablePrimary();
 	}
 
 	private void TurnSoundOff()
 	{
 		_soundButtonGo.GetComponent<tk2dSprite>().spriteId = _optionsPanelCollectionData.GetSpriteIdByName(StringTable.Get(2885));
-		CheckpointManager.Instance.LockPrimary();
+		CheckpointManager.Instance.DisablePrimary();
 	}
 
 	private void TurnVibrationOn()
@@ -578,9 +578,9 @@ public partial class MainMenuSceneLogic : GUIManager
 
 	private void SetOptionsButtonsEnabled(bool state)
 	{
-		_languageButtonGo.GetComponent<Button>().IsDisabled = state == (ValueTable.GetInt(57286) != 0);
-		_soundButtonGo.GetComponent<Button>().IsDisabled = state == (ValueTable.GetInt(57290) != 0);
-		_vibrateButtonGo.GetComponent<Button>().IsDisabled = state == (ValueTable.GetInt(57294) != 0);
+		_languageButtonGo.GetComponent<Button>().Selected = state == (ValueTable.GetInt(57286) != 0);
+		_soundButtonGo.GetComponent<Button>().Selected = state == (ValueTable.GetInt(57290) != 0);
+		_vibrateButtonGo.GetComponent<Button>().Selected = state == (ValueTable.GetInt(57294) != 0);
 	}
 
 	private void SetOptionsButtonsVisible(bool state)
@@ -592,8 +592,8 @@ public partial class MainMenuSceneLogic : GUIManager
 
 	private void SetOnlineButtonsEnabled(bool state)
 	{
-		_onlineFirstButtonGo.GetComponent<Button>().IsDisabled = state == (ValueTable.GetInt(57298) != 0);
-		_onlineSecondButtonGo.GetComponent<Button>().IsDisabled = state == (ValueTable.GetInt(57302) != 0);
+		_onlineFirstButtonGo.GetComponent<Button>().Selected = state == (ValueTable.GetInt(57298) != 0);
+		_onlineSecondButtonGo.GetComponent<Button>().Selected = state == (ValueTable.GetInt(57302) != 0);
 	}
 
 	private void SetOnlineButtonsVisible(bool state)
@@ -611,15 +611,15 @@ public partial class MainMenuSceneLogic : GUIManager
 
 		if (!SaveManager.Instance.BackupExists())
 		{
-			Localizer2.Instance.SetTerm(_latestVersionTextMesh, StringTable.Get(16639));
+			Localizer2.Instance.ApplyText(_latestVersionTextMesh, StringTable.Get(16639));
 		}
 		else
 		{
-			Localizer2.Instance.SetTerm(_latestVersionTextMesh, StringTable.Get(16654));
+			Localizer2.Instance.ApplyText(_latestVersionTextMesh, StringTable.Get(16654));
 		}
 
-		Localizer2.Instance.SetTerm(_restoreSubtitleTextMesh, StringTable.Get(16159));
-		Localizer2.Instance.SetTerm(_welcomeBackTextMesh, StringTable.Get(2651));
+		Localizer2.Instance.ApplyText(_restoreSubtitleTextMesh, StringTable.Get(16159));
+		Localizer2.Instance.ApplyText(_welcomeBackTextMesh, StringTable.Get(2651));
 
 		// The badge is moved only once it has been shown. After a language change the subtitle
 		// text width changes, so the badge position is recalculated from the new bounds.

@@ -8,7 +8,7 @@ using Gameplay;
 /// Blinks while idle, arms when an enemy enters alertRadius, then explodes burstDelay seconds later
 /// and returns to the pool once its explosion particles are gone.
 /// </summary>
-public class Mine : MonoBehaviour
+public partial class Mine : MonoBehaviour
 {
 	tk2dSprite renderLight;
 	
@@ -51,7 +51,7 @@ public class Mine : MonoBehaviour
 		
 		// Holds a reference to the tracker's list, so the mine always sees the current wave's
 		// enemies rather than a snapshot.
-		enemies = LevelManager.Instance.ProgressTracker.currentWaveEnemies;
+		enemies = LevelManager.Instance.ProgressTracker.Enemies;
 		startScale = renderPartSystem.startSize;
 	}
 	
@@ -156,7 +156,7 @@ public class Mine : MonoBehaviour
 			
 			if(found)
 			{
-				enemies[idCount].GetComponent<EnemyLife>().TakeDamage(damageAmount, InjureType.Explosion);
+				enemies[idCount].GetComponent<Life>().TakeDamage(damageAmount, InjureType.Explosion);
 				found = false;
 				idCount = 0;
 			}
@@ -174,7 +174,7 @@ public class Mine : MonoBehaviour
 		transform.renderer.enabled = false;
 		renderLight.transform.renderer.enabled = false;
 		
-		GetComponent<FXPlayer>().PlayAudioClip();
+		GetComponent<FXPlayer>().Play();
 		
 		StartCoroutine(PlayParticles());
 	}

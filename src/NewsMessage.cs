@@ -25,8 +25,8 @@ public class NewsMessage : MenuItem {
 
 	protected override void LayoutItem()
 	{
-		SetText(TitleMesh, ContentLoader.Instance.Source.TitleText);
-		SetText(SubtitleMesh, ContentLoader.Instance.Source.BodyText);
+		SetText(TitleMesh, ContentLoader.Instance.Source.Name);
+		SetText(SubtitleMesh, ContentLoader.Instance.Source.Caption);
 		
 		ApplyIcon();
 		// Icon scale has to be set before sizing, since ComputeSize reads BackgroundSize from the
@@ -58,9 +58,9 @@ public class NewsMessage : MenuItem {
 		
 		image = transform.FindChild("Picture").gameObject;
 		
-		if (ContentLoader.Instance.Source.Picture != null) 
+		if (ContentLoader.Instance.Source.Texture != null) 
 		{
-			image.renderer.material.mainTexture = ContentLoader.Instance.Source.Picture;
+			image.renderer.material.mainTexture = ContentLoader.Instance.Source.Texture;
 			// One factor scales both axes so the aspect ratio is kept; the smallest of the caps
 			// and the max-size ratios wins. For example a 400x200 texture with a 200x200 limit and
 			// caps above 0.5 gives 0.5, so 200x100.
@@ -109,7 +109,7 @@ public class NewsMessage : MenuItem {
 	protected override void OnFirstAction() 
 	{
 		// Close runs after opening the link, so the item is released and saved either way.
-		Application.OpenURL(ContentLoader.Instance.Source.Link);
+		Application.OpenURL(ContentLoader.Instance.Source.FilePath);
 		Close();
 	}
 	
@@ -132,7 +132,7 @@ public class NewsMessage : MenuItem {
 		// Release and save happen on both buttons, so a dismissed news item is also stored as
 		// seen.
 		ContentLoader.Instance.SavePositionAndRelease();
-		SaveManager.Instance.Pages.Refresh();
+		SaveManager.Instance.Pages.LoadFromWorld();
 		SaveManager.Instance.SavePrimary();
 	}
 }

@@ -82,7 +82,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
 
         // The flag is set before IntroSequence is started, so WaitForResultSequence cannot see a
         // value left over from an earlier showing.
-        m_resetButton.Interactable = ValueTable.GetInt(1516) != 0;
+        m_resetButton.Selected = ValueTable.GetInt(1516) == 0;
         m_timeScale = ValueTable.GetInt(1520);
         m_introFinished = ValueTable.GetInt(1524) != 0;
         StartCoroutine(IntroSequence());
@@ -117,7 +117,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
         // Example: a rank score of 1000 with an allowance of 100 gives a threshold of 900 in bonus
         // mode and 1000 otherwise. Reaching the threshold exactly counts as met.
         threshold = bonusMode ? RoundConfig.Scores[(int)PlayerController.Instance.Rank] - GameTuning.ScoreAllowance : RoundConfig.Scores[(int)PlayerController.Instance.Rank];
-        if (LevelManager.Instance.PlayerStats.Round.Score >= threshold)
+        if (LevelManager.Instance.PlayerStats.Stats.ComputedScore >= threshold)
         {
             LevelManager.Instance.BonusCounter += (uint)ValueTable.GetInt(1564);
             m_collectedTokens[ValueTable.GetInt(1568)] = ValueTable.GetInt(1572) != 0;
@@ -125,8 +125,8 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
 
         // The time limit is the round's total time plus the rank's star time, with the star time
         // scaled in bonus mode. Finishing exactly on the limit counts as met.
-        threshold = bonusMode ? LevelManager.Instance.PlayerStats.Round.TotalRoundTime + RoundConfig.StarTimes[(int)PlayerController.Instance.Rank] * GameTuning.TimeMultiplier : LevelManager.Instance.PlayerStats.Round.TotalRoundTime + RoundConfig.StarTimes[(int)PlayerController.Instance.Rank];
-        if (LevelManager.Instance.PlayerStats.Round.ElapsedRoundTime <= threshold)
+        threshold = bonusMode ? LevelManager.Instance.PlayerStats.Stats.TotalRoundTime + RoundConfig.StarTimes[(int)PlayerController.Instance.Rank] * GameTuning.TimeMultiplier : LevelManager.Instance.PlayerStats.Stats.TotalRoundTime + RoundConfig.StarTimes[(int)PlayerController.Instance.Rank];
+        if (LevelManager.Instance.PlayerStats.Stats.ElapsedRoundTime <= threshold)
         {
             LevelManager.Instance.BonusCounter += (uint)ValueTable.GetInt(1576);
             m_collectedTokens[ValueTable.GetInt(1580)] = ValueTable.GetInt(1584) != 0;
@@ -147,7 +147,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
             if (GameData.Instance.HasFlag((ObjectiveFlag)ValueTable.GetInt(1604)))
             {
                 GameData.Instance.AwardFlag((ObjectiveFlag)ValueTable.GetInt(1608), (uint)ValueTable.GetInt(1612));
-                foreach (KeyValuePair<Constants.ObjectiveType, Objective> kvp in GameData.Instance.Objectives)
+                foreach (KeyValuePair<Constants.ObjectiveType, Objective> kvp in GameData.Instance.ActiveObjectives)
                 {
                     if ((int)kvp.Value.Group == ValueTable.GetInt(1616))
                     {
@@ -180,7 +180,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
 
         // With no objectives left, the panels are hidden and the tease text is shown instead. The
         // slot map stays as it was.
-        if (GameData.Instance.GetObjectiveCount() == 0)
+        if (GameData.Instance.GetActiveObjectiveCount() == 0)
         {
             m_TrackedObjectives[ValueTable.GetInt(1648)].gameObject.SetActive(ValueTable.GetInt(1652) != 0);
             m_TrackedObjectives[ValueTable.GetInt(1656)].gameObject.SetActive(ValueTable.GetInt(1660) != 0);
@@ -188,7 +188,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
             m_TrackedObjectives[ValueTable.GetInt(1672)].FindChild(StringTable.Get(2369)).gameObject.SetActive(ValueTable.GetInt(1676) != 0);
             m_TrackedObjectives[ValueTable.GetInt(1680)].FindChild(StringTable.Get(2394)).gameObject.SetActive(ValueTable.GetInt(1684) != 0);
             m_Tease.renderer.enabled = ValueTable.GetInt(1688) != 0;
-            Localizer2.Instance.SetText(m_Tease, StringTable.Get(2423));
+            Localizer2.Instance.ApplyText(m_Tease, StringTable.Get(2423));
         }
         else
         {
@@ -199,7 +199,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
             m_objectiveSortOrder.Clear();
             m_Tease.renderer.enabled = ValueTable.GetInt(1696) != 0;
             tk2dTextMesh label = null;
-            foreach (KeyValuePair<Constants.ObjectiveType, Objective> kvp in GameData.Instance.Objectives)
+            foreach (KeyValuePair<Constants.ObjectiveType, Objective> kvp in GameData.Instance.ActiveObjectives)
             {
                 m_TrackedObjectives[num].gameObject.SetActive(ValueTable.GetInt(1700) != 0);
                 SetupObjectiveDetails(num, kvp.Value);
@@ -244,7 +244,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
         label = section.FindChild(StringTable.Get(2532)).GetComponent<tk2dTextMesh>();
         // The currency name is taken from a catalog array indexed by the prize kind, so the prize
         // kind must be a valid index into it.
-        label.text = string.Format(Localizer2.Instance.Translate(StringTable.Get(1397)), objective.Prize.Amount.ToString(), Data.Catalog.CurrencyNames[(int)objective.Prize.ObjectiveKind]);
+        label.text = string.Format(Localizer2.Instance.GetLocalizedString(StringTable.Get(1397)), objective.Prize.Amount.ToString(), Data.Catalog.CurrencyNames[(int)objective.Prize.ObjectiveKind]);
         label.maxChars = label.text.Length;
         label.Commit();
         m_TrackedObjectives[orderID].FindChild(StringTable.Get(2394)).renderer.enabled = ValueTable.GetInt(1720) != 0;
@@ -253,7 +253,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
         // shows a fixed bar value instead.
         if (objective.Tracker.Target > (uint)ValueTable.GetInt(1724))
         {
-            progressBar.Value = (float)objective.Tracker.StartProgress / (float)objective.Tracker.Target;
+            progressBar.Value = (float)objective.Tracker.Previous / (float)objective.Tracker.Target;
         }
         else
         {
@@ -281,9 +281,9 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
         int slot = ValueTable.GetInt(73066);
         // Slots are counted in the same dictionary order as ObjectiveSetup, so each bar matches
         // its objective's panel.
-        foreach (KeyValuePair<Constants.ObjectiveType, Objective> kvp in GameData.Instance.Objectives)
+        foreach (KeyValuePair<Constants.ObjectiveType, Objective> kvp in GameData.Instance.ActiveObjectives)
         {
-            m_TrackedObjectives[slot].FindChild(StringTable.Get(2369)).FindChild(StringTable.Get(2553)).GetComponent<ProgressBar>().AnimateTo((float)kvp.Value.Tracker.Progress / (float)kvp.Value.Tracker.Target, ValueTable.GetFloat(73070));
+            m_TrackedObjectives[slot].FindChild(StringTable.Get(2369)).FindChild(StringTable.Get(2553)).GetComponent<ProgressBar>().AnimateTo((float)kvp.Value.Tracker.Current / (float)kvp.Value.Tracker.Target, ValueTable.GetFloat(73070));
             slot += ValueTable.GetInt(73074);
         }
 
@@ -312,7 +312,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
 
             for (int index = ValueTable.GetInt(73130); index < completed.Count; index += ValueTable.GetInt(73166))
             {
-                m_PopupFxPlayer.PlaySound(StringTable.Get(22220));
+                m_PopupFxPlayer.Play(StringTable.Get(22220));
                 // The slot is looked up before the entry is removed below.
                 // CompleteObjectiveSequence still needs the old map to know which other panels to
                 // gray out.
@@ -372,7 +372,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
                         }
                     }
 
-                    SetupObjectiveDetails(m_objectiveSortOrder[nextType], GameData.Instance.Objectives[nextType]);
+                    SetupObjectiveDetails(m_objectiveSortOrder[nextType], GameData.Instance.ActiveObjectives[nextType]);
                     // Requests another pass, because the new objective may already be complete.
                     checkAgain = ValueTable.GetInt(73142) != 0;
                     yield return StartCoroutine(SlideSlotSequence(m_objectiveSortOrder[nextType]));
@@ -384,7 +384,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
         completed = null;
         // Mirrors ObjectiveSetup's empty case, so the tease also appears when the last objective
         // is finished during this screen.
-        if (GameData.Instance.GetObjectiveCount() == 0)
+        if (GameData.Instance.GetActiveObjectiveCount() == 0)
         {
             m_TrackedObjectives[ValueTable.GetInt(73170)].gameObject.SetActive(ValueTable.GetInt(73174) != 0);
             m_TrackedObjectives[ValueTable.GetInt(73178)].gameObject.SetActive(ValueTable.GetInt(73182) != 0);
@@ -393,13 +393,13 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
             m_TrackedObjectives[ValueTable.GetInt(73202)].FindChild(StringTable.Get(2394)).gameObject.SetActive(ValueTable.GetInt(73206) != 0);
             m_Tease.renderer.enabled = ValueTable.GetInt(73210) != 0;
             m_TrackedObjectives[ValueTable.GetInt(73214)].gameObject.SetActive(ValueTable.GetInt(73218) != 0);
-            Localizer2.Instance.SetText(m_Tease, StringTable.Get(2423));
+            Localizer2.Instance.ApplyText(m_Tease, StringTable.Get(2423));
         }
 
         // Drop availability is re-read from flags here, because completions above may have awarded
         // them.
         LevelManager.Instance.DropsEnabled = GameData.Instance.HasFlag((ObjectiveFlag)ValueTable.GetInt(73222));
-        LevelManager.Instance.PlayerStats.DropsEnabled = GameData.Instance.HasFlag((ObjectiveFlag)ValueTable.GetInt(73226));
+        LevelManager.Instance.PlayerStats.IsTracking = GameData.Instance.HasFlag((ObjectiveFlag)ValueTable.GetInt(73226));
     }
 
     /// <summary>
@@ -440,7 +440,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
 
         yield return StartCoroutine(Tweener.ScaleTo(check.gameObject, Vector3.one, ValueTable.GetFloat(73418), (EaseType)ValueTable.GetInt(73422), ValueTable.GetFloat(73426), ValueTable.GetInt(73430) != 0));
 
-        AnimatePrize(GameData.Instance.Objectives[objectiveType], ValueTable.GetFloat(73438) * m_timeScale);
+        AnimatePrize(GameData.Instance.ActiveObjectives[objectiveType], ValueTable.GetFloat(73438) * m_timeScale);
         StartCoroutine(Tweener.ScaleTo(components.gameObject, Vector3.right, ValueTable.GetFloat(73442) * m_timeScale, (EaseType)ValueTable.GetInt(73446), ValueTable.GetFloat(73450), ValueTable.GetInt(73454) != 0));
         yield return StartCoroutine(Tweener.FadeTo(check.gameObject, ValueTable.GetFloat(73458), ValueTable.GetFloat(73462) * m_timeScale, (EaseType)ValueTable.GetInt(73466), ValueTable.GetFloat(73470), ValueTable.GetInt(73474) != 0));
 
@@ -454,7 +454,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
     {
         // Animates the HUD counter from the current inventory to the current amount plus the
         // prize. Example: 40 held and a prize of 15 counts from 40 to 55.
-        LevelManager.Instance.Hud.AnimateCounter(objective.Prize.ObjectiveKind, PlayerController.Instance.InventoryCounts[(int)objective.Prize.ObjectiveKind], PlayerController.Instance.InventoryCounts[(int)objective.Prize.ObjectiveKind] + (int)objective.Prize.Amount, duration);
+        LevelManager.Instance.Hud.AnimateStatValue(objective.Prize.ObjectiveKind, PlayerController.Instance.InventoryCounts[(int)objective.Prize.ObjectiveKind], PlayerController.Instance.InventoryCounts[(int)objective.Prize.ObjectiveKind] + (int)objective.Prize.Amount, duration);
     }
 
     /// <summary>
@@ -510,12 +510,12 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
             rankText = rankText.Insert(rankText.Length, Localizer.RandomUtil.Range(ValueTable.GetInt(73694), ValueTable.GetInt(73698)).ToString());
         }
 
-        Localizer2.Instance.SetText(m_tokenCountLabel, string.Format(StringTable.Get(22251), rankText));
+        Localizer2.Instance.ApplyText(m_tokenCountLabel, string.Format(StringTable.Get(22251), rankText));
         int hudPopIndex = ValueTable.GetInt(73702);
         // The child labels repeat the same text as the main label.
         while (hudPopIndex < m_tokenCountLabelsScalable.Length)
         {
-            Localizer2.Instance.SetText(m_tokenCountLabelsScalable[hudPopIndex], string.Format(StringTable.Get(22251), rankText));
+            Localizer2.Instance.ApplyText(m_tokenCountLabelsScalable[hudPopIndex], string.Format(StringTable.Get(22251), rankText));
             hudPopIndex += ValueTable.GetInt(73706);
         }
 
@@ -526,14 +526,14 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
 
         // The sound name uses the rank without the suffix, lowercased, so each rank maps to one
         // fixed clip.
-        FxPlayer.PlaySound(StringTable.Get(6191) + rank.ToLower());
+        FxPlayer.Play(StringTable.Get(6191) + rank.ToLower());
         yield return StartCoroutine(Tweener.ScaleTo(m_tokenCountLabel.gameObject, Vector3.one * ValueTable.GetFloat(73710), ValueTable.GetFloat(73714) * m_timeScale, (EaseType)ValueTable.GetInt(73718), ValueTable.GetFloat(73722), ValueTable.GetInt(73726) != 0));
         yield return StartCoroutine(Tweener.ScaleTo(m_tokenCountLabel.gameObject, Vector3.one * ValueTable.GetFloat(73734), ValueTable.GetFloat(73738) * m_timeScale, (EaseType)ValueTable.GetInt(73742), ValueTable.GetFloat(73746), ValueTable.GetInt(73750) != 0));
     }
 
     private IEnumerator FlyTokenSequence(GameObject target, FXPlayer targetFXPlayer)
     {
-        targetFXPlayer.PlaySound(StringTable.Get(22282));
+        targetFXPlayer.Play(StringTable.Get(22282));
         yield return StartCoroutine(Tweener.FadeTo(target, ValueTable.GetFloat(73778), ValueTable.GetFloat(73782) * m_timeScale, (EaseType)ValueTable.GetInt(73786), ValueTable.GetFloat(73790), ValueTable.GetInt(73794) != 0));
     }
 
@@ -587,24 +587,24 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
                     case 0:
                         // Speeds up the rest of the intro through m_timeScale and then waits for
                         // it to finish before leaving.
-                        m_resetButton.Interactable = ValueTable.GetInt(1752) != 0;
+                        m_resetButton.Selected = ValueTable.GetInt(1752) == 0;
                         m_timeScale = ValueTable.GetInt(1756);
                         StartCoroutine(WaitForResultSequence());
                         break;
                     case 1:
                         Data.Catalog.PendingRestart = ValueTable.GetInt(1760) != 0;
                         Data.Catalog.StartScreen = ValueTable.GetInt(1764);
-                        Preferences.Instance.SetBool(StringTable.Get(2651), ValueTable.GetInt(1768) != 0);
+                        Preferences.Instance.LoadScene(StringTable.Get(2651), ValueTable.GetInt(1768) != 0);
                         break;
                     case 2:
                         Data.Catalog.PendingRestart = ValueTable.GetInt(1772) != 0;
                         Data.Catalog.StartScreen = ValueTable.GetInt(1776);
-                        Preferences.Instance.SetBool(StringTable.Get(2651), ValueTable.GetInt(1780) != 0);
+                        Preferences.Instance.LoadScene(StringTable.Get(2651), ValueTable.GetInt(1780) != 0);
                         break;
                     case 3:
                         Data.Catalog.PendingRestart = ValueTable.GetInt(1784) != 0;
                         Data.Catalog.StartScreen = ValueTable.GetInt(1788);
-                        Preferences.Instance.SetBool(StringTable.Get(2651), ValueTable.GetInt(1792) != 0);
+                        Preferences.Instance.LoadScene(StringTable.Get(2651), ValueTable.GetInt(1792) != 0);
                         break;
                 }
             }
@@ -664,10 +664,10 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
     /// </summary>
     private void FillReport()
     {
-        ReportData report = AnalyticsManager.Instance.Tracker.CurrentReport;
+        ReportData report = AnalyticsManager.Instance.Tracker.Data;
         report.Level = PlayerController.Instance.Score;
-        report.Ratio = LevelManager.Instance.PlayerStats.Round.ElapsedRoundTime;
-        report.Size = LevelManager.Instance.PlayerStats.Round.Score;
+        report.Ratio = LevelManager.Instance.PlayerStats.Stats.ElapsedRoundTime;
+        report.Size = LevelManager.Instance.PlayerStats.Stats.ComputedScore;
         for (int tokenIndex = ValueTable.GetInt(1800); tokenIndex < m_collectedTokens.Length; tokenIndex += ValueTable.GetInt(1804))
         {
             report.Flags[tokenIndex] = m_collectedTokens[tokenIndex];

@@ -29,8 +29,8 @@ public class PauseGUIController : AnimatedTextBase
 	
 	private void Start()
 	{
-		Localizer2.Instance.Format(transform.FindChild("ObjectiveHeaderLabel").GetComponent<tk2dTextMesh>(), "pause_game_gui_objectives");
-		Localizer2.Instance.Format(objectiveCompleteGui.transform.FindChild("ObjectiveCompleteText").GetComponent<tk2dTextMesh>(), "pause_game_gui_objectives_complete");
+		Localizer2.Instance.ApplyText(transform.FindChild("ObjectiveHeaderLabel").GetComponent<tk2dTextMesh>(), "pause_game_gui_objectives");
+		Localizer2.Instance.ApplyText(objectiveCompleteGui.transform.FindChild("ObjectiveCompleteText").GetComponent<tk2dTextMesh>(), "pause_game_gui_objectives_complete");
 		
 		// Sprite ids for the on and off icons are looked up in the speaker sprite's own
 		// collection.
@@ -56,7 +56,7 @@ public class PauseGUIController : AnimatedTextBase
 		{
 			SoundButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonSoundOff");
 		}
-		if (PlayerController.Instance2.IsVibrationEnabled)
+		if (PlayerController.Instance.VibrationEnabled)
 		{
 			VibrationButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonVibrationOn");
 		}
@@ -73,9 +73,9 @@ public class PauseGUIController : AnimatedTextBase
 		
 		GameObject coinsButton = transform.FindChild("Coins").gameObject;
 		tk2dTextMesh coinsLabel = coinsButton.GetComponent<tk2dTextMesh>();
-		string coinsString = Localizer2.Instance.GetTermValue("Coins");
+		string coinsString = Localizer2.Instance.GetLocalizedString("Coins");
 		string coinsFormat = " : {0}";
-		int coins = PlayerController.Instance2.Score;
+		int coins = PlayerController.Instance.Score;
 		// Score is printed with group separators, e.g. 12345 becomes "12,345" under an English
 		// culture.
 		coinsLabel.text = coinsString + coinsFormat + coins.ToString("N0");
@@ -101,7 +101,7 @@ public class PauseGUIController : AnimatedTextBase
 			// Rows are filled in dictionary order, one per objective; more than four active
 			// objectives would reach unbound slots, since only indices 0 to 3 are looked up in
 			// Start.
-			foreach (KeyValuePair<Constants.ObjectiveType, Objective> target in GameData.Instance.Objectives)
+			foreach (KeyValuePair<Constants.ObjectiveType, Objective> target in GameData.Instance.ActiveObjectives)
 			{
 				targetSpriteNumbers[row].gameObject.SetActive(true);
 				// Set the title
@@ -123,23 +123,23 @@ public class PauseGUIController : AnimatedTextBase
 				// Set the target progress
 				targetEntry = targetSpriteNumbers[row].FindChild("TargetProgress").gameObject;
 				targetLabel = targetEntry.GetComponent<tk2dTextMesh>();
-				targetLabel.text = string.Format(Localizer2.Instance.GetTermValue("ingame_gui_target_progress"), target.Value.Prize.Amount.ToString(), Data.Catalog.CurrencyNames[(int)target.Value.Prize.ObjectiveKind]);
+				targetLabel.text = string.Format(Localizer2.Instance.GetLocalizedString("ingame_gui_target_progress"), target.Value.Prize.Amount.ToString(), Data.Catalog.CurrencyNames[(int)target.Value.Prize.ObjectiveKind]);
 				targetLabel.maxChars = targetLabel.text.Length;
 				targetLabel.Commit();
 				
 				// Update the progress bar value
 				targetEntry = targetSpriteNumbers[row].FindChild("ProgressBar").gameObject;
 				bar = targetEntry.GetComponent<ProgressBar>();
-				if (target.Value.Tracker.ObjectiveKind == Constants.CounterType.Up)
+				if ((int)target.Value.Tracker.Mode == (int)Constants.CounterType.Up)
 				{
-					// Counting up adds Current to Baseline before dividing by Max, e.g. Current 3,
-					// Baseline 2, Max 10 gives 0.5; a Max of zero yields infinity or NaN.
-					bar.Value = ((float)target.Value.Tracker.Current + (float)target.Value.Tracker.Baseline) / (float)target.Value.Tracker.Max;
+					// Counting up adds Current to Increment before dividing by Target, e.g. Current 3,
+					// Increment 2, Target 10 gives 0.5; a Target of zero yields infinity or NaN.
+					bar.Value = ((float)target.Value.Tracker.Current + (float)target.Value.Tracker.Increment) / (float)target.Value.Tracker.Target;
 				}
 				else
 				{
-					// Any other counter kind shows only Baseline over Max and ignores Current.
-					bar.Value = (float)target.Value.Tracker.Baseline / (float)target.Value.Tracker.Max;
+					// Any other counter kind shows only Increment over Target and ignores Current.
+					bar.Value = (float)target.Value.Tracker.Increment / (float)target.Value.Tracker.Target;
 				}
 				row = row + 1;
 			}
@@ -160,7 +160,7 @@ public class PauseGUIController : AnimatedTextBase
 			LevelManager.Instance.GuiManager.ResumeMission();
 			break;
 		case "menu":
-			LevelManager.Instance.GuiManager.BackToMissionsPanel();
+			LevelManager.Instance.GuiManager.ShowExitMessage();
 			break;
 		case "sound":
 			if (CheckpointManager.Instance.IsPrimaryUnlocked)
@@ -173,7 +173,7 @@ public class PauseGUIController : AnimatedTextBase
 			}
 			break;
 		case "vibration":
-			if (PlayerController.Instance2.IsVibrationEnabled)
+			if (PlayerController.Instance.VibrationEnabled)
 			{
 				DeactifyVibration();
 			}
@@ -182,7 +182,7 @@ public class PauseGUIController : AnimatedTextBase
 				ActifyVibration();
 				// Vibrates once as feedback only after enabling, and only on devices that report
 				// vibration support.
-				if (PlayerController.Instance2.IsVibrationEnabled && SystemInfo.supportsVibration)
+				if (PlayerController.Instance.VibrationEnabled && SystemInfo.supportsVibration)
 				{
 					Handheld.Vibrate();
 				}
@@ -199,24 +199,24 @@ public class PauseGUIController : AnimatedTextBase
 	private void DeactivateSound()
 	{
 		SoundButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonSoundOff");
-		CheckpointManager.Instance.DisableSound();
+		CheckpointManager.Instance.DisablePrimary();
 	}
 	
 	private void ActifySound()
 	{
 		SoundButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonSoundOn");
-		CheckpointManager.Instance.EnableSound();
+		CheckpointManager.Instance.EnablePrimary();
 	}
 	
 	private void DeactifyVibration()
 	{
 		VibrationButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonVibrationOff");
-		PlayerController.Instance2.IsVibrationEnabled = false;
+		PlayerController.Instance.VibrationEnabled = false;
 	}
 	
 	private void ActifyVibration()
 	{
 		VibrationButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonVibrationOn");
-		PlayerController.Instance2.IsVibrationEnabled = true;
+		PlayerController.Instance.VibrationEnabled = true;
 	}
 }

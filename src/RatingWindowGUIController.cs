@@ -15,7 +15,7 @@ public class RatingWindowGUIController : AnimatedTextBase
 		base.ShowEffect();
 		// Localizes the title on every showing; title is set in Start, so showing before Start
 		// would pass null.
-		Localizer2.Instance.Format(title, "in_game_gui_rating_title");
+		Localizer2.Instance.ApplyText(title, "in_game_gui_rating_title");
 	}
 	
 	public override void HideEffect()

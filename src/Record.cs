@@ -14,8 +14,8 @@ public class Record : MonoBehaviour {
 	#region Unity Methods
 	// Update is called once per frame
 	void Update () {
-		if (isInViewport() != starButton.isInViewport) {
-			starButton.isInViewport = isInViewport ();
+		if (isInViewport() != starButton.enabled) {
+			starButton.enabled = isInViewport ();
 			sprite.color = Color.white;
 		}
 
@@ -32,7 +32,7 @@ public class Record : MonoBehaviour {
 				sprite.scale = Vector3.one * (1f + 0.5f * pulseValue);
 
 			} else if (!hasPlayed) {
-				if (!starButton.isLocked) {
+				if (!starButton.Selected) {
 
 					if (sprite.scale.x != 1) {
 						hasPlayed = true;
@@ -58,11 +58,11 @@ public class Record : MonoBehaviour {
 
 		transform.localPosition = Vector3.down * (thisRecordIndex+1)*(MenuManager.MENU_VERTICAL_SPACING);
 		
-		starButton.parentGuiManager = guiManager;
-		starButton.starNumber = "Star" + thisRecordIndex;
+		starButton.Manager = guiManager;
+		starButton.ActionName = "Star" + thisRecordIndex;
 		
-		Localizer2.Instance.LocalizeLabel(transform.FindChild ("RecordSysName").GetComponent<tk2dTextMesh>(), "RecordSysName" + thisRecordIndex + "RecordSysName");
-		name.text = Localizer2.Instance.ReturnString("RecordSysName" + thisRecordIndex + "RecordStree<i>Value");
+		Localizer2.Instance.ApplyText(transform.FindChild ("RecordSysName").GetComponent<tk2dTextMesh>(), "RecordSysName" + thisRecordIndex + "RecordSysName");
+		name.text = Localizer2.Instance.GetLocalizedString("RecordSysName" + thisRecordIndex + "RecordStree<i>Value");
 		name.maxChars = name.text.Length;
 
 		name.Commit();
@@ -80,7 +80,7 @@ public class Record : MonoBehaviour {
 				sprite.color = Color.white;
 			}
 			else {
-				starButton.isLocked = true;
+				starButton.Selected = true;
 				value.text = IndexTable.Values[thisRecordIndex].ToString ("00", Localizer2.Instance.Region);
 				value.Commit();
 			}

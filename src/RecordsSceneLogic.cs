@@ -25,13 +25,13 @@ public class RecordsSceneLogic : GUIManager
 	private void Awake()
 	{
 		PageNavigator.Instance.SetZoomRoot(GameObject.Find(StringTable.Get(13287)));
-		CheckpointManager.Instance.SetFlag(StringTable.Get(17095), ValueTable.GetInt(57362) != 0);
+		CheckpointManager.Instance.SetCheckpoint(StringTable.Get(17095), ValueTable.GetInt(57362) != 0);
 		InitializeAchievements();
 	}
 
 	private void Start()
 	{
-		Localizer2.Instance.Localize(GameObject.Find(StringTable.Get(17114)).GetComponent<tk2dTextMesh>(), StringTable.Get(17135));
+		Localizer2.Instance.ApplyText(GameObject.Find(StringTable.Get(17114)).GetComponent<tk2dTextMesh>(), StringTable.Get(17135));
 		var sum = GameObject.Find(StringTable.Get(17168)).GetComponent<tk2dTextMesh>();
 		sum.text = PlayerController.Instance.GemCount.ToString();
 		// maxChars is sized to the current text so the mesh can hold the whole count before Commit
@@ -58,7 +58,7 @@ public class RecordsSceneLogic : GUIManager
 			// is showing.
 			if (transform.GetChild(ValueTable.GetInt(57370)).gameObject.activeSelf)
 			{
-				Preferences.Instance.SetBool(StringTable.Get(352), ValueTable.GetInt(57374) != 0);
+				Preferences.Instance.LoadScene(StringTable.Get(352), ValueTable.GetInt(57374) != 0);
 			}
 			else
 			{
@@ -83,7 +83,7 @@ public class RecordsSceneLogic : GUIManager
 					PlayerController.Instance.UnlockedWeapons[_examinedLevel] = ValueTable.GetInt(57410) != 0;
 					// Pages are saved before the primary save so the primary save follows the page
 					// data.
-					SaveManager.Instance.Pages.Save();
+					SaveManager.Instance.Pages.LoadFromWorld();
 					SaveManager.Instance.SavePrimary();
 				}
 				// Input stays disabled until ShowRecords finishes and re-enables it.
@@ -91,7 +91,7 @@ public class RecordsSceneLogic : GUIManager
 			}
 			else
 			{
-				Preferences.Instance.SetBool(StringTable.Get(17179), ValueTable.GetInt(57414) != 0);
+				Preferences.Instance.LoadScene(StringTable.Get(17179), ValueTable.GetInt(57414) != 0);
 			}
 		}
 	}
@@ -103,8 +103,8 @@ public class RecordsSceneLogic : GUIManager
 		_mainScrollArea.enabled = ValueTable.GetInt(77278) != 0;
 		transform.GetChild(ValueTable.GetInt(77282)).gameObject.SetActive(ValueTable.GetInt(77286) != 0);
 		_secondaryScrollArea.gameObject.SetActive(ValueTable.GetInt(77290) != 0);
-		Localizer2.Instance.Localize(_levelRecord, StringTable.Get(17238) + _examinedLevel + StringTable.Get(1));
-		_levelName.text = Localizer2.Instance.Translate(StringTable.Get(17238) + _examinedLevel + StringTable.Get(917)) + StringTable.Get(1394) + Localizer2.Instance.Translate(StringTable.Get(17238) + _examinedLevel + StringTable.Get(2830));
+		Localizer2.Instance.ApplyText(_levelRecord, StringTable.Get(17238) + _examinedLevel + StringTable.Get(1));
+		_levelName.text = Localizer2.Instance.GetLocalizedString(StringTable.Get(17238) + _examinedLevel + StringTable.Get(917)) + StringTable.Get(1394) + Localizer2.Instance.GetLocalizedString(StringTable.Get(17238) + _examinedLevel + StringTable.Get(2830));
 		// maxChars must be raised to the new text length before Commit, or a longer name would be
 		// cut off.
 		_levelName.maxChars = _levelName.text.Length;

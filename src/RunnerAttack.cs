@@ -7,33 +7,33 @@ public class RunnerAttack : EnemyAttack
 	protected override void OnEnable()
 	{
 		base.OnEnable();
-		if (this.sprite == null)
+		if (this.animatedSprite == null)
 		{
-			this.sprite = base.GetComponent<tk2dAnimatedSprite>();
+			this.animatedSprite = base.GetComponent<tk2dAnimatedSprite>();
 		}
 		// The clip is started only when a different one is current, so re-enabling does not
 		// restart it.
-		if (this.sprite.CurrentClip == null || !this.sprite.CurrentClip.name.Equals(StringTable.GetString(6726)))
+		if (this.animatedSprite.CurrentClip == null || !this.animatedSprite.CurrentClip.name.Equals(StringTable.GetString(6726)))
 		{
-			this.sprite.Play(StringTable.GetString(6726));
+			this.animatedSprite.Play(StringTable.GetString(6726));
 		}
-		this.sprite.Resume();
+		this.animatedSprite.Resume();
 	}
 
 	private void OnDisable()
 	{
-		this.sprite.Pause();
+		this.animatedSprite.Pause();
 	}
 
 	private void Update()
 	{
-		this.showTime += Time.deltaTime;
-		// Die disables this component, so this fires once per life; showTime is reset for the next
+		this.attackTimer += Time.deltaTime;
+		// Die disables this component, so this fires once per life; attackTimer is reset for the next
 		// spawn.
-		if (this.showTime > this.timeAttack)
+		if (this.attackTimer > this.attackInterval)
 		{
 			base.GetComponent<RunnerDeath>().Die((InjureType)ValueTable.GetInt(5856));
-			this.showTime = ValueTable.GetFloat(5860);
+			this.attackTimer = ValueTable.GetFloat(5860);
 		}
 	}
 }

@@ -50,31 +50,31 @@ public class RunnerDeath : EnemyDeath
 		this.attack = base.GetComponent<RunnerAttack>();
 		this.life = base.GetComponent<RunnerLife>();
 		this.info = base.GetComponent<EnemyInfo>();
-		this.listEnemies = LevelManager.Instance.ProgressTracker.AllEnemies;
+		this.listEnemies = LevelManager.Instance.ProgressTracker.Enemies;
 		this.instanceID = base.gameObject.GetInstanceID();
-		this.currentIDAttack = base.gameObject.GetComponent<RunnerAttack>().IDAttack;
+		this.currentIDAttack = base.gameObject.GetComponent<RunnerAttack>().Damage;
 		this.explosion = base.transform.GetChild(ValueTable.GetInt(5864)).particleSystem;
 	}
 
 	public override void Die(InjureType injureType)
 	{
-		// Repeated calls are ignored until Despawn clears the flag on the pooled object.
-		if (this.dead)
+		// Repeated calls are ignored until FinishDeath clears the flag on the pooled object.
+		if (this.isDead)
 		{
 			return;
 		}
 		this.typeInjure = injureType;
-		this.dead = true;
+		this.isDead = true;
 		// The side is picked by comparing x with the level center; the effect name and the
 		// dialogue both follow it.
 		this.dir = ((base.transform.position.x < LevelManager.Instance.LevelCenter.x) ? (ButtonId)ValueTable.GetInt(5872) : (ButtonId)ValueTable.GetInt(5876));
-		base.GetComponent<FXPlayer>().PlayEffect(StringTable.GetString(6751) + (((int)this.dir == ValueTable.GetInt(5880)) ? StringTable.GetString(6198) : StringTable.GetString(6207)));
+		base.GetComponent<FXPlayer>().Play(StringTable.GetString(6751) + (((int)this.dir == ValueTable.GetInt(5880)) ? StringTable.GetString(6198) : StringTable.GetString(6207)));
 		this.life.ShowDialogue(this.dir);
 		this.movement.enabled = false;
 		this.attack.enabled = false;
-		LevelManager.Instance.ProgressTracker.RemoveInTheList(base.gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(base.gameObject.GetInstanceID());
 		this.sprite.Play(StringTable.GetString(6780));
-		// One unit toward +z while dying; Despawn moves it back one unit.
+		// One unit toward +z while dying; FinishDeath moves it back one unit.
 		base.transform.position += Vector3.forward;
 		Color color = this.sprite.color;
 		color.a = 0f;
@@ -118,29 +118,29 @@ public class RunnerDeath : EnemyDeath
 			this.sprite.color = color;
 			yield return null;
 		}
-		this.Despawn();
+		this.FinishDeath();
 		yield break;
 	}
 
-	public override void Despawn()
+	public override void FinishDeath()
 	{
 		// sprite is assigned in Start, so a call before Start does nothing.
 		if (this.sprite == null)
 		{
 			return;
 		}
-		LevelManager.Instance.ProgressTracker.RemoveInTheList(base.gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(base.gameObject.GetInstanceID());
 		// At normal time scale the enemy's own drop chances apply; otherwise a fixed power-up type
 		// and the value 5 are passed instead.
 		if (Time.timeScale == 1f)
 		{
-			LevelManager.Instance.HandleEnemyKilled((Vector2)base.gameObject.transform.position, this.typeInjure == InjureType.BOMB, this.info.Level, this.info.MaxLevel, this.info.ProbProcentageBomb, this.info.ProbProcentagePowerUp, this.info);
+			LevelManager.Instance.HandleEnemyKilled((Vector2)base.gameObject.transform.position, this.typeInjure == InjureType.BOMB, this.info.ScoreValue, this.info.EnemyType, this.info.DropPowerUp, this.info.DropChance, this.info);
 		}
 		else
 		{
-			LevelManager.Instance.HandleEnemyKilled((Vector2)base.gameObject.transform.position, this.typeInjure == InjureType.BOMB, this.info.Level, this.info.MaxLevel, Constants.PowerUpType.BOMBXTIME, 5f, this.info);
+			LevelManager.Instance.HandleEnemyKilled((Vector2)base.gameObject.transform.position, this.typeInjure == InjureType.BOMB, this.info.ScoreValue, this.info.EnemyType, Constants.PowerUpType.BOMBXTIME, 5f, this.info);
 		}
-		this.dead = false;
+		this.isDead = false;
 		this.explosion.Stop();
 		this.explosion.Clear();
 		Transform transform = base.transform;
@@ -148,7 +148,7 @@ public class RunnerDeath : EnemyDeath
 		transform.position += Vector3.up * -4f + Vector3.back;
 		this.sprite.color = Color.black;
 		this.sprite.spriteId = this.sprite.GetSpriteIdByName(StringTable.GetString(6834));
-		this.info.ResetJump();
+		this.info.ResetEnemy();
 		this.movement.enabled = false;
 		this.attack.enabled = false;
 		// Life is added before release so the next spawn does not start with the health left at
@@ -158,7 +158,7 @@ public class RunnerDeath : EnemyDeath
 		// reuses.
 		this.explosion.startColor = this.explosionStartColor;
 		// Release comes last, after all state is reset.
-		base.GetComponent<PoolObject>().Release();
+		base.GetComponent<PoolObject>().ReturnToPool();
 	}
 
 	private void ApplyDamage()
@@ -191,7 +191,7 @@ public class RunnerDeath : EnemyDeath
 			}
 			if (flag)
 			{
-				this.listEnemies[index].GetComponent<EnemyLife>().ApplyInjury(this.currentIDAttack, (InjureType)ValueTable.GetInt(5980));
+				this.listEnemies[index].GetComponent<Life>().TakeDamage(this.currentIDAttack, (InjureType)ValueTable.GetInt(5980));
 				flag = false;
 				index = 0;
 			}
@@ -200,7 +200,7 @@ public class RunnerDeath : EnemyDeath
 		this.distance = Vector2.Distance(this.GetPossitionSelf(), LevelManager.Instance.LevelCenter);
 		if (this.distance <= this.maxExplosionDistance)
 		{
-			LevelManager.Instance.PlayerHealth.ApplyInjury(this.currentIDAttack, (InjureType)ValueTable.GetInt(5996));
+			LevelManager.Instance.PlayerHealth.TakeDamage(this.currentIDAttack, (InjureType)ValueTable.GetInt(5996));
 		}
 	}
 

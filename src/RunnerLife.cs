@@ -11,8 +11,8 @@ public class RunnerLife : EnemyLife {
 		base.Start ();
 		fxPlayer = transform.FindChild("Sprite").GetComponent<FXPlayer>();
 	}
-	public override void ApplyInjury(int damage, InjureType type){
-		base.ApplyInjury (damage, type);
+	public override void TakeDamage(int damage, InjureType type){
+		base.TakeDamage (damage, type);
 	}
 	public void ShowDialogue(ButtonId buttonId){
 		FXPlayer fxPlayer = this.fxPlayer;

@@ -34,38 +34,38 @@ public class RunnerMovement : EnemyMovement {
 		animatedSprite.Pause ();
 	}
 	void Update () {
-		playerInfo = LevelManager.Instance.LevelCenter;
-		playerPos = playerInfo;
-		distance = Vector2.Distance (playerInfo, GetCenter());
+		playerPosition = LevelManager.Instance.LevelCenter;
+		centerPosition = playerPosition;
+		distance = Vector2.Distance (playerPosition, GetPosition());
 		// Beyond maxDistance the runner steers and faces the player; inside it, it is snapped onto
 		// the maxDistance ring and hands over to RunnerAttack.
 		if (distance > maxDistance) {
 			adjustRotation();
-			moveZombie ();
+			AvoidProximityNodes ();
 
-			angle = Mathf.Atan2 (playerPos.x - transform.position.x, playerPos.y - transform.position.y) * ValueTable.GetFloat(6044);
+			angle = Mathf.Atan2 (centerPosition.x - transform.position.x, centerPosition.y - transform.position.y) * ValueTable.GetFloat(6044);
 			transform.rotation = Quaternion.AngleAxis (angle, Vector3.back);
 		} else {
 			// If the runner sits exactly on the player centre, temp normalizes to zero and the
 			// runner is placed on the centre.
-			Vector2 temp = GetCenter() - playerInfo;
+			Vector2 temp = GetPosition() - playerPosition;
 			temp.Normalize();
 			temp *= maxDistance;
-			movePosition(playerInfo + temp);
+			MoveToPosition(playerPosition + temp);
 			enabled = ValueTable.GetInt(6048) != 0;
 			GetComponent<RunnerAttack>().enabled = ValueTable.GetInt(6052) != 0;
 		}
 	}
 
 	void adjustRotation(){
-		playerDistance = calculateDistance (playerPos);
+		direction = GetOffsetToDestiny (centerPosition);
 		// Steering grows with distance and frame time, then is normalized so only its direction is
 		// kept.
-		totalVelocity =  playerDistance * Time.deltaTime;
-		addForce( totalVelocity, additionalForce);
-		clampValue ();
+		movement =  direction * Time.deltaTime;
+		Move( movement, speed);
+		ApplyVelocity ();
 
-		totalVelocity.Normalize();
-		lastVelocity = totalVelocity;
+		movement.Normalize();
+		lastDirection = movement;
 	}
 }

@@ -88,14 +88,14 @@ public partial class ScrollArea : MonoBehaviour
         
         _scrollByDelta = ValueTable.GetInt(3720) != 0;
         
-        if (GameSettings.Instance.InputLockLevel == InputLockLevel.None)
+        if (GameSettings.Instance.LockLevel == InputLockLevel.None)
         {
             _scrollExtents = new Vector2(ValueTable.GetFloat(3724), ValueTable.GetFloat(3728));
             
             // The pointer is read only when the GUI is not blocking input. Otherwise the table
             // default position stays in place.
             if (!GuiManagerRef.InputBlocked)
-                _scrollExtents = GameSettings.Instance.GetPointerPosition(_lastInput);
+                _scrollExtents = GameSettings.Instance.GetTouchLocation(_lastInput);
             
             if (float.IsNaN( _lastInput[_axis]) || float.IsNaN( _scrollExtents[ _axis]))
             {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Constants;
+using static Constants;
 using Gameplay;
 
 public class ShopGUIController : GUIManager
@@ -36,7 +36,7 @@ public class ShopGUIController : GUIManager
 			properties.Add(StringTable.Get(3404), StringTable.Get(3432) + Data.Catalog.FocusItemId.ToString());
 		else
 			properties.Add(StringTable.Get(3404), StringTable.Get(3441));
-		AnalyticsManager.Instance.StartTimedEvent(Data.Catalog.IsPlayingStory ? StringTable.Get(2651) : StringTable.Get(3450), properties, ValueTable.GetInt(2188) != 0);
+		AnalyticsManager.Instance.LogEvent(Data.Catalog.IsPlayingStory ? StringTable.Get(2651) : StringTable.Get(3450), properties, ValueTable.GetInt(2188) != 0);
 	}
 	
 	void Start(){
@@ -317,7 +317,7 @@ public class ShopGUIController : GUIManager
 		var loadedObject = (GameObject) Instantiate(headerPrefab);
 		loadedObject.transform.parent = transform;
 		var textMesh = loadedObject.transform.Find(StringTable.Get(3643)).GetComponent<tk2dTextMesh>();
-		textMesh.text = Localizer2.Instance.GetText(shopitemCategory.ToString() + StringTable.Get(3417)).ToUpper();
+		textMesh.text = Localizer2.Instance.GetLocalizedString(shopitemCategory.ToString() + StringTable.Get(3417)).ToUpper();
 		textMesh.Commit();
 		
 		loadedObject.transform.localPosition = 

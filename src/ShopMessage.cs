@@ -20,7 +20,7 @@ public class ShopMessage : MenuItem {
 		
 		if(!string.IsNullOrEmpty(IconName))
 		{
-			GetComponent<FXPlayer>().ShowAllEffectsIEnumeratorCorotine();
+			GetComponent<FXPlayer>().Play();
 		}
 	}
 	
@@ -52,13 +52,13 @@ public class ShopMessage : MenuItem {
 					// under the same key.
 					Data.Catalog.HasOffer = ValueTable.GetInt(3456) != 0;
 					Data.Catalog.OfferState = ValueTable.GetInt(3460);
-					AnalyticsManager.Instance.TrackEvent(StringTable.Get(2651));
-					Preferences.Instance.SetBool(StringTable.Get(2651), ValueTable.GetInt(3464) != 0);
+					AnalyticsManager.Instance.LogEvent(StringTable.Get(2651));
+					Preferences.Instance.LoadScene(StringTable.Get(2651), ValueTable.GetInt(3464) != 0);
 				}
 			}
 			else if(TitleText.Equals(string.Concat(StringTable.Get(3597), ((PurchaseMessageTypes)ValueTable.GetInt(3468)).ToString(), StringTable.Get(1))))
 			{
-				AudioPlayer.Notifier.Play(Localizer2.Instance.Localize(AssetNames.BackgroundTexture));
+				AudioPlayer.Notifier.Play(Localizer2.Instance.GetLocalizedString(AssetNames.BackgroundTexture));
 			}
 		}
 	}
@@ -89,19 +89,19 @@ public class ShopMessage : MenuItem {
 				switch(caseIndex)
 				{
 				case 0:
-					SubtitleMesh.text = string.Format(Localizer2.Instance.Localize(SubtitleText),
-						Localizer2.Instance.Localize(StringTable.Get(5690)));
+					SubtitleMesh.text = string.Format(Localizer2.Instance.GetLocalizedString(SubtitleText),
+						Localizer2.Instance.GetLocalizedString(StringTable.Get(5690)));
 					break;
 				case 1:
-					SubtitleMesh.text = string.Format(Localizer2.Instance.Localize(SubtitleText),
-						string.Format(Localizer2.Instance.Localize(StringTable.Get(1397)),
+					SubtitleMesh.text = string.Format(Localizer2.Instance.GetLocalizedString(SubtitleText),
+						string.Format(Localizer2.Instance.GetLocalizedString(StringTable.Get(1397)),
 							Data.Catalog.OfferAmount,
 							Data.Catalog.CurrencyNames[(int)Data.Catalog.OfferCurrency]));
 					break;
 				case 2:
-					SubtitleMesh.text = string.Format(Localizer2.Instance.Localize(SubtitleText),
-						string.Format(Localizer2.Instance.Localize("TickerLabelPremium"),
-							string.Format(Localizer2.Instance.Localize(StringTable.Get(1397)),
+					SubtitleMesh.text = string.Format(Localizer2.Instance.GetLocalizedString(SubtitleText),
+						string.Format(Localizer2.Instance.GetLocalizedString("TickerLabelPremium"),
+							string.Format(Localizer2.Instance.GetLocalizedString(StringTable.Get(1397)),
 								Data.Catalog.OfferAmount,
 								Data.Catalog.CurrencyNames[(int)Data.Catalog.OfferCurrency])));
 					break;

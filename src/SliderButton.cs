@@ -5,6 +5,8 @@ using UnityEngine;
 
 public class SliderButton : RectangleButton
 {
+	private bool isDown;
+
 	private bool wasDown;
 
 	private bool wasCanceled;
@@ -15,7 +17,7 @@ public class SliderButton : RectangleButton
 	{
 		if (isDown)
 		{
-			SetState(false);
+			ApplyAnimationState(false);
 			isDown = false;
 		}
 	}
@@ -24,7 +26,7 @@ public class SliderButton : RectangleButton
 	{
 		if (isDown)
 		{
-			SetState(false);
+			ApplyAnimationState(false);
 			isDown = false;
 		}
 	}
@@ -33,7 +35,7 @@ public class SliderButton : RectangleButton
 	{
 		// Only press and release transitions act below.
 		wasDown = isDown;
-		if (touchLocked || disableButton || controller == null || !controller.isActive || (ignoreParentState && controller.touchLocked))
+		if (IsActive || Selected || Manager == null || !Manager.IsInputEnabled || (ignoreBlocking && Manager.InputBlocked))
 		{
 			isDown = false;
 		}
@@ -48,19 +50,19 @@ public class SliderButton : RectangleButton
 		if (isDown)
 		{
 			// Rest scale and position are captured once, on the first press.
-			if (normalScale == Vector3.zero)
+			if (BaseScale == Vector3.zero)
 			{
-				normalScale = (spriteImage ? spriteImage.scale : base.transform.localScale);
-				normalPosition = base.transform.localPosition;
+				BaseScale = (Sprite ? Sprite.scale : base.transform.localScale);
+				BaseLocalPosition = base.transform.localPosition;
 			}
 			dragStart = base.transform.position;
-			SetState(true);
+			ApplyAnimationState(true);
 		}
 		else
 		{
-			SetState(false);
+			ApplyAnimationState(false);
 			// A release counts only if a touch ended or was canceled inside the button this frame.
-			if (touchLocked || !CheckTouch())
+			if (IsActive || !CheckTouch())
 			{
 				return;
 			}
@@ -80,7 +82,7 @@ public class SliderButton : RectangleButton
 		{
 			if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
 			{
-				if (InRange(GameSettings.Instance.GetTouchWorldPosition(touch)))
+				if (HitTest(GameSettings.Instance.GetTouchWorldPosition(touch)))
 				{
 					isDown = true;
 				}
@@ -97,7 +99,7 @@ public class SliderButton : RectangleButton
 		{
 			if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 			{
-				if (InRange(GameSettings.Instance.GetTouchWorldPosition(touch)))
+				if (HitTest(GameSettings.Instance.GetTouchWorldPosition(touch)))
 				{
 					wasCanceled = true;
 				}
@@ -108,19 +110,19 @@ public class SliderButton : RectangleButton
 
 	private IEnumerator ClickButton()
 	{
-		isClicking = true;
-		if (clickAnimation != null)
+		Active = true;
+		if (Effects != null)
 		{
-			clickAnimation.Play();
+			Effects.Play();
 		}
-		// Yields at least one frame even without an animation; OnClick waits until the effect
+		// Yields at least one frame even without an animation; PerformAction waits until the effect
 		// stops.
 		do
 		{
 			yield return null;
 		}
-		while (clickAnimation != null && clickAnimation.isPlaying);
-		isClicking = false;
-		OnClick();
+		while (Effects != null && Effects.IsPlaying);
+		Active = false;
+		PerformAction();
 	}
 }

@@ -76,7 +76,7 @@ public class SpawnZombies : MonoBehaviour {
 				// new coroutine and moves to the next segment; the coroutine's first step turns
 				// m_bSpawnEnabled off with its table value, which is what keeps a later frame from
 				// launching again.
-				StartCoroutine(LaunchAirPowerDole(m_clWavesManager.CurrentSegment.powerUp));
+				StartCoroutine(LaunchAirPowerDole(m_clWavesManager.CurrentSegment.Current));
 				// Advance only after the coroutine has been handed this segment's power-up, so the
 				// data it reads belongs to the segment just launched.
 				m_clWavesManager.UpdateSegment();
@@ -149,11 +149,11 @@ public class SpawnZombies : MonoBehaviour {
 			// Waypoint lookup indexes m_goWayPoints by the tier, so the tier must be below the
 			// array length filled in Start.
 			goEnemy.transform.position = ComputeSpawnPosition( eWayPointId, eEnemyType );
-			LevelManager.Instance.PlayerStats.Session.ZombiesSpawned += (uint)ValueTable.GetInt( 8904 );
-			LevelManager.Instance.ProgressTracker.Track(goEnemy);
+			LevelManager.Instance.PlayerStats.Stats.PrimaryCounter += (uint)ValueTable.GetInt( 8904 );
+			LevelManager.Instance.ProgressTracker.AddZombieToGameArea(goEnemy);
 			EnemyInfo eInfo = goEnemy.GetComponent<EnemyInfo>();
-			eInfo.m_eEnemyType = ePowerUpType;
-			eInfo.m_fSpeed = fSpeed;
+			eInfo.DropPowerUp = ePowerUpType;
+			eInfo.DropChance = fSpeed;
 			PlaySpawnFx( eEnemyType );
 		}
 	}

@@ -9,9 +9,9 @@ public class SpawnZombiesTutorial : SpawnZombies {
   /// Returns null when the pool has no zombie of that kind, and then nothing is positioned, tracked
   /// or played.
   /// </summary>
-  public GameObject SpawnZombie(PowerUpTier tier, ZombieKind kind, Constants.PowerUpType powerUpType, float powerUpValue)
+  public GameObject SpawnZombie(PowerUpTier tier, ZombieKind kind, Constants.PowerUpType powerUpType, float DropChance)
   {
-    GameObject zombie = PoolManager.GetZombieOf(GetSpawnLabel(kind));
+    GameObject zombie = PoolManager.Spawn(GetSpawnLabel(kind));
     
     if (zombie != null)
     {
@@ -22,8 +22,8 @@ public class SpawnZombiesTutorial : SpawnZombies {
       EnemyInfo enemyInfo = zombie.GetComponent<EnemyInfo>();
       // Sets the drop after fetching from the pool so a reused zombie does not keep an earlier
       // drop.
-      enemyInfo.powerUpDrop = powerUpType;
-      enemyInfo.powerUpValue = powerUpValue;
+      enemyInfo.DropPowerUp = powerUpType;
+      enemyInfo.DropChance = DropChance;
       
       PlaySpawnFx(kind);
     }

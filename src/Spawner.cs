@@ -16,7 +16,7 @@ public class Spawner : MonoBehaviour
 	{
 		while(true) 
 		{
-			GameObject clone = PoolManager.GetPool("Pool1").Spawn("Bullet1");
+			GameObject clone = PoolManager.Spawn("Bullet1");
     		if (clone != null) 
 			{
         		clone.transform.position = Random.insideUnitSphere * 3.0f;

@@ -42,7 +42,7 @@ public class TVTrick : MonoBehaviour {
 	{
 		// The seconds-to-fade ratio is capped before evaluation, so the curve input stops changing
 		// once the fade time has passed.
-		return Gameplay.Localizer.RandomUtil.Evaluate(Gameplay.ValueTable.GetFloat(14516) + Gameplay.ValueTable.GetFloat(14520) * Mathf.Min(seconds / fadeTime, Gameplay.ValueTable.GetFloat(14524))) + Gameplay.ValueTable.GetFloat(14528);
+		return Gameplay.Localizer.RandomUtil.SampleSin(Gameplay.ValueTable.GetFloat(14516) + Gameplay.ValueTable.GetFloat(14520) * Mathf.Min(seconds / fadeTime, Gameplay.ValueTable.GetFloat(14524))) + Gameplay.ValueTable.GetFloat(14528);
 	}
 	
 	IEnumerator Coroutine_TV_Static()

@@ -49,7 +49,7 @@ public class Turret : MonoBehaviour
     {
         this.DoDestroyed(ValueTable.GetInt(76270) != 0);
 
-        sounds.PlayDestoryed();
+        sounds.Play();
         particle.Play();
 
         do
@@ -58,7 +58,7 @@ public class Turret : MonoBehaviour
         }
         while (particle.isPlaying || sounds.IsPlaying);
 
-        GetComponent<PoolObject>().Destroyed();
+        GetComponent<PoolObject>().ReturnToPool();
     }
 
     private void DoDestroyed(bool doDestroyed)

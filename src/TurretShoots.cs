@@ -71,6 +71,6 @@ public class TurretShoots : WeaponBase
     {
         // The ammo count is the burst count of the weapon type for this level; the dictionary must
         // contain that level as a key.
-        SHOTS = PlayerController.Instance.SpecialLoadout._DictionaryOfWeaponTypes[Level].burstCount;
+        SHOTS = PlayerController.Instance.SpecialLoadout.Levels[Level].burstCount;
     }
 }

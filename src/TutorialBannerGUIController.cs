@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Constants;
+using static Constants;
 using Gameplay;
 using UnityEngine;
 
@@ -26,7 +26,7 @@ public class TutorialBannerGUIController : AnimatedTextBase
 	public override void ShowEffect()
 	{
 		base.ShowEffect();
-		Localizer2.Instance.SetLocalizedText(threeDeepPlantsLabel, StringTable.Get(3018));
+		Localizer2.Instance.ApplyText(threeDeepPlantsLabel, StringTable.Get(3018));
 		// Sets the label alpha before the routine starts so the fade begins from a known value.
 		FadeTextOut();
 		StartCoroutine(BannerRoutine());
@@ -55,7 +55,7 @@ public class TutorialBannerGUIController : AnimatedTextBase
 		// The page is popped before the checkpoint and state change, so the banner is gone when
 		// the next state begins.
 		PageNavigator.Instance.Pop();
-		CheckpointManager.Instance.Trigger(StringTable.Get(22310), ValueTable.GetInt(74594) != 0);
+		CheckpointManager.Instance.SetCheckpoint(StringTable.Get(22310), ValueTable.GetInt(74594) != 0);
 		LevelManager.Instance.ChangeGameState((GameStateType)ValueTable.GetInt(74598));
 	}
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Constants;
+using static Constants;
 using Gameplay;
 using UnityEngine;
 
@@ -151,11 +151,11 @@ public class TutorialGUIController : AnimatedTextBase
 
 	private void SetTutorialByIndex(int tutorialIndex)
 	{
-		Localizer2.Instance.SetLocalizedText(titleLabel, string.Format(StringTable.Get(4047), tutorialTitles[tutorialIndex]));
-		Localizer2.Instance.SetLocalizedText(descriptionLabel, string.Format(StringTable.Get(4064), tutorialTitles[tutorialIndex]));
+		Localizer2.Instance.ApplyText(titleLabel, string.Format(StringTable.Get(4047), tutorialTitles[tutorialIndex]));
+		Localizer2.Instance.ApplyText(descriptionLabel, string.Format(StringTable.Get(4064), tutorialTitles[tutorialIndex]));
 		// The new page is highlighted before the old one is reset; if both are the same index, the
 		// reset wins and the highlight is lost.
-		fillingTypeHighlighters[tutorialIndex].color = ColorPalette.DarkGreen;
+		fillingTypeHighlighters[tutorialIndex].color = ColorPalette.Highlight;
 		fillingTypeHighlighters[tutorialIndex].gameObject.transform.localScale = Vector3.one;
 		if (previousFillingTypeDataIndex != ValueTable.GetInt(2560))
 		{
@@ -164,8 +164,8 @@ public class TutorialGUIController : AnimatedTextBase
 		}
 		// The buttons are disabled at the first and last page, which also re-enables them after a
 		// page change turned both off.
-		previousButton.IsDisabled = (tutorialIndex == ValueTable.GetInt(2564));
-		nextButton.IsDisabled = (tutorialIndex == fillingTypesCount - ValueTable.GetInt(2568));
+		previousButton.Selected = (tutorialIndex == ValueTable.GetInt(2564));
+		nextButton.Selected = (tutorialIndex == fillingTypesCount - ValueTable.GetInt(2568));
 		tutorialImagesSpriteIds[ValueTable.GetInt(2572)] = tutorialImagesSpriteCollectionData.GetSpriteIdByName(string.Format(StringTable.Get(4085), tutorialTitles[tutorialIndex]));
 		fillingTypeImageSprite.spriteId = tutorialImagesSpriteIds[ValueTable.GetInt(2576)];
 		// Two pages have only one image, so their second frame is skipped and animation is
@@ -210,7 +210,7 @@ public class TutorialGUIController : AnimatedTextBase
 
 	private void SetPreviousNextButtonsDisabled(bool disabled)
 	{
-		previousButton.IsDisabled = disabled;
-		nextButton.IsDisabled = disabled;
+		previousButton.Selected = disabled;
+		nextButton.Selected = disabled;
 	}
 }

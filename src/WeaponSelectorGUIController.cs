@@ -5,7 +5,7 @@ using Gameplay;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class WeaponSelectorGUIController : AnimatedTextBase {
+public partial class WeaponSelectorGUIController : AnimatedTextBase {
     private static Dictionary<string, int> WeaponSelectorActionsMapping;
 
     private bool isDemoMode;
@@ -90,7 +90,7 @@ public class WeaponSelectorGUIController : AnimatedTextBase {
                     PageNavigator.Instance.Pop();
                     break;
                 case 3:     //ShopTags.Machinegun
-                    LevelManager.Instance.SetWeapon(Constants.WeaponTypes.Machinegun);
+                    LevelManager.Instance.SetWeapon(Constants.WeaponTypes.MachineGun);
                     LevelManager.Instance.ReturnToMenu();
                     PageNavigator.Instance.Pop();
                     break;
@@ -118,11 +118,11 @@ public class WeaponSelectorGUIController : AnimatedTextBase {
 
         tk2dTextMesh textMesh = null;
         Transform weaponPos = null;
-        // IterateShop resets the weapon iterator, and each GetShopIterator call returns the next
+        // BeginItems resets the weapon iterator, and each NextItem call returns the next
         // item. The do/while reads shopItem before any null check, so an empty weapon shop throws
         // here.
-        Data.Catalog.IterateShop(Merchant.Weapon);
-        ShopItem shopItem = Data.Catalog.GetShopIterator(Merchant.Weapon);
+        Data.Catalog.BeginItems(Merchant.Weapon);
+        ShopItem shopItem = Data.Catalog.NextItem(Merchant.Weapon);
 
         do {
             // Shop item names are expected to end in "Pos"; the suffix is stripped to get the
@@ -131,19 +131,19 @@ public class WeaponSelectorGUIController : AnimatedTextBase {
             weaponPos = transform.FindChild(shopItem.Name.Substring(0, shopItem.Name.Length - "Pos".Length));
             if (weaponPos != null) {
                 textMesh = weaponPos.FindChild(ViewIndexesTags.Holder).FindChild(ViewIndexesTags.Mesh).GetComponent<tk2dTextMesh>();
-                textMesh.text = string.Format(Localizer2.Instance.GetString(ShopTags.PriceDemoTemplate), shopItem.Price.ToString(), Data.Catalog.CurrencyNames[(int)shopItem.Currency]);
+                textMesh.text = string.Format(Localizer2.Instance.GetLocalizedString(ShopTags.PriceDemoTemplate), shopItem.Price.ToString(), Data.Catalog.CurrencyNames[(int)shopItem.Currency]);
                 textMesh.Commit();
             }
-            shopItem = Data.Catalog.GetShopIterator(Merchant.Weapon);
+            shopItem = Data.Catalog.NextItem(Merchant.Weapon);
         } while (shopItem != null);
     }
 
     private void buyWeaponCallback(Constants.ShopItemCategory type, PurchaseResult status) {
         switch (status) {
             // Only a finished purchase refreshes the screen; any other result leaves it unchanged.
-            case PurchaseResult.Done:
+            case PurchaseResult.Success:
                 ApplyCorrection();
-                LevelManager.Instance.Hud.ShowMessageForPeriod();
+                LevelManager.Instance.Hud.ShowWeaponPanel();
                 break;
             default:
                 break;

@@ -151,7 +151,7 @@ public class WelcomeBackGUIController : Gameplay.AnimatedTextBase
             this.awardsSprite = this.awardsGroup.transform.FindChild(Gameplay.StringTable.Get(5232)).gameObject.GetComponent<tk2dSprite>();
             // One localized prefix is shared by all five slot labels, and each label gets its own
             // suffix.
-            string prefix = Gameplay.Localizer2.Instance.Localize(Gameplay.StringTable.Get(1172));
+            string prefix = Gameplay.Localizer2.Instance.GetLocalizedString(Gameplay.StringTable.Get(1172));
             this.SetText(this.streakTextMesh, prefix + Gameplay.StringTable.Get(5267));
             this.SetText(this.xpTextMesh, prefix + Gameplay.StringTable.Get(5272));
             this.SetText(this.goldTextMesh, prefix + Gameplay.StringTable.Get(5277));
@@ -242,7 +242,7 @@ public class WelcomeBackGUIController : Gameplay.AnimatedTextBase
         // tweens run alongside it without being awaited, and only the second fade and the final
         // wait hold up the next day.
         UnityEngine.Coroutine fadeIn = this.StartCoroutine(Gameplay.Tweener.FadeTo(this.streakPopTextMesh.gameObject, Gameplay.ValueTable.GetFloat(74706), Gameplay.ValueTable.GetFloat(74710), (Gameplay.EaseType)Gameplay.ValueTable.GetInt(74714), Gameplay.ValueTable.GetFloat(74718), Gameplay.ValueTable.GetInt(74722) != 0));
-        string label = Gameplay.Localizer2.Instance.Localize(Gameplay.StringTable.Get(22337)) + Gameplay.Localizer2.Instance.Localize(string.Format(Gameplay.StringTable.Get(22384), day));
+        string label = Gameplay.Localizer2.Instance.GetLocalizedString(Gameplay.StringTable.Get(22337)) + Gameplay.Localizer2.Instance.GetLocalizedString(string.Format(Gameplay.StringTable.Get(22384), day));
         this.streakPopTextMesh.text = label;
         // maxChars is set to the exact label length so the mesh allocates room for every character
         // before Commit rebuilds it.
@@ -348,7 +348,7 @@ public class WelcomeBackGUIController : Gameplay.AnimatedTextBase
 
             // Pages are refreshed before the save so the saved state includes the rewards just
             // granted.
-            Gameplay.SaveManager.Instance.Pages.Refresh();
+            Gameplay.SaveManager.Instance.Pages.LoadFromWorld();
             Gameplay.SaveManager.Instance.SavePrimary();
         }
     }

@@ -5,25 +5,25 @@ public class Zombie2Attack : EnemyAttack {
 
 	protected override void OnEnable() {
 		base.OnEnable ();
-		if (spAnim == null) {
-			spAnim = GetComponent<tk2dAnimatedSprite>();
+		if (animatedSprite == null) {
+			animatedSprite = GetComponent<tk2dAnimatedSprite>();
 		}
-		if (spAnim.CurrentClip == null || !spAnim.CurrentClip.name.Equals(AnimationHash.Attack)) 
-			spAnim.Play(AnimationHash.Attack);
-		spAnim.Resume();
+		if (animatedSprite.CurrentClip == null || !animatedSprite.CurrentClip.name.Equals(AnimationHash.Attack)) 
+			animatedSprite.Play(AnimationHash.Attack);
+		animatedSprite.Resume();
 
 	}
 	
 	void OnDisable() {
-	    spAnim.Pause(); 
+	    animatedSprite.Pause(); 
 	}
 
 	void Update () {
-		// Damage fires once per elapsed attackDelay and the timer resets to zero, dropping any
+		// Damage fires once per elapsed attackInterval and the timer resets to zero, dropping any
 		// overshoot.
 		attackTimer += Time.deltaTime;
-		if (attackTimer > attackDelay) {
-			LevelManager.Instance.PlayerHealth.Damage (_projectile, InjureType.Pacman);
+		if (attackTimer > attackInterval) {
+			LevelManager.Instance.PlayerHealth.TakeDamage (Damage, InjureType.Pacman);
 			attackTimer = 0;
 		}
 	}

@@ -21,7 +21,7 @@ public class Zombie2Death : EnemyDeath {
 	}
 
 	public override void Die(InjureType injureType) {
-		// Guards against repeat hits killing twice; Despawn clears the flag for reuse from the
+		// Guards against repeat hits killing twice; FinishDeath clears the flag for reuse from the
 		// pool.
 		if (isDead) return;
 		
@@ -36,12 +36,12 @@ public class Zombie2Death : EnemyDeath {
 		} else {
 			side = StringTable.Get(6207);
 		}
-		fxPlayer.PlayEffect(prefix + side + StringTable.Get(6218));
+		fxPlayer.Play(prefix + side + StringTable.Get(6218));
 		
 		_movement.enabled = false;
 		_attack.enabled = false;
 		
-		LevelManager.Instance.ProgressTracker.Unregister (gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
 		
 		sprite.Play(AnimationHash.DisappearDown);
 		
@@ -57,7 +57,7 @@ public class Zombie2Death : EnemyDeath {
 		sprite.animationCompleteDelegate = HandleAnimationComplete;
 		
 		// Sprite alpha was just set to 0, so this also makes the particle start colour
-		// transparent; Despawn restores it.
+		// transparent; FinishDeath restores it.
 		_poo.startColor = _poo.startColor * sprite.color;
 		
 		_poo.Play ();
@@ -92,21 +92,21 @@ public class Zombie2Death : EnemyDeath {
 			yield return null;
 		}
 
-		Despawn ();
+		FinishDeath ();
 	}
 
-	public override void Despawn ()
+	public override void FinishDeath ()
 	{
 		// Returns if Start never ran, since the cached components would be unset.
 		if (sprite == null) return;
-		LevelManager.Instance.ProgressTracker.Unregister( gameObject.GetInstanceID() );
+		LevelManager.Instance.ProgressTracker.RemoveEnemy( gameObject.GetInstanceID() );
 		
 		// Power-up drops only at normal time scale; otherwise none is dropped with zero chance.
 		if (Time.timeScale == 1) { // don't use abit for object placer
-			LevelManager.Instance.HandleEnemyKilled(gameObject.transform.position, _injureType == InjureType.Pacman, _enemyData.goldChance, _enemyData.healthChance, _enemyData.powerUpType, _enemyData.powerUpChance, _enemyData);
+			LevelManager.Instance.HandleEnemyKilled(gameObject.transform.position, _injureType == InjureType.Pacman, _enemyData.ScoreValue, _enemyData.EnemyType, _enemyData.DropPowerUp, _enemyData.DropChance, _enemyData);
 		}
 		else {
-			LevelManager.Instance.HandleEnemyKilled(gameObject.transform.position, _injureType == InjureType.Pacman, _enemyData.goldChance, _enemyData.healthChance, Constants.PowerUpType.None, 0f, _enemyData);
+			LevelManager.Instance.HandleEnemyKilled(gameObject.transform.position, _injureType == InjureType.Pacman, _enemyData.ScoreValue, _enemyData.EnemyType, Constants.PowerUpType.None, 0f, _enemyData);
 		}
 		
 		isDead = false;
@@ -118,16 +118,16 @@ public class Zombie2Death : EnemyDeath {
 		sprite.color = Color.black;
 		sprite.spriteId = sprite.GetSpriteIdByName(AnimationHash.ShadowZ2);
 		
-		_enemyData.PowerUpDead();
+		_enemyData.ResetEnemy();
 		
 		_movement.enabled = false;
 		_attack.enabled = false;
 
 		// Health is restored before pooling so the next spawn starts with 50.
-		GetComponent<Life>().ResetLife(50);
+		GetComponent<Life>().SetLife(50);
 		_poo.startColor = _pooStartColor;
 		
-		GetComponent<PoolObject>().Pool();
+		GetComponent<PoolObject>().ReturnToPool();
   	}
 
 }

@@ -16,22 +16,22 @@ public class Zombie2Movement : EnemyMovement
 	
 	private void OnEnable()
 	{
-	    if(spriteAnim == null)
+	    if(animatedSprite == null)
 	    {
-	        spriteAnim = GetComponent<tk2dAnimatedSprite>();
+	        animatedSprite = GetComponent<tk2dAnimatedSprite>();
 	    }
-	    if(spriteAnim.CurrentClip == null || !spriteAnim.CurrentClip.name.Equals("Zombie2Walk"))
+	    if(animatedSprite.CurrentClip == null || !animatedSprite.CurrentClip.name.Equals("Zombie2Walk"))
 	    {
-	        spriteAnim.Play("Zombie2Walk");
+	        animatedSprite.Play("Zombie2Walk");
 	    }
-	    spriteAnim.Resume();
+	    animatedSprite.Resume();
 	    
-	    tBase = Localizer.RandomUtil.GetRandomDeltaTW(0.3f, 0.5f);
+	    tBase = Localizer.RandomUtil.Range(0.3f, 0.5f);
 	}
 	
 	private void OnDisable()
 	{
-	    spriteAnim.Pause();
+	    animatedSprite.Pause();
 	}
 	
 	private void updateIgnoreDist()
@@ -58,12 +58,12 @@ public class Zombie2Movement : EnemyMovement
 	    
 	    updateIgnoreDist();
 	    
-	    float distToPlayer = Vector2.Distance(target, transOffset());
+	    float distToPlayer = Vector2.Distance(target, GetPosition());
 	    
 	    if(distToPlayer > maxMinDistance)
 	    {
 	        MoveStep(targetForward);
-	        RepositionWander();
+	        AvoidProximityNodes();
 	        // Atan2 takes (x, y) here, giving an angle from the up axis; rotating about
 	        // Vector3.back makes positive angles turn clockwise.
 	        targetRotation = Mathf.Atan2(targetForward.x - transform.position.x, targetForward.y - transform.position.y) * Mathf.Rad2Deg;
@@ -73,10 +73,10 @@ public class Zombie2Movement : EnemyMovement
 	    {
             // Snaps the wander point onto the circle of radius maxMinDistance around the target,
             // on the side the zombie approached from.
-            Vector2 dir = transOffset() - target;
+            Vector2 dir = GetPosition() - target;
 	        dir.Normalize();
 	        dir *= maxMinDistance;
-	        RotateWander(target + dir);
+	        MoveToPosition(target + dir);
 	        
 	        // Hands control to Zombie2Attack; this script stays disabled until something
 	        // re-enables it.
@@ -87,13 +87,13 @@ public class Zombie2Movement : EnemyMovement
 	
 	private void MoveStep(Vector2 target)
 	{
-	    Vector2 step = GetSpeed(target);
+	    Vector2 step = GetOffsetToDestiny(target);
 	    Vector2 dir = step * Time.deltaTime;
-	    MoveTw(dir, moveCurve);
-	    CheckAhead();
+	    Move(dir, speed);
+	    ApplyVelocity();
 	        
-	    // Normalized after the move, so direction holds only the heading, not the frame step.
+	    // Normalized after the move, so lastDirection holds only the heading, not the frame step.
 	    dir.Normalize();
-	    direction = dir;
+	    lastDirection = dir;
 	}
 }

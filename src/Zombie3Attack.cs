@@ -7,33 +7,33 @@ public class Zombie3Attack : EnemyAttack
     {
         base.OnEnable();
         
-        if(spriteAnim == null)
+        if(animatedSprite == null)
 	    {
-	        spriteAnim = GetComponent<tk2dAnimatedSprite>();
+	        animatedSprite = GetComponent<tk2dAnimatedSprite>();
 	    }
-	    if(spriteAnim.CurrentClip == null || !spriteAnim.CurrentClip.name.Equals("Zombie3Idle"))
+	    if(animatedSprite.CurrentClip == null || !animatedSprite.CurrentClip.name.Equals("Zombie3Idle"))
 	    {
-	        spriteAnim.Play("Zombie3Idle");
+	        animatedSprite.Play("Zombie3Idle");
 	    }
-	    spriteAnim.Resume();
+	    animatedSprite.Resume();
 	}
 	
 	private void OnDisable()
 	{
-	    spriteAnim.Pause();
+	    animatedSprite.Pause();
 	}
 	
 	private void Update () 
 	{
-	    // Damage is applied only once the timer strictly exceeds attackRate, so the first hit
+	    // Damage is applied only once the timer strictly exceeds attackInterval, so the first hit
 	    // after enabling comes one full period later.
-	    secondsElapsed += Time.deltaTime;
-	    if(secondsElapsed > attackRate)
+	    attackTimer += Time.deltaTime;
+	    if(attackTimer > attackInterval)
 	    {
-	        LevelManager.Instance.PlayerHealth.TakeDamage(damage, InjureType.Normal);
-	        // Reset to zero rather than subtracting attackRate, so time past the threshold is
+	        LevelManager.Instance.PlayerHealth.TakeDamage(Damage, InjureType.Normal);
+	        // Reset to zero rather than subtracting attackInterval, so time past the threshold is
 	        // dropped.
-	        secondsElapsed = 0;
+	        attackTimer = 0;
 	    }
 	}
 }

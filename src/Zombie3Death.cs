@@ -32,7 +32,7 @@ public class Zombie3Death : EnemyDeath
         
         isDead = true;
         
-        GetComponent<FXPlayer>().PlayFX("ZombieDeath"+((transform.position.x < LevelManager.Instance.LevelCenter.x) ? "Right" : "Left"));
+        GetComponent<FXPlayer>().Play("ZombieDeath"+((transform.position.x < LevelManager.Instance.LevelCenter.x) ? "Right" : "Left"));
         
         movementScript.enabled = false;
         attackScript.enabled = false;
@@ -57,9 +57,9 @@ public class Zombie3Death : EnemyDeath
     
     private void OnDieComplete(tk2dAnimatedSprite _animSprite, int _index)
     {
-        GameObject splash = PoolManager.ActivePool("BloodSplash");
+        GameObject splash = PoolManager.Spawn("BloodSplash");
         splash.transform.position = transform.position + Vector3.forward *0.01f;
-        splash.transform.RotateAround(Vector3.forward, Localizer.RandomUtil.GetRandomDeltaTW(0,360));
+        splash.transform.RotateAround(Vector3.forward, Localizer.RandomUtil.Range(0,360));
         splash.GetComponent<tk2dSprite>().color = AnimatedSprite.color;
         Coroutine c = StartCoroutine(DestroyUnlessClear(Constants.BLOOD_STAY_TIME));
     }
@@ -123,18 +123,18 @@ public class Zombie3Death : EnemyDeath
         AnimatedSprite.color = Color.black;
         AnimatedSprite.spriteId = AnimatedSprite.GetSpriteIdByName("Z3Idle00");
         
-        enemyInfo.OnCleared();
+        enemyInfo.ResetEnemy();
         
         movementScript.enabled = true;
         attackScript.enabled = true;
         
-        GetComponent<Life>().RestoreLife(Constants.REVIVE_HEALTH);
+        GetComponent<Life>().SetLife(Constants.REVIVE_HEALTH);
         
         // reset psColor
         particle.startColor = startPSColor;
         
         // Runs last, after all state is reset, so the pooled object is handed back already in its
         // initial state.
-        GetComponent<PoolObject>().ReleaseFromGrid();
+        GetComponent<PoolObject>().ReturnToPool();
     }
 }

@@ -19,17 +19,17 @@ public class Zombie3Movement : EnemyMovement
 	}
 
 	void OnEnable(){
-		if(sprite == null)
-			sprite = GetComponent<tk2dAnimatedSprite>();
+		if(animatedSprite == null)
+			animatedSprite = GetComponent<tk2dAnimatedSprite>();
 
-		if(sprite.CurrentClip == null || !sprite.CurrentClip.name.Equals("zombie-running"))
-			sprite.Play("zombie-running");
-		sprite.Resume();
+		if(animatedSprite.CurrentClip == null || !animatedSprite.CurrentClip.name.Equals("zombie-running"))
+			animatedSprite.Play("zombie-running");
+		animatedSprite.Resume();
 		speed = Localizer.RandomUtil.Range(Constants.slowMovementSpeed, Constants.fastMovementSpeed);
 	}
 	
 	void OnDisable(){
-		sprite.Pause();
+		animatedSprite.Pause();
 	}
 	
 	void HandleTransform()
@@ -50,21 +50,21 @@ public class Zombie3Movement : EnemyMovement
 	
     void Update()
     {
-        target = LevelManager.Instance.LevelCenter;
-        A_LOS_Target = target;
+        playerPosition = LevelManager.Instance.LevelCenter;
+        centerPosition = playerPosition;
 
         HandleTransform();
-        distance = Vector2.Distance(target, GetTargetPosition());
+        distance = Vector2.Distance(playerPosition, GetPosition());
 
         // Beyond range it keeps chasing; inside range it stops moving.
         if (distance > attackDistance) // A_LOS
         {
             TraceToPlayer();
-            Move();
+            AvoidProximityNodes();
             
 			// if zombies was far away from view of player, it will have strange rotation
 			// so it need to retain rotation
-			lookRotation = Mathf.Atan2(A_LOS_Target.x - transform.position.x, A_LOS_Target.y - transform.position.y) * Mathf.Rad2Deg;
+			lookRotation = Mathf.Atan2(centerPosition.x - transform.position.x, centerPosition.y - transform.position.y) * Mathf.Rad2Deg;
 						
             transform.rotation = Quaternion.AngleAxis(lookRotation, Vector3.back);
         }
@@ -72,24 +72,24 @@ public class Zombie3Movement : EnemyMovement
         {
             // Pushes the zombie out to exactly attackDistance from the centre, so a zombie that
             // overshot in one frame does not end up inside the ring.
-            Vector2 directionAway = GetTargetPosition() - target;
+            Vector2 directionAway = GetPosition() - playerPosition;
             directionAway.Normalize();
             directionAway *= attackDistance;
-            SetTargetPosition(target + directionAway);
+            MoveToPosition(playerPosition + directionAway);
 
             // Once disabled, Update no longer runs, so this branch fires only once per enable.
             this.enabled = false;
-            this.GetComponent<Zombie3Attack>().enabled = false;
+            this.GetComponent<Zombie3Attack>().enabled = true;
         }
     }
 
     private void TraceToPlayer()
     {
-        m_seek = SeekTarget(A_LOS_Target);
-        m_velocity = m_seek * Time.deltaTime;
-        TruncateVector(m_velocity, m_maxSpeed);
+        direction = GetOffsetToDestiny(centerPosition);
+        movement = direction * Time.deltaTime;
+        Move(movement, speed);
         ApplyVelocity();
-        m_velocity.Normalize();
-        m_strength = m_velocity;
+        movement.Normalize();
+        lastDirection = movement;
     }
 }

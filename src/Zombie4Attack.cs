@@ -2,7 +2,7 @@ using UnityEngine;
 using Gameplay;
 
 /// <summary>
-/// Deals fixed damage to the player every attackInterval seconds while enabled.
+/// Deals fixed Damage to the player every attackInterval seconds while enabled.
 /// </summary>
 public class Zombie4Attack : EnemyAttack
 {	
@@ -10,26 +10,26 @@ public class Zombie4Attack : EnemyAttack
 	{
 		base.OnEnable();
 
-		if(sprite == null) 
-			sprite = GetComponent<tk2dAnimatedSprite>();
+		if(animatedSprite == null) 
+			animatedSprite = GetComponent<tk2dAnimatedSprite>();
 		
-		if(sprite.CurrentClip == null || !sprite.CurrentClip.name.Equals("zombie-attack"))
-			sprite.Play("zombie-attack");
-		sprite.Resume();
+		if(animatedSprite.CurrentClip == null || !animatedSprite.CurrentClip.name.Equals("zombie-attack"))
+			animatedSprite.Play("zombie-attack");
+		animatedSprite.Resume();
 	}
 	
 	void OnDisable(){
-		sprite.Pause();
+		animatedSprite.Pause();
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		attackElapsed += Time.deltaTime;
+		attackTimer += Time.deltaTime;
 		// The timer resets to zero instead of subtracting the interval, so any overshoot past the
 		// interval is lost.
-		if(attackElapsed > attackInterval){
-			LevelManager.Instance.PlayerHealth.Attack (damage, InjureType.NONE);
-			attackElapsed = 0;
+		if(attackTimer > attackInterval){
+			LevelManager.Instance.PlayerHealth.TakeDamage (Damage, InjureType.NONE);
+			attackTimer = 0;
 		}
 	}
 }

@@ -27,20 +27,20 @@ public class Zombie4Death : EnemyDeath
 	}
 
 	public override void Die(InjureType injureType){
-		// Repeated hits while dying are ignored until FinishDeath clears mDying.
-		if (mDying)
+		// Repeated hits while dying are ignored until FinishDeath clears isDead.
+		if (isDead)
 			return;
 
 		this.injureType = injureType;
 
-		mDying = true;
+		isDead = true;
 		
 		this.GetComponent<FXPlayer>().Play("ZombieDeath" + (transform.position.x < LevelManager.Instance.LevelCenter.x ? "Left":"Right"));
 		
 		movement.enabled = false;
 		attackAnimation.enabled = false;
 		
-		LevelManager.Instance.ProgressTracker.RemoveFromList (gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
 
         sprite.Play("dead");
 		// Moves the body one unit along z so it sorts behind living sprites; FinishDeath moves it
@@ -86,27 +86,27 @@ public class Zombie4Death : EnemyDeath
 		if (sprite == null)
 			return;
 
-		LevelManager.Instance.ProgressTracker.RemoveFromList (gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
 		// At normal time scale the enemy's own drop table is used; otherwise the drop is forced to
 		// GRENADE_2 with probability 1.
 		if (Time.timeScale == 1)
 			LevelManager.Instance.HandleEnemyKilled ((Vector2)gameObject.transform.position, 
                                                                       injureType == InjureType.FLAMETHROWER, 
-			                                                          enemyInfo.dropItemTable1, 
-			                                                          enemyInfo.dropItemTable2,
-			                                                          enemyInfo.dropItemProbability1,
-			                                                          enemyInfo.dropItemProbability2,
+			                                                          enemyInfo.ScoreValue, 
+			                                                          enemyInfo.EnemyType,
+			                                                          enemyInfo.DropPowerUp,
+			                                                          enemyInfo.DropChance,
 			                                                          enemyInfo);
 		else
 			LevelManager.Instance.HandleEnemyKilled ((Vector2)gameObject.transform.position, 
 			                                                         injureType == InjureType.FLAMETHROWER, 
-			                                                         enemyInfo.dropItemTable1, 
-			                                                         enemyInfo.dropItemTable2,
+			                                                         enemyInfo.ScoreValue, 
+			                                                         enemyInfo.EnemyType,
 		                                                        	 Constants.PowerUpType.GRENADE_2,
 			                                                         1,
 			                                                         enemyInfo);
 		
-		mDying = false;
+		isDead = false;
 
         mDeathEffect.Stop();
         mDeathEffect.Clear();
@@ -117,13 +117,13 @@ public class Zombie4Death : EnemyDeath
 		sprite.color = Color.black;
 		sprite.spriteId = sprite.GetSpriteIdByName ("zombie-hi_0017");
 
-		enemyInfo.ReturnInitialStat ();
+		enemyInfo.ResetEnemy ();
 		
 		movement.enabled = false;
 		attackAnimation.enabled = false;
 		
 		// Health is reset to 1 so a pooled zombie comes back alive.
-		GetComponent<Life> ().SetHealth (1);
+		GetComponent<Life> ().SetLife (1);
 
         mDeathEffect.startColor = defaultColor;
 		GetComponent<PoolObject>().ReturnToPool();

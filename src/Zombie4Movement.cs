@@ -15,17 +15,17 @@ public class Zombie4Movement : EnemyMovement {
 	
 	private void OnEnable()
 	{
-		if(sprite == null){
-			sprite = GetComponent<tk2dAnimatedSprite>();
+		if(animatedSprite == null){
+			animatedSprite = GetComponent<tk2dAnimatedSprite>();
 		}
 		
 		// Restart the spawn clip only when another clip is current, so re-enabling mid-spawn keeps
 		// its frame.
-		if(sprite.CurrentClip == null || !sprite.CurrentClip.name.Equals(spawnAnim)){
-			sprite.Play(spawnAnim);
+		if(animatedSprite.CurrentClip == null || !animatedSprite.CurrentClip.name.Equals(spawnAnim)){
+			animatedSprite.Play(spawnAnim);
 		}
 		
-		sprite.Resume();
+		animatedSprite.Resume();
 		
 		// Re-rolled on every enable, so a pooled zombie gets a fresh turn speed each time it
 		// spawns.
@@ -34,7 +34,7 @@ public class Zombie4Movement : EnemyMovement {
 	
 	private void OnDisable()
 	{
-		sprite.Pause();
+		animatedSprite.Pause();
 	}
 	
 	private void AdaptStopDistanceToPlayer() {
@@ -56,13 +56,13 @@ public class Zombie4Movement : EnemyMovement {
 	}
 	
 	void Update() {
-		playerCachedPosition = LevelManager.Instance.LevelCenter;
+		centerPosition = LevelManager.Instance.LevelCenter;
 		
-		playerPosition = playerCachedPosition;
+		playerPosition = centerPosition;
 		AdaptStopDistanceToPlayer();
-		playerDistance = Vector2.Distance(playerPosition, CachedTransformPosition());
+		distance = Vector2.Distance(playerPosition, GetPosition());
 		
-		if(playerDistance > currentStopDistance){//player is too far
+		if(distance > currentStopDistance){//player is too far
 			FollowCurrentPath();
 			
 			AvoidProximityNodes();
@@ -74,11 +74,11 @@ public class Zombie4Movement : EnemyMovement {
 		}else{//player is close enough
 			// Snap onto the stop circle along the current approach line; this assumes the zombie
 			// is not exactly on the player, where the direction would be zero.
-			Vector2 dir = CachedTransformPosition() - playerPosition;
+			Vector2 dir = GetPosition() - playerPosition;
 			dir.Normalize();
 			dir *= currentStopDistance;
 			
-			SetTransformPosition(playerPosition + dir);
+			MoveToPosition(playerPosition + dir);
 			
 			// Movement hands over to Zombie4Attack and disables itself, so this branch runs once
 			// per approach.
@@ -88,18 +88,18 @@ public class Zombie4Movement : EnemyMovement {
 	}
 	
 	private void FollowCurrentPath() {
-		targetFacingDirection = GetCurrentNodeDirection(playerPosition);
+		direction = GetOffsetToDestiny(playerPosition);
 		
-		frameDisplacement = targetFacingDirection * Time.deltaTime;
+		movement = direction * Time.deltaTime;
 		
-		MoveBy(frameDisplacement, speed);
-		UpdateAvoidanceGrid();
+		Move(movement, speed);
+		ApplyVelocity();
 		
-		// Normalized after moving so movementDirection holds only the heading, not the per-frame
+		// Normalized after moving so lastDirection holds only the heading, not the per-frame
 		// length.
-		frameDisplacement.Normalize();
+		movement.Normalize();
 		
-		movementDirection = frameDisplacement;
+		lastDirection = movement;
 	}
 	
 }

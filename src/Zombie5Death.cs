@@ -42,12 +42,12 @@ public class Zombie5Death : EnemyDeath{
 		}else{
 			prefix = "Left";
 		}
-		cachedParticlePlayer.PlayParticles(vs + prefix + "Var");
+		cachedParticlePlayer.Play(vs + prefix + "Var");
 		
 		zombieMovement.enabled = false;
 		zombieAttack.enabled = false;
 		
-		LevelManager.Instance.ProgressTracker.RestarPuntosDeVidaADrones(gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
 		
 		sprite.Play("Zombie5Death");
 		
@@ -108,25 +108,25 @@ public class Zombie5Death : EnemyDeath{
 			return;
 		}
 		
-		LevelManager.Instance.ProgressTracker.RestarPuntosDeVidaADrones(gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
 		
 		// Outside normal time scale the drop is forced to plain score with zero value.
 		if(Time.timeScale == 1.0f){
 			LevelManager.Instance.HandleEnemyKilled(
 				gameObject.transform.position,
 				cachedDamageElement == InjureType.BULLET,
-				enemyInfo.cachedPowerUpSpawnProbability,
-				enemyInfo.averageScoreProbabilities,
-				enemyInfo.cachedPowerUpType,
-				enemyInfo.cachedPowerUpValue,
+				enemyInfo.ScoreValue,
+				enemyInfo.EnemyType,
+				enemyInfo.DropPowerUp,
+				enemyInfo.DropChance,
 				enemyInfo
 				);
 		}else{
 			LevelManager.Instance.HandleEnemyKilled(
 					gameObject.transform.position,
 					cachedDamageElement == InjureType.BULLET,
-					enemyInfo.cachedPowerUpSpawnProbability,
-					enemyInfo.averageScoreProbabilities,
+					enemyInfo.ScoreValue,
+					enemyInfo.EnemyType,
 					Constants.PowerUpType.SCORE,
 					0.0f,
 					enemyInfo
@@ -143,7 +143,7 @@ public class Zombie5Death : EnemyDeath{
 		sprite.color = Color.black;//forces reload, so animatedSprite.spriteId is properly set
 		sprite.spriteId = sprite.GetSpriteIdByName(DEATH_SPRITE_NAME);
 		
-		enemyInfo.PrepareForPooling();
+		enemyInfo.ResetEnemy();
 		
 		zombieMovement.enabled = false;
 		zombieAttack.enabled = false;
@@ -153,6 +153,6 @@ public class Zombie5Death : EnemyDeath{
 		
 		particles.startColor = cachedLocalColor;
 		
-		GetComponent<PoolObject>().ManualRelease();
+		GetComponent<PoolObject>().ReturnToPool();
 	}
 }

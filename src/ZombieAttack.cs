@@ -20,11 +20,11 @@ public class ZombieAttack : EnemyAttack {
 		animatedSprite.Pause ();
 	}
 	void Update () {
-		// Damage lands once attackTimer passes damageFrequency, then the timer resets to a table
+		// Damage lands once attackTimer passes attackInterval, then the timer resets to a table
 		// value rather than subtracting the overshoot.
 		attackTimer += Time.deltaTime;
-		if (attackTimer > damageFrequency) {
-            LevelManager.Instance.PlayerHealth.ApplyInjury(damage, (InjureType)ValueTable.GetInt(6056));
+		if (attackTimer > attackInterval) {
+            LevelManager.Instance.PlayerHealth.TakeDamage(Damage, (InjureType)ValueTable.GetInt(6056));
             attackTimer = ValueTable.GetFloat(6060);
 		}
 	}

@@ -30,9 +30,9 @@ public class ZombieDeath : EnemyDeath {
 		GetComponent<FXPlayer>().Play("RunnerKilled" + (transform.position.x < LevelManager.Instance.LevelCenter.x ? "Left" : "Right") + StringTable.Get(6218));
 		zombieMovement.enabled = ValueTable.GetInt(6068) != 0;
 		zombieAttack.enabled = ValueTable.GetInt(6072) != 0;
-		LevelManager.Instance.ProgressTracker.NotifyEnemy(gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
 		animatedSprite.Play ("zombieDeath");
-		// Pushing the corpse one unit along z moves it in depth; ResetForPool adds Vector3.back to
+		// Pushing the corpse one unit along z moves it in depth; FinishDeath adds Vector3.back to
 		// cancel it.
 		transform.position += Vector3.forward;
 		Color color =animatedSprite.color;
@@ -47,7 +47,7 @@ public class ZombieDeath : EnemyDeath {
 		bloodParticle.Play();
 	}
 	void click(tk2dAnimatedSprite sprite, int clipId){
-		GameObject bloodSpread = PoolManager.Pops("ZombieBloodSpread");
+		GameObject bloodSpread = PoolManager.Spawn("ZombieBloodSpread");
 		bloodSpread.transform.position = transform.position + Vector3.forward * ValueTable.GetFloat(6080);
 		bloodSpread.transform.RotateAround (Vector3.forward, Localizer.RandomUtil.Range(ValueTable.GetFloat(6084), ValueTable.GetFloat(6088)));
 		bloodSpread.GetComponent<tk2dSprite>().color = animatedSprite.color;
@@ -64,20 +64,20 @@ public class ZombieDeath : EnemyDeath {
 			animatedSprite.color = fadeColor;
 			yield return null;
 		}
-		ResetForPool ();
+		FinishDeath ();
 	}
-	public override void ResetForPool () {
+	public override void FinishDeath () {
 		// Returns early when Start never ran, since the cached components would be null.
 		if (animatedSprite == null) {
 			return;
 		}
-		LevelManager.Instance.ProgressTracker.NotifyEnemy(gameObject.GetInstanceID());
+		LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
 		// Drop handling differs by time scale: one branch uses the enemy's own lottery settings,
 		// the other table values.
 		if (Time.timeScale == ValueTable.GetFloat(6096)) {
-			LevelManager.Instance.HandleEnemyKilled(gameObject.transform.position, (injureType == (InjureType)ValueTable.GetInt(6100) ? 1 : 0) == ValueTable.GetInt(6104), enemyInfo.dropRate , enemyInfo.dropRateWithBuffToLottery, enemyInfo.lotteryType, enemyInfo.lotteryValue, enemyInfo);
+			LevelManager.Instance.HandleEnemyKilled(gameObject.transform.position, (injureType == (InjureType)ValueTable.GetInt(6100) ? 1 : 0) == ValueTable.GetInt(6104), enemyInfo.ScoreValue , enemyInfo.EnemyType, enemyInfo.DropPowerUp, enemyInfo.DropChance, enemyInfo);
 		} else {
-			LevelManager.Instance.HandleEnemyKilled(gameObject.transform.position, (injureType == (InjureType)ValueTable.GetInt(6108) ? 1 : 0) == ValueTable.GetInt(6112), enemyInfo.dropRate , enemyInfo.dropRateWithBuffToLottery, (Constants.PowerUpType)ValueTable.GetInt(6116), ValueTable.GetFloat(6120), enemyInfo);
+			LevelManager.Instance.HandleEnemyKilled(gameObject.transform.position, (injureType == (InjureType)ValueTable.GetInt(6108) ? 1 : 0) == ValueTable.GetInt(6112), enemyInfo.ScoreValue , enemyInfo.EnemyType, (Constants.PowerUpType)ValueTable.GetInt(6116), ValueTable.GetFloat(6120), enemyInfo);
 		}
 		isDead = ValueTable.GetInt(6124) != 0;
 		bloodParticle.Stop();
@@ -85,14 +85,14 @@ public class ZombieDeath : EnemyDeath {
 		transform.position += Vector3.up * ValueTable.GetFloat(6128) + Vector3.back;
 		animatedSprite.color = Color.black;
 		animatedSprite.spriteId = animatedSprite.GetSpriteIdByName ("zombieDead");
-		enemyInfo.Refresh ();
+		enemyInfo.ResetEnemy ();
 		zombieMovement.enabled = ValueTable.GetInt(6132) != 0;
 		zombieAttack.enabled = ValueTable.GetInt(6136) != 0;
-		GetComponent<Life>().HandleSpawnEnemy(ValueTable.GetInt(6140));
+		GetComponent<Life>().SetLife(ValueTable.GetInt(6140));
 		// Restores the blood colour that Die multiplied, so the next spawn does not darken it
 		// cumulatively.
 		bloodParticle.startColor = woundColor;
 		PoolObject poolObject = GetComponent<PoolObject> ();
-		poolObject.ReturnSelfToPool();
+		poolObject.ReturnToPool();
 	}
 }

@@ -13,12 +13,12 @@ public class ZombieMovement : EnemyMovement {
 	}
 
 	void OnEnable() {
-		if (spAnim == null) {
-			spAnim = GetComponent<tk2dAnimatedSprite>();
+		if (animatedSprite == null) {
+			animatedSprite = GetComponent<tk2dAnimatedSprite>();
 		}
-		if (spAnim.CurrentClip == null || !spAnim.CurrentClip.name.Equals(StringTable.Get(6968)) ) 
-			spAnim.Play(StringTable.Get(6968));
-		spAnim.Resume();
+		if (animatedSprite.CurrentClip == null || !animatedSprite.CurrentClip.name.Equals(StringTable.Get(6968)) ) 
+			animatedSprite.Play(StringTable.Get(6968));
+		animatedSprite.Resume();
 		// Speed is rerolled on each enable, so a pooled zombie can get a different speed every
 		// spawn.
 		if (Localizer.RandomUtil.Range(ValueTable.GetInt(6164), ValueTable.GetInt(6168)) == 0) {
@@ -29,7 +29,7 @@ public class ZombieMovement : EnemyMovement {
 	}
 
 	void OnDisable() {
-		spAnim.Pause(); 
+		animatedSprite.Pause(); 
 	}
 
 	void UpdateHeadLength() {
@@ -49,30 +49,30 @@ public class ZombieMovement : EnemyMovement {
 	}
 
 	void Update() {
-		center = LevelManager.Instance.LevelCenter;
-		headDirection = center;
+		playerPosition = LevelManager.Instance.LevelCenter;
+		centerPosition = playerPosition;
 		
 		UpdateHeadLength ();
 		
-		dist = Vector2.Distance (headDirection, getZombie ());
+		distance = Vector2.Distance (centerPosition, GetPosition ());
 		
 		// Stops at the head length rather than at the centre itself, so zombies ring the centre.
-		if (dist > _currentHeadLength) {
+		if (distance > _currentHeadLength) {
 			MoveTowardsHead();
-			UpdateFacing();
+			AvoidProximityNodes();
 			// Atan2(x, y) measures from the +Y axis, and rotating about Vector3.back turns
 			// clockwise to match.
-			_angle = Mathf.Atan2(headDirection.x - transform.position.x, headDirection.y - transform.position.y) * Mathf.Rad2Deg;
+			_angle = Mathf.Atan2(centerPosition.x - transform.position.x, centerPosition.y - transform.position.y) * Mathf.Rad2Deg;
 			transform.rotation = Quaternion.AngleAxis(_angle, Vector3.back);
 			
 		} else {
 			// Snaps onto the circle of radius _currentHeadLength around the centre, e.g. at
 			// distance 0.9 with length 1 it is pushed out to 1; if it sits exactly on the centre
 			// the normalized vector is zero and it lands on the centre.
-			Vector2 direction = getZombie() - headDirection;
+			Vector2 direction = GetPosition() - centerPosition;
 			direction.Normalize();
 			direction *= _currentHeadLength;
-			setZombie (headDirection + direction);
+			MoveToPosition (centerPosition + direction);
 			// Hands control to ZombieAttack; this component stays off until re-enabled elsewhere.
 			enabled = false;
 			GetComponent<ZombieAttack>().enabled = true;
@@ -81,11 +81,11 @@ public class ZombieMovement : EnemyMovement {
 	}
 
 	void MoveTowardsHead() {
-		_diff = CalculateDiff(headDirection);
-		movement = _diff * Time.deltaTime;
-		Move(movement, heading);
-		UpdatePosition();
+		direction = GetOffsetToDestiny(centerPosition);
+		movement = direction * Time.deltaTime;
+		Move(movement, speed);
+		ApplyVelocity();
 		movement.Normalize();
-		moveDirection = movement;
+		lastDirection = movement;
 	}
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Constants
+public static partial class Constants
 {
     /// <summary>
     /// Declared in order from lowest to highest rank, so Survivor is 0 and Terminator is 4.

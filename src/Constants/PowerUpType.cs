@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Constants
+public static partial class Constants
 {
     public enum PowerUpType
     {
@@ -15,6 +15,14 @@ namespace Constants
         FlameThrower,
         RandomClip,
         AddMedikit,
-        Token
+        Token,
+
+        // Other names the code gives the same drops: the bombs forced in slowed time, the tutorial's
+        // ammo clip and a score drop that pays in gems.
+        Nuke = Bomb,
+        BOMBXTIME = Bomb,
+        GRENADE_2 = Bomb,
+        AMMO = RandomClip,
+        SCORE = Token
     }
 }

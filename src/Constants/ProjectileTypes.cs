@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Constants
+public static partial class Constants
 {
     /// <summary>
     /// Bullet is 0, so a projectile kind left unset reads as Bullet.

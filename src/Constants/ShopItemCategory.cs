@@ -1,9 +1,9 @@
 using UnityEngine;
 
-namespace Constants
+public static partial class Constants
 {
     /// <summary>
-    /// Members take values 0 through 8 in declared order; reordering changes stored numbers.
+    /// Members take values 0 through 9 in declared order; reordering changes stored numbers.
     /// </summary>
     public enum ShopItemCategory
     {
@@ -15,6 +15,9 @@ namespace Constants
         Offers,
         Dollars,
         EvilCoins,
-        Extra
+        Extra,
+        GrenadeLauncher,
+        // Shares Misc's number: Armory also takes it as the weapon slot whose clip starts at 6.
+        GrenadeMagazine = Misc
     }
 }

@@ -53,7 +53,7 @@ namespace Gameplay
 			IsExitImageInvoked(ValueTable.GetInt(63479) != 0);
 			SetLightsEnabled(ValueTable.GetInt(63483) != 0);
 			SetLevelSubsystemsEnabled(ValueTable.GetInt(63487) != 0);
-			feedback.DestroyImage();
+			feedback.Hide();
 			LevelManager.Instance.GuiManager.ToggleGameMenuArenaExitState();
 			FindStaticImages();
 
@@ -104,7 +104,7 @@ namespace Gameplay
 				_startTime = Time.realtimeSinceStartup;
 				_restartImage.renderer.enabled = ValueTable.GetInt(63531) != 0;
 				_exitImage.renderer.enabled = ValueTable.GetInt(63535) != 0;
-				_worldImage.GetComponent<Button>().isEnabled = ValueTable.GetInt(63539) != 0;
+				_worldImage.GetComponent<Button>().Selected = ValueTable.GetInt(63539) == 0;
 			}
 			// Runs on every call that gets this far, so the pulse keeps going while this method is
 			// called.
@@ -124,22 +124,22 @@ namespace Gameplay
 		}
 
 		/// <summary>
-		/// Sets isEnabled on each button and leaves _worldImage on the last one found, which later
+		/// Enables or disables each button and leaves _worldImage on the last one found, which later
 		/// code relies on.
 		/// </summary>
 		private void FindStaticImages()
 		{
 			_worldImage = GameObject.Find(StringTable.Get(19904)).GetComponent<tk2dSprite>();
-			_worldImage.GetComponent<Button>().isEnabled = ValueTable.GetInt(63571) != 0;
+			_worldImage.GetComponent<Button>().Selected = ValueTable.GetInt(63571) == 0;
 
 			_worldImage = GameObject.Find(StringTable.Get(2723)).GetComponent<tk2dSprite>();
-			_worldImage.GetComponent<Button>().isEnabled = ValueTable.GetInt(63575) != 0;
+			_worldImage.GetComponent<Button>().Selected = ValueTable.GetInt(63575) == 0;
 
 			_worldImage = GameObject.Find(StringTable.Get(19925)).GetComponent<tk2dSprite>();
-			_worldImage.GetComponent<Button>().isEnabled = ValueTable.GetInt(63579) != 0;
+			_worldImage.GetComponent<Button>().Selected = ValueTable.GetInt(63579) == 0;
 
 			_worldImage = GameObject.Find(StringTable.Get(2746)).GetComponent<tk2dSprite>();
-			_worldImage.GetComponent<Button>().isEnabled = ValueTable.GetInt(63583) != 0;
+			_worldImage.GetComponent<Button>().Selected = ValueTable.GetInt(63583) == 0;
 
 			var backContainer = GameObject.Find(StringTable.Get(19954)).transform;
 			// Loops from a table start index with a table step; a step of zero or less would never
@@ -148,7 +148,7 @@ namespace Gameplay
 			while (i < backContainer.childCount)
 			{
 				_worldImage = backContainer.GetChild(i).GetComponent<tk2dSprite>();
-				_worldImage.GetComponent<Button>().isEnabled = ValueTable.GetInt(63591) != 0;
+				_worldImage.GetComponent<Button>().Selected = ValueTable.GetInt(63591) == 0;
 				i += ValueTable.GetInt(63595);
 			}
 
@@ -157,16 +157,16 @@ namespace Gameplay
 			if (_factoryDifferentiator == ValueTable.GetInt(63599))
 			{
 				_worldImage = backContainer.GetChild(ValueTable.GetInt(63603)).GetComponent<tk2dSprite>();
-				_worldImage.GetComponent<Button>().isEnabled = ValueTable.GetInt(63607) != 0;
+				_worldImage.GetComponent<Button>().Selected = ValueTable.GetInt(63607) == 0;
 			}
 			else
 			{
 				_worldImage = backContainer.GetChild(ValueTable.GetInt(63611)).GetComponent<tk2dSprite>();
-				_worldImage.GetComponent<Button>().isEnabled = ValueTable.GetInt(63615) != 0;
+				_worldImage.GetComponent<Button>().Selected = ValueTable.GetInt(63615) == 0;
 			}
 
 			_worldImage = GameObject.Find(StringTable.Get(19977)).GetComponent<tk2dSprite>();
-			_worldImage.GetComponent<Button>().isEnabled = ValueTable.GetInt(63619) != 0;
+			_worldImage.GetComponent<Button>().Selected = ValueTable.GetInt(63619) == 0;
 		}
 
 		private void ScaleSelectButtonImage()

@@ -16,7 +16,7 @@ namespace Gameplay
 		public override void OnEnter()
 		{
 	    	base.OnEnter();
-			feedback.DestroyImage();
+			feedback.Hide();
 			waitDuration = ValueTable.GetFloat(63659);
 		}
 
@@ -29,14 +29,14 @@ namespace Gameplay
 			{
 				if (!effectPlaying)
 				{
-					LevelManager.Instance.GuiManager.ToggleDeathState();
+					LevelManager.Instance.GuiManager.ToggleGameMenuArenaExitState();
 					GoToState(gameState);
 				}
-				else if (GameSettings.Instance.CurrentDifferentiator == 0)
+				else if (GameSettings.Instance.ControlScheme == 0)
 				{
 					if (!feedback.renderer.enabled)
 					{
-						feedback.DisplayMessage(StringTable.Get(20002), Color.white, ValueTable.GetFloat(63663), ValueTable.GetInt(63667));
+						feedback.Enqueue(StringTable.Get(20002), Color.white, ValueTable.GetFloat(63663), ValueTable.GetInt(63667));
 					}
 				}
 			}
@@ -48,7 +48,7 @@ namespace Gameplay
             // message triggers the refill.
             if (searchString.Equals(((Constants.PowerUpType)ValueTable.GetInt(63671)).ToString()))
 			{
-	            feedback.DestroyImage();
+	            feedback.Hide();
 				// Sets the clip count to a fixed value instead of adding to it.
 				PlayerController.Instance.CurrentAmmoClips[ValueTable.GetInt(63675)] = ValueTable.GetInt(63679);
 				LevelManager.Instance.ChangeGameState((Constants.GameStateType)ValueTable.GetInt(63683));

@@ -11,7 +11,7 @@ namespace Gameplay {
 		
 		public override void OnEnter() {
 			base.OnEnter();
-			LevelManager.Instance.PlayerStats.OnEnter();
+			LevelManager.Instance.PlayerStats.StartRound();
 			for (int i = ValueTable.GetInt(63291); i < ValueTable.GetInt(63299); i = i + ValueTable.GetInt(63295)) {
 				PlayerController.Instance.IncrementNamedCounter(StringTable.Get(12722));
 			}
@@ -19,18 +19,18 @@ namespace Gameplay {
 			// cannot overwrite the restored values.
 			LevelManager.Instance.Weapons.ResetWeapons();
 			// Adds the difference, so the counter ends equal to the snapshot value.
-			PlayerController.Instance.AddExplosions(AmmoSnapshot.Explosions - PlayerController.Instance.ExplosionCounter);
-			LevelManager.Instance.Weapons.EquippedWeapons[ValueTable.GetInt(63303)] = PlayerController.Instance.WeaponPresets[ValueTable.GetInt(63307)].Weapons[ValueTable.GetInt(63311)];
-			LevelManager.Instance.Weapons.EquippedWeapons[ValueTable.GetInt(63315)] = PlayerController.Instance.WeaponPresets[ValueTable.GetInt(63319)].Weapons[ValueTable.GetInt(63323)];
-			// Copies by AmmoSnapshot.AmmoClips length; Ammunition and the target arrays must be at
+			PlayerController.Instance.AddExplosions(AmmoSnapshot.LastUsed - PlayerController.Instance.ExplosionCounter);
+			LevelManager.Instance.Weapons.WeaponSlots[ValueTable.GetInt(63303)] = PlayerController.Instance.WeaponPresets[ValueTable.GetInt(63307)].Levels[ValueTable.GetInt(63311)];
+			LevelManager.Instance.Weapons.WeaponSlots[ValueTable.GetInt(63315)] = PlayerController.Instance.WeaponPresets[ValueTable.GetInt(63319)].Levels[ValueTable.GetInt(63323)];
+			// Copies by AmmoSnapshot.Clips length; Ammunition and the target arrays must be at
 			// least that long.
-			for (int j = ValueTable.GetInt(63327); j < AmmoSnapshot.AmmoClips.Length; j = j + ValueTable.GetInt(63331)) {
-				PlayerController.Instance.CurrentAmmoClips[j] = AmmoSnapshot.AmmoClips[j];
-				LevelManager.Instance.Weapons.CurrentAmmunition[j] = AmmoSnapshot.Ammunition[j];
+			for (int j = ValueTable.GetInt(63327); j < AmmoSnapshot.Clips.Length; j = j + ValueTable.GetInt(63331)) {
+				PlayerController.Instance.CurrentAmmoClips[j] = AmmoSnapshot.Clips[j];
+				LevelManager.Instance.Weapons.CurrentAmmunition[j] = AmmoSnapshot.Reserve[j];
 			}
-			LevelManager.Instance.Hud.RefreshAmmo();
-			PlayerController.Instance.InventoryCounts[ValueTable.GetInt(63335)] = AmmoSnapshot.Inventory[ValueTable.GetInt(63339)];
-			PlayerController.Instance.InventoryCounts[ValueTable.GetInt(63343)] = AmmoSnapshot.Inventory[ValueTable.GetInt(63347)];
+			LevelManager.Instance.Hud.UpdateAmmoText();
+			PlayerController.Instance.InventoryCounts[ValueTable.GetInt(63335)] = AmmoSnapshot.Counts[ValueTable.GetInt(63339)];
+			PlayerController.Instance.InventoryCounts[ValueTable.GetInt(63343)] = AmmoSnapshot.Counts[ValueTable.GetInt(63347)];
 			// Integer division; MaxHealth shrinks on every entry, and a zero divisor throws.
 			LevelManager.Instance.PlayerHealth.MaxHealth = LevelManager.Instance.PlayerHealth.MaxHealth / ValueTable.GetInt(63351);
 			LevelManager.Instance.PlayerHealth.Lives = ValueTable.GetInt(63355);

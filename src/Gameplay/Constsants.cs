@@ -57,7 +57,7 @@ namespace Gameplay
 	public static class SceneKeys {
 		public static string MenuScene = "";
 		public static string GameScene = "";
-		public static string ScoreScene = "";
+		public static string StoreUrl = "";
 	}
 	
 	public static class PlatformInfo {

@@ -5,20 +5,20 @@ namespace Gameplay {
     /// </summary>
     public static class DamageTable {
         public static int[] BaseDamage;
-        public static int[] LevelBonus;
-        public static int[] CriticalRange;
+        public static int[] BonusPageWeights;
+        public static int[] KillRewards;
         /// <summary>
-        /// Type codes are table-read ints, not an enum, so comparisons depend on the stored values.
+        /// Score factors and weights of the round results, read from the table.
         /// </summary>
-        public static int TypeNormal = ValueTable.GetInt(56375);
-        public static int TypePierce = ValueTable.GetInt(56379);
-        public static int TypeBlast = ValueTable.GetInt(56383);
-        public static float MinModifier = ValueTable.GetFloat(56387);
-        public static float MaxModifier = ValueTable.GetFloat(56391);
-        public static int TypeFire = ValueTable.GetInt(56395);
-        public static int TypeIce = ValueTable.GetInt(56399);
-        public static int TypeShock = ValueTable.GetInt(56403);
-        public static float GlobalMultiplier = ValueTable.GetFloat(56407);
+        public static int ProgressScoreFactor = ValueTable.GetInt(56375);
+        public static int EfficiencyScoreFactor = ValueTable.GetInt(56379);
+        public static int BonusProgressFactor = ValueTable.GetInt(56383);
+        public static float SampleWeight = ValueTable.GetFloat(56387);
+        public static float FrameWeight = ValueTable.GetFloat(56391);
+        public static int BonusEfficiencyFactor = ValueTable.GetInt(56395);
+        public static int PenaltyProgressFactor = ValueTable.GetInt(56399);
+        public static int PenaltyEfficiencyFactor = ValueTable.GetInt(56403);
+        public static float OvertimeLimit = ValueTable.GetFloat(56407);
 
         static DamageTable() {
             int[] baseDamage = new int[ValueTable.GetInt(56300)];
@@ -29,11 +29,11 @@ namespace Gameplay {
 
             int[] levelBonus = new int[ValueTable.GetInt(56325)];
             ValueTable.Fill(levelBonus, 56329);
-            LevelBonus = levelBonus;
+            BonusPageWeights = levelBonus;
 
             int[] criticalRange = new int[ValueTable.GetInt(56350)];
             ValueTable.Fill(criticalRange, 56354);
-            CriticalRange = criticalRange;
+            KillRewards = criticalRange;
         }
     }
 }

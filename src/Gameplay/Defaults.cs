@@ -5,7 +5,7 @@ namespace Gameplay {
     /// Holds start values, jitter sizes and offset tables read from ValueTable when the class is
     /// first used; field initializers run in textual order before the static constructor body.
     /// </summary>
-    public static class Defaults {
+    public static partial class Defaults {
         public enum SpawnMode {
             /// <summary>
             /// Undefined sits at int.MinValue so it cannot collide with a real mode value.
@@ -13,6 +13,19 @@ namespace Gameplay {
             Undefined = int.MinValue,
             Single = 1,
             Wave = 2,
+            Left = 1,
+            Right = 2,
+        }
+
+        // A jumper's states; Move picks a new target before the next jump.
+        public enum JumperStateId {
+            JumpTarget = 0,
+            Move = 0,
+            Jump = 1,
+            TurnAround = 2,
+            Shoot = 3,
+            WaitAnimation = 4,
+            Idle = 5,
         }
 
         public enum Phase {
@@ -25,11 +38,11 @@ namespace Gameplay {
             Exit = 6,
         }
 
-        public static int StartScore = ValueTable.GetInt(56537);
-        public static int StartLevel = ValueTable.GetInt(56541);
-        public static int StartCoins = ValueTable.GetInt(56545);
-        public static int StartGems = ValueTable.GetInt(56549);
-        public static int StartStreak = ValueTable.GetInt(56553);
+        public static int BonusPercent = ValueTable.GetInt(56537);
+        public static int AmmoGrowthPercent = ValueTable.GetInt(56541);
+        public static int AttackerThreeCl = ValueTable.GetInt(56545);
+        public static int AttackerFragAndBoom = ValueTable.GetInt(56549);
+        public static int AttackerLittleCreeps = ValueTable.GetInt(56553);
         /// <summary>
         /// Assigned only in the static constructor; null is never observed by other code because
         /// the constructor finishes before first access.
@@ -38,19 +51,19 @@ namespace Gameplay {
 
         public static int[] CountTable;
 
-        public static int StartWave = ValueTable.GetInt(56613);
-        public static int StartBonus = ValueTable.GetInt(56617);
-        public static float NoJitter = ValueTable.GetFloat(56621);
-        public static float SmallJitter = ValueTable.GetFloat(56625);
-        public static float MediumJitter = ValueTable.GetFloat(56629);
-        public static float LargeJitter = ValueTable.GetFloat(56633);
-        public static Vector3[] SpawnOffsets;
+        public static int AttackerPatrouilleScout = ValueTable.GetInt(56613);
+        public static int AttackerLotsDisc = ValueTable.GetInt(56617);
+        public static float ARRIVE_MIN_DISTANCE = ValueTable.GetFloat(56621);
+        public static float MIN_ROT_VEL = ValueTable.GetFloat(56625);
+        public static float MAX_ROT_VEL = ValueTable.GetFloat(56629);
+        public static float RotationSpeed = ValueTable.GetFloat(56633);
+        public static Vector3[] RightJumpPoints;
 
-        public static Vector3[] CornerOffsets;
+        public static Vector3[] LeftJumpPoints;
 
-        public static float HalfExtent = ValueTable.GetFloat(56773);
-        public static float Padding = ValueTable.GetFloat(56777);
-        public static float BlendFactor = ValueTable.GetFloat(56781);
+        public static float ZombieHeadLength = ValueTable.GetFloat(56773);
+        public static float MIN_OFFSET_DISTANCE = ValueTable.GetFloat(56777);
+        public static float AmplitudeCoefficient = ValueTable.GetFloat(56781);
 
         static Defaults() {
             // The array length and each slot index come from the table; an index at or beyond the
@@ -70,8 +83,8 @@ namespace Gameplay {
             CountTable = counts;
 
             // Both vector sets use the same sixteen-key record layout, so ReadVectors serves both.
-            SpawnOffsets = ReadVectors(ValueTable.GetInt(56637), 56641);
-            CornerOffsets = ReadVectors(ValueTable.GetInt(56705), 56709);
+            RightJumpPoints = ReadVectors(ValueTable.GetInt(56637), 56641);
+            LeftJumpPoints = ReadVectors(ValueTable.GetInt(56705), 56709);
         }
 
         /// <summary>

@@ -31,13 +31,13 @@ public override void OnEnter() {
 	waitDuration = 1.0f;
 
 	LevelManager.Instance.GuiManager.SetFlagOff();
-	LevelManager.Instance.Hud.HideControls();
+	LevelManager.Instance.Hud.SetControlsVisible(false);
 	LevelManager.Instance.Hud.SetAttackButtonVisible(true);
 	
 	if(enterCount == 1)
 	{
 		
-		LevelManager.Instance.Hud.ShowWeaponButton();
+		LevelManager.Instance.Hud.ShowWeaponPanel();
 		PlayerController.Instance.InventoryCounts[3] = 1;
 	}
 }
@@ -56,7 +56,7 @@ public override void OnExit() {
 			else
 				effectPlaying = true;
 			
-			SetCompleted(true);
+			CompleteStep();
 		}
 		else
 		{
@@ -74,7 +74,7 @@ public override void OnExit() {
 				gateParticles.Play();
 				LevelManager.Instance.Hud.SetEffectActive(true);
 			
-				PageNavigator.Instance.ZoomLevel = ColorPalette.DefaultZoom;
+				PageNavigator.Instance.ZoomLevel = ColorPalette.HighlightWidth;
 			}
 				// The prompt is shown only for control scheme 0, and only while feedback is not
 				// rendering, so it is not queued again.

@@ -36,16 +36,16 @@ namespace Gameplay {
 				if (effectPlaying == false) {
 					CompleteStep();
 					((TutorialManager)LevelManager.Instance).ShowHintArrow();
-					LevelManager.Instance.GuiManager.FreezeInput();
+					LevelManager.Instance.GuiManager.SetFlagOff();
 					GoToState(gameState);
 				}
 				else if (PlayerController.Instance.ExplosionCounter > ValueTable.GetInt(63251)) {
 					if (feedback.renderer.enabled == false) {
 						if (PageNavigator.Instance.HasCurrentPage == false) {
-							feedback.ShowMessage(StringTable.Get(19653), Color.white, ValueTable.GetFloat(63255), ValueTable.GetInt(63259));
+							feedback.Enqueue(StringTable.Get(19653), Color.white, ValueTable.GetFloat(63255), ValueTable.GetInt(63259));
 							LevelManager.Instance.Hud.SetExplosionButtonHighlighted(ValueTable.GetInt(63263) != 0);
 							explosionParticles.Play();
-							PageNavigator.Instance.ZoomLevel = ColorPalette.Highlight;
+							PageNavigator.Instance.ZoomLevel = ColorPalette.HighlightWidth;
 						}
 					}
 				}

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using Constants;
+using static Constants;
 
 namespace Gameplay {
 public sealed class FixedTextObjective : Objective {

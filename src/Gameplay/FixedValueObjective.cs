@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using Constants;
+using static Constants;
 
 namespace Gameplay {
 public sealed class FixedValueObjective : Objective {
@@ -16,9 +16,9 @@ ProgressData = new Progress((uint)ValueTable.GetValue(12160), (uint)(GameData.In
 public override void Start() {
 // Start and Stop both overwrite the increment with the current game value, so progress reflects
 // the latest reading, not a running sum.
-ProgressData.Increment = GameData.Instance.GetCurrentValue();
+ProgressData.Increment = GameData.Instance.GetCompletedCount();
 }
 public override void Stop() {
-ProgressData.Increment = GameData.Instance.GetCurrentValue();
+ProgressData.Increment = GameData.Instance.GetCompletedCount();
 }
 }}

@@ -20,12 +20,12 @@ namespace Gameplay {
         public static float SecondaryWeight = ValueTable.GetFloat(56509);
         public static float TertiaryWeight = ValueTable.GetFloat(56513);
         /// <summary>
-        /// The five slot numbers are read independently; nothing here checks they are distinct.
+        /// The five caps are read independently; nothing here checks how they relate.
         /// </summary>
-        public static int SlotFirst = ValueTable.GetInt(56517);
-        public static int SlotSecond = ValueTable.GetInt(56521);
-        public static int SlotThird = ValueTable.GetInt(56525);
-        public static int SlotFourth = ValueTable.GetInt(56529);
-        public static int SlotFifth = ValueTable.GetInt(56533);
+        public static int MaxMediKits = ValueTable.GetInt(56517);
+        public static int MaxClipsSlot1 = ValueTable.GetInt(56521);
+        public static int MaxClipsSlot2 = ValueTable.GetInt(56525);
+        public static int MaxClipsSlot3 = ValueTable.GetInt(56529);
+        public static int MaxExplosions = ValueTable.GetInt(56533);
     }
 }

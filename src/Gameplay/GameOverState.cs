@@ -1,5 +1,5 @@
 using UnityEngine;
-using Constants;
+using static Constants;
 
 namespace Gameplay
 {
@@ -15,7 +15,7 @@ namespace Gameplay
 
 	    public override void OnEnter()
 	    {
-		    CheckpointManager.Instance.SetStateValue( ValueTable.GetFloat( 14504 ) );
+		    CheckpointManager.Instance.SetMasterVolume( ValueTable.GetFloat( 14504 ) );
 		    Time.timeScale = ValueTable.GetFloat( 14508 );
 		    LevelManager.Instance.GuiManager.ShowGameOver();
 	    }

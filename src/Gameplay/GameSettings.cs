@@ -8,6 +8,8 @@ namespace Gameplay
 	/// </summary>
 	public sealed class GameSettings : MonoBehaviour 
 	{
+		// The tutorial shows its text prompts only for scheme 0.
+		public int ControlScheme;
 		private InputLockLevel inputLock;
 		private Side m_OtherSide;
 		private float min_MinDistance;

@@ -45,8 +45,8 @@ namespace Gameplay
             Transform player0 = playersRoot.transform.FindChild (StringTable.Get (9315));
 
             // Both players reload every time this runs, whether they are being shown or hidden.
-            player.GetComponent<PlayerShoots> ().reload ();
-            player0.GetComponent<PlayerShoots> ().reload ();
+            player.GetComponent<PlayerShoots> ().ResetCooldown ();
+            player0.GetComponent<PlayerShoots> ().ResetCooldown ();
 
             player.renderer.enabled = status;
             player0.renderer.enabled = status;
@@ -112,23 +112,23 @@ namespace Gameplay
         {
             // All three weapon slots always get the same status; there is no way to switch just
             // one from here.
-            LevelManager.Instance.Weapons.SetPrimaryEnabled(status);
-            LevelManager.Instance.Weapons.SetSecondaryEnabled(status);
-            LevelManager.Instance.Weapons.SetSpecialEnabled(status);
+            LevelManager.Instance.Weapons.SetMuzzleFlashEnabled(status);
+            LevelManager.Instance.Weapons.SetFlameEnabled(status);
+            LevelManager.Instance.Weapons.SetExplosionEnabled(status);
         }
 
-        //This function starts the level's weapon subsystems
+        //This function clears the level's weapon effects
         protected void StartLevelSystems ()
         {
-            LevelManager.Instance.Weapons.StartPrimary ();
-            LevelManager.Instance.Weapons.StartSecondary ();
-            LevelManager.Instance.Weapons.StartSpecial ();
+            LevelManager.Instance.Weapons.StopMuzzleEffects ();
+            LevelManager.Instance.Weapons.StopFlameEffects ();
+            LevelManager.Instance.Weapons.StopExplosionEffects ();
         }
 
         //This method triggers the zombie's action for the first four kinds
         protected void ApplyZombieAction(Transform enemy)
         {
-            ZombieKind type = enemy.GetComponent<EnemyInfo> ().m_Type;
+            ZombieKind type = enemy.GetComponent<EnemyInfo> ().EnemyType;
 
             // The enemy kind is offset by a table value, so only the four kinds right after that
             // base trigger their death; every other kind falls through the switch untouched.
@@ -205,17 +205,17 @@ namespace Gameplay
 
             GameObject[] enemyPool = GameObject.FindGameObjectsWithTag (StringTable.Get (13430));
             for (int i = ValueTable.GetInt (14192); i < enemyPool.Length; i += ValueTable.GetInt (14196)) {
-                enemyPool [i].GetComponent<PoolObject> ().PoolObjects ();
+                enemyPool [i].GetComponent<PoolObject> ().ReturnToPool ();
             }
 
             GameObject[] bulletPool = GameObject.FindGameObjectsWithTag (StringTable.Get (6620));
             for (int i = ValueTable.GetInt (14200); i < bulletPool.Length; i += ValueTable.GetInt (14204)) {
-                bulletPool [i].GetComponent<PoolObject> ().PoolObjects ();
+                bulletPool [i].GetComponent<PoolObject> ().ReturnToPool ();
             }
 
             GameObject[] coinsPool = GameObject.FindGameObjectsWithTag (StringTable.Get (13455));
             for (int i = ValueTable.GetInt (14208); i < coinsPool.Length; i += ValueTable.GetInt (14212)) {
-                coinsPool [i].GetComponent<PoolObject> ().PoolObjects ();
+                coinsPool [i].GetComponent<PoolObject> ().ReturnToPool ();
             }
 
             // Lights and weapon systems are restored only after every pool has been cleared.
@@ -243,7 +243,7 @@ namespace Gameplay
         {
             // The checkpoint is started before anything is shown, so the round has its start state
             // when players and spawning come back.
-            CheckpointManager.Instance.Begin(ValueTable.GetFloat (14220));
+            CheckpointManager.Instance.SetMasterVolume(ValueTable.GetFloat (14220));
 
             SetPlayersActive(ValueTable.GetInt (14224) != 0);
             SetSpawningEnabled (ValueTable.GetInt (14228) != 0);
@@ -259,9 +259,9 @@ namespace Gameplay
             // does not depend on the flag staying set.
             if (SaveManager.Instance.Pages.Pending) {
                 SaveManager.Instance.Pages.Pending = ValueTable.GetInt (14260) != 0;
-                LevelManager.Instance.GuiManager.ShowFirstScreen ();
+                LevelManager.Instance.GuiManager.StartLevelIntro ();
             } else {
-                LevelManager.Instance.GuiManager.ShowDefaultScreen ();
+                LevelManager.Instance.Hud.StartPanelCycle ();
             }
 
             // Time scale is set last, so the world only runs again after players, groups, lights
@@ -304,14 +304,14 @@ namespace Gameplay
 
             // All in-memory progress and the backup are reset before SavePrimary, so the saved
             // file holds the reset state and not the last round.
-            CheckpointManager.Instance.Reset ();
+            CheckpointManager.Instance.ResetCheckpoints();
             LevelManager.Instance.PlayerStats.Reset ();
             SaveManager.Instance.DeleteBackup ();
-            SaveManager.Instance.Pages.Reset ();
+            SaveManager.Instance.Pages.ResetToDefaults ();
             SaveManager.Instance.SavePrimary ();
             // This preference is written after the save and on its own, so it is stored separately
             // from the primary save.
-            Preferences.Instance.SetBool (StringTable.Get (13528), ValueTable.GetInt (14300) != 0);
+            Preferences.Instance.LoadScene(StringTable.Get (13528), ValueTable.GetInt (14300) != 0);
         }
 
         // These methods are defined to satisfy the abstract class requirements

@@ -1,6 +1,6 @@
 using UnityEngine;
 using P31RestKit;
-using Constants;
+using static Constants;
 
 namespace Gameplay
 {
@@ -48,8 +48,8 @@ namespace Gameplay
 	    {
 		    // The HUD is reset before it is shown, so values from an earlier round never show for
 		    // a frame.
-		    CheckpointManager.Instance.SetStateValue( ValueTable.GetFloat( 14308 ) );
-		    LevelManager.Instance.Hud.ResetDisplay();
+		    CheckpointManager.Instance.SetMasterVolume( ValueTable.GetFloat( 14308 ) );
+		    LevelManager.Instance.Hud.RefreshDisplay();
 		    LevelManager.Instance.Hud.ShowDisplay();
 
 		    SetPlayersActive( ValueTable.GetInt( 14312 ) != 0 );

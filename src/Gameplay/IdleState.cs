@@ -35,7 +35,7 @@ namespace Gameplay
         {
             // The result is cast straight to a state id, so each value drawn must name an existing
             // state.
-            return (Defaults.JumperStateId)Localizer.Instance.RandomRange(0, 1);
+            return (Defaults.JumperStateId)Localizer.RandomUtil.Range(0, 1);
         }
     }
 }

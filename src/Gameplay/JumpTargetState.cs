@@ -75,7 +75,7 @@ namespace Gameplay
                 {
                     // Retries random indices until one passes IsPointAvailable; the loop has no
                     // other exit.
-                    index = Localizer.Instance.RandomRange(0, Defaults.RightJumpPoints.Length);
+                    index = Localizer.RandomUtil.Range(0, Defaults.RightJumpPoints.Length);
                     available = this.IsPointAvailable(index, Defaults.RightJumpPoints[index]);
                 }
                 while (!available);
@@ -87,7 +87,7 @@ namespace Gameplay
                 bool available;
                 do
                 {
-                    index = Localizer.Instance.RandomRange(0, Defaults.LeftJumpPoints.Length);
+                    index = Localizer.RandomUtil.Range(0, Defaults.LeftJumpPoints.Length);
                     available = this.IsPointAvailable(index, Defaults.LeftJumpPoints[index]);
                 }
                 while (!available);

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Constants;
+using static Constants;
 
 namespace Gameplay
 {
@@ -16,15 +16,15 @@ namespace Gameplay
 
 	    public override void OnEnter()
 	    {
-		    CheckpointManager.Instance.SetStateValue( ValueTable.GetFloat( 14432 ) );
+		    CheckpointManager.Instance.SetMasterVolume( ValueTable.GetFloat( 14432 ) );
 		    // The level update runs before the page check, so both results screens see updated
 		    // values.
 		    RunLevelUpdate();
 
 		    if( SaveManager.Instance.Pages.CurrentPage == ValueTable.GetInt( 14436 ) )
-			    LevelManager.Instance.GuiManager.ShowFinalResults();
+			    LevelManager.Instance.GuiManager.OpenObjectivesGui();
 		    else
-			    LevelManager.Instance.GuiManager.ShowLevelResults();
+			    LevelManager.Instance.GuiManager.OpenObjectivesGui();
 	    }
 
 	    public override void OnExit()

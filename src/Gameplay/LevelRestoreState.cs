@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using P31RestKit;
-using Constants;
+using static Constants;
 
 namespace Gameplay
 {
@@ -24,7 +24,7 @@ namespace Gameplay
 		    // Restore comes first so the screen shown afterwards reads the restored values.
 		    RestoreLevel();
 		    AnalyticsManager.Instance.StartTracking();
-		    LevelManager.Instance.GuiManager.ShowRestoredLevel();
+		    LevelManager.Instance.GuiManager.StartLevelIntro();
 	    }
 
 	    public override void OnExit()
@@ -77,13 +77,13 @@ namespace Gameplay
 		    RestoreWeapon( ( WeaponTypes ) ValueTable.GetInt( 14388 ), snapshot.UtilityWeapon, snapshot.ReserveAmmo );
 		    // Selection is set after all ammo is restored, so the selected weapon already has its
 		    // saved count.
-		    LevelManager.Instance.Weapons.SelectedWeapon = ( WeaponTypes ) snapshot.Rating;
+		    LevelManager.Instance.Weapons.CurrentWeapon = ( WeaponTypes ) snapshot.Rating;
 
 		    if( snapshot.IsComplete )
 		    {
 			    // Ammo fill is a 0–1 ratio; for example 15 rounds of a 60 maximum gives 0.25. A
-			    // MaxAmmo of zero yields infinity or NaN.
-			    LevelManager.Instance.Hud.SetAmmoFill( ( float ) LevelManager.Instance.Weapons.CurrentAmmunition[ ValueTable.GetInt( 14392 ) ] / ( float ) LevelManager.Instance.Weapons.Definitions[ ValueTable.GetInt( 14396 ) ].MaxAmmo );
+			    // burstCount of zero yields infinity or NaN.
+			    LevelManager.Instance.Hud.RotateReloadRing( ( float ) LevelManager.Instance.Weapons.CurrentAmmunition[ ValueTable.GetInt( 14392 ) ] / ( float ) LevelManager.Instance.Weapons.WeaponSlots[ ValueTable.GetInt( 14396 ) ].burstCount );
 		    }
 
 		    LevelManager.Instance.PlayerStats.Stats = PlayerController.Instance.playerSave;
@@ -99,7 +99,7 @@ namespace Gameplay
 		    int[] ammunition = LevelManager.Instance.Weapons.CurrentAmmunition;
 
 		    if( savedLevel != currentLevel && savedAmmo != 0 )
-			    ammunition[ ( int ) weaponType ] = PlayerController.Instance.WeaponPresets[ ( int ) weaponType ].Levels[ currentLevel ].MaxAmmo;
+			    ammunition[ ( int ) weaponType ] = PlayerController.Instance.WeaponPresets[ ( int ) weaponType ].Levels[ currentLevel ].burstCount;
 		    else
 			    ammunition[ ( int ) weaponType ] = savedAmmo;
 	    }
@@ -135,7 +135,7 @@ namespace Gameplay
 				    if( replacement != null )
 				    {
 					    RestoreTurretShots( replacement.transform.FindChild( StringTable.Get( 6025 ) ).GetComponent< TurretShoots >(), snapshot.Triggers[ index ].Threshold, snapshot.Triggers[ index ].Index );
-					    turret.GetComponent< PoolObject >().Despawn();
+					    turret.GetComponent< PoolObject >().ReturnToPool();
 				    }
 			    }
 		    }
@@ -150,7 +150,7 @@ namespace Gameplay
 		    if( turret.Level == savedLevel )
 			    turret.RemainingShots = savedShots;
 		    else
-			    turret.RemainingShots = PlayerController.Instance.SpecialLoadout.Levels[ turret.Level ].MaxAmmo;
+			    turret.RemainingShots = PlayerController.Instance.SpecialLoadout.Levels[ turret.Level ].burstCount;
 	    }
 
 	    private void RestoreMines( LevelSnapshot snapshot )

@@ -29,7 +29,7 @@ namespace Gameplay
 
 		//Singleton
 		static Localizer instance = null;
-		public static Localizer Instance
+		public static Localizer RandomUtil
 		{
 			get
 			{

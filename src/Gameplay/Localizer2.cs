@@ -7,7 +7,7 @@ namespace Gameplay
 	public sealed partial class Localizer2 : MonoBehaviour 
 	{
 		/// <summary>
-		/// Persists across scene loads. Instance2 points at whichever instance ran Awake last.
+		/// Persists across scene loads. Instance points at whichever instance ran Awake last.
 		/// </summary>
 		private static Localizer2 instance;
 		private CultureInfo region;
@@ -59,7 +59,7 @@ namespace Gameplay
 			}
 		}
 
-		public static Localizer2 Instance2
+		public static Localizer2 Instance
 		{
 			get
 			{
@@ -93,7 +93,7 @@ namespace Gameplay
 						found = ValueTable.GetInt(59220) != 0;
 					}
 				}
-				Change(localization);
+				SetLanguage(localization);
 			}
 		}
 
@@ -134,7 +134,7 @@ namespace Gameplay
 		{
 			if (textMesh != null)
 			{
-				textMesh.text = Localizer2.Instance2.GetLocalizedString(key);
+				textMesh.text = Localizer2.Instance.GetLocalizedString(key);
 				// Sizes maxChars to the translated text so Commit can build the whole string.
 				textMesh.maxChars = textMesh.text.Length;
 				textMesh.Commit();

@@ -36,17 +36,17 @@ namespace Gameplay {
 				if (LevelManager.Instance.PlayerHealth.CurrentHealth <= LevelManager.Instance.PlayerHealth.MaxHealth / ValueTable.GetInt(63427)) {
 					if (effectPlaying == false) {
 						GoToState(gameState);
-						LevelManager.Instance.GuiManager.FreezeInput();
+						LevelManager.Instance.GuiManager.SetFlagOff();
 						CompleteStep();
 						((TutorialManager)LevelManager.Instance).ShowHintArrow();
-						PageNavigator.Instance.ZoomLevel = ColorPalette.Highlight;
+						PageNavigator.Instance.ZoomLevel = ColorPalette.HighlightWidth;
 					}
 					else {
 						// The text prompt is shown only in control mode 0; the particles play in
 						// every mode.
-						if ((int)GameSettings.Instance.ControlMode == 0) {
+						if (GameSettings.Instance.ControlScheme == 0) {
 							if (feedback.renderer.enabled == false) {
-								feedback.ShowMessage(StringTable.Get(19815), Color.white, ValueTable.GetFloat(63431), ValueTable.GetInt(63435));
+								feedback.Enqueue(StringTable.Get(19815), Color.white, ValueTable.GetFloat(63431), ValueTable.GetInt(63435));
 								LevelManager.Instance.Hud.SetMediKitButtonHighlighted(ValueTable.GetInt(63439) != 0);
 							}
 						}

@@ -48,8 +48,8 @@ namespace Gameplay
 
         protected virtual void LayoutItem()
         {
-            Localizer2.Instance.SetText(TitleMesh, TitleText);
-            Localizer2.Instance.SetText(SubtitleMesh, SubtitleText);
+            Localizer2.Instance.ApplyText(TitleMesh, TitleText);
+            Localizer2.Instance.ApplyText(SubtitleMesh, SubtitleText);
             ApplyIcon();
             ComputeSize();
             ApplyLayout();
@@ -250,7 +250,7 @@ namespace Gameplay
 
         protected override bool IsUnderLimit()
         {
-            return (int)GameSettings.Instance.State < ValueTable.GetInt(3296);
+            return (int)GameSettings.Instance.LockLevel < ValueTable.GetInt(3296);
         }
     }
 }

@@ -25,8 +25,8 @@ namespace Gameplay
         /// The numeric value of the type is put into a format string, and the result is used as the
         /// localization key. Renumbering the enum therefore changes which translated text appears.
         /// </summary>
-        public string Title { get { return Localizer2.Instance.Translate(string.Format(StringTable.Get(12498), (int)TypeData)); } }
-        public string Description { get { return Localizer2.Instance.Translate(string.Format(StringTable.Get(12533), (int)TypeData)); } }
+        public string Title { get { return Localizer2.Instance.GetLocalizedString(string.Format(StringTable.Get(12498), (int)TypeData)); } }
+        public string Description { get { return Localizer2.Instance.GetLocalizedString(string.Format(StringTable.Get(12533), (int)TypeData)); } }
         public Reward Prize { get { return RewardData; } }
         public Constants.ObjectiveType ObjectiveKind { get { return TypeData; } }
         public ObjectiveFlag Group { get { return GroupData; } }
@@ -54,7 +54,7 @@ namespace Gameplay
             this.amount = amount;
         }
 
-        public CoroutineTarget Kind { get { return kind; } }
+        public CoroutineTarget ObjectiveKind { get { return kind; } }
         public uint Amount { get { return amount; } }
     }
 
@@ -103,6 +103,14 @@ namespace Gameplay
         public uint Previous { get { return previous; } set { previous = value; } }
         public ProgressMode Mode { get { return mode; } set { mode = value; } }
 
+
+        /// <summary>
+        /// Raises Current to Target, so the objective counts as done.
+        /// </summary>
+        public void Complete()
+        {
+            current = target;
+        }
 
         public bool IsInProgress()
         {

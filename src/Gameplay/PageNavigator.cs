@@ -85,9 +85,9 @@ namespace Gameplay
 
             m_pages.Push(page);
 
-            ApplyZoom(ColorPalette.DialogZoom);
+            ApplyZoom(ColorPalette.HighlightWidth);
             m_pages.Peek().ShowEffect();
-            GameSettings.Instance.LockInput((InputLockLevel)ValueTable.GetInt(57683));
+            GameSettings.Instance.RaiseLockLevel((InputLockLevel)ValueTable.GetInt(57683));
         }
 
         public void Replace(AnimatedTextBase page)
@@ -126,7 +126,7 @@ namespace Gameplay
             else
             {
                 ApplyZoom(m_defaultZoom);
-                GameSettings.Instance.UnlockInput((InputLockLevel)ValueTable.GetInt(57691));
+                GameSettings.Instance.ReduceLockLevel((InputLockLevel)ValueTable.GetInt(57691));
             }
         }
 
@@ -158,18 +158,18 @@ namespace Gameplay
             m_currentMenu = null;
 
             // With pages still open, the top page is scaled by a table value divided by
-            // DialogZoom, which works against the DialogZoom scale that ShowMenu applied to it.
+            // HighlightWidth, which works against the HighlightWidth scale that ShowMenu applied to it.
             if (HasHistory == true)
             {
-                GameSettings.Instance.UnlockInput((InputLockLevel)ValueTable.GetInt(57707));
+                GameSettings.Instance.ReduceLockLevel((InputLockLevel)ValueTable.GetInt(57707));
 
-                float scale = ValueTable.GetFloat(57711) / ColorPalette.DialogZoom;
+                float scale = ValueTable.GetFloat(57711) / ColorPalette.HighlightWidth;
                 ScaleTransform(m_pages.Peek().transform, scale);
             }
             else
             {
                 ApplyZoom(m_defaultZoom);
-                GameSettings.Instance.UnlockInput((InputLockLevel)ValueTable.GetInt(57715));
+                GameSettings.Instance.ReduceLockLevel((InputLockLevel)ValueTable.GetInt(57715));
             }
         }
 
@@ -195,7 +195,7 @@ namespace Gameplay
 
             m_currentMenu = menu;
 
-            ApplyZoom(ColorPalette.DialogZoom);
+            ApplyZoom(ColorPalette.HighlightWidth);
             // An empty title means a plain menu. Otherwise the menu is filled through Setup.
             if (title.Equals(string.Empty) == true)
             {
@@ -206,11 +206,11 @@ namespace Gameplay
                 m_currentMenu.Setup(title, message, confirmText, buttons);
             }
 
-            GameSettings.Instance.LockInput((InputLockLevel)ValueTable.GetInt(57723));
+            GameSettings.Instance.RaiseLockLevel((InputLockLevel)ValueTable.GetInt(57723));
 
             if (HasHistory == true)
             {
-                ScaleTransform(m_pages.Peek().transform, ColorPalette.DialogZoom);
+                ScaleTransform(m_pages.Peek().transform, ColorPalette.HighlightWidth);
             }
         }
 

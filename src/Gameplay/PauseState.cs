@@ -1,5 +1,5 @@
 using UnityEngine;
-using Constants;
+using static Constants;
 
 namespace Gameplay
 {
@@ -16,7 +16,7 @@ namespace Gameplay
 
 	    public override void OnEnter()
 	    {
-		    CheckpointManager.Instance.SetStateValue( ValueTable.GetFloat( 14444 ) );
+		    CheckpointManager.Instance.SetMasterVolume( ValueTable.GetFloat( 14444 ) );
 		    SetPlayersActive( ValueTable.GetInt( 14448 ) != 0 );
 		    SetSpawningEnabled( ValueTable.GetInt( 14452 ) != 0 );
 		    SetWeaponRepairEnabled( ValueTable.GetInt( 14456 ) != 0 );
@@ -29,7 +29,7 @@ namespace Gameplay
 		    // Time scale is set before the menu is shown, so the menu opens on an already stopped
 		    // world.
 		    Time.timeScale = ValueTable.GetFloat( 14484 );
-		    LevelManager.Instance.GuiManager.ShowPauseMenu();
+		    LevelManager.Instance.GuiManager.OpenPauseGui();
 	    }
 
 	    public override void OnUpdate()

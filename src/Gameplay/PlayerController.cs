@@ -100,13 +100,13 @@ namespace Gameplay {
                 // Only one rank step is taken per assignment, even when the new value passes
                 // several thresholds; the leftover stays in experience and is checked again on the
                 // next set.
-                if (experience > RankThresholds.ExperienceLimits[(int) rank]) {
+                if (experience > RankThresholds.Scores[(int) rank]) {
                     // For one rank the surplus is not carried over, so experience keeps its full
                     // value after that rank-up instead of the part above the threshold.
                     if ((int) rank != ValueTable.GetInt(57751)) {
                         // Carries the surplus into the next rank. Example: limit 100, value 130,
                         // leaves 30.
-                        experience -= RankThresholds.ExperienceLimits[(int) rank];
+                        experience -= RankThresholds.Scores[(int) rank];
                     }
                     rank = (Constants.PlayerRanks) ((int) rank + ValueTable.GetInt(57755));
                     // Runs after the rank change, so any bonus code reading rank sees the new
@@ -391,7 +391,7 @@ namespace Gameplay {
             if (CurrentAmmoClips[(int) weaponType] >= ValueTable.GetInt(58927)) {
                 // The cap is the magazine size of the mode whose index is stored as a named
                 // counter under the weapon type's name; that counter must be a valid mode index.
-                CurrentAmmoClips[(int) weaponType] = Mathf.Min(Mathf.Max(ValueTable.GetInt(58931), CurrentAmmoClips[(int) weaponType] + amount), WeaponPresets[(int) weaponType].FireModes[Instance.GetNamedCounter(weaponType.ToString())].magazineSize);
+                CurrentAmmoClips[(int) weaponType] = Mathf.Min(Mathf.Max(ValueTable.GetInt(58931), CurrentAmmoClips[(int) weaponType] + amount), WeaponPresets[(int) weaponType].Levels[Instance.GetNamedCounter(weaponType.ToString())].magazineSize);
             }
         }
 
@@ -436,7 +436,7 @@ namespace Gameplay {
         }
 
         private void LoadBaseStock() {
-            int[] baseValues = DamageTable.BaseValues;
+            int[] baseValues = DamageTable.BaseDamage;
             // Copies as many entries as the base table holds, so ammoStock must be at least that
             // long.
             for (int i = ValueTable.GetInt(58963); i < baseValues.Length; i += ValueTable.GetInt(58967)) {

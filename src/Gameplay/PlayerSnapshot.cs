@@ -321,6 +321,21 @@ namespace Gameplay
         }
 
         /// <summary>
+        /// When the last Facebook and Twitter shares were made.
+        /// </summary>
+        public DateTime SocialTime { get; set; }
+
+        public DateTime TwitterTime { get; set; }
+
+        public bool Pending { get; set; }
+
+        public bool IsDirty { get; set; }
+
+        public int CurrentPage { get; set; }
+
+        public int CurrentIndex { get; set; }
+
+        /// <summary>
         /// Every PlayerController, CheckpointManager, Localizer2, ContentLoader and
         /// AudioPlayer.Notifier instance must exist when this runs, because all of them are read
         /// without checks.

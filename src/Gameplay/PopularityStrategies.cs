@@ -156,7 +156,7 @@ namespace Gameplay
 		{
 			// Shares the tracker's own list rather than copying it, so counts follow later changes
 			// to that list.
-			trackedObjects = LevelManager.Instance.ProgressTracker.TrackedObjects;
+			trackedObjects = LevelManager.Instance.ProgressTracker.Enemies;
 		}
 		
 		public override bool TryDecide(ref float deltaPopularity)

@@ -13,7 +13,7 @@ namespace Gameplay {
 		
 		public override void OnEnter() {
 			base.OnEnter();
-			feedback.ShowMessage(StringTable.Get(19737), Color.white, ValueTable.GetFloat(63367));
+			feedback.Show(StringTable.Get(19737), Color.white, ValueTable.GetFloat(63367));
 			((TutorialManager)LevelManager.Instance).ShowTip(ValueTable.GetInt(63371));
 		}
 		
@@ -31,12 +31,12 @@ namespace Gameplay {
 				// If the pool returns nothing, input is still released and the state still
 				// changes, so the tutorial does not stall.
 				if (drop != null) {
-					drop.GetComponent<Button>().Target = LevelManager.Instance.GuiManager;
+					drop.GetComponent<Button>().Manager = LevelManager.Instance.GuiManager;
 					drop.transform.position = new Vector3(spawnPosition.x, spawnPosition.y, ValueTable.GetFloat(63375));
 					drop.GetComponent<PowerUpDropMovement>().StartDrop();
 					drop.GetComponent<PowerUpLife>().enabled = ValueTable.GetInt(63379) != 0;
 				}
-				LevelManager.Instance.GuiManager.ReleaseInput();
+				LevelManager.Instance.GuiManager.SetFlagOn();
 				LevelManager.Instance.ChangeGameState((Constants.GameStateType)ValueTable.GetInt(63383));
 			}
 		}

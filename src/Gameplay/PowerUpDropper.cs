@@ -1,4 +1,4 @@
-using Constants;
+using static Constants;
 using UnityEngine;
 
 namespace Gameplay {
@@ -134,8 +134,8 @@ namespace Gameplay {
                 GameObject powerUp = PoolManager.Spawn(prefabName);
                 // Statistics and setup run only when the pool actually returned an object.
                 if (powerUp != null) {
-                    AnalyticsManager.Instance.Tracker.Session.DroppedPowerUps += ValueTable.GetInt(7192);
-                    powerUp.GetComponent<Button>().GuiManager = LevelManager.Instance.GuiManager;
+                    AnalyticsManager.Instance.Tracker.Data.DroppedPowerUps += ValueTable.GetInt(7192);
+                    powerUp.GetComponent<Button>().Manager = LevelManager.Instance.GuiManager;
                     powerUp.transform.position = new Vector3(position.x, position.y, ValueTable.GetFloat(7196));
                     // The scale is reset because a pooled object may return with a changed scale.
                     powerUp.transform.localScale = Vector3.one;

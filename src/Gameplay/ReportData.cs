@@ -104,6 +104,21 @@ public sealed class ReportData : IDisposable
 		set { _muted = value; }
 	}
 
+    /// <summary>
+    /// Counters kept beside the report: explosions bought, power-ups dropped and level attempts.
+    /// </summary>
+    public int ExplosionsBought { get; set; }
+    public int DroppedPowerUps { get; set; }
+    public int Attempts { get; set; }
+
+    /// <summary>
+    /// The two-letter code of the player's language region.
+    /// </summary>
+    public string GetLanguageCode()
+    {
+        return Localizer2.Instance.Region.TwoLetterISOLanguageName;
+    }
+
     public void Dispose()
     {
         // After Dispose the tracker is null, so BuildReport and FormatReport throw

@@ -1,6 +1,6 @@
 using UnityEngine;
 using P31RestKit;
-using Constants;
+using static Constants;
 
 namespace Gameplay
 {
@@ -18,8 +18,8 @@ namespace Gameplay
 	    public override void OnEnter()
 	    {
 		    // The checkpoint value is set only while the checkpoint manager is active.
-		    if( CheckpointManager.Instance.IsActive() )
-			    CheckpointManager.Instance.SetStateValue( ValueTable.GetFloat( 14492 ) );
+		    if( CheckpointManager.Instance.IsPrimaryUnlocked )
+			    CheckpointManager.Instance.SetMasterVolume( ValueTable.GetFloat( 14492 ) );
 
 		    LevelManager.Instance.PlayerStats.ResetWave();
 
@@ -37,7 +37,7 @@ namespace Gameplay
 			    if( PlayerController.Instance.playerSave == null )
 				    PlayerController.Instance.playerSave = LevelManager.Instance.PlayerStats.Stats;
 
-			    LevelManager.Instance.GuiManager.ShowRespawnMenu();
+			    LevelManager.Instance.GuiManager.OpenNextRoundGui();
 		    }
 	    }
     }

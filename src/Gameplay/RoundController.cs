@@ -1,5 +1,5 @@
 using System;
-using Constants;
+using static Constants;
 using UnityEngine;
 
 namespace Gameplay {
@@ -94,8 +94,8 @@ public sealed partial class RoundController {
 		if(this.roundCompleted) {
 			if(!this.transitionStarted) {
 				CheckpointManager.Instance.
-					BeginTransition(ValueTable.GetFloat(7216));
-				// BeginTransition and the intro effect must fire once per completion, so this flag
+					SetMasterVolume(ValueTable.GetFloat(7216));
+				// The volume change and the intro effect must fire once per completion, so this flag
 				// blocks them on later frames.
 				this.transitionStarted = ValueTable.GetInt(7220) != 0;
 				LevelManager.Instance.PlayIntroEffect();
@@ -228,42 +228,42 @@ public sealed partial class RoundController {
 		// The case values are offsets from a base kind; other kinds add no objective progress.
 		switch((Int32)kind - ValueTable.GetInt(7360)) {
 			case 0:
-				GameData.Instance.AddObjectiveProgress(
+				GameData.Instance.IncreaseObjectives(
 					(ObjectiveType)ValueTable.GetInt(7364), (UInt32)ValueTable.GetInt(7368));
-				GameData.Instance.AddObjectiveProgress(
+				GameData.Instance.IncreaseObjectives(
 					(ObjectiveType)ValueTable.GetInt(7372), (UInt32)ValueTable.GetInt(7376));
-				GameData.Instance.AddObjectiveProgress(
+				GameData.Instance.IncreaseObjectives(
 					(ObjectiveType)ValueTable.GetInt(7380), (UInt32)ValueTable.GetInt(7384));
-				GameData.Instance.AddObjectiveProgress(
+				GameData.Instance.IncreaseObjectives(
 					(ObjectiveType)ValueTable.GetInt(7388), (UInt32)ValueTable.GetInt(7392));
 				break;
 			case 2:
-				GameData.Instance.AddObjectiveProgress(
+				GameData.Instance.IncreaseObjectives(
 					(ObjectiveType)ValueTable.GetInt(7396), (UInt32)ValueTable.GetInt(7400));
-				GameData.Instance.AddObjectiveProgress(
+				GameData.Instance.IncreaseObjectives(
 					(ObjectiveType)ValueTable.GetInt(7404), (UInt32)ValueTable.GetInt(7408));
-				GameData.Instance.AddObjectiveProgress(
+				GameData.Instance.IncreaseObjectives(
 					(ObjectiveType)ValueTable.GetInt(7412), (UInt32)ValueTable.GetInt(7416));
-				GameData.Instance.AddObjectiveProgress(
+				GameData.Instance.IncreaseObjectives(
 					(ObjectiveType)ValueTable.GetInt(7420), (UInt32)ValueTable.GetInt(7424));
 				break;
 			case 1:
-				GameData.Instance.AddObjectiveProgress(
+				GameData.Instance.IncreaseObjectives(
 					(ObjectiveType)ValueTable.GetInt(7428), (UInt32)ValueTable.GetInt(7432));
-				GameData.Instance.AddObjectiveProgress(
+				GameData.Instance.IncreaseObjectives(
 					(ObjectiveType)ValueTable.GetInt(7436), (UInt32)ValueTable.GetInt(7440));
-				GameData.Instance.AddObjectiveProgress(
+				GameData.Instance.IncreaseObjectives(
 					(ObjectiveType)ValueTable.GetInt(7444), (UInt32)ValueTable.GetInt(7448));
 				break;
 		}
 	}
 	private void ReportWaveEvents() {
-		GameData.Instance.RecordEvent(
+		GameData.Instance.AwardFlag(
 			(ObjectiveFlag)ValueTable.GetInt(7452), (UInt32)PlayerController.Instance.Score);
-		GameData.Instance.SetObjectiveProgress(
+		GameData.Instance.IncreaseObjectives(
 			(ObjectiveType)ValueTable.GetInt(7456),
 			GameData.Instance.GetSpawnedCount());
-		GameData.Instance.SetObjectiveProgress(
+		GameData.Instance.IncreaseObjectives(
 			(ObjectiveType)ValueTable.GetInt(7460),
 			GameData.Instance.GetCompletedCount());
 	}

@@ -64,7 +64,7 @@ namespace Gameplay
 		{
 			// The pool key is the projectile type's enum name. A null result means the pool had
 			// nothing to give.
-			GameObject temp = PoolManager.GetObject(item.projectileType.ToString());
+			GameObject temp = PoolManager.Spawn(item.projectileType.ToString());
 			if(temp != null)
 			{
 				// The spawn point sits one unit forward on z from the weapon.

@@ -92,7 +92,7 @@ namespace Gameplay
 
         private void FireBullet()
         {
-            this.movement.SoundComponent.PlaySound("Salto_Disparo");
+            this.movement.SoundComponent.Play("Salto_Disparo");
             UnityEngine.GameObject bulletObject = PoolManager.Spawn("JumperBullet");
             JumperBullet bullet = bulletObject.GetComponent<JumperBullet>();
             UnityEngine.Vector3 position = this.owner.transform.position;
@@ -115,7 +115,7 @@ namespace Gameplay
         private Defaults.JumperStateId ChooseNextState()
         {
             // Even draws go to Jump, odd draws to Move.
-            if (Localizer.Instance.RandomRange(0, 100) % 2 == 0)
+            if (Localizer.RandomUtil.Range(0, 100) % 2 == 0)
             {
                 return Defaults.JumperStateId.Jump;
             }

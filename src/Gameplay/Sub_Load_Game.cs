@@ -57,7 +57,7 @@ namespace Gameplay
             objectives.Clear();
             Dictionary<Constants.ObjectiveType, Objective> activeObjectives = GameData.Instance.ActiveObjectives;
             foreach (KeyValuePair<Constants.ObjectiveType, Objective> entry in activeObjectives)
-                objectives.Add(new ObjectiveEntry(entry.Value.ObjectiveKind, entry.Value.Tracker.Progress));
+                objectives.Add(new ObjectiveEntry(entry.Value.ObjectiveKind, entry.Value.Tracker.Current));
         }
         public void RestoreState()
         {
@@ -80,7 +80,7 @@ namespace Gameplay
                 // time; only its kind and progress survive, so any other tracker state starts
                 // fresh.
                 activeObjectives.Add(objectives[i].ObjectiveKind, factory.Create(objectives[i].ObjectiveKind));
-                activeObjectives[objectives[i].ObjectiveKind].Tracker.Progress = objectives[i].Progress;
+                activeObjectives[objectives[i].ObjectiveKind].Tracker.Current = objectives[i].Progress;
             }
         }
     }
@@ -202,11 +202,11 @@ namespace Gameplay
             // Score is stored in the field named stage, so Stage holds the score, not a stage
             // number.
             stage = PlayerController.Instance.Score;
-            lives = LevelManager.Instance.PlayerStats.Current.Lives;
+            lives = LevelManager.Instance.PlayerStats.Stats.Stage;
             // Copies a fixed 200 entries, so the player's item array must hold at least 200 or
             // this throws; entries beyond 200 are not saved.
             for (int i = 0; i < itemIds.Length; i = i + 1)
-                itemIds[i] = PlayerController.Instance.playerSave.Items[i];
+                itemIds[i] = PlayerController.Instance.playerSave.pageWeights[i];
             seed = LevelManager.Instance.PlayerHealth.Seed;
             difficulty = LevelManager.Instance.CurrentIndex;
             // Copies the first five shuffled indices; the source must have at least five entries.
@@ -235,7 +235,7 @@ namespace Gameplay
             specialWeapon = PlayerController.Instance.GetNamedCounter(Constants.WeaponTypes.MINE_LAUNCHER.ToString());
             utilityWeapon = PlayerController.Instance.GetNamedCounter(Constants.WeaponTypes.TESLA_CANNON.ToString());
             // The rating is cast to int, so any fractional part is dropped.
-            rating = (int)LevelManager.Instance.Weapons.Rating;
+            rating = (int)LevelManager.Instance.Weapons.CurrentWeapon;
             // Both lists are cleared before the tracking flags are checked, so a disabled option
             // leaves its list empty instead of carrying data from an earlier capture.
             triggers.Clear();

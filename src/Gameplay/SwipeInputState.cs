@@ -45,11 +45,11 @@ namespace Gameplay
 				}
 				else
 				{
-					if (GameSettings.Instance.CurrentDifferentiator == 0)
+					if (GameSettings.Instance.ControlScheme == 0)
 					{
 						if (!feedback.renderer.enabled)
 						{
-							feedback.DisplayMessage(StringTable.Get(20055), Color.white, ValueTable.GetFloat(63711), ValueTable.GetInt(63715));
+							feedback.Enqueue(StringTable.Get(20055), Color.white, ValueTable.GetFloat(63711), ValueTable.GetInt(63715));
 							// Returns right after the prompt is shown, so that call does not count
 							// a swipe.
 							return;
@@ -76,17 +76,17 @@ namespace Gameplay
         {
 			bool result = ValueTable.GetInt(63735) != 0;
 			var cachedCenter = new Vector2(ValueTable.GetFloat(63739), ValueTable.GetFloat(63743));
-			cachedCenter = GameSettings.Instance.GetWorldPosition((Side)ValueTable.GetInt(63747), _cachedPosition, LevelManager.Instance.LevelCenter, LayerSettings.UiCamera);
+			cachedCenter = GameSettings.Instance.GetTouchLocation((Side)ValueTable.GetInt(63747), _cachedPosition, LevelManager.Instance.LevelCenter, LayerSettings.UiCamera);
 			// A NaN x from the first side means there was no position there, so the other side is
 			// tried.
 			if (float.IsNaN(cachedCenter.x))
 			{
-				cachedCenter = GameSettings.Instance.GetWorldPosition((Side)ValueTable.GetInt(63751), _cachedPosition, LevelManager.Instance.LevelCenter, LayerSettings.UiCamera);
+				cachedCenter = GameSettings.Instance.GetTouchLocation((Side)ValueTable.GetInt(63751), _cachedPosition, LevelManager.Instance.LevelCenter, LayerSettings.UiCamera);
 			}
 			_cachedPosition = cachedCenter;
-			if (!GameSettings.Instance.IsInExclusionZone((Side)ValueTable.GetInt(63755), cachedCenter, LevelManager.Instance.LevelCenter, LayerSettings.UiCamera))
+			if (!GameSettings.Instance.IsTouchOnSide((Side)ValueTable.GetInt(63755), cachedCenter, LevelManager.Instance.LevelCenter, LayerSettings.UiCamera))
 			{
-				if (!GameSettings.Instance.IsInExclusionZone((Side)ValueTable.GetInt(63759), cachedCenter, LevelManager.Instance.LevelCenter, LayerSettings.UiCamera))
+				if (!GameSettings.Instance.IsTouchOnSide((Side)ValueTable.GetInt(63759), cachedCenter, LevelManager.Instance.LevelCenter, LayerSettings.UiCamera))
 				{
 					cachedCenter = new Vector2(ValueTable.GetFloat(63763), ValueTable.GetFloat(63767));
 				}

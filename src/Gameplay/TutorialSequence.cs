@@ -31,7 +31,7 @@ namespace Gameplay
 			muzzleFlashPosition = GameObject.Find("MuzzleFlashPosition").transform;
 			muzzleFlash = GameObject.Find("MuzzleFlash").transform.particleSystem;
 			waitDuration = ValueTable.GetFloat(63919);
-			GameSettings.Instance.LockInput((InputLockLevel)ValueTable.GetInt(63923));
+			GameSettings.Instance.RaiseLockLevel((InputLockLevel)ValueTable.GetInt(63923));
 		}
 
 		public override void OnExit()
@@ -62,11 +62,11 @@ namespace Gameplay
 					else if (!PageNavigator.Instance.HasCurrentPage)
 					{
 						muzzleFlash.Play();
-						PageNavigator.Instance.ZoomLevel = ColorPalette.DefaultValue;
+						PageNavigator.Instance.ZoomLevel = ColorPalette.HighlightWidth;
 						LevelManager.Instance.Weapons.CurrentAmmunition[ValueTable.GetInt(63939)] = ValueTable.GetInt(63943);
 						PlayerController.Instance.CurrentAmmoClips[ValueTable.GetInt(63947)] = ValueTable.GetInt(63951);
 						LevelManager.Instance.Hud.SetAmmoVisible(ValueTable.GetInt(63955) != 0);
-						feedback.EnableVisuals("ExplanationText", Color.white, ValueTable.GetFloat(63959), ValueTable.GetInt(63963));
+						feedback.Enqueue("ExplanationText", Color.white, ValueTable.GetFloat(63959), ValueTable.GetInt(63963));
 						step += ValueTable.GetInt(63967);
 					}
 					break;
@@ -75,7 +75,7 @@ namespace Gameplay
 					// value table.
 					if ((int)LevelManager.Instance.Weapons.CurrentWeapon == ValueTable.GetInt(63971))
 					{
-						CheckpointManager.Instance.SetTimeScale(ValueTable.GetFloat(63975));
+						CheckpointManager.Instance.SetMasterVolume(ValueTable.GetFloat(63975));
 						// The checkpoint manager's time scale and Unity's global time scale are
 						// set separately; both are needed for the slowdown to apply everywhere.
 						Time.timeScale = ValueTable.GetFloat(63979);
@@ -86,7 +86,7 @@ namespace Gameplay
 						muzzleFlash.Stop();
 						PageNavigator.Instance.ZoomLevel = ValueTable.GetFloat(63983);
 						((TutorialManager)LevelManager.Instance).ShowStep(ValueTable.GetInt(63987));
-						feedback.DisableVisuals();
+						feedback.Hide();
 						LevelManager.Instance.Hud.SetTargetVisible(ValueTable.GetInt(63991) != 0);
 						PlayerController.Instance.CurrentAmmoClips[ValueTable.GetInt(63995)] = ValueTable.GetInt(63999);
 						step += ValueTable.GetInt(64003);
@@ -99,8 +99,8 @@ namespace Gameplay
 					{
 						PlayerController.Instance.CurrentAmmoClips[ValueTable.GetInt(64015)] = ValueTable.GetInt(64019);
 						// The inventory count is set from the catalog price of the named item.
-						PlayerController.Instance.InventoryCounts[ValueTable.GetInt(64023)] = Data.Catalog.GetItem("Revolver").Price;
-						LevelManager.Instance.Hud.RefreshInventory();
+						PlayerController.Instance.InventoryCounts[ValueTable.GetInt(64023)] = Data.Catalog.GetItemByName("Revolver").Price;
+						LevelManager.Instance.Hud.SetStatText();
 						elapsedTime = ValueTable.GetFloat(64027);
 						step += ValueTable.GetInt(64031);
 					}
@@ -108,15 +108,15 @@ namespace Gameplay
 				// Runs unconditionally after the delay set at step 3 elapses.
 				case 4:
 					muzzleFlash.Play();
-					PageNavigator.Instance.ZoomLevel = ColorPalette.DefaultValue;
+					PageNavigator.Instance.ZoomLevel = ColorPalette.HighlightWidth;
 					LevelManager.Instance.Weapons.CurrentAmmunition[ValueTable.GetInt(64035)] = ValueTable.GetInt(64039);
 					PlayerController.Instance.CurrentAmmoClips[ValueTable.GetInt(64043)] = ValueTable.GetInt(64047);
 					SetPlayerInputEnabled(ValueTable.GetInt(64051) != 0);
 					SetLevelSubsystemsEnabled(ValueTable.GetInt(64055) != 0);
-					GameSettings.Instance.LockInput((InputLockLevel)ValueTable.GetInt(64059));
+					GameSettings.Instance.RaiseLockLevel((InputLockLevel)ValueTable.GetInt(64059));
 					LevelManager.Instance.GuiManager.SetFlagOn();
 					LevelManager.Instance.Hud.SetAmmoVisible(ValueTable.GetInt(64063) != 0);
-					feedback.EnableVisuals("FireGrenadeText", Color.white, ValueTable.GetFloat(64067), ValueTable.GetInt(64071));
+					feedback.Enqueue("FireGrenadeText", Color.white, ValueTable.GetFloat(64067), ValueTable.GetInt(64071));
 					step += ValueTable.GetInt(64075);
 					break;
 				case 5:
@@ -124,15 +124,15 @@ namespace Gameplay
 					{
 						// Unlocks the ability buttons only after the player has opened and left a
 						// page.
-						GameObject.Find(StringTable.Get(12473)).transform.FindChild(StringTable.Get(4619)).GetComponentInChildren<Button>().m_Unlocked = ValueTable.GetInt(64079) != 0;
-						GameObject.Find(StringTable.Get(12458)).transform.FindChild(StringTable.Get(4619)).GetComponentInChildren<Button>().m_Unlocked = ValueTable.GetInt(64083) != 0;
+						GameObject.Find(StringTable.Get(12473)).transform.FindChild(StringTable.Get(4619)).GetComponentInChildren<Button>().Selected = ValueTable.GetInt(64079) == 0;
+						GameObject.Find(StringTable.Get(12458)).transform.FindChild(StringTable.Get(4619)).GetComponentInChildren<Button>().Selected = ValueTable.GetInt(64083) == 0;
 						step += ValueTable.GetInt(64087);
 					}
 					break;
 				case 6:
 					if (PlayerController.Instance.CurrentAmmoClips[ValueTable.GetInt(64091)] > ValueTable.GetInt(64095))
 					{
-						feedback.EnableVisuals("GrenadeText0", Color.white, ValueTable.GetFloat(64099), ValueTable.GetInt(64103));
+						feedback.Enqueue("GrenadeText0", Color.white, ValueTable.GetFloat(64099), ValueTable.GetInt(64103));
 						step += ValueTable.GetInt(64107);
 					}
 					break;
@@ -141,14 +141,14 @@ namespace Gameplay
 					{
 						SetPlayerInputEnabled(ValueTable.GetInt(64115) != 0);
 						SetLevelSubsystemsEnabled(ValueTable.GetInt(64119) != 0);
-						GameSettings.Instance.UnlockInput((InputLockLevel)ValueTable.GetInt(64123));
-						CheckpointManager.Instance.SetTimeScale(ValueTable.GetFloat(64127));
+						GameSettings.Instance.ReduceLockLevel((InputLockLevel)ValueTable.GetInt(64123));
+						CheckpointManager.Instance.SetMasterVolume(ValueTable.GetFloat(64127));
 						Time.timeScale = ValueTable.GetFloat(64131);
 						muzzleFlash.Pause();
 						muzzleFlash.particleSystem.Clear();
 						muzzleFlash.Stop();
 						PageNavigator.Instance.ZoomLevel = ValueTable.GetFloat(64135);
-						feedback.DisableVisuals();
+						feedback.Hide();
 						((TutorialManager)LevelManager.Instance).ShowStep(ValueTable.GetInt(64139));
 						LevelManager.Instance.Hud.SetTargetVisible(ValueTable.GetInt(64143) != 0);
 						PlayerController.Instance.CurrentAmmoClips[ValueTable.GetInt(64147)] = ValueTable.GetInt(64151);

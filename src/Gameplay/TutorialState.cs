@@ -22,7 +22,7 @@ namespace Gameplay {
       tutorialFinished = false;
       introPlayed = false;
 
-      feedback.ShowImage("UI_AMBA_Sheet.png", Color.white, 0.5f);
+      feedback.Show("UI_AMBA_Sheet.png", Color.white, 0.5f);
     }
 
     public override void OnExit() {
@@ -69,9 +69,9 @@ namespace Gameplay {
 
       PlayerController.Instance.NamedCounters.Clear();
 
-      // Marked dirty before Commit so the restored values are written before SavePrimary.
+      // Marked dirty, and the restored values are captured before SavePrimary writes them.
       SaveManager.Instance.Pages.IsDirty = true;
-      SaveManager.Instance.Pages.Commit();
+      SaveManager.Instance.Pages.LoadFromWorld();
       SaveManager.Instance.SavePrimary();
 
       CheckpointManager.Instance.ResetCheckpoints();
@@ -79,7 +79,22 @@ namespace Gameplay {
       PlayerController.Instance.ResetState();
 
       // Flag is set last, after the save and resets have run.
-      Preferences.Instance.SetBool("Tutorial", true);
+      Preferences.Instance.LoadScene("Tutorial", true);
     }
+  }
+}
+
+public partial class TutorialManager {
+  partial void RegisterTutorialSteps() {
+    gameStateMachine.AddState(Constants.GameStateType.Tutorial, new Gameplay.TutorialState());
+    gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_BREAK_GATE_STATE, new Gameplay.EffectTutorialStep());
+    gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_SWIPE_STATE, new Gameplay.SwipeInputState());
+    gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_AMMO_HUD_STATE, new Gameplay.AmmoHudState());
+    gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_AMMO_REFILL_STATE, new Gameplay.AmmoRefillState());
+    gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_SHOOT_STATE, new Gameplay.TutorialSequence());
+    gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_MEDIKIT_STATE, new Gameplay.MediKitState());
+    gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_EXPLOSION_STATE, new Gameplay.ExplosionState());
+    gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_POWER_UP_STATE, new Gameplay.PowerUpDropState());
+    gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_AMMO_RESTORE_STATE, new Gameplay.AmmoRestoreState());
   }
 }

@@ -28,7 +28,7 @@ protected TutorialStepBase () {
 }
 
 public override void OnEnter() {
-	AnalyticsManager.Instance.StartLevelTimer (LevelManager.Instance.GetGameState().ToString(), true);
+	AnalyticsManager.Instance.LogEvent (LevelManager.Instance.GetGameState().ToString(), true);
 
 	weaponSlot = GameObject.Find(StringTable.Get(3579)).transform.FindChild(StringTable.Get(1243));
 	
@@ -43,7 +43,7 @@ public override void OnEnter() {
 /// Ends the analytics timer that OnEnter started, keyed by the same game-state name.
 /// </summary>
 public override void OnUpdate() {
-	AnalyticsManager.Instance.EndLevelTimer(LevelManager.Instance.GetGameState().ToString());
+	AnalyticsManager.Instance.EndTimedEvent(LevelManager.Instance.GetGameState().ToString());
 }
 
 public override void OnExit() {

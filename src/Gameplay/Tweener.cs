@@ -314,49 +314,49 @@ namespace Gameplay
 		{
 			// power - power % x truncates power to a multiple of the table value before it goes
 			// into the exponent's denominator. For example, with x = 1, a power of 2.7 acts as 2.
-			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.Evaluate(ValueTable.GetFloat(3860) + ValueTable.GetFloat(3864) * percentage) / ValueTable.GetFloat(3868) + ValueTable.GetFloat(3872), ValueTable.GetFloat(3876) / (power - power % ValueTable.GetFloat(3880) + ValueTable.GetFloat(3884)));
+			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.SampleSin(ValueTable.GetFloat(3860) + ValueTable.GetFloat(3864) * percentage) / ValueTable.GetFloat(3868) + ValueTable.GetFloat(3872), ValueTable.GetFloat(3876) / (power - power % ValueTable.GetFloat(3880) + ValueTable.GetFloat(3884)));
 		}
 
 		private static Color tlerpPow(Color origin, Color destiny, float percentage, float power)
 		{
-			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.Evaluate(ValueTable.GetFloat(3888) + ValueTable.GetFloat(3892) * percentage) / ValueTable.GetFloat(3896) + ValueTable.GetFloat(3900), ValueTable.GetFloat(3904) / (power - power % ValueTable.GetFloat(3908) + ValueTable.GetFloat(3912)));
+			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.SampleSin(ValueTable.GetFloat(3888) + ValueTable.GetFloat(3892) * percentage) / ValueTable.GetFloat(3896) + ValueTable.GetFloat(3900), ValueTable.GetFloat(3904) / (power - power % ValueTable.GetFloat(3908) + ValueTable.GetFloat(3912)));
 		}
 
 		private static float tlerpPow(float origin, float destiny, float percentage, float power)
 		{
-			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.Evaluate(ValueTable.GetFloat(3916) + ValueTable.GetFloat(3920) * percentage) / ValueTable.GetFloat(3924) + ValueTable.GetFloat(3928), ValueTable.GetFloat(3932) / (power - power % ValueTable.GetFloat(3936) + ValueTable.GetFloat(3940)));
+			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.SampleSin(ValueTable.GetFloat(3916) + ValueTable.GetFloat(3920) * percentage) / ValueTable.GetFloat(3924) + ValueTable.GetFloat(3928), ValueTable.GetFloat(3932) / (power - power % ValueTable.GetFloat(3936) + ValueTable.GetFloat(3940)));
 		}
 
 		private static Vector3 tlerpPowClamped(Vector3 origin, Vector3 destiny, float percentage, float power)
 		{
 			// Mathf.Max puts a lower bound on the base before Mathf.Pow, so the base cannot fall
 			// below the table value.
-			return origin + (destiny - origin) * Mathf.Pow(Mathf.Max(ValueTable.GetFloat(3944), Localizer.RandomUtil.Evaluate(ValueTable.GetFloat(3948) + ValueTable.GetFloat(3952) * percentage / ValueTable.GetFloat(3956))), ValueTable.GetFloat(3960) / (power - power % ValueTable.GetFloat(3964) + ValueTable.GetFloat(3968)));
+			return origin + (destiny - origin) * Mathf.Pow(Mathf.Max(ValueTable.GetFloat(3944), Localizer.RandomUtil.SampleSin(ValueTable.GetFloat(3948) + ValueTable.GetFloat(3952) * percentage / ValueTable.GetFloat(3956))), ValueTable.GetFloat(3960) / (power - power % ValueTable.GetFloat(3964) + ValueTable.GetFloat(3968)));
 		}
 
 		private static Color tlerpPowClamped(Color origin, Color destiny, float percentage, float power)
 		{
-			return origin + (destiny - origin) * Mathf.Pow(Mathf.Max(ValueTable.GetFloat(3972), Localizer.RandomUtil.Evaluate(ValueTable.GetFloat(3976) + ValueTable.GetFloat(3980) * percentage / ValueTable.GetFloat(3984))), ValueTable.GetFloat(3988) / (power - power % ValueTable.GetFloat(3992) + ValueTable.GetFloat(3996)));
+			return origin + (destiny - origin) * Mathf.Pow(Mathf.Max(ValueTable.GetFloat(3972), Localizer.RandomUtil.SampleSin(ValueTable.GetFloat(3976) + ValueTable.GetFloat(3980) * percentage / ValueTable.GetFloat(3984))), ValueTable.GetFloat(3988) / (power - power % ValueTable.GetFloat(3992) + ValueTable.GetFloat(3996)));
 		}
 
 		private static float tlerpPowClamped(float origin, float destiny, float percentage, float power)
 		{
-			return origin + (destiny - origin) * Mathf.Pow(Mathf.Max(ValueTable.GetFloat(4000), Localizer.RandomUtil.Evaluate(ValueTable.GetFloat(4004) + ValueTable.GetFloat(4008) * percentage / ValueTable.GetFloat(4012))), ValueTable.GetFloat(4016) / (power - power % ValueTable.GetFloat(4020) + ValueTable.GetFloat(4024)));
+			return origin + (destiny - origin) * Mathf.Pow(Mathf.Max(ValueTable.GetFloat(4000), Localizer.RandomUtil.SampleSin(ValueTable.GetFloat(4004) + ValueTable.GetFloat(4008) * percentage / ValueTable.GetFloat(4012))), ValueTable.GetFloat(4016) / (power - power % ValueTable.GetFloat(4020) + ValueTable.GetFloat(4024)));
 		}
 
 		private static Vector3 tlerpPowShifted(Vector3 origin, Vector3 destiny, float percentage, float power)
 		{
-			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.Evaluate(ValueTable.GetFloat(4028) + ValueTable.GetFloat(4032) * percentage / ValueTable.GetFloat(4036)) + ValueTable.GetFloat(4040), ValueTable.GetFloat(4044) / (power - power % ValueTable.GetFloat(4048) + ValueTable.GetFloat(4052)));
+			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.SampleSin(ValueTable.GetFloat(4028) + ValueTable.GetFloat(4032) * percentage / ValueTable.GetFloat(4036)) + ValueTable.GetFloat(4040), ValueTable.GetFloat(4044) / (power - power % ValueTable.GetFloat(4048) + ValueTable.GetFloat(4052)));
 		}
 
 		private static Color tlerpPowShifted(Color origin, Color destiny, float percentage, float power)
 		{
-			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.Evaluate(ValueTable.GetFloat(4056) + ValueTable.GetFloat(4060) * percentage / ValueTable.GetFloat(4064)) + ValueTable.GetFloat(4068), ValueTable.GetFloat(4072) / (power - power % ValueTable.GetFloat(4076) + ValueTable.GetFloat(4080)));
+			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.SampleSin(ValueTable.GetFloat(4056) + ValueTable.GetFloat(4060) * percentage / ValueTable.GetFloat(4064)) + ValueTable.GetFloat(4068), ValueTable.GetFloat(4072) / (power - power % ValueTable.GetFloat(4076) + ValueTable.GetFloat(4080)));
 		}
 
 		private static float tlerpPowShifted(float origin, float destiny, float percentage, float power)
 		{
-			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.Evaluate(ValueTable.GetFloat(4084) + ValueTable.GetFloat(4088) * percentage / ValueTable.GetFloat(4092)) + ValueTable.GetFloat(4096), ValueTable.GetFloat(4100) / (power - power % ValueTable.GetFloat(4104) + ValueTable.GetFloat(4108)));
+			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.SampleSin(ValueTable.GetFloat(4084) + ValueTable.GetFloat(4088) * percentage / ValueTable.GetFloat(4092)) + ValueTable.GetFloat(4096), ValueTable.GetFloat(4100) / (power - power % ValueTable.GetFloat(4104) + ValueTable.GetFloat(4108)));
 		}
 
 		private static Vector3 tlerpStep(Vector3 origin, Vector3 destiny, float percentage, float power)
@@ -397,17 +397,17 @@ namespace Gameplay
 		{
 			// This is the same shape as tlerpPow, except that percentage is multiplied by an extra
 			// table factor before the curve is evaluated.
-			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.Evaluate(ValueTable.GetFloat(4136) + ValueTable.GetFloat(4140) * percentage * ValueTable.GetFloat(4144)) / ValueTable.GetFloat(4148) + ValueTable.GetFloat(4152), ValueTable.GetFloat(4156) / (power - power % ValueTable.GetFloat(4160) + ValueTable.GetFloat(4164)));
+			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.SampleSin(ValueTable.GetFloat(4136) + ValueTable.GetFloat(4140) * percentage * ValueTable.GetFloat(4144)) / ValueTable.GetFloat(4148) + ValueTable.GetFloat(4152), ValueTable.GetFloat(4156) / (power - power % ValueTable.GetFloat(4160) + ValueTable.GetFloat(4164)));
 		}
 
 		private static Color tlerpPowScaled(Color origin, Color destiny, float percentage, float power)
 		{
-			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.Evaluate(ValueTable.GetFloat(4168) + ValueTable.GetFloat(4172) * percentage * ValueTable.GetFloat(4176)) / ValueTable.GetFloat(4180) + ValueTable.GetFloat(4184), ValueTable.GetFloat(4188) / (power - power % ValueTable.GetFloat(4192) + ValueTable.GetFloat(4196)));
+			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.SampleSin(ValueTable.GetFloat(4168) + ValueTable.GetFloat(4172) * percentage * ValueTable.GetFloat(4176)) / ValueTable.GetFloat(4180) + ValueTable.GetFloat(4184), ValueTable.GetFloat(4188) / (power - power % ValueTable.GetFloat(4192) + ValueTable.GetFloat(4196)));
 		}
 
 		private static float tlerpPowScaled(float origin, float destiny, float percentage, float power)
 		{
-			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.Evaluate(ValueTable.GetFloat(4200) + ValueTable.GetFloat(4204) * percentage * ValueTable.GetFloat(4208)) / ValueTable.GetFloat(4212) + ValueTable.GetFloat(4216), ValueTable.GetFloat(4220) / (power - power % ValueTable.GetFloat(4224) + ValueTable.GetFloat(4228)));
+			return origin + (destiny - origin) * Mathf.Pow(Localizer.RandomUtil.SampleSin(ValueTable.GetFloat(4200) + ValueTable.GetFloat(4204) * percentage * ValueTable.GetFloat(4208)) / ValueTable.GetFloat(4212) + ValueTable.GetFloat(4216), ValueTable.GetFloat(4220) / (power - power % ValueTable.GetFloat(4224) + ValueTable.GetFloat(4228)));
 		}
 
 		/*! advances the elapsed time of an operation, capped at its duration.

@@ -75,7 +75,7 @@ namespace Gameplay
         {
             // The random integer is cast straight to a state id, so every value it can return must
             // name a state this actor has.
-            return (Defaults.JumperStateId)Localizer.Instance.RandomRange(1, 6);
+            return (Defaults.JumperStateId)Localizer.RandomUtil.Range(1, 6);
         }
     }
 }

@@ -3,15 +3,15 @@ namespace Gameplay
 	/// <summary>
 	/// Pairs a weapon type with its fire settings. The array reference is kept as passed.
 	/// </summary>
-	public sealed class WeaponGroup
+	public sealed class WeaponLoadout
 	{
 		public Constants.WeaponTypes WeaponType;
-		public FireSettings[] Entries;
+		public FireSettings[] Levels;
 
-		public WeaponGroup(Constants.WeaponTypes weaponType, FireSettings[] entries)
+		public WeaponLoadout(Constants.WeaponTypes weaponType, FireSettings[] entries)
 		{
 			WeaponType = weaponType;
-			Entries = entries;
+			Levels = entries;
 		}
 	}
 }

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The start: does Unity's part and no more. Builds the first scene, runs frames, turns typed
+/// commands into input and prints what the screen would show.
+/// </summary>
+public class Program
+{
+	readonly Dictionary<string, DateTime> saved = new Dictionary<string, DateTime>();
+
+	public static int Main(string[] args)
+	{
+		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		Program game = new Program(Path.Combine(Directory.GetCurrentDirectory(), "save"));
+		game.Boot();
+		string line;
+		while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+			if (!game.Run(line))
+				break;
+		Engine.Print("end");
+		return 0;
+	}
+
+	public Program(string dataPath)
+	{
+		Directory.CreateDirectory(dataPath);
+		// Save files are named by their table tokens, relative to the working folder.
+		Directory.SetCurrentDirectory(dataPath);
+		Engine.Reset(dataPath);
+		Engine.BuildSettings = Scenes.BuildOrder;
+		Engine.SceneBuilder = Scenes.Build;
+		Engine.Concrete[typeof(Button)] = typeof(RectangleButton);
+		foreach (string file in Directory.GetFiles(dataPath))
+			saved[file] = File.GetLastWriteTimeUtc(file);
+	}
+
+	/// <summary>Loads the first scene and runs until the main menu has been up for a second.</summary>
+	public void Boot()
+	{
+		Engine.Start(Scenes.Init);
+		for (int i = 0; i < 300 && Application.loadedLevelName != Scenes.BuildOrder[1]; i++)
+			Frames(1);
+		Frames(30);
+	}
+
+	public void Frames(int count)
+	{
+		for (int i = 0; i < count && !Engine.QuitRequested; i++)
+		{
+			Engine.Frame();
+			ReportSaves();
+		}
+	}
+
+	/// <summary>Runs one typed command; false on quit.</summary>
+	public bool Run(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+			return true;
+		switch (words[0])
+		{
+			case "frames":
+				Frames(int.Parse(words[1]));
+				return true;
+			case "press":
+				GUIManager manager = Engine.Objects().Where(go => go.activeInHierarchy)
+					.SelectMany(go => go.GetComponents<GUIManager>())
+					.FirstOrDefault(m => m.GetType().Name == words[1] && m.enabled);
+				if (manager == null)
+					Engine.Print("no active " + words[1]);
+				else
+					manager.Action(words.Length > 2 ? words[2] : "");
+				break;
+			case "touch":
+				Engine.Touch(float.Parse(words[1]), float.Parse(words[2]));
+				break;
+			case "key":
+				Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+				break;
+			case "type":
+				Engine.Type(line.Trim().Length > 5 ? line.Trim().Substring(5) : "");
+				break;
+			case "online":
+				Engine.Online = words.Length > 1 && words[1] == "on";
+				break;
+			case "show":
+				Show();
+				return true;
+			case "quit":
+				return false;
+			default:
+				Engine.Print("unknown command " + words[0]);
+				return true;
+		}
+		Frames(1);
+		return true;
+	}
+
+	void Show()
+	{
+		foreach (GameObject go in Engine.Objects().Where(o => o.activeInHierarchy))
+		{
+			tk2dTextMesh text = go.GetComponents<tk2dTextMesh>().FirstOrDefault();
+			Engine.Print(Engine.PathOf(go.transform) + (text != null ? ": " + text.text : ""));
+		}
+	}
+
+	void ReportSaves()
+	{
+		foreach (string file in Directory.GetFiles(Application.persistentDataPath))
+		{
+			DateTime time = File.GetLastWriteTimeUtc(file);
+			DateTime seen;
+			if (!saved.TryGetValue(file, out seen) || seen != time)
+			{
+				saved[file] = time;
+				Engine.Print("saved " + Path.GetFileName(file));
+			}
+		}
+	}
+}

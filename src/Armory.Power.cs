@@ -1,0 +1,31 @@
+using UnityEngine;
+using Gameplay;
+
+public partial class Armory
+{
+	/// <summary>
+	/// Spends one explosion from the stock and sets the blast off; with none in stock nothing
+	/// happens. A bought explosion comes through PurchaseItem instead.
+	/// </summary>
+	public void TryUseExplosionPower()
+	{
+		if (PlayerController.Instance.ExplosionCounter > 0)
+		{
+			PlayerController.Instance.AddExplosions(-1);
+			LevelManager.Instance.Hud.UpdateExplosionText();
+			// Start leaves the object inactive, so it is activated before RestoreState.
+			explosion.SetActive(true);
+			explosion.GetComponent<Explosion>().RestoreState();
+		}
+	}
+
+	/// <summary>
+	/// Rebuilds the weapon slots and full magazines from the presets, as at level start, and
+	/// selects the equipped weapon again.
+	/// </summary>
+	public void ResetWeapons()
+	{
+		LoadShopItems();
+		SelectWeapon(PlayerProfile.EquippedWeapon);
+	}
+}

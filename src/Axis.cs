@@ -1,0 +1,5 @@
+public enum Axis
+{
+	X = 0,
+	Y = 1
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Holds the shared notifier: the queues of pending and completed events kept in the save,
+	/// the sounds asked for, the online services and the level reloads of the game-over page.
+	/// </summary>
+	public static class AudioPlayer
+	{
+		public static readonly AudioNotifier Notifier = new AudioNotifier();
+	}
+
+	public sealed class AudioNotifier
+	{
+		public readonly Queue<string> PendingEvents = new Queue<string>();
+		public readonly Queue<string> CompletedEvents = new Queue<string>();
+
+		/// <summary>
+		/// There is no audio device here; the name of the sound last started is kept.
+		/// </summary>
+		public string PlayingSound = string.Empty;
+
+		public void Play(string sound)
+		{
+			PlayingSound = sound;
+		}
+
+		public void Stop(string sound)
+		{
+			if (PlayingSound == sound)
+				PlayingSound = string.Empty;
+		}
+
+		/// <summary>
+		/// The leaderboard and achievement service of the phone's store.
+		/// </summary>
+		public readonly ISocialPlatform Platform = new EMSocialAndroid();
+
+		/// <summary>
+		/// The highest stage reported from a game over.
+		/// </summary>
+		public int ReportedStage;
+
+		public void OpenPrimary()
+		{
+			Platform.ShowLeaderboardUI();
+		}
+
+		public void OpenSecondary()
+		{
+			Platform.ShowAchievementsUI();
+		}
+
+		public void NotifyStage(int stage)
+		{
+			ReportedStage = stage;
+		}
+
+		/// <summary>
+		/// Retry: the game-over page was loaded from the level, so the previous scene is that level.
+		/// </summary>
+		public void LoadLevel()
+		{
+			Preferences.Instance.LoadScene(Preferences.Instance.PreviousScene, true);
+		}
+
+		/// <summary>
+		/// The intro level leads to the main level, which is the last.
+		/// </summary>
+		public void LoadNextLevel()
+		{
+			Preferences.Instance.LoadScene(StringTable.Get(17179), true);
+		}
+
+		/// <summary>
+		/// Hands the platform's answer on; the platforms here are never signed in.
+		/// </summary>
+		public void InvokeCallback(Action<bool> callback)
+		{
+			if (callback != null)
+				callback(false);
+		}
+	}
+}
