@@ -103,7 +103,8 @@ public class Program
 
 	void Show()
 	{
-		foreach (GameObject go in Engine.Objects().Where(o => o.activeInHierarchy))
+		// An object whose renderer is switched off is not on the screen.
+		foreach (GameObject go in Engine.Objects().Where(o => o.activeInHierarchy && o.GetComponents<Renderer>().All(r => r.enabled)))
 		{
 			tk2dTextMesh text = go.GetComponents<tk2dTextMesh>().FirstOrDefault();
 			Engine.Print(Engine.PathOf(go.transform) + (text != null ? ": " + text.text : ""));
