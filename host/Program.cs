@@ -73,6 +73,8 @@ public class Program
 					.FirstOrDefault(m => m.GetType().Name == words[1] && m.enabled);
 				if (manager == null)
 					Engine.Print("no active " + words[1]);
+				else if (!manager.IsInputEnabled)
+					Engine.Print("locked " + words[1]);   // its buttons take no taps now
 				else
 					manager.Action(words.Length > 2 ? words[2] : "");
 				break;
@@ -107,7 +109,9 @@ public class Program
 		foreach (GameObject go in Engine.Objects().Where(o => o.activeInHierarchy && o.GetComponents<Renderer>().All(r => r.enabled)))
 		{
 			tk2dTextMesh text = go.GetComponents<tk2dTextMesh>().FirstOrDefault();
-			Engine.Print(Engine.PathOf(go.transform) + (text != null ? ": " + text.text : ""));
+			tk2dBaseSprite sprite = go.GetComponents<tk2dBaseSprite>().FirstOrDefault();
+			string spriteName = sprite != null && sprite.CurrentSprite != null ? sprite.CurrentSprite.name : "";
+			Engine.Print(Engine.PathOf(go.transform) + (spriteName.Length > 0 ? " [" + spriteName + "]" : "") + (text != null ? ": " + text.text : ""));
 		}
 	}
 

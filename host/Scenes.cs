@@ -17,6 +17,12 @@ public static class Scenes
 	{
 		{ Init, BuildInit },
 		{ StringTable.Get(352), BuildMainMenu },
+		{ StringTable.Get(3116), BuildExit },
+		{ StringTable.Get(2651), BuildShop },
+		{ StringTable.Get(1198), BuildCredits },
+		{ StringTable.Get(16159), BuildRecords },
+		{ StringTable.Get(17179), BuildLevel },
+		{ StringTable.Get(3579), BuildLevel },
 	};
 
 	public static bool Has(string name)
@@ -55,6 +61,108 @@ public static class Scenes
 		Root(StringTable.Get(16544), typeof(InternetConnectionMessage));
 		Root(StringTable.Get(22457), typeof(BgLightEffect));
 		Root("MainMenuScene", typeof(MainMenuSceneLogic));
+	}
+
+	// The shop's inspector prefabs: an item button with its info panel, and a category header.
+	static void BuildShop()
+	{
+		Root(StringTable.Get(3556), typeof(ShopMessage));
+		ShopGUIController shop = Root("BuyGemsPopupManager", typeof(ShopGUIController), typeof(ScrollArea),
+			typeof(ShoppingRecommender)).GetComponent<ShopGUIController>();
+		shop.itemPrefab = Prefab("ShopItem", typeof(GUIItem), typeof(GuiItemInfo));
+		shop.headerPrefab = Prefab("ShopHeader", typeof(GUIHeader));
+		shop.ColumnSpacing = 40;
+		shop.PurchaseTimeout = 10f;
+		Scroll(shop);
+	}
+
+	// The credits: one scrolling list whose name buttons open links.
+	static void BuildCredits()
+	{
+		Scroll(Root("CreditsScene", typeof(CreditsGUIController), typeof(ScrollArea)).GetComponent<CreditsGUIController>());
+	}
+
+	static void BuildRecords()
+	{
+		Scroll(Root("RecordsScene", typeof(RecordsSceneLogic), typeof(ScrollArea)).GetComponent<RecordsSceneLogic>());
+	}
+
+	// A ScrollArea's inspector values: the manager whose input it follows, and a gentle glide.
+	static void Scroll(GUIManager manager)
+	{
+		ScrollArea scroll = manager.GetComponent<ScrollArea>();
+		scroll.GuiManagerRef = manager;
+		scroll.Damping = 2f;
+		scroll.Deceleration = 2f;
+		scroll.DeadZone = 0.5f;
+	}
+
+	// An inspector prefab: an asset object (never active, never found) with the components listed.
+	static GameObject Prefab(string name, params Type[] components)
+	{
+		GameObject prefab = (GameObject)Resources.Load(name);
+		foreach (Type type in components)
+			if (prefab.GetComponent(type) == null)
+				prefab.AddComponent(type);
+		return prefab;
+	}
+
+	// The exit scene only quits (ExitMessage's confirm loads it).
+	static void BuildExit()
+	{
+		Root("ExitScene", typeof(ExitSceneLogic));
+	}
+
+	// The level: the player stands at the centre and the spawner's eight arms ring it, off screen.
+	// "Base" must exist or LevelManager.Awake leaves for "BankCreator".
+	static void BuildLevel()
+	{
+		// The level starts first: the others' Start reach its HUD.
+		GameObject level = Root("LevelManager", typeof(LevelManager), typeof(HUDManager), typeof(FXPlayer));
+		Root("Base");
+		GameObject player = Root("PlayerSlider", typeof(PlayerLife), typeof(Armory));
+		Child(player, "SlotLeft", new Vector3(-0.5f, 0f, 0f));
+		Child(player, "SlotRight", new Vector3(0.5f, 0f, 0f));
+		Root("LevelGUI", typeof(LevelGUIManager));
+		Child(level, "WavesManager", Vector3.zero, typeof(WavesManager));
+		GameObject spawner = Child(level, StringTable.Get(6420), Vector3.zero, typeof(SpawnZombies), typeof(WavesManager));
+		for (int i = 0; i < 8; i++)
+		{
+			float angle = i * Mathf.PI / 4f;
+			Child(spawner, "SpawnArm_" + (i + 1), new Vector3(9f * Mathf.Cos(angle), 6f * Mathf.Sin(angle), 0f));
+		}
+		LevelPrefabs();
+	}
+
+	// The enemy prefabs PoolManager.Spawn loads by pool name (SpawnZombies.GetSpawnLabel): each kind's
+	// scripts, its sprite and a trigger box that bullets hit.
+	static void LevelPrefabs()
+	{
+		Enemy(9638, ZombieKind.Zombie, typeof(Life), typeof(ZombieMovement), typeof(ZombieAttack), typeof(ZombieDeath));
+		Enemy(9651, ZombieKind.Zombie2, typeof(Life), typeof(Zombie2Movement), typeof(Zombie2Attack), typeof(Zombie2Death));
+		Enemy(9666, ZombieKind.Zombie3, typeof(Life), typeof(Zombie3Movement), typeof(Zombie3Attack), typeof(Zombie3Death));
+		Enemy(9681, ZombieKind.Zombie4, typeof(Life), typeof(Zombie4Movement), typeof(Zombie4Attack), typeof(Zombie4Death));
+		Enemy(9696, ZombieKind.Zombie5, typeof(Life), typeof(Zombie5Movement), typeof(Zombie5Attack), typeof(Zombie5Death));
+		Enemy(1271, ZombieKind.Fat, typeof(FatLife), typeof(FatMovement), typeof(FatAttack), typeof(FatDeath));
+		Enemy(1284, ZombieKind.Runner, typeof(RunnerLife), typeof(RunnerMovement), typeof(RunnerAttack), typeof(RunnerDeath));
+		Enemy(1297, ZombieKind.Jumper, typeof(JumperLife), typeof(JumperMovement), typeof(JumperAttack), typeof(JumperDeath));
+	}
+
+	static void Enemy(int pool, ZombieKind kind, params Type[] scripts)
+	{
+		GameObject prefab = Prefab(StringTable.Get(pool), typeof(EnemyInfo), typeof(PoolObject), typeof(FXPlayer),
+			typeof(tk2dAnimatedSprite), typeof(BoxCollider));
+		prefab.GetComponent<EnemyInfo>().EnemyType = kind;
+		prefab.GetComponent<BoxCollider>().isTrigger = true;
+		Prefab(StringTable.Get(pool), scripts);
+	}
+
+	static GameObject Child(GameObject parent, string name, Vector3 localPosition, params Type[] components)
+	{
+		GameObject go = Root(name, components);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = localPosition;
+		return go;
 	}
 
 	static GameObject Root(string name, params Type[] components)

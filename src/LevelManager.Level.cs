@@ -44,8 +44,16 @@ public partial class LevelManager
 		else
 		{
 			m_playerStats.ResetWave();
+			// A level started anew opens with its intro (PlayingState).
+			SaveManager.Instance.Pages.Pending = true;
 		}
 
 		m_playerStats.StartNextRound();
+		// As RespawnState and ShowGameOver do: the first round's stats stand for the save until a
+		// round ends (the intro's capture reads them).
+		if (PlayerController.Instance.playerSave == null)
+		{
+			PlayerController.Instance.playerSave = m_playerStats.Stats;
+		}
 	}
 }

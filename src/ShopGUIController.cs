@@ -210,6 +210,9 @@ public class ShopGUIController : GUIManager
 			position = headerButtonX[Data.Catalog.FocusCategory];
 		else if (levelButtonX != null && Data.Catalog.FocusItemId != ValueTable.GetInt(2364))
 			levelButtonX.TryGetValue(Data.Catalog.FocusItemId, out position);
+		// With nothing focused, the shop scrolls to the recommender's suggestion.
+		else if (levelButtonX != null && (item = GetComponent<ShoppingRecommender>().SuggestedItem()) != null)
+			levelButtonX.TryGetValue(item.ID, out position);
 		GetComponent<ScrollArea>().AxisPosition = position;
 	}
 

@@ -90,6 +90,15 @@ public class ShoppingRecommender : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>
+	/// A fresh suggestion as its catalogue item; null when the search found none.
+	/// </summary>
+	public ShopItem SuggestedItem()
+	{
+		RecommendItems();
+		return Data.Catalog.GetItemByName(_selection.Token);
+	}
+	
 	public void PickRandomItem()
 	{
 		_selection.Reset();

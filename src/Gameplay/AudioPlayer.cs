@@ -40,6 +40,15 @@ namespace Gameplay
 		/// </summary>
 		public readonly ISocialPlatform Platform = new EMSocialAndroid();
 
+		private EMSocialFacebook facebook;
+		private EMSocialTwitter twitter;
+
+		public AudioNotifier()
+		{
+			// The platform's answers arrive through the plug-in's events.
+			((EMSocialAndroid)Platform).RegisterEvents();
+		}
+
 		/// <summary>
 		/// The highest stage reported from a game over.
 		/// </summary>
@@ -55,9 +64,40 @@ namespace Gameplay
 			Platform.ShowAchievementsUI();
 		}
 
+		/// <summary>
+		/// The stage goes to the platform's leaderboard; the only leaderboard id the code names is
+		/// the one ShowLeaderboardUI opens.
+		/// </summary>
 		public void NotifyStage(int stage)
 		{
 			ReportedStage = stage;
+			Platform.ReportScore(stage, ObjectNames.SceneName, null);
+		}
+
+		/// <summary>
+		/// The shop's share offers: the Facebook one (named by its reward message) posts the feed
+		/// dialog, the Twitter one tweets its localized text. Each service is set up on first use.
+		/// </summary>
+		public void Share(string offer)
+		{
+			if (offer == StringTable.Get(17477))
+			{
+				if (facebook == null)
+				{
+					facebook = new EMSocialFacebook();
+					facebook.RegisterEvents();
+				}
+				facebook.Post();
+			}
+			else
+			{
+				if (twitter == null)
+				{
+					twitter = new EMSocialTwitter();
+					twitter.RegisterEvents();
+				}
+				twitter.Update(Localizer2.Instance.GetLocalizedString(offer));
+			}
 		}
 
 		/// <summary>

@@ -57,7 +57,7 @@ namespace Gameplay
 	public static class SceneKeys {
 		public static string MenuScene = "";
 		public static string GameScene = "";
-		public static string StoreUrl = "";
+		public static string StoreUrl = "https://play.google.com/store/apps/details?id=" + GameConfig.ApiKey;
 	}
 	
 	public static class PlatformInfo {

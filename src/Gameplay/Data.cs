@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Gameplay
@@ -15,9 +16,9 @@ namespace Gameplay
     }
 
     /// <summary>
-    /// Items are sold for the game's own currencies, kept in PlayerController.InventoryCounts and
-    /// in the save. An item priced in CoroutineTarget.None is paid in real money: there is no
-    /// store here, so such a purchase is never paid. The level an item name has reached is the
+    /// Items (ShopItems.txt) are sold for the game's own currencies, kept in
+    /// PlayerController.InventoryCounts and in the save. An item priced in CoroutineTarget.None is
+    /// paid in real money through the phone's store. The level an item name has reached is the
     /// player's named counter of that name.
     /// </summary>
     public sealed class ShopCatalog
@@ -72,30 +73,24 @@ namespace Gameplay
                 if (items == null)
                 {
                     items = new List<ShopItem>();
-                    AddLevels(StringTable.GetString(4397), new int[] { 100, 250, 500, 1000 }, CoroutineTarget.Coins, Constants.ShopItemCategory.Weapon);
-                    AddLevels(StringTable.GetString(12458), new int[] { 150, 300, 600, 1200 }, CoroutineTarget.Coins, Constants.ShopItemCategory.Weapon);
-                    AddLevels(StringTable.GetString(12437), new int[] { 200, 400, 800, 1600 }, CoroutineTarget.Coins, Constants.ShopItemCategory.Weapon);
-                    AddLevels(StringTable.GetString(12473), new int[] { 250, 500, 1000, 2000 }, CoroutineTarget.Coins, Constants.ShopItemCategory.Weapon);
-                    AddLevels(StringTable.GetString(12580), new int[] { 5, 10, 20 }, CoroutineTarget.Gems, Constants.ShopItemCategory.Cards);
-                    AddLevels(StringTable.GetString(248), new int[] { 5, 10, 20 }, CoroutineTarget.Gems, Constants.ShopItemCategory.Cards);
-                    AddLevels(StringTable.GetString(6012), new int[] { 5, 10, 20 }, CoroutineTarget.Gems, Constants.ShopItemCategory.Cards);
-                    AddLevels(StringTable.GetString(6034), new int[] { 5, 10, 20 }, CoroutineTarget.Gems, Constants.ShopItemCategory.Cards);
-                    items.Add(new ShopItem("Revolver", 1, 100, CoroutineTarget.Coins, Constants.ShopItemCategory.Misc, Merchant.Default));
-                    items.Add(new ShopItem("Money", 1, 99, CoroutineTarget.None, Constants.ShopItemCategory.Dollars, Merchant.Default));
-                    items.Add(new ShopItem("Medikit", 1, 3, CoroutineTarget.Gems, Constants.ShopItemCategory.Health, Merchant.Gems));
-                    items.Add(new ShopItem("Explosion", 1, 5, CoroutineTarget.Gems, Constants.ShopItemCategory.GrenadeMagazine, Merchant.Gems));
-                    items.Add(new ShopItem(ShopTags.RocketLauncher, 1, 300, CoroutineTarget.Coins, Constants.ShopItemCategory.Weapon, Merchant.Weapon));
-                    items.Add(new ShopItem(ShopTags.Plasma, 1, 600, CoroutineTarget.Coins, Constants.ShopItemCategory.Weapon, Merchant.Weapon));
-                    items.Add(new ShopItem(ShopTags.Minigun, 1, 900, CoroutineTarget.Coins, Constants.ShopItemCategory.Weapon, Merchant.Weapon));
+                    using (Stream stream = typeof(ShopCatalog).Assembly.GetManifestResourceStream("ShopItems.txt"))
+                    using (StreamReader reader = new StreamReader(stream))
+                    {
+                        string line;
+                        while ((line = reader.ReadLine()) != null)
+                        {
+                            string[] f = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                            if (f.Length < 6 || f[0][0] == '#')
+                                continue;
+                            items.Add(new ShopItem(f[0], int.Parse(f[1]), int.Parse(f[2]),
+                                (CoroutineTarget)Enum.Parse(typeof(CoroutineTarget), f[3]),
+                                (Constants.ShopItemCategory)Enum.Parse(typeof(Constants.ShopItemCategory), f[4]),
+                                (Merchant)Enum.Parse(typeof(Merchant), f[5])));
+                        }
+                    }
                 }
                 return items;
             }
-        }
-
-        private void AddLevels(string name, int[] prices, CoroutineTarget currency, Constants.ShopItemCategory category)
-        {
-            for (int level = 1; level <= prices.Length; level++)
-                items.Add(new ShopItem(name, level, prices[level - 1], currency, category, Merchant.Default));
         }
 
         public int GetNextItemId(Merchant shop)
@@ -225,24 +220,42 @@ namespace Gameplay
 
         /// <summary>
         /// Enough of the item's currency: the price is spent, the item's level is granted and the
-        /// game is saved. Too little, or a real-money price, is refused and nothing changes.
+        /// game is saved. Too little is refused and nothing changes. A real-money price goes to the
+        /// phone's store, and only a paid answer grants the item. A share offer is paid by sharing:
+        /// its answer comes through the share's own messages, not through the callback.
         /// </summary>
         private void Buy(ShopItem item, Data.PurchaseCallback callback)
         {
-            PurchaseResult result;
-            if (item.Currency == CoroutineTarget.None)
-                result = PurchaseResult.Failed;
-            else if (PlayerController.Instance.InventoryCounts[(int)item.Currency] < item.Price)
-                result = PurchaseResult.NotEnough;
-            else
+            if (item.Category == Constants.ShopItemCategory.Offers)
             {
-                PlayerController.Instance.InventoryCounts[(int)item.Currency] -= item.Price;
-                PlayerController.Instance.NamedCounters[item.Name] = item.Level;
-                SaveManager.Instance.Pages.LoadFromWorld();
-                SaveManager.Instance.SavePrimary();
-                result = PurchaseResult.Success;
+                AudioPlayer.Notifier.Share(item.Name);
+                return;
             }
-            callback(item.Category, result);
+            if (item.Currency == CoroutineTarget.None)
+            {
+                Store.Purchase(item.Name, delegate(bool paid)
+                {
+                    if (paid)
+                        Grant(item);
+                    callback(item.Category, paid ? PurchaseResult.Success : PurchaseResult.Failed);
+                });
+                return;
+            }
+            if (PlayerController.Instance.InventoryCounts[(int)item.Currency] < item.Price)
+            {
+                callback(item.Category, PurchaseResult.NotEnough);
+                return;
+            }
+            PlayerController.Instance.InventoryCounts[(int)item.Currency] -= item.Price;
+            Grant(item);
+            callback(item.Category, PurchaseResult.Success);
+        }
+
+        private void Grant(ShopItem item)
+        {
+            PlayerController.Instance.NamedCounters[item.Name] = item.Level;
+            SaveManager.Instance.Pages.LoadFromWorld();
+            SaveManager.Instance.SavePrimary();
         }
 
         public void SetPurchaseListener(ShopGUIController listener)
@@ -256,12 +269,16 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Shows a shop message on the shop screen; with no shop open there is nowhere to show it.
+        /// Shows a shop message on the shop screen: the listening one, or the open shop scene's;
+        /// with no shop open there is nowhere to show it.
         /// </summary>
         public void ShowMessage(PurchaseMessageTypes message)
         {
-            if (purchaseListener != null)
-                purchaseListener.ShowPurchaseMessage(message);
+            ShopGUIController shop = purchaseListener;
+            if (shop == null && Application.loadedLevelName == StringTable.Get(2651))
+                shop = GameObject.Find("BuyGemsPopupManager").GetComponent<ShopGUIController>();
+            if (shop != null)
+                shop.ShowPurchaseMessage(message);
         }
 
         /// <summary>
@@ -271,7 +288,8 @@ namespace Gameplay
         public void ShowNetworkError()
         {
             PageNavigator.Instance.Dismiss();
-            ShowMessage(PurchaseMessageTypes.NO_CONNECTION);
+            if (purchaseListener != null)
+                purchaseListener.ShowPurchaseMessage(PurchaseMessageTypes.NO_CONNECTION);
         }
 
         public void SetEMMessage(string message)

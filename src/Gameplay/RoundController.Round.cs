@@ -23,7 +23,8 @@ public sealed class PowerUpChoice {
 
 public sealed partial class RoundController {
 	public SpawnSpeed speedMultiplier = new SpawnSpeed();
-	public PowerUpChoice powerUpSelected;
+	// Nothing chosen yet: the intro shows the gems less a price of nothing.
+	public PowerUpChoice powerUpSelected = new PowerUpChoice();
 
 	/// <summary>
 	/// A new round keeps the running totals of the stats and clears the round's own counters; the

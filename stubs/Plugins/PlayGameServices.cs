@@ -75,12 +75,15 @@ public static class PlayGameServices
 		GPGManager.AuthenticationFailed("no Google account");
 	}
 
+	// The overlay tells the player they are not signed in.
 	public static void showLeaderboard(string leaderboardId, GPGLeaderboardTimeScope timeScope)
 	{
+		UnityEngine.Engine.Print("leaderboards: not signed in");
 	}
 
 	public static void showAchievements()
 	{
+		UnityEngine.Engine.Print("achievements: not signed in");
 	}
 
 	public static void submitScore(string leaderboardId, long score)

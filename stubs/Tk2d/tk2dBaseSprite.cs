@@ -30,6 +30,15 @@ public class tk2dBaseSprite : MonoBehaviour
 		get { return tk2dSpriteCollectionData.Shared; }
 	}
 
+	public tk2dSpriteDefinition CurrentSprite
+	{
+		get
+		{
+			tk2dSpriteDefinition[] definitions = Collection.spriteDefinitions;
+			return _spriteId >= 0 && _spriteId < definitions.Length ? definitions[_spriteId] : null;
+		}
+	}
+
 	public int GetSpriteIdByName(string name)
 	{
 		return Collection.GetSpriteIdByName(name);

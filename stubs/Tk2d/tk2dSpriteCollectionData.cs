@@ -3,10 +3,26 @@ using System.Collections.Generic;
 
 public class tk2dSpriteCollectionData
 {
-	static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
+	// Id 0 is the blank sprite a sprite has until one is set.
+	static readonly Dictionary<string, int> ids = new Dictionary<string, int> { { string.Empty, 0 } };
 
 	// The one collection every sprite answers with; all collections share the same name-to-id table.
 	internal static readonly tk2dSpriteCollectionData Shared = new tk2dSpriteCollectionData();
+
+	// As tk2d: the definitions by id, each with its name.
+	public tk2dSpriteDefinition[] spriteDefinitions
+	{
+		get
+		{
+			lock (ids)
+			{
+				tk2dSpriteDefinition[] definitions = new tk2dSpriteDefinition[ids.Count];
+				foreach (KeyValuePair<string, int> pair in ids)
+					definitions[pair.Value] = new tk2dSpriteDefinition { name = pair.Key };
+				return definitions;
+			}
+		}
+	}
 
 	public int GetSpriteIdByName(string name)
 	{
@@ -21,4 +37,9 @@ public class tk2dSpriteCollectionData
 			return id;
 		}
 	}
+}
+
+public class tk2dSpriteDefinition
+{
+	public string name;
 }

@@ -190,6 +190,10 @@ namespace UnityEngine
 				throw new ArgumentException("AddComponent: cannot add " + type);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.owner = this;
+			// Scene content comes out of Unity's serializer, which never leaves a public string null.
+			if (sceneContent)
+				foreach (System.Reflection.FieldInfo f in type.GetFields())
+					if (f.FieldType == typeof(string) && !f.IsStatic && !f.IsInitOnly && f.GetValue(c) == null) f.SetValue(c, string.Empty);
 			components.Add(c);
 			Engine.RegisterComponent(c);
 			if (activeInHierarchy) Engine.Activate(c);
