@@ -282,14 +282,13 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// The online catalogue could not be had: the loading dialog is closed, so an offline shop
-        /// can leave, and the error is shown where a shop screen listens.
+        /// The online catalogue could not be had: the loading dialog gives way to the error, and once
+        /// the player closes it an offline shop leaves.
         /// </summary>
         public void ShowNetworkError()
         {
             PageNavigator.Instance.Dismiss();
-            if (purchaseListener != null)
-                purchaseListener.ShowPurchaseMessage(PurchaseMessageTypes.NO_CONNECTION);
+            ShowMessage(PurchaseMessageTypes.NO_CONNECTION);
         }
 
         public void SetEMMessage(string message)

@@ -246,6 +246,8 @@ namespace Gameplay {
             AddWeaponPreset(58331);
             AddWeaponPreset(58519);
             specialLoadout = CreateLoadout(58707);
+            // The turret is the sixth weapon: the level save keeps ammunition slots 1 to 5.
+            weaponPresets[(int) specialLoadout.WeaponType] = specialLoadout;
         }
 
         /// <summary>

@@ -203,9 +203,9 @@ namespace Gameplay
             // number.
             stage = PlayerController.Instance.Score;
             lives = LevelManager.Instance.PlayerStats.Stats.Stage;
-            // Copies a fixed 200 entries, so the player's item array must hold at least 200 or
-            // this throws; entries beyond 200 are not saved.
-            for (int i = 0; i < itemIds.Length; i = i + 1)
+            // Copies every kind's running total into the 200 saved entries (LoadSave reads them
+            // back the same way).
+            for (int i = 0; i < PlayerController.Instance.playerSave.pageWeights.Length; i = i + 1)
                 itemIds[i] = PlayerController.Instance.playerSave.pageWeights[i];
             seed = LevelManager.Instance.PlayerHealth.Seed;
             difficulty = LevelManager.Instance.CurrentIndex;
