@@ -123,38 +123,59 @@ public static class Scenes
 		GameObject player = Root("PlayerSlider", typeof(PlayerLife), typeof(Armory));
 		Child(player, "SlotLeft", new Vector3(-0.5f, 0f, 0f));
 		Child(player, "SlotRight", new Vector3(0.5f, 0f, 0f));
-		Root("LevelGUI", typeof(LevelGUIManager));
+		// The panels are on the scene from the start: each starts before the level GUI hides it.
+		GameObject gui = Root("LevelGUI");
+		Child(gui, "DefibrillatorPanel", Vector3.zero, typeof(DefibrillatorGUIController));
+		Child(gui, "DefibrillatorHelpPanel", Vector3.zero, typeof(DefibrillatorHelpGUIController));
+		Child(gui, "RoundPanel", Vector3.zero, typeof(RoundGUIController));
+		Child(gui, "NextRoundPanel", Vector3.zero, typeof(NextRoundGUIController));
+		Child(gui, "ObjAndTokensPanel", Vector3.zero, typeof(ObjectivesAndTokensGUIController));
+		Child(gui, "ObjAndTkensHelpPanel", Vector3.zero, typeof(ObjAndTokensHelpGUIController));
+		Child(gui, "CardsPanel", Vector3.zero, typeof(CardsGUIController));
+		Child(gui, "PausePanel", Vector3.zero, typeof(PauseGUIController));
+		Child(gui, "WeaponSelectorPanel", Vector3.zero, typeof(WeaponSelectorGUIController));
+		Child(gui, "TutorialPanel", Vector3.zero, typeof(TutorialGUIController));
+		Child(Root("WindowManager"), "ExitGameplayMessage", Vector3.zero, typeof(ExitGameplayMessage));
+		Root("FeedbackMessage", typeof(FeedbackMessage));
+		gui.AddComponent<LevelGUIManager>();
 		Child(level, "WavesManager", Vector3.zero, typeof(WavesManager));
 		GameObject spawner = Child(level, StringTable.Get(6420), Vector3.zero, typeof(SpawnZombies), typeof(WavesManager));
+		// Clockwise from the top; arms 3 and 7 are the left and right sides, which SpawnZombies
+		// spreads up and down (the others sideways).
 		for (int i = 0; i < 8; i++)
 		{
-			float angle = i * Mathf.PI / 4f;
-			Child(spawner, "SpawnArm_" + (i + 1), new Vector3(9f * Mathf.Cos(angle), 6f * Mathf.Sin(angle), 0f));
+			float angle = Mathf.PI / 2f - i * Mathf.PI / 4f;
+			Child(spawner, "SpawnArm_" + (i + 1), new Vector3(10f * Mathf.Cos(angle), 7f * Mathf.Sin(angle), 0f));
 		}
 		LevelPrefabs();
 	}
 
 	// The enemy prefabs PoolManager.Spawn loads by pool name (SpawnZombies.GetSpawnLabel): each kind's
-	// scripts, its sprite and a trigger box that bullets hit.
+	// scripts, its sprite and a trigger box that bullets hit, and its inspector numbers: a hit of
+	// 15 every 1.5 s (the player has 100 health and a 25 shield, so a few zombies down him in
+	// seconds); the fat one hits harder and slower, the runner lighter and faster.
 	static void LevelPrefabs()
 	{
-		Enemy(9638, ZombieKind.Zombie, typeof(Life), typeof(ZombieMovement), typeof(ZombieAttack), typeof(ZombieDeath));
-		Enemy(9651, ZombieKind.Zombie2, typeof(Life), typeof(Zombie2Movement), typeof(Zombie2Attack), typeof(Zombie2Death));
-		Enemy(9666, ZombieKind.Zombie3, typeof(Life), typeof(Zombie3Movement), typeof(Zombie3Attack), typeof(Zombie3Death));
-		Enemy(9681, ZombieKind.Zombie4, typeof(Life), typeof(Zombie4Movement), typeof(Zombie4Attack), typeof(Zombie4Death));
-		Enemy(9696, ZombieKind.Zombie5, typeof(Life), typeof(Zombie5Movement), typeof(Zombie5Attack), typeof(Zombie5Death));
-		Enemy(1271, ZombieKind.Fat, typeof(FatLife), typeof(FatMovement), typeof(FatAttack), typeof(FatDeath));
-		Enemy(1284, ZombieKind.Runner, typeof(RunnerLife), typeof(RunnerMovement), typeof(RunnerAttack), typeof(RunnerDeath));
-		Enemy(1297, ZombieKind.Jumper, typeof(JumperLife), typeof(JumperMovement), typeof(JumperAttack), typeof(JumperDeath));
+		Enemy(9638, ZombieKind.Zombie, 15, 1.5f, typeof(Life), typeof(ZombieMovement), typeof(ZombieAttack), typeof(ZombieDeath));
+		Enemy(9651, ZombieKind.Zombie2, 15, 1.5f, typeof(Life), typeof(Zombie2Movement), typeof(Zombie2Attack), typeof(Zombie2Death));
+		Enemy(9666, ZombieKind.Zombie3, 15, 1.5f, typeof(Life), typeof(Zombie3Movement), typeof(Zombie3Attack), typeof(Zombie3Death));
+		Enemy(9681, ZombieKind.Zombie4, 15, 1.5f, typeof(Life), typeof(Zombie4Movement), typeof(Zombie4Attack), typeof(Zombie4Death));
+		Enemy(9696, ZombieKind.Zombie5, 15, 1.5f, typeof(Life), typeof(Zombie5Movement), typeof(Zombie5Attack), typeof(Zombie5Death));
+		Enemy(1271, ZombieKind.Fat, 25, 2f, typeof(FatLife), typeof(FatMovement), typeof(FatAttack), typeof(FatDeath));
+		Enemy(1284, ZombieKind.Runner, 10, 1f, typeof(RunnerLife), typeof(RunnerMovement), typeof(RunnerAttack), typeof(RunnerDeath));
+		Enemy(1297, ZombieKind.Jumper, 10, 1f, typeof(JumperLife), typeof(JumperMovement), typeof(JumperAttack), typeof(JumperDeath));
 	}
 
-	static void Enemy(int pool, ZombieKind kind, params Type[] scripts)
+	static void Enemy(int pool, ZombieKind kind, int damage, float attackInterval, params Type[] scripts)
 	{
 		GameObject prefab = Prefab(StringTable.Get(pool), typeof(EnemyInfo), typeof(PoolObject), typeof(FXPlayer),
 			typeof(tk2dAnimatedSprite), typeof(BoxCollider));
 		prefab.GetComponent<EnemyInfo>().EnemyType = kind;
 		prefab.GetComponent<BoxCollider>().isTrigger = true;
 		Prefab(StringTable.Get(pool), scripts);
+		EnemyAttack attack = prefab.GetComponent<EnemyAttack>();
+		attack.Damage = damage;
+		attack.attackInterval = attackInterval;
 	}
 
 	static GameObject Child(GameObject parent, string name, Vector3 localPosition, params Type[] components)

@@ -82,7 +82,8 @@ public abstract class EnemyMovement : MonoBehaviour
 		for (int i = 0; i < EnemyManager.enemies.Count; i++)
 		{
 			GameObject other = EnemyManager.enemies[i];
-			if (other == gameObject)
+			// An enemy of a scene that is gone compares equal to null.
+			if (other == gameObject || other == null)
 				continue;
 			Vector2 away = self - new Vector2(other.transform.position.x, other.transform.position.y);
 			float gap = Radius + other.GetComponent<EnemyInfo>().Radius - away.magnitude;

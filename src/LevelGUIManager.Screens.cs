@@ -67,11 +67,12 @@ public partial class LevelGUIManager
 	}
 
 	/// <summary>
-	/// After the results screen: the counters show the prizes and play goes on.
+	/// After the results screen: the counters show the prizes and the next round is set up, as
+	/// the results' other way out does.
 	/// </summary>
 	public void Refresh()
 	{
 		LevelManager.Instance.Hud.SetStatText();
-		LevelManager.Instance.ChangeGameState(Constants.GameStateType.START_GAMEPLAY);
+		LevelManager.Instance.ChangeGameState(Constants.GameStateType.RESPAWN);
 	}
 }

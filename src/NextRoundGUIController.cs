@@ -1,7 +1,8 @@
 using Gameplay;
 
 /// <summary>
-/// The panel shown between rounds; any of its buttons goes on with the next round.
+/// The panel shown between rounds; any of its buttons starts the next round (RespawnState has
+/// already chosen its waves).
 /// </summary>
 public class NextRoundGUIController : AnimatedTextBase
 {
@@ -10,6 +11,7 @@ public class NextRoundGUIController : AnimatedTextBase
 		if (name != null)
 		{
 			PageNavigator.Instance.Pop();
+			LevelManager.Instance.PlayerStats.StartNextRound();
 			LevelManager.Instance.ChangeGameState(Constants.GameStateType.START_GAMEPLAY);
 		}
 	}

@@ -97,6 +97,8 @@ public class PlayerLife : MonoBehaviour
 		{
 			Die();
 		}
+		// The health and shield pointers follow every hit.
+		LevelManager.Instance.Hud.UpdateGaugeRotations();
 	}
 
 	private void Die()

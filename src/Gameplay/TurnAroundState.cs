@@ -33,13 +33,13 @@ namespace Gameplay
             {
                 this.movement.Destiny = this.movement.LeftStartPoint;
                 this.movement.CurrentSide = Defaults.SpawnMode.Left;
-                UnityEngine.GameObject.Find("SpawnZombies").GetComponent<SpawnZombies>().AllowNormalSpawns = true;
+                UnityEngine.GameObject.Find(GameConstants.ENEMYGENERATOR).GetComponent<SpawnZombies>().AllowNormalSpawns = true;
             }
             else
             {
                 this.movement.Destiny = this.movement.RightStartPoint;
                 this.movement.CurrentSide = Defaults.SpawnMode.Right;
-                UnityEngine.GameObject.Find("SpawnZombies").GetComponent<SpawnZombies>().AllowAltSpawns = true;
+                UnityEngine.GameObject.Find(GameConstants.ENEMYGENERATOR).GetComponent<SpawnZombies>().AllowAltSpawns = true;
             }
             this.finished = false;
             return;

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Gameplay;
+using UnityEngine;
+using Xunit;
+
+// Issue 5: a level played from the main menu's Play: waves walk in and attack, die, rounds follow.
+public class LevelTests
+{
+	readonly string dataPath = Path.Combine(Path.GetTempPath(), "level-" + Guid.NewGuid().ToString("N"));
+	readonly List<string> screen = new List<string>();
+
+	// Play, then the round panel's button starts the first round.
+	Program Level()
+	{
+		Engine.Output = screen.Add;
+		Program game = new Program(dataPath);
+		game.Boot();
+		game.Run("press MainMenuSceneLogic 16639");
+		game.Frames(100);
+		game.Run("press RoundGUIController 1315");
+		return game;
+	}
+
+	static LevelManager Lm { get { return LevelManager.Instance; } }
+
+	static List<GameObject> Enemies { get { return Lm.ProgressTracker.Enemies; } }
+
+	// Kills through the enemies' own damage path, as a shot would; the death clip then ends.
+	static void KillAll(Program game)
+	{
+		foreach (GameObject enemy in Enemies.ToArray())
+			enemy.GetComponent<Life>().TakeDamage(100, InjureType.Normal);
+		game.Frames(60);
+	}
+
+	[Fact]
+	public void PlayBringsAWaveThatWalksInAndWearsThePlayerDownToTheDefibrillator()
+	{
+		Program game = Level();
+		Assert.Equal(StringTable.Get(3579), Application.loadedLevelName);
+		Assert.Equal(Constants.GameStateType.START_GAMEPLAY, Lm.GetGameState());
+
+		game.Frames(90);
+		GameObject walker = Enemies[Enemies.Count - 1];
+		float far = Vector2.Distance(walker.transform.position, Lm.LevelCenter);
+		game.Frames(60);
+		Assert.True(Vector2.Distance(walker.transform.position, Lm.LevelCenter) < far);
+
+		game.Frames(300);
+		Assert.True(Lm.PlayerHealth.CurrentHealth < 100 || Lm.PlayerHealth.Lives < 3);
+		screen.Clear();
+		game.Run("show");
+		Assert.Contains(screen, line => line.StartsWith(StringTable.Get(9638) + " at ("));
+
+		for (int i = 0; i < 1500 && Lm.PlayerHealth.Lives > 0; i++)
+			game.Frames(1);
+		Assert.Equal(0, Lm.PlayerHealth.Lives);
+		// Out of lives: the defibrillator panel is up (its game is another issue's).
+		Assert.Contains(Engine.Objects(), o => o.name == "DefibrillatorPanel" && o.activeInHierarchy);
+	}
+
+	[Fact]
+	public void AKilledWaveCountsItsKillsPaysAndTheNextRoundBegins()
+	{
+		Program game = Level();
+		int coins = PlayerController.Instance.InventoryCounts[0];
+		game.Frames(450);
+		int spawned = (int)Lm.PlayerStats.Stats.PrimaryCounter;
+		while (Lm.GetGameState() == Constants.GameStateType.START_GAMEPLAY && Time.time < 120f)
+			KillAll(game);
+
+		Assert.Equal(Constants.GameStateType.LEVEL_COMPLETE, Lm.GetGameState());
+		Assert.Equal(6u, Lm.PlayerStats.Stats.SecondaryCounter);
+		Assert.True(spawned > 1);
+		Assert.Equal(coins + 6 * DamageTable.KillRewards[(int)ZombieKind.Zombie], PlayerController.Instance.InventoryCounts[0]);
+
+		game.Run("press ObjectivesAndTokensGUIController 1315");
+		game.Frames(200);
+		Assert.Equal(Constants.GameStateType.RESPAWN, Lm.GetGameState());
+		Assert.Equal(2, PlayerController.Instance.Score);
+		game.Run("press NextRoundGUIController 1315");
+		game.Frames(90);
+		Assert.Equal(Constants.GameStateType.START_GAMEPLAY, Lm.GetGameState());
+		Assert.Equal(0u, Lm.PlayerStats.Stats.SecondaryCounter);
+		Assert.True(Enemies.Count > 0);
+	}
+
+	[Fact]
+	public void TheWaveStaysOpenWhileOneZombieLives()
+	{
+		Program game = Level();
+		game.Frames(450);
+		while (Lm.PlayerStats.Stats.PrimaryCounter < 6)
+			game.Frames(30);
+		game.Frames(5);
+		GameObject last = Enemies[Enemies.Count - 1];
+		foreach (GameObject enemy in Enemies.ToArray())
+			if (enemy != last)
+				enemy.GetComponent<Life>().TakeDamage(100, InjureType.Normal);
+		game.Frames(300);
+		Assert.Equal(Constants.GameStateType.START_GAMEPLAY, Lm.GetGameState());
+
+		last.GetComponent<Life>().TakeDamage(100, InjureType.Normal);
+		game.Frames(200);
+		Assert.Equal(Constants.GameStateType.LEVEL_COMPLETE, Lm.GetGameState());
+	}
+
+	[Fact]
+	public void AHitTakesTheShieldThenHealthAndADeathSpendsALife()
+	{
+		Level();
+		PlayerLife life = Lm.PlayerHealth;
+		life.TakeDamage(30, InjureType.Normal);
+		Assert.Equal(0f, life.CurrentShield);
+		Assert.Equal(95, life.CurrentHealth);
+
+		life.TakeDamage(95, InjureType.Normal);
+		Assert.Equal(2, life.Lives);
+		Assert.Equal(100, life.CurrentHealth);
+	}
+}
