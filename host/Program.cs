@@ -75,6 +75,9 @@ public class Program
 					Engine.Print("no active " + words[1]);
 				else if (!manager.IsInputEnabled)
 					Engine.Print("locked " + words[1]);   // its buttons take no taps now
+				else if (words.Length > 2 && Engine.Objects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Button>())
+					.Any(b => b.Manager == manager && b.ActionName == words[2] && b.Selected))
+					Engine.Print("locked " + words[1] + " " + words[2]);   // that button is switched off (Selected)
 				else
 					manager.Action(words.Length > 2 ? words[2] : "");
 				break;

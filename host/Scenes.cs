@@ -23,6 +23,13 @@ public static class Scenes
 		{ StringTable.Get(16159), BuildRecords },
 		{ StringTable.Get(17179), BuildLevel },
 		{ StringTable.Get(3579), BuildLevel },
+		{ "_TutorialLevel", BuildTutorial },
+		// TutorialState.CompleteTutorial's last step; no code names its content: the menu, where
+		// Play now leads past the tutorial.
+		{ "Tutorial", BuildMainMenu },
+		// The pause menu's retry (MenuState) resets the level's save and loads it again under this name.
+		{ StringTable.Get(13528), BuildLevel },
+		{ LevelGUIManager.GameOverScene, BuildGameOver },
 	};
 
 	public static bool Has(string name)
@@ -82,15 +89,33 @@ public static class Scenes
 		Scroll(Root("CreditsScene", typeof(CreditsGUIController), typeof(ScrollArea)).GetComponent<CreditsGUIController>());
 	}
 
+	// The records list, and an entry's detail view: a scroll area of its own that the screen finds
+	// by name as it wakes. The list's first child is its view, shown while no detail is open.
 	static void BuildRecords()
 	{
-		Scroll(Root("RecordsScene", typeof(RecordsSceneLogic), typeof(ScrollArea)).GetComponent<RecordsSceneLogic>());
+		ScrollArea detail = Root(StringTable.Get(17190), typeof(ScrollArea)).GetComponent<ScrollArea>();
+		RecordsSceneLogic records = Root("RecordsScene", typeof(RecordsSceneLogic), typeof(ScrollArea)).GetComponent<RecordsSceneLogic>();
+		Child(records.gameObject, "RecordsList", Vector3.zero);
+		Scroll(records);
+		Scroll(detail, records);
+	}
+
+	// The game-over page: "Emisora" inside the scene art that the high-score message turns off;
+	// that message's object carries the scene logic (HighScoreMessage looks it up there).
+	static void BuildGameOver()
+	{
+		Child(Root("GameOverScene"), "Emisora", Vector3.zero, typeof(GameOverGUIController));
+		Root("HighScoreMessage", typeof(GameOverSceneLogic), typeof(HighScoreMessage));
 	}
 
 	// A ScrollArea's inspector values: the manager whose input it follows, and a gentle glide.
 	static void Scroll(GUIManager manager)
 	{
-		ScrollArea scroll = manager.GetComponent<ScrollArea>();
+		Scroll(manager.GetComponent<ScrollArea>(), manager);
+	}
+
+	static void Scroll(ScrollArea scroll, GUIManager manager)
+	{
 		scroll.GuiManagerRef = manager;
 		scroll.Damping = 2f;
 		scroll.Deceleration = 2f;
@@ -117,10 +142,38 @@ public static class Scenes
 	// "Base" must exist or LevelManager.Awake leaves for "BankCreator".
 	static void BuildLevel()
 	{
+		BuildLevel(typeof(LevelManager), typeof(SpawnZombies));
+	}
+
+	// The tutorial level: the level with the tutorial's manager, GUI and spawner, and its two
+	// message panels.
+	static void BuildTutorial()
+	{
+		BuildLevel(typeof(TutorialManager), typeof(SpawnZombiesTutorial)).AddComponent<TutorialGUIManager>();
+		Root("Tutorial_Message", typeof(TutorialMessage));
+		Root("TutorialBanner", typeof(TutorialBannerGUIController), typeof(FXPlayer));
+	}
+
+	static GameObject BuildLevel(Type manager, Type spawnerType)
+	{
 		// The level starts first: the others' Start reach its HUD.
-		GameObject level = Root("LevelManager", typeof(LevelManager), typeof(HUDManager), typeof(FXPlayer));
+		GameObject level = Root("LevelManager", manager, typeof(HUDManager), typeof(FXPlayer));
 		Root("Base");
+		// The bomb's blast (before the Armory, whose Awake finds it): it spreads from the centre
+		// over a second, hitting what it reaches for 10 each frame, and is put away after 2 s.
+		Explosion blast = Root("Explosion", typeof(Explosion), typeof(FXPlayer)).GetComponent<Explosion>();
+		blast.Duration = 1f;
+		blast.Damage = 10;
+		blast.DeactivateTime = 2f;
 		GameObject player = Root("PlayerSlider", typeof(PlayerLife), typeof(Armory));
+		// The tk2d camera sits at the world origin, 1 px = 1 unit (bullets leave past its screen
+		// extents), so the level stands at the screen's centre: a touch at a point is that point.
+		level.transform.position = player.transform.position = new Vector3(400f, 240f, 0f);
+		// The two shooters (players root "67"), one each side of the centre, each guarding its half.
+		GameObject players = Root(StringTable.Get(67));
+		players.transform.position = level.transform.position;
+		Child(players, StringTable.Get(9292), new Vector3(-0.5f, 0f, 0f), typeof(PlayerShoots), typeof(PlayerInput));
+		Child(players, StringTable.Get(9315), new Vector3(0.5f, 0f, 0f), typeof(PlayerShoots), typeof(PlayerInput));
 		Child(player, "SlotLeft", new Vector3(-0.5f, 0f, 0f));
 		Child(player, "SlotRight", new Vector3(0.5f, 0f, 0f));
 		// The panels are on the scene from the start: each starts before the level GUI hides it.
@@ -139,7 +192,7 @@ public static class Scenes
 		Root("FeedbackMessage", typeof(FeedbackMessage));
 		gui.AddComponent<LevelGUIManager>();
 		Child(level, "WavesManager", Vector3.zero, typeof(WavesManager));
-		GameObject spawner = Child(level, StringTable.Get(6420), Vector3.zero, typeof(SpawnZombies), typeof(WavesManager));
+		GameObject spawner = Child(level, StringTable.Get(6420), Vector3.zero, spawnerType, typeof(WavesManager));
 		// Clockwise from the top; arms 3 and 7 are the left and right sides, which SpawnZombies
 		// spreads up and down (the others sideways).
 		for (int i = 0; i < 8; i++)
@@ -148,6 +201,7 @@ public static class Scenes
 			Child(spawner, "SpawnArm_" + (i + 1), new Vector3(10f * Mathf.Cos(angle), 7f * Mathf.Sin(angle), 0f));
 		}
 		LevelPrefabs();
+		return level;
 	}
 
 	// The enemy prefabs PoolManager.Spawn loads by pool name (SpawnZombies.GetSpawnLabel): each kind's
@@ -164,11 +218,52 @@ public static class Scenes
 		Enemy(1271, ZombieKind.Fat, 25, 2f, typeof(FatLife), typeof(FatMovement), typeof(FatAttack), typeof(FatDeath));
 		Enemy(1284, ZombieKind.Runner, 10, 1f, typeof(RunnerLife), typeof(RunnerMovement), typeof(RunnerAttack), typeof(RunnerDeath));
 		Enemy(1297, ZombieKind.Jumper, 10, 1f, typeof(JumperLife), typeof(JumperMovement), typeof(JumperAttack), typeof(JumperDeath));
+		// The jumper's shot (ShootingState) flies at 6 units a second; it fires on the third of the
+		// four frames of its shoot clip, the art's frame list this stands in for.
+		Prefab("JumperBullet", typeof(JumperBullet), typeof(FXPlayer), typeof(tk2dSprite), typeof(Renderer), typeof(ParticleSystem),
+			typeof(EnemyBulletDissipationLogic)).GetComponent<JumperBullet>().speed = 6;
+		tk2dAnimatedSprite.ClipFrames["jumper_shoot"] = new[] { "jumper_atk_miral_0002", "jumper_atk_miral_0003", "jumper_atk_miral_0004", "jumper_atk_miral_0005" };
+		// The player's shots (pool names are the ProjectileTypes names): a sprite with a plain box
+		// (the enemies' trigger boxes meet it; shots pass each other), fast enough to cross the arena
+		// in a third of a second; the flame is slower and fades in 0.5 s.
+		Prefab("Bullet", typeof(Bullet), typeof(FXPlayer), typeof(tk2dSprite), typeof(Renderer), typeof(BoxCollider)).GetComponent<Bullet>().speed = 30;
+		// The power-up drops (PowerUpDropper's pool names), tapped through their button: the bomb adds
+		// an explosion, the health drop tops the lives up, the medikit drop adds a medikit, the
+		// flame thrower's clip card adds ammunition and the token a gem. The machine gun's and the
+		// shotgun's cards (7475, 7500) are the tutorial's (their action calls the TutorialManager).
+		PowerUp(7420, Constants.USE_PASSIVE);
+		PowerUp(7433, Constants.USE_CARD_2);
+		PowerUp(7450, Constants.USE_CARD_3);
+		PowerUp(7519, Constants.USE_CARD_4_2);
+		PowerUp(7548, Constants.USE_CARD_1);
+		// A mine (pool 6034, placed by the level restore): blinks every 0.5 s, arms when a zombie comes
+		// within 1.5 units and blows 0.5 s later, hitting each zombie within 2.5 units (a fifth wider
+		// an upgrade level) for 5.
+		Mine mine = Prefab(StringTable.Get(6034), typeof(Mine), typeof(FXPlayer), typeof(Renderer)).GetComponent<Mine>();
+		mine.idlePeriod = 0.5f;
+		mine.burstDelay = 0.5f;
+		mine.alertSpeedFactor = 4;
+		mine.alertRadius = 1.5f;
+		mine.damageRadius = 2.5f;
+		mine.extraRadius = 0.2f;
+		mine.damageAmount = 5;
+		GameObject flame = Prefab("Flame", typeof(Flame), typeof(FXPlayer), typeof(tk2dAnimatedSprite), typeof(Renderer), typeof(BoxCollider));
+		Flame burn = flame.GetComponent<Flame>();
+		burn.speed = 12;
+		burn.Lifetime = 0.5f;
+		burn.GrowthPercent = 0.25f;
+		burn.TransparencyPercent = 0.5f;
+	}
+
+	static void PowerUp(int pool, string action)
+	{
+		Prefab(StringTable.Get(pool), typeof(RectangleButton), typeof(PowerUpDropMovement), typeof(PowerUpLife),
+			typeof(tk2dSprite), typeof(Renderer)).GetComponent<Button>().ActionName = action;
 	}
 
 	static void Enemy(int pool, ZombieKind kind, int damage, float attackInterval, params Type[] scripts)
 	{
-		GameObject prefab = Prefab(StringTable.Get(pool), typeof(EnemyInfo), typeof(PoolObject), typeof(FXPlayer),
+		GameObject prefab = Prefab(StringTable.Get(pool), typeof(EnemyInfo), typeof(PoolObject), typeof(FXPlayer), typeof(ImpactBlood),
 			typeof(tk2dAnimatedSprite), typeof(BoxCollider));
 		prefab.GetComponent<EnemyInfo>().EnemyType = kind;
 		prefab.GetComponent<BoxCollider>().isTrigger = true;

@@ -153,7 +153,7 @@ public partial class Armory : MonoBehaviour {
 
 	public void PurchaseItem(Constants.ShopItemCategory category, PurchaseResult type)
 	{
-		ShopItem item = Data.Catalog.GetItemByName("Explosion");
+		ShopItem item = Data.Catalog.GetItemByName(StringTable.Get(8025));
 		if(type == PurchaseResult.Success)
 		{
 			if(category == Constants.ShopItemCategory.GrenadeLauncher)

@@ -109,7 +109,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		}
 
 		_FXPlayerRef = GetComponent<FXPlayer>();
-		_playerLifeRef = GameObject.Find(StringTable.Get(67)).GetComponent<PlayerLife>();
+		_playerLifeRef = LevelManager.Instance.PlayerHealth;
 	}
 
 	// Update is called once per frame

@@ -46,13 +46,17 @@ public class EnemyInfo : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The last way the enemy was hurt, if it was hurt at all.
+	/// The last way the enemy was hurt, when that was a weapon of its own kind: plain bullets and
+	/// explosions give false, and the kill counts through HasInjureType instead.
 	/// </summary>
 	public bool TryGetInjureType(ref InjureType injureType)
 	{
 		if (injuries.Count == 0)
 			return false;
-		injureType = injuries[injuries.Count - 1];
+		InjureType last = injuries[injuries.Count - 1];
+		if (last == InjureType.BULLET || last == InjureType.Explosion)
+			return false;
+		injureType = last;
 		return true;
 	}
 

@@ -30,8 +30,8 @@ public partial class LevelGUIManager : GUIManager {
 	/// return null and the following call throw.
 	/// </summary>
 	void Start() {
-		explosionItem = Data.Catalog.GetItemByName("explosion");
-		mediKitItem = Data.Catalog.GetItemByName("medikit");
+		explosionItem = Data.Catalog.GetItemByName(StringTable.Get(8025));
+		mediKitItem = Data.Catalog.GetItemByName(StringTable.Get(8008));
 
 		defibrillatorGUIController = transform.FindChild("DefibrillatorPanel").GetComponent<DefibrillatorGUIController>();
 		defibrillatorGUIController.HideEffect();
@@ -295,7 +295,7 @@ public partial class LevelGUIManager : GUIManager {
 	IEnumerator LevelIntroRoutine() {
 		LevelManager.Instance.BeginRingSpin();
 		SaveManager.Instance.Pages.LoadFromWorld();
-		SaveManager.Instance.Items.CaptureFromGame();
+		SaveManager.Instance.Items.Refresh();
 
 		yield return StartCoroutine(SaveManager.Instance.SaveAllRoutine());
 		yield return null;

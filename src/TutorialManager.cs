@@ -17,6 +17,7 @@ public partial class TutorialManager : LevelManager
 	private TutorialDialog m_dialogBox;
 	private bool m_stepCompleted;
 	private bool m_hintArrowVisible;
+	private bool m_finishing;
 
 	/// <summary>
 	/// Shows the message of the running step.
@@ -63,7 +64,42 @@ public partial class TutorialManager : LevelManager
 	public void BeginTutorial()
 	{
 		m_stepCompleted = false;
-		m_tutorialGui.HideBanner();
+		if (!m_finishing)
+		{
+			m_tutorialGui.HideBanner();
+			StartCoroutine(ResumeAfterIntro());
+		}
+	}
+
+	/// <summary>
+	/// The intro pauses time while its banner is up; the steps after it run in play time.
+	/// </summary>
+	private System.Collections.IEnumerator ResumeAfterIntro()
+	{
+		while (GetGameState() == Constants.GameStateType.Tutorial)
+		{
+			yield return null;
+		}
+		Time.timeScale = 1f;
+	}
+
+	/// <summary>
+	/// The tutorial message was closed. A step that opened the dialog for itself (the last one)
+	/// has completed: the tutorial goes back to its intro state, which now ends it, marks it done
+	/// in the save and leaves the level. The intro pauses time for its banner; with no banner the
+	/// end runs in play time.
+	/// </summary>
+	public void MessageClosed()
+	{
+		if (m_dialogBox.IsOpen && m_stepCompleted)
+		{
+			m_dialogBox.IsOpen = false;
+			m_finishing = true;
+			SaveManager.Instance.Pages.TutorialSeen = true;
+			SaveManager.Instance.Pages.IntroPlayed = true;
+			ChangeGameState(Constants.GameStateType.Tutorial);
+			Time.timeScale = 1f;
+		}
 	}
 
 	/// <summary>
@@ -137,8 +173,13 @@ public class TutorialDialog
 		m_manager = pManager;
 	}
 
+	public bool IsOpen;
+
 	public void Open()
 	{
+		bool lCompleted = m_manager.StepCompleted;
 		m_manager.ChangeState(m_manager.GetGameState());
+		m_manager.StepCompleted = lCompleted;
+		IsOpen = true;
 	}
 }

@@ -63,8 +63,9 @@ public static partial class Constants
 
 	// The level scene the weapon selector returns to the menu from.
 	public static readonly string CoreGameScene = StringTable.Get(17179);
-	// Catalog names of the paid weapons, the same names as their selector buttons.
-	public static readonly string RocketLauncher = ShopTags.RocketLauncher;
-	public static readonly string Plasma = ShopTags.Plasma;
-	public static readonly string Minigun = ShopTags.Minigun;
+	// Catalog names of the paid weapons: their selector button's name and "Pos" (the selector
+	// finds each price's button by the name without it).
+	public static readonly string RocketLauncher = ShopTags.RocketLauncher + "Pos";
+	public static readonly string Plasma = ShopTags.Plasma + "Pos";
+	public static readonly string Minigun = ShopTags.Minigun + "Pos";
 }

@@ -66,12 +66,16 @@ namespace Gameplay
 
 		/// <summary>
 		/// The stage goes to the platform's leaderboard; the only leaderboard id the code names is
-		/// the one ShowLeaderboardUI opens.
+		/// the one ShowLeaderboardUI opens. It passed the best the game-over page compares with
+		/// (PlayerController.RandomSeed), so it becomes the best and is kept in the save.
 		/// </summary>
 		public void NotifyStage(int stage)
 		{
 			ReportedStage = stage;
 			Platform.ReportScore(stage, ObjectNames.SceneName, null);
+			PlayerController.Instance.RandomSeed = (uint)stage;
+			SaveManager.Instance.Pages.LoadFromWorld();
+			SaveManager.Instance.SavePrimary();
 		}
 
 		/// <summary>

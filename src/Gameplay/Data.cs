@@ -254,6 +254,9 @@ namespace Gameplay
         private void Grant(ShopItem item)
         {
             PlayerController.Instance.NamedCounters[item.Name] = item.Level;
+            // A bought medikit goes to the stock, where its purchase's answer uses it.
+            if (item.Category == Constants.ShopItemCategory.Health)
+                PlayerController.Instance.AddMediKits(1);
             SaveManager.Instance.Pages.LoadFromWorld();
             SaveManager.Instance.SavePrimary();
         }

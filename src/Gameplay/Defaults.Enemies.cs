@@ -8,9 +8,9 @@ namespace Gameplay {
         /// </summary>
         public static float AimWaitTime = 1.5f;
         /// <summary>
-        /// Start value of a jumper's landing height; the first target overwrites it.
+        /// Seconds a jumper's jump takes to slide it to its landing point.
         /// </summary>
-        public static float JumperJumpDestiny = 0f;
+        public static float JumperJumpDestiny = 0.5f;
         /// <summary>
         /// A runner explodes on the player from this distance.
         /// </summary>

@@ -5,6 +5,14 @@ namespace Gameplay
     public sealed partial class LevelSnapshot
     {
         /// <summary>
+        /// Takes the running level into the snapshot, ready for the backup file.
+        /// </summary>
+        public void Refresh()
+        {
+            CaptureFromGame();
+        }
+
+        /// <summary>
         /// Each placed turret is kept with its remaining shots and level; one above the centre is
         /// an exit trigger, as LevelRestoreState reads it back.
         /// </summary>

@@ -37,7 +37,7 @@ namespace Gameplay
 			    if( PlayerController.Instance.playerSave == null )
 				    PlayerController.Instance.playerSave = LevelManager.Instance.PlayerStats.Stats;
 
-			    LevelManager.Instance.GuiManager.OpenNextRoundGui();
+			    LevelManager.Instance.GuiManager.ShowRespawnMenu();
 		    }
 	    }
     }

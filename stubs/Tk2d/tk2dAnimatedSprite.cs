@@ -16,6 +16,10 @@ public class tk2dAnimatedSprite : tk2dSprite
 
 	static readonly List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
 
+	// The clip library the art would give: a clip's frames by sprite name, spread over ClipSeconds. A
+	// clip with none listed (the host lists the ones the code reads frames of) shows no frames.
+	public static readonly Dictionary<string, string[]> ClipFrames = new Dictionary<string, string[]>();
+
 	AnimationCompleteDelegate _onComplete;
 	tk2dSpriteAnimationClip _clip;
 	int _clipId = -1;
@@ -23,6 +27,7 @@ public class tk2dAnimatedSprite : tk2dSprite
 	bool _paused;
 	bool _ends;
 	float _elapsed;
+	float _frameTime;
 
 	// The art that says which clips loop is missing. A clip whose end the code waits for (it sets this
 	// after starting the clip) plays once and ends; any other clip loops until it is stopped or replaced.
@@ -64,6 +69,7 @@ public class tk2dAnimatedSprite : tk2dSprite
 		_paused = false;
 		_ends = false;
 		_elapsed = 0f;
+		_frameTime = 0f;
 	}
 
 	public void Play()
@@ -90,6 +96,13 @@ public class tk2dAnimatedSprite : tk2dSprite
 
 	void Update()
 	{
+		string[] frames;
+		// As a real animated sprite, a playing clip moves on through its frames.
+		if (_playing && !_paused && ClipFrames.TryGetValue(_clip.name, out frames))
+		{
+			_frameTime += Time.deltaTime;
+			spriteId = GetSpriteIdByName(frames[(int)(_frameTime / ClipSeconds * frames.Length) % frames.Length]);
+		}
 		if (!_playing || _paused || !_ends)
 		{
 			return;
