@@ -12,6 +12,9 @@ public class Program
 {
 	readonly Dictionary<string, DateTime> saved = new Dictionary<string, DateTime>();
 
+	/// <summary>Set by tests: Random is seeded with it after the game has seeded it from the clock, so runs repeat.</summary>
+	public static int? Seed;
+
 	public static int Main(string[] args)
 	{
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
@@ -31,6 +34,12 @@ public class Program
 		// Save files are named by their table tokens, relative to the working folder.
 		Directory.SetCurrentDirectory(dataPath);
 		Engine.Reset(dataPath);
+		// Each start is a new process in a phone: the game's own static state begins afresh.
+		EnemyManager.enemies.Clear();
+		Gameplay.GameData.Reset();
+		Gameplay.Data.Catalog = new Gameplay.ShopCatalog();
+		Gameplay.AudioPlayer.Notifier.Close();
+		Gameplay.AudioPlayer.Notifier = new Gameplay.AudioNotifier();
 		Engine.BuildSettings = Scenes.BuildOrder;
 		Engine.SceneBuilder = Scenes.Build;
 		Engine.Concrete[typeof(Button)] = typeof(RectangleButton);
@@ -42,6 +51,10 @@ public class Program
 	public void Boot()
 	{
 		Engine.Start(Scenes.Init);
+		// The first frame starts Localizer, which seeds Random from the clock.
+		Frames(1);
+		if (Seed.HasValue)
+			UnityEngine.Random.seed = Seed.Value;
 		for (int i = 0; i < 300 && Application.loadedLevelName != Scenes.BuildOrder[1]; i++)
 			Frames(1);
 		Frames(30);

@@ -22,8 +22,9 @@ public static class Scenes
 		{ StringTable.Get(1198), BuildCredits },
 		{ StringTable.Get(16159), BuildRecords },
 		{ StringTable.Get(17179), BuildLevel },
-		{ StringTable.Get(3579), BuildLevel },
-		{ "_TutorialLevel", BuildTutorial },
+		// A new player's first Play (the intro flag unset; only the tutorial's end sets it): the
+		// tutorial level, the one scene LevelGUIManager lets use the medikit and bomb outside gameplay.
+		{ StringTable.Get(3579), BuildTutorial },
 		// TutorialState.CompleteTutorial's last step; no code names its content: the menu, where
 		// Play now leads past the tutorial.
 		{ "Tutorial", BuildMainMenu },
@@ -220,8 +221,13 @@ public static class Scenes
 		Enemy(1297, ZombieKind.Jumper, 10, 1f, typeof(JumperLife), typeof(JumperMovement), typeof(JumperAttack), typeof(JumperDeath));
 		// The jumper's shot (ShootingState) flies at 6 units a second; it fires on the third of the
 		// four frames of its shoot clip, the art's frame list this stands in for.
-		Prefab("JumperBullet", typeof(JumperBullet), typeof(FXPlayer), typeof(tk2dSprite), typeof(Renderer), typeof(ParticleSystem),
-			typeof(EnemyBulletDissipationLogic)).GetComponent<JumperBullet>().speed = 6;
+		GameObject shot = Prefab("JumperBullet", typeof(JumperBullet), typeof(FXPlayer), typeof(tk2dSprite), typeof(Renderer), typeof(ParticleSystem),
+			typeof(EnemyBulletDissipationLogic));
+		shot.GetComponent<JumperBullet>().speed = 6;
+		// Its trail is a one-second burst that does not loop: once it has died away,
+		// EnemyBulletDissipationLogic puts a shot that missed back in the pool.
+		shot.GetComponent<ParticleSystem>().loop = false;
+		shot.GetComponent<ParticleSystem>().duration = 1f;
 		tk2dAnimatedSprite.ClipFrames["jumper_shoot"] = new[] { "jumper_atk_miral_0002", "jumper_atk_miral_0003", "jumper_atk_miral_0004", "jumper_atk_miral_0005" };
 		// The player's shots (pool names are the ProjectileTypes names): a sprite with a plain box
 		// (the enemies' trigger boxes meet it; shots pass each other), fast enough to cross the arena
@@ -230,12 +236,14 @@ public static class Scenes
 		// The power-up drops (PowerUpDropper's pool names), tapped through their button: the bomb adds
 		// an explosion, the health drop tops the lives up, the medikit drop adds a medikit, the
 		// flame thrower's clip card adds ammunition and the token a gem. The machine gun's and the
-		// shotgun's cards (7475, 7500) are the tutorial's (their action calls the TutorialManager).
+		// shotgun's cards (7475, 7500) are the tutorial's (their action calls the TutorialManager):
+		// its power-up step drops 7500.
 		PowerUp(7420, Constants.USE_PASSIVE);
 		PowerUp(7433, Constants.USE_CARD_2);
 		PowerUp(7450, Constants.USE_CARD_3);
 		PowerUp(7519, Constants.USE_CARD_4_2);
 		PowerUp(7548, Constants.USE_CARD_1);
+		PowerUp(7500, Constants.USE_CARD_4_1);
 		// A mine (pool 6034, placed by the level restore): blinks every 0.5 s, arms when a zombie comes
 		// within 1.5 units and blows 0.5 s later, hitting each zombie within 2.5 units (a fifth wider
 		// an upgrade level) for 5.

@@ -290,8 +290,8 @@ public class JumperMovement : EnemyMovement
     /// </summary>
     void CalculateSidePositions()
     {
-        leftStartPoint = Vector3.left * ValueTable.GetFloat(5552); //values for start positions after rotation's done
-        rightStartPoint = Vector3.right * ValueTable.GetFloat(5556);
+        leftStartPoint = (Vector3)LevelManager.Instance.LevelCenter + Vector3.left * ValueTable.GetFloat(5552); //values for start positions after rotation's done
+        rightStartPoint = (Vector3)LevelManager.Instance.LevelCenter + Vector3.right * ValueTable.GetFloat(5556);
     }
 
     /// <summary>

@@ -131,7 +131,7 @@ public partial class LevelGUIManager : GUIManager {
 					// Explosion and medikit only work while the player has more lives than the
 					// minimum, and only during gameplay or in the tutorial level.
 					if (LevelManager.Instance.PlayerHealth.Lives > Constants.MIN_NUM_LIVES) {
-						if (LevelManager.Instance.GetGameState() == Constants.GameStateType.START_GAMEPLAY || Application.loadedLevelName.Equals("_TutorialLevel")) {
+						if (LevelManager.Instance.GetGameState() == Constants.GameStateType.START_GAMEPLAY || Application.loadedLevelName.Equals(StringTable.Get(3579))) {
 							// With no explosions left, a purchase is started with gems and the
 							// power is used as the purchase callback; otherwise one in stock is
 							// used directly.
@@ -146,7 +146,7 @@ public partial class LevelGUIManager : GUIManager {
 
 				case 1:
 					if (LevelManager.Instance.PlayerHealth.Lives > Constants.MIN_NUM_LIVES) {
-						if (LevelManager.Instance.GetGameState() == Constants.GameStateType.START_GAMEPLAY || Application.loadedLevelName.Equals("_TutorialLevel")) {
+						if (LevelManager.Instance.GetGameState() == Constants.GameStateType.START_GAMEPLAY || Application.loadedLevelName.Equals(StringTable.Get(3579))) {
 							// Same rule as the explosion: an empty medikit stock triggers a gem
 							// purchase that uses the medikit on completion.
 							if (PlayerController.Instance.MediKitCounter == 0) {

@@ -185,8 +185,8 @@ public partial class LevelManager : MonoBehaviour
 		// The array size and both slot indices come from the table, and the indices must be within
 		// that size.
 		m_weaponsPositions = new Vector2[ValueTable.GetInt(8280)];
-		m_weaponsPositions[ValueTable.GetInt(8284)] = m_playerTransform.FindChild("SlotLeft").transform.localPosition;
-		m_weaponsPositions[ValueTable.GetInt(8288)] = m_playerTransform.FindChild("SlotRight").transform.localPosition;
+		m_weaponsPositions[ValueTable.GetInt(8284)] = m_playerTransform.FindChild("SlotLeft").transform.position;
+		m_weaponsPositions[ValueTable.GetInt(8288)] = m_playerTransform.FindChild("SlotRight").transform.position;
 		
 		m_hudManager = GetComponent<HUDManager>();
 		m_guiManager = GameObject.Find("LevelGUI").GetComponent<LevelGUIManager>();

@@ -22,6 +22,7 @@ public class TutorialGUIManager : GUIManager
 
 	public override void Action(string action)
 	{
+		LevelManager.Instance.GetStageData().OnStateMessage(action);
 	}
 
 	public void ShowMessage( Constants.GameStateType state )

@@ -84,13 +84,14 @@ public partial class TutorialManager : LevelManager
 	}
 
 	/// <summary>
-	/// The tutorial message was closed. A step that opened the dialog for itself (the last one)
-	/// has completed: the tutorial goes back to its intro state, which now ends it, marks it done
-	/// in the save and leaves the level. The intro pauses time for its banner; with no banner the
-	/// end runs in play time.
+	/// The tutorial message was closed: the level's buttons, held while it showed, take taps again.
+	/// A step that opened the dialog for itself (the last one) has completed: the tutorial goes
+	/// back to its intro state, which now ends it, marks it done in the save and leaves the level.
+	/// The intro pauses time for its banner; with no banner the end runs in play time.
 	/// </summary>
 	public void MessageClosed()
 	{
+		GuiManager.SetFlagOn();
 		if (m_dialogBox.IsOpen && m_stepCompleted)
 		{
 			m_dialogBox.IsOpen = false;
@@ -144,6 +145,18 @@ public partial class TutorialManager : LevelManager
 		if (hintArrow != null)
 		{
 			hintArrow.SetActive(pVisible);
+		}
+	}
+
+	/// <summary>
+	/// Sends in a step's zombies, one from each spawner arm in turn.
+	/// </summary>
+	public void SpawnZombies(int pCount)
+	{
+		SpawnZombiesTutorial spawner = GameObject.Find(StringTable.Get(6420)).GetComponent<SpawnZombiesTutorial>();
+		for (int i = 0; i < pCount; i++)
+		{
+			spawner.SpawnZombie((PowerUpTier)(i % 8), ZombieKind.Zombie, Constants.PowerUpType.None, 0f);
 		}
 	}
 

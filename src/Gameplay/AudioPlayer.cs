@@ -11,7 +11,7 @@ namespace Gameplay
 	/// </summary>
 	public static class AudioPlayer
 	{
-		public static readonly AudioNotifier Notifier = new AudioNotifier();
+		public static AudioNotifier Notifier = new AudioNotifier();
 	}
 
 	public sealed class AudioNotifier
@@ -47,6 +47,18 @@ namespace Gameplay
 		{
 			// The platform's answers arrive through the plug-in's events.
 			((EMSocialAndroid)Platform).RegisterEvents();
+		}
+
+		/// <summary>
+		/// The plug-ins' events stop reaching this notifier.
+		/// </summary>
+		public void Close()
+		{
+			((EMSocialAndroid)Platform).UnregisterEvents();
+			if (facebook != null)
+				facebook.UnregisterEvents();
+			if (twitter != null)
+				twitter.UnregisterEvents();
 		}
 
 		/// <summary>

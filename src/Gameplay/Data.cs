@@ -12,7 +12,7 @@ namespace Gameplay
     {
         public delegate void PurchaseCallback(Constants.ShopItemCategory category, PurchaseResult result);
 
-        public static readonly ShopCatalog Catalog = new ShopCatalog();
+        public static ShopCatalog Catalog = new ShopCatalog();
     }
 
     /// <summary>

@@ -20,6 +20,7 @@ namespace Gameplay {
 			fadeDuration = ValueTable.GetFloat(63223);
 			pageIndex = GetStartPage();
 			zombieCount = ValueTable.GetInt(63227);
+			((TutorialManager)LevelManager.Instance).SpawnZombies(zombieCount);
 			PageNavigator.Instance.ZoomLevel = ValueTable.GetFloat(63231);
 			// Passes the difference from the current counter, so the player ends at the configured
 			// total whatever they held on entry.

@@ -46,6 +46,14 @@ namespace Gameplay
             }
         }
 
+        /// <summary>
+        /// The next Instance is a new one, as at a new start of the game.
+        /// </summary>
+        public static void Reset()
+        {
+            instance = null;
+        }
+
         public bool[] Flags { get { return flags; } }
         public Dictionary<Constants.ObjectiveType, Objective> ActiveObjectives { get { return activeObjectives; } }
         public ObjectiveFactory Factory { get { return factory; } }

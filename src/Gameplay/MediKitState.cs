@@ -19,6 +19,7 @@ namespace Gameplay {
 			fadeDuration = ValueTable.GetFloat(63395);
 			pageIndex = ValueTable.GetInt(63399);
 			zombieCount = ValueTable.GetInt(63403);
+			((TutorialManager)LevelManager.Instance).SpawnZombies(zombieCount);
 			// Adds the difference, leaving exactly the configured number of medikits.
 			PlayerController.Instance.AddMediKits(ValueTable.GetInt(63407) - PlayerController.Instance.MediKitCounter);
 			LevelManager.Instance.Hud.SetControlsVisible();

@@ -90,7 +90,9 @@ public partial class TutorialManager {
     gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_BREAK_GATE_STATE, new Gameplay.EffectTutorialStep());
     gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_SWIPE_STATE, new Gameplay.SwipeInputState());
     gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_AMMO_HUD_STATE, new Gameplay.AmmoHudState());
-    gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_AMMO_REFILL_STATE, new Gameplay.AmmoRefillState());
+    // The ammo grab reaches the step only in START_GAMEPLAY (LevelGUIManager), so the refill step
+    // stands in for gameplay here.
+    gameStateMachine.AddState(Constants.GameStateType.START_GAMEPLAY, new Gameplay.AmmoRefillState());
     gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_SHOOT_STATE, new Gameplay.TutorialSequence());
     gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_MEDIKIT_STATE, new Gameplay.MediKitState());
     gameStateMachine.AddState(Constants.GameStateType.TUTORIAL_EXPLOSION_STATE, new Gameplay.ExplosionState());

@@ -1,5 +1,7 @@
-// Stand-in for Prime31's Flurry Android analytics plug-in, written for this project: every call does nothing.
+// Stand-in for Prime31's Flurry Android analytics plug-in, written for this project: there is no
+// network, so each event is only printed as the plug-in would record it.
 using System.Collections.Generic;
+using UnityEngine;
 
 public static class FlurryAndroid
 {
@@ -13,21 +15,30 @@ public static class FlurryAndroid
 
 	public static void logEvent(string eventName)
 	{
+		logEvent(eventName, null, false);
 	}
 
 	public static void logEvent(string eventName, bool isTimed)
 	{
+		logEvent(eventName, null, isTimed);
 	}
 
 	public static void logEvent(string eventName, Dictionary<string, string> parameters)
 	{
+		logEvent(eventName, parameters, false);
 	}
 
 	public static void logEvent(string eventName, Dictionary<string, string> parameters, bool isTimed)
 	{
+		string line = "analytics " + eventName;
+		if (parameters != null)
+			foreach (KeyValuePair<string, string> parameter in parameters)
+				line += " " + parameter.Key + "=" + parameter.Value;
+		Engine.Print(isTimed ? line + " (timed)" : line);
 	}
 
 	public static void endTimedEvent(string eventName)
 	{
+		Engine.Print("analytics end " + eventName);
 	}
 }

@@ -38,13 +38,17 @@ namespace UnityEngine
 		public float startLifetime = 1f;
 		public bool loop = true;
 		public bool playOnAwake = true;
+		// Set in the inspector (read-only to scripts in Unity).
+		public float duration = 5f;
+		float playedAt;
 
-		public bool isPlaying { get { return playing; } }
+		// As Unity: a system that does not loop stops once its duration is over and its last particles have died.
+		public bool isPlaying { get { if (playing && !loop && Time.time - playedAt >= duration + startLifetime) playing = false; return playing; } }
 		public bool isPaused { get; private set; }
-		public bool isStopped { get { return !playing && !isPaused; } }
+		public bool isStopped { get { return !isPlaying && !isPaused; } }
 		public int particleCount { get { return 0; } }
 
-		public void Play() { playing = true; isPaused = false; }
+		public void Play() { playing = true; isPaused = false; playedAt = Time.time; }
 		public void Play(bool withChildren) { Play(); }
 		public void Stop() { playing = false; isPaused = false; }
 		public void Stop(bool withChildren) { Stop(); }

@@ -8,6 +8,13 @@ using Xunit;
 // The engine stand-in is one static world, so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+static class TestRuns
+{
+	// The game seeds Random from the clock; tests seed it themselves so every run plays alike.
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void FixSeed() { Program.Seed = 0; }
+}
+
 public class BootTests
 {
 	[Fact]

@@ -18,6 +18,7 @@ public class LevelTests
 		Engine.Output = screen.Add;
 		Program game = new Program(dataPath);
 		game.Boot();
+		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
 		game.Run("press MainMenuSceneLogic 16639");
 		game.Frames(100);
 		game.Run("press RoundGUIController 1315");
@@ -40,7 +41,7 @@ public class LevelTests
 	public void PlayBringsAWaveThatWalksInAndWearsThePlayerDownToTheDefibrillator()
 	{
 		Program game = Level();
-		Assert.Equal(StringTable.Get(3579), Application.loadedLevelName);
+		Assert.Equal(StringTable.Get(17179), Application.loadedLevelName);
 		Assert.Equal(Constants.GameStateType.START_GAMEPLAY, Lm.GetGameState());
 
 		game.Frames(90);

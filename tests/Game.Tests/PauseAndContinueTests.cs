@@ -18,6 +18,7 @@ public class PauseAndContinueTests
 		Engine.Output = screen.Add;
 		Program game = new Program(dataPath);
 		game.Boot();
+		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
 		game.Run("press MainMenuSceneLogic 16639");
 		game.Frames(100);
 		game.Run("press RoundGUIController 1315");
@@ -152,6 +153,12 @@ public class PauseAndContinueTests
 	public void TheWeaponSelectorEquipsAWeaponAndRefusesAPurchaseThePlayerCannotPay()
 	{
 		Program game = Level();
+		// Off the core game scene (Play's level) the chosen weapon stays in play: the retried level.
+		game.Run("key Escape");
+		game.Run("press PauseGUIController retry");
+		game.Frames(100);
+		game.Run("press RoundGUIController 1315");
+		game.Frames(240);
 		game.Run("press LevelGUIManager PAUSE");
 		Assert.True(Showing("WeaponSelectorPanel"));
 		Assert.Equal(0f, Time.timeScale);

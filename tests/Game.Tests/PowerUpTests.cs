@@ -16,6 +16,7 @@ public class PowerUpTests
 		Engine.Output = new List<string>().Add;
 		Program game = new Program(dataPath);
 		game.Boot();
+		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
 		game.Run("press MainMenuSceneLogic 16639");
 		game.Frames(100);
 		game.Run("press RoundGUIController 1315");
@@ -60,7 +61,13 @@ public class PowerUpTests
 		Assert.Equal(Lm.PlayerHealth.MaxHealth, Lm.PlayerHealth.CurrentHealth);
 		Assert.Equal(medikits - 1, PlayerController.Instance.MediKitCounter);
 
-		List<GameObject> near = Lm.ProgressTracker.Enemies.FindAll(e => Vector2.Distance(e.transform.position, Lm.LevelCenter) < 5f);
+		// The wave walks in from where it spawned; the bomb waits for the first zombies to come near.
+		List<GameObject> near = new List<GameObject>();
+		for (int i = 0; i < 300 && near.Count == 0; i++)
+		{
+			game.Frames(1);
+			near = Lm.ProgressTracker.Enemies.FindAll(e => Vector2.Distance(e.transform.position, Lm.LevelCenter) < 5f);
+		}
 		Assert.NotEmpty(near);
 		game.Run("press LevelGUIManager " + Constants.EXPLOSION_SECONDARY_STR);
 		game.Frames(40);

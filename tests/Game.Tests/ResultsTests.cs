@@ -22,6 +22,7 @@ public class ResultsTests
 		Engine.Output = screen.Add;
 		Program game = new Program(dataPath);
 		game.Boot();
+		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
 		game.Run("press MainMenuSceneLogic 16639");
 		game.Frames(100);
 		game.Run("press RoundGUIController 1315");
@@ -131,6 +132,7 @@ public class ResultsTests
 
 		game = new Program(dataPath);
 		game.Boot();
+		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
 		game.Run("press MainMenuSceneLogic 16639");
 		game.Frames(100);
 		Assert.Equal(Constants.GameStateType.LEVEL_RESTORE, Lm.GetGameState());

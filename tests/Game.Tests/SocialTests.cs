@@ -58,4 +58,22 @@ public class SocialTests
 		Assert.False(answer);
 		Assert.False(platform.localUser.authenticated);
 	}
+
+	[Fact]
+	public void APlayedLevelPrintsItsLoadAndGameOverEvents()
+	{
+		List<string> screen = new List<string>();
+		Program game = Boot();
+		Engine.Output = screen.Add;
+		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
+		game.Run("press MainMenuSceneLogic 16639");
+		game.Frames(100);
+		game.Run("press RoundGUIController 1315");
+		for (int i = 0; i < 100 && Application.loadedLevelName != LevelGUIManager.GameOverScene; i++)
+			game.Frames(60);
+		game.Frames(30);
+
+		Assert.Contains("analytics " + StringTable.Get(17179), screen);
+		Assert.Contains(screen, line => line.StartsWith("analytics " + LevelGUIManager.GameOverScene + " " + StringTable.Get(1304) + "="));
+	}
 }

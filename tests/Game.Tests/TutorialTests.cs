@@ -6,42 +6,70 @@ using Gameplay;
 using UnityEngine;
 using Xunit;
 
-// Issue 14: the tutorial level "_TutorialLevel": banner, steps, and its end marking the save.
+// Issue 14: a new player's first Play is the tutorial level (scene 3579): banner, steps, and its
+// end marking the save.
 public class TutorialTests
 {
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "tutorial-" + Guid.NewGuid().ToString("N"));
 	readonly List<string> screen = new List<string>();
 
-	// No code here loads the tutorial level by name; the game's scene loader takes it there.
 	Program Tutorial()
 	{
 		Engine.Output = screen.Add;
 		Program game = new Program(dataPath);
 		game.Boot();
-		Preferences.Instance.LoadScene("_TutorialLevel", true);
-		game.Frames(130);
+		game.Run("press MainMenuSceneLogic 16639");
+		game.Frames(100);
 		return game;
 	}
 
 	static LevelManager Lm { get { return LevelManager.Instance; } }
 
+	// Runs until the step shows its message (at most 30 s), then closes it.
+	static void CloseMessage(Program game)
+	{
+		for (int i = 0; i < 900 && !PageNavigator.Instance.HasCurrentPage; i++)
+			game.Frames(1);
+		game.Run("press TutorialMessage o");
+	}
+
+	static string[] Steps(List<string> screen)
+	{
+		return screen.Where(l => l.StartsWith("analytics ") && l.EndsWith(" (timed)")).Select(l => l.Split(' ')[1]).ToArray();
+	}
+
 	[Fact]
-	public void TheBannerLeadsToTheFirstStepAndTheLastStepsMessageEndsTheTutorialInTheSave()
+	public void ANewPlayersFirstPlayIsTheTutorialWhoseStepsFollowThePlayerAndItsEndIsSaved()
 	{
 		Program game = Tutorial();
+		Assert.Equal(StringTable.Get(3579), Application.loadedLevelName);
 		Assert.Contains("text TutorialBanner/1: " + StringTable.Get(17412), screen);
-		Assert.Equal(Constants.GameStateType.TUTORIAL_SWIPE_STATE, Lm.GetGameState());
-		game.Frames(40);
-		// The step's wait is over: its message is up.
-		Assert.Contains(screen, line => line.StartsWith("text Tutorial_Message/Text: "));
-		Assert.True(GameObject.Find("Tutorial_Message").activeInHierarchy);
 
-		// The refill step's exit (a picked-up ammo drop) leads to the last step, which opens the
-		// dialog; closing it ends the tutorial.
-		Lm.ChangeGameState(Constants.GameStateType.TUTORIAL_AMMO_RESTORE_STATE);
-		game.Frames(5);
-		game.Run("press TutorialMessage o");
+		// Swipe: three strokes on the screen.
+		CloseMessage(game);
+		for (int i = 0; i < 3; i++)
+		{
+			game.Run("touch 200 240");
+			game.Frames(3);
+		}
+		// Medikit: the tip closed, the step's zombies wear the player down; then the medikit.
+		game.Run("press TutorialGUIController 955");
+		CloseMessage(game);
+		game.Run("press LevelGUIManager MEDIKIT_SECONDARY");
+		// Bomb, then the power-up tip and its continue drop the card the player taps.
+		CloseMessage(game);
+		game.Run("press LevelGUIManager EXPLOSION_SECONDARY");
+		game.Frames(90);
+		game.Run("press TutorialGUIController 955");
+		game.Run("press TutorialGUIManager 19710");
+		CloseMessage(game);
+		game.Run("press LevelGUIManager USE_CARD_4_1");
+		// The last step's dialog ends the tutorial.
+		CloseMessage(game);
 		game.Frames(120);
+
+		Assert.Equal(new[] { "Tutorial", "TUTORIAL_SWIPE_STATE", "TUTORIAL_MEDIKIT_STATE", "TUTORIAL_EXPLOSION_STATE",
+			"TUTORIAL_POWER_UP_STATE", "START_GAMEPLAY", "TUTORIAL_AMMO_RESTORE_STATE", "Tutorial" }, Steps(screen));
 		Assert.Equal("Tutorial", Application.loadedLevelName);
 		Assert.Contains("saved " + StringTable.Get(17423), screen);
 
@@ -54,20 +82,25 @@ public class TutorialTests
 		Assert.Equal(StringTable.Get(17179), Application.loadedLevelName);
 	}
 
-	// Each step reports the state it is registered under (its number comes from the table), and
-	// the steps' own exits chain in order: swipe, shoot, medikit, explosion, power-up, refill,
-	// restore.
+	// A step waits for what it asks: the medikit step does not end while the medikit is unused, and
+	// the power-up step takes only its continue message.
 	[Fact]
-	public void EveryStepIsRegisteredUnderItsOwnStateAndTheExitsFollowTheOrder()
+	public void AStepWaitsForItsOwnAction()
 	{
-		Tutorial();
-		for (int state = (int)Constants.GameStateType.TUTORIAL_SWIPE_STATE; state <= (int)Constants.GameStateType.TUTORIAL_AMMO_RESTORE_STATE; state++)
-		{
-			Lm.ChangeGameState((Constants.GameStateType)state);
-			Assert.Equal((Constants.GameStateType)state, Lm.GetStageData().GetGameState());
-		}
+		Program game = Tutorial();
+		Lm.ChangeGameState(Constants.GameStateType.TUTORIAL_MEDIKIT_STATE);
+		game.Run("press TutorialGUIController 955");
+		CloseMessage(game);
+		game.Frames(10);
+		Assert.Equal(Constants.GameStateType.TUTORIAL_MEDIKIT_STATE, Lm.GetGameState());
 
-		int[] exits = { 74598, 63707, 64167, 63455, 63279, 63383, 63683 };
-		Assert.Equal(new[] { 12, 15, 16, 17, 18, 14, 19 }, exits.Select(ValueTable.GetInt).ToArray());
+		Lm.ChangeGameState(Constants.GameStateType.TUTORIAL_POWER_UP_STATE);
+		game.Run("press TutorialGUIController 955");
+		game.Run("press TutorialGUIManager " + StringTable.Get(19737));
+		game.Frames(5);
+		Assert.Equal(Constants.GameStateType.TUTORIAL_POWER_UP_STATE, Lm.GetGameState());
+		game.Run("press TutorialGUIManager " + StringTable.Get(19710));
+		game.Frames(5);
+		Assert.Equal(Constants.GameStateType.START_GAMEPLAY, Lm.GetGameState());
 	}
 }

@@ -18,6 +18,7 @@ public class WeaponTests
 		Engine.Output = new List<string>().Add;
 		Program game = new Program(dataPath);
 		game.Boot();
+		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
 		game.Run("press MainMenuSceneLogic 16639");
 		game.Frames(100);
 		game.Run("press RoundGUIController 1315");
