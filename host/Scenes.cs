@@ -235,9 +235,8 @@ public static class Scenes
 		Prefab("Bullet", typeof(Bullet), typeof(FXPlayer), typeof(tk2dSprite), typeof(Renderer), typeof(BoxCollider)).GetComponent<Bullet>().speed = 30;
 		// The power-up drops (PowerUpDropper's pool names), tapped through their button: the bomb adds
 		// an explosion, the health drop tops the lives up, the medikit drop adds a medikit, the
-		// flame thrower's clip card adds ammunition and the token a gem. The machine gun's and the
-		// shotgun's cards (7475, 7500) are the tutorial's (their action calls the TutorialManager):
-		// its power-up step drops 7500.
+		// flame thrower's clip card adds ammunition and the token a gem; the shotgun's card (7500)
+		// adds ammunition and, in the tutorial, hands the grab on to its power-up step.
 		PowerUp(7420, Constants.USE_PASSIVE);
 		PowerUp(7433, Constants.USE_CARD_2);
 		PowerUp(7450, Constants.USE_CARD_3);

@@ -245,9 +245,8 @@ public partial class LevelGUIManager : GUIManager {
 				case 14:
 					LevelManager.Instance.Weapons.AddAmmunition(Constants.WeaponTypes.CONVECTRON, Constants.AMMO_CARD_1);
 					EnqueueFeedbackMessage(Constants.NEW_WEAPON_FEEDBACK_0, Color.white, Constants.MID_LONG_DURATION);
-					// During gameplay the level manager is cast to TutorialManager; outside a
-					// tutorial level the cast yields null and the call would fail.
-					if (LevelManager.Instance.GetGameState() == Constants.GameStateType.START_GAMEPLAY) {
+					// In the tutorial's gameplay step the grab is handed on to the tutorial.
+					if (LevelManager.Instance is TutorialManager && LevelManager.Instance.GetGameState() == Constants.GameStateType.START_GAMEPLAY) {
 						(LevelManager.Instance as TutorialManager).FirstWeaponGrab(Constants.PowerUpType.AMMO);
 					}
 					break;
@@ -255,7 +254,7 @@ public partial class LevelGUIManager : GUIManager {
 				case 15:
 					LevelManager.Instance.Weapons.AddAmmunition(Constants.WeaponTypes.CONVECTRON, Constants.AMMO_CARD_2);
 					EnqueueFeedbackMessage(Constants.NEW_WEAPON_FEEDBACK_1, Color.white, Constants.MID_LONG_DURATION);
-					if (LevelManager.Instance.GetGameState() == Constants.GameStateType.START_GAMEPLAY) {
+					if (LevelManager.Instance is TutorialManager && LevelManager.Instance.GetGameState() == Constants.GameStateType.START_GAMEPLAY) {
 						(LevelManager.Instance as TutorialManager).FirstWeaponGrab(Constants.PowerUpType.AMMO);
 					}
 					break;

@@ -94,4 +94,17 @@ public class PowerUpTests
 		new Program(dataPath).Boot();
 		Assert.Equal(7, PlayerController.Instance.InventoryCounts[Constants.GEMS_INDEX]);
 	}
+
+	[Fact]
+	public void OutsideTheTutorialTheShotgunCardOnlyAddsAmmunition()
+	{
+		Program game = Level();
+		int[] ammunition = Lm.Weapons.CurrentAmmunition;
+		ammunition[(int)Constants.WeaponTypes.CONVECTRON] = 0;
+
+		game.Run("press LevelGUIManager " + Constants.USE_CARD_4_1);
+
+		Assert.Equal(Constants.GameStateType.START_GAMEPLAY, Lm.GetGameState());
+		Assert.True(ammunition[(int)Constants.WeaponTypes.CONVECTRON] > 0);
+	}
 }
