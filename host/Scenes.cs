@@ -235,13 +235,14 @@ public static class Scenes
 		Prefab("Bullet", typeof(Bullet), typeof(FXPlayer), typeof(tk2dSprite), typeof(Renderer), typeof(BoxCollider)).GetComponent<Bullet>().speed = 30;
 		// The power-up drops (PowerUpDropper's pool names), tapped through their button: the bomb adds
 		// an explosion, the health drop tops the lives up, the medikit drop adds a medikit, the
-		// flame thrower's clip card adds ammunition and the token a gem; the shotgun's card (7500)
-		// adds ammunition and, in the tutorial, hands the grab on to its power-up step.
+		// clip cards (machine gun 7475, shotgun 7500, flame thrower 7519) add ammunition, and the
+		// token a gem; in the tutorial the first two hand the grab on to its power-up step.
 		PowerUp(7420, Constants.USE_PASSIVE);
 		PowerUp(7433, Constants.USE_CARD_2);
 		PowerUp(7450, Constants.USE_CARD_3);
 		PowerUp(7519, Constants.USE_CARD_4_2);
 		PowerUp(7548, Constants.USE_CARD_1);
+		PowerUp(7475, Constants.USE_CARD_3_2);
 		PowerUp(7500, Constants.USE_CARD_4_1);
 		// A mine (pool 6034, placed by the level restore): blinks every 0.5 s, arms when a zombie comes
 		// within 1.5 units and blows 0.5 s later, hitting each zombie within 2.5 units (a fifth wider
