@@ -20,13 +20,7 @@ public class JumperTests
 	// brings a Jumper).
 	Program Level()
 	{
-		Engine.Output = line => { };
-		Program game = new Program(dataPath);
-		game.Boot();
-		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
-		game.Run("press MainMenuSceneLogic 16639");
-		game.Frames(100);
-		game.Run("press RoundGUIController 1315");
+		Program game = Games.Level(dataPath, line => { });
 		WaveKind[] waves = { WaveKind.MatrixTable44 };
 		GameObject.Find(GameConstants.ENEMYGENERATOR).GetComponent<WavesManager>().SetSegments(ref waves);
 		return game;

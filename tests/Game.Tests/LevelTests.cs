@@ -15,13 +15,7 @@ public class LevelTests
 	// Play, then the round panel's button starts the first round.
 	Program Level()
 	{
-		Engine.Output = screen.Add;
-		Program game = new Program(dataPath);
-		game.Boot();
-		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
-		game.Run("press MainMenuSceneLogic 16639");
-		game.Frames(100);
-		game.Run("press RoundGUIController 1315");
+		Program game = Games.Level(dataPath, screen.Add);
 		return game;
 	}
 

@@ -13,13 +13,7 @@ public class PowerUpTests
 
 	Program Level()
 	{
-		Engine.Output = new List<string>().Add;
-		Program game = new Program(dataPath);
-		game.Boot();
-		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
-		game.Run("press MainMenuSceneLogic 16639");
-		game.Frames(100);
-		game.Run("press RoundGUIController 1315");
+		Program game = Games.Level(dataPath, new List<string>().Add);
 		game.Frames(150);
 		return game;
 	}

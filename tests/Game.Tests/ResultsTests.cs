@@ -19,13 +19,7 @@ public class ResultsTests
 
 	Program Level()
 	{
-		Engine.Output = screen.Add;
-		Program game = new Program(dataPath);
-		game.Boot();
-		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
-		game.Run("press MainMenuSceneLogic 16639");
-		game.Frames(100);
-		game.Run("press RoundGUIController 1315");
+		Program game = Games.Level(dataPath, screen.Add);
 		game.Frames(240);
 		return game;
 	}

@@ -63,12 +63,7 @@ public class SocialTests
 	public void APlayedLevelPrintsItsLoadAndGameOverEvents()
 	{
 		List<string> screen = new List<string>();
-		Program game = Boot();
-		Engine.Output = screen.Add;
-		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
-		game.Run("press MainMenuSceneLogic 16639");
-		game.Frames(100);
-		game.Run("press RoundGUIController 1315");
+		Program game = Games.Level(dataPath, screen.Add);
 		for (int i = 0; i < 100 && Application.loadedLevelName != LevelGUIManager.GameOverScene; i++)
 			game.Frames(60);
 		game.Frames(30);

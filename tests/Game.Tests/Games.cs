@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using Gameplay;
+using UnityEngine;
+
+static class Games
+{
+	/// <summary>
+	/// A game in its own data folder with the tutorial done: Play, then the round panel's
+	/// button starts the first round.
+	/// </summary>
+	public static Program Level(string dataPath, System.Action<string> output)
+	{
+		Engine.Output = output;
+		Program game = new Program(dataPath);
+		game.Boot();
+		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
+		game.Run("press MainMenuSceneLogic 16639");
+		game.Frames(100);
+		game.Run("press RoundGUIController 1315");
+		return game;
+	}
+}
