@@ -5,6 +5,19 @@ using UnityEngine;
 static class Games
 {
 	/// <summary>
+	/// A game in its own data folder, past the title tap: the menu is open.
+	/// </summary>
+	public static Program Menu(string dataPath, System.Action<string> output)
+	{
+		Engine.Output = output;
+		Program game = new Program(dataPath);
+		game.Boot();
+		game.Run("press MainMenuSceneLogic 1315");
+		game.Frames(100);
+		return game;
+	}
+
+	/// <summary>
 	/// A game in its own data folder with the tutorial done: Play, then the round panel's
 	/// button starts the first round.
 	/// </summary>

@@ -13,11 +13,7 @@ public class MainMenuTests
 
 	Program Menu()
 	{
-		Engine.Output = screen.Add;
-		Program game = new Program(dataPath);
-		game.Boot();
-		game.Run("press MainMenuSceneLogic 1315");
-		game.Frames(100);
+		Program game = Games.Menu(dataPath, screen.Add);
 		screen.Clear();
 		return game;
 	}

@@ -14,11 +14,7 @@ public class MenuPopupTests
 
 	Program Menu()
 	{
-		Engine.Output = screen.Add;
-		Program game = new Program(dataPath);
-		game.Boot();
-		game.Run("press MainMenuSceneLogic 1315");
-		game.Frames(100);
+		Program game = Games.Menu(dataPath, screen.Add);
 		return game;
 	}
 
