@@ -17,8 +17,11 @@ public class Program
 
 	public static int Main(string[] args)
 	{
-		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		// "online": the phone has a network from the start, as when the game fetches its news.
+		int file = args.Length > 0 && args[0] == "online" ? 1 : 0;
+		TextReader input = args.Length > file ? new StreamReader(args[file]) : Console.In;
 		Program game = new Program(Path.Combine(Directory.GetCurrentDirectory(), "save"));
+		Engine.Online = file == 1;
 		game.Boot();
 		string line;
 		while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
@@ -34,6 +37,8 @@ public class Program
 		// Save files are named by their table tokens, relative to the working folder.
 		Directory.SetCurrentDirectory(dataPath);
 		Engine.Reset(dataPath);
+		// The game's news server: a news file shipped beside the host.
+		Gameplay.GameConfig.ServerUrl = "file://" + Path.Combine(AppContext.BaseDirectory, "news.txt");
 		// Each start is a new process in a phone: the game's own static state begins afresh.
 		EnemyManager.enemies.Clear();
 		Gameplay.GameData.Reset();

@@ -7,8 +7,8 @@ public partial class MainMenuSceneLogic
 	/// <summary>
 	/// Plays the logo effect and waits for it. Before the tap the title stays up and waits for it;
 	/// after the tap, once the title is hidden, the menu opens: the background lights pulse, the
-	/// unlock badge shows when a weapon can be bought, and the daily reward page or the news item
-	/// comes up. Input is switched back on at the end.
+	/// unlock badge shows when a weapon can be bought, and the daily reward page, the name dialog or
+	/// the news item comes up. Input is switched back on at the end.
 	/// </summary>
 	private IEnumerator PlayLogoSequence()
 	{
@@ -32,6 +32,16 @@ public partial class MainMenuSceneLogic
 			if (PlayerController.Instance.DailyBonusReady)
 			{
 				PageNavigator.Instance.Push(_welcomeBackGuiController);
+			}
+			else if (SaveManager.Instance.Pages.PlayerName == StringTable.GetString(5766))
+			{
+				// A player still under the default name is asked for one; the typed name is saved.
+				PageNavigator.Instance.Push(_insertNameGuiController);
+				_insertNameGuiController.SetResultCallback(delegate(bool confirmed)
+				{
+					SaveManager.Instance.Pages.PlayerName = _insertNameGuiController.transform.FindChild("NameDialog").FindChild("NameInput").GetComponent<tk2dTextMesh>().text;
+					SaveManager.Instance.SavePrimary();
+				});
 			}
 			else if (!ContentLoader.Instance.IsSourceMissing)
 			{

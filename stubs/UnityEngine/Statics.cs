@@ -236,16 +236,24 @@ namespace UnityEngine
 	}
 
 	// No network here: every request is finished at once with an error.
+	// A file:// address is read from disk, as Unity's WWW does; any other finishes at once with an error: no network here.
 	public class WWW : IDisposable
 	{
-		public WWW(string url) { this.url = url; }
+		readonly byte[] data;
+
+		public WWW(string url)
+		{
+			this.url = url;
+			string path = url.StartsWith("file://") ? url.Substring(7) : null;
+			if (path != null && System.IO.File.Exists(path)) data = System.IO.File.ReadAllBytes(path);
+		}
 
 		public string url { get; private set; }
 		public bool isDone { get { return true; } }
 		public float progress { get { return 1f; } }
-		public string error { get { return "no network"; } }
-		public string text { get { return ""; } }
-		public byte[] bytes { get { return new byte[0]; } }
+		public string error { get { return data != null ? null : "no network"; } }
+		public string text { get { return data != null ? System.Text.Encoding.UTF8.GetString(data) : ""; } }
+		public byte[] bytes { get { return data ?? new byte[0]; } }
 		public Texture2D texture { get { return new Texture2D(2, 2); } }
 		public void Dispose() { }
 	}

@@ -5,15 +5,19 @@ using UnityEngine;
 static class Games
 {
 	/// <summary>
-	/// A game in its own data folder, past the title tap: the menu is open.
+	/// A game in its own data folder, past the title tap and, on its first start, the name
+	/// dialog: the menu is open.
 	/// </summary>
-	public static Program Menu(string dataPath, System.Action<string> output)
+	public static Program Menu(string dataPath, System.Action<string> output, bool online = false)
 	{
 		Engine.Output = output;
 		Program game = new Program(dataPath);
+		Engine.Online = online;
 		game.Boot();
 		game.Run("press MainMenuSceneLogic 1315");
 		game.Frames(100);
+		game.Run("type Ann");
+		game.Frames(3);
 		return game;
 	}
 

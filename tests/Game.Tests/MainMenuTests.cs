@@ -48,6 +48,8 @@ public class MainMenuTests
 		game.Run("press MainMenuSceneLogic 1315");
 		Assert.Contains("locked MainMenuSceneLogic", RunAndRead(game, "press MainMenuSceneLogic 1315"));
 		game.Frames(100);
+		game.Run("type Ann");
+		game.Frames(3);
 
 		List<string> shown = Show(game);
 		Assert.DoesNotContain(T(16342), shown);

@@ -80,25 +80,47 @@ public class MenuPopupTests
 		Assert.True(GameObject.Find("MainMenuScene").GetComponent<MainMenuSceneLogic>().IsInputEnabled);
 	}
 
-	// Nothing in the game opens the name dialog; the test pushes it as a caller would.
 	[Fact]
-	public void NameDialogTakesATypedNameAndRefusesAnEmptyOne()
+	public void ANewPlayerIsAskedForANameThatRefusesAnEmptyOneAndIsSaved()
 	{
-		Program game = Menu();
-		InsertNameGUIController dialog = GameObject.Find("MainMenuScene").GetComponent<MainMenuSceneLogic>().InsertNameView;
-		PageNavigator.Instance.Push(dialog);
-		game.Frames(1);
+		Program game = TitleTapped();
 		Assert.True(TouchScreenKeyboard.visible);
 
 		game.Run("type ");
 		game.Frames(3);
-		Assert.True(dialog.gameObject.activeSelf);
 		Assert.True(TouchScreenKeyboard.visible);
+		Assert.Equal(StringTable.GetString(5766), SaveManager.Instance.Pages.PlayerName);
 
 		game.Run("type Bob");
 		game.Frames(3);
-		Assert.Contains("text " + StringTable.Get(16440) + "/NameDialog/NameInput: Bob", screen);
-		Assert.False(dialog.gameObject.activeSelf);
 		Assert.False(PageNavigator.Instance.HasHistory);
+		Assert.Contains("saved " + StringTable.Get(17423), screen);
+		Assert.Contains("<PlayerName>Bob<", File.ReadAllText(Path.Combine(dataPath, StringTable.Get(17423))));
+		TitleTapped();
+		Assert.False(TouchScreenKeyboard.visible);
+	}
+
+	Program TitleTapped()
+	{
+		Engine.Output = screen.Add;
+		Program game = new Program(dataPath);
+		game.Boot();
+		game.Run("press MainMenuSceneLogic 1315");
+		game.Frames(100);
+		return game;
+	}
+
+	[Fact]
+	public void OnlineTheNewsShowsUntilItsLinkIsOpened()
+	{
+		Menu();
+		Program game = Games.Menu(dataPath, screen.Add, true);
+		Assert.Contains(StringTable.Get(16523), Show(game));
+		game.Run("press NewsMessage o");
+		Assert.Contains("url https://example.com/news/1", screen);
+		Assert.DoesNotContain(StringTable.Get(16523), Show(game));
+
+		game = Games.Menu(dataPath, screen.Add, true);
+		Assert.DoesNotContain(StringTable.Get(16523), Show(game));
 	}
 }
