@@ -255,6 +255,17 @@ public static class Scenes
 		mine.damageRadius = 2.5f;
 		mine.extraRadius = 0.2f;
 		mine.damageAmount = 5;
+		// A turret (pool 6012, placed by the level restore) stands just below the player; its head
+		// turns 180 degrees a second to the nearest zombie within 6 units and fires (TurretShoots);
+		// its wreck's smoke lasts a second.
+		GameObject turret = Prefab(StringTable.Get(6012), typeof(Turret), typeof(FXPlayer), typeof(ParticleSystem));
+		turret.GetComponent<ParticleSystem>().loop = false;
+		turret.GetComponent<ParticleSystem>().duration = 1f;
+		GameObject head = Prefab(StringTable.Get(6012) + "/TurretHead", typeof(tk2dAnimatedSprite), typeof(Renderer), typeof(LockOn), typeof(TurretShoots));
+		head.transform.parent = turret.transform;
+		turret.transform.position = new Vector3(400f, 238f, 0f);
+		head.GetComponent<LockOn>().lockRange = 6f;
+		head.GetComponent<LockOn>().rotationSpeed = 180f;
 		GameObject flame = Prefab("Flame", typeof(Flame), typeof(FXPlayer), typeof(tk2dAnimatedSprite), typeof(Renderer), typeof(BoxCollider));
 		Flame burn = flame.GetComponent<Flame>();
 		burn.speed = 12;

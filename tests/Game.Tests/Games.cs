@@ -10,14 +10,23 @@ static class Games
 	/// </summary>
 	public static Program Menu(string dataPath, System.Action<string> output, bool online = false)
 	{
+		Program game = Pressed(dataPath, output, "1315", online);
+		game.Run("type Ann");
+		game.Frames(3);
+		return game;
+	}
+
+	/// <summary>
+	/// A game in its own data folder, booted, that has taken the main menu's ACTION.
+	/// </summary>
+	public static Program Pressed(string dataPath, System.Action<string> output, string action, bool online = false)
+	{
 		Engine.Output = output;
 		Program game = new Program(dataPath);
 		Engine.Online = online;
 		game.Boot();
-		game.Run("press MainMenuSceneLogic 1315");
+		game.Run("press MainMenuSceneLogic " + action);
 		game.Frames(100);
-		game.Run("type Ann");
-		game.Frames(3);
 		return game;
 	}
 

@@ -102,12 +102,7 @@ public class MenuPopupTests
 
 	Program TitleTapped()
 	{
-		Engine.Output = screen.Add;
-		Program game = new Program(dataPath);
-		game.Boot();
-		game.Run("press MainMenuSceneLogic 1315");
-		game.Frames(100);
-		return game;
+		return Games.Pressed(dataPath, screen.Add, "1315");
 	}
 
 	[Fact]

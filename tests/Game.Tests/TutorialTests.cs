@@ -15,12 +15,7 @@ public class TutorialTests
 
 	Program Tutorial()
 	{
-		Engine.Output = screen.Add;
-		Program game = new Program(dataPath);
-		game.Boot();
-		game.Run("press MainMenuSceneLogic 16639");
-		game.Frames(100);
-		return game;
+		return Games.Pressed(dataPath, screen.Add, "16639");
 	}
 
 	static LevelManager Lm { get { return LevelManager.Instance; } }

@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using Gameplay;
 using UnityEngine;
 using Xunit;
 
 // Issue 6: the player's weapons from the host: touches shoot, ammo falls and reloads, a switch
-// changes weapon, a mine kills.
+// changes weapon, a mine kills, a turret turns and kills.
 public class WeaponTests
 {
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "weapon-" + Guid.NewGuid().ToString("N"));
@@ -104,5 +105,45 @@ public class WeaponTests
 		// No shot was fired: the kills are the mine's.
 		Assert.Equal(12, Lm.Weapons.CurrentAmmunition[0]);
 		Assert.True(Lm.PlayerStats.Stats.SecondaryCounter > 0);
+	}
+
+	[Fact]
+	public void ATurretInTheSavedLevelComesBackOnContinueAndShootsTheRoundClear()
+	{
+		Games.Level(dataPath, new List<string>().Add);
+		// The player's level save, typed: one turret of level 0 with 20 shots (LevelRestoreState).
+		string backup = Path.Combine(dataPath, StringTable.Get(17450));
+		File.WriteAllText(backup, File.ReadAllText(backup).Replace("<TrackObjectives>false", "<TrackObjectives>true").Replace("<Triggers />",
+			"<Triggers><ObjectiveTrigger><Kind>Exit</Kind><Index>20</Index><Threshold>0</Threshold></ObjectiveTrigger></Triggers>"));
+		Program game = Games.Pressed(dataPath, new List<string>().Add, "16639");
+		GameObject turret = PoolManager.Spawned(StringTable.Get(6012)).Single();
+		int coins = PlayerController.Instance.InventoryCounts[0];
+
+		game.Run("press RoundGUIController 1315");
+		for (int i = 0; i < 900 && Lm.GetGameState() != Constants.GameStateType.LEVEL_COMPLETE; i++)
+			game.Frames(1);
+		// No touch was typed: the turret's shots downed the round's zombies.
+		Assert.Equal(Constants.GameStateType.LEVEL_COMPLETE, Lm.GetGameState());
+		Assert.True(turret.transform.FindChild("TurretHead").GetComponent<TurretShoots>().RemainingShots < 20);
+		Assert.True(PlayerController.Instance.InventoryCounts[0] > coins);
+	}
+
+	[Fact]
+	public void ATurretTurnsToAZombieInRangeAndFiresOnlyOnceItFacesIt()
+	{
+		Program game = Games.Level(dataPath, new List<string>().Add);
+		game.Frames(10);
+		GameObject turret = PoolManager.Spawn(StringTable.Get(6012));
+		Transform head = turret.transform.FindChild("TurretHead");
+		TurretShoots gun = head.GetComponent<TurretShoots>();
+		Lm.ProgressTracker.Enemies[0].transform.position = head.position + new Vector3(-4f, 0f, 0f);
+
+		game.Frames(5);
+		Assert.Equal(20, gun.RemainingShots);
+		for (int i = 0; i < 60 && gun.RemainingShots == 20; i++)
+			game.Frames(1);
+		// The zombie is to its left: the head faces it (90 degrees) when the first shot leaves.
+		Assert.Equal(19, gun.RemainingShots);
+		Assert.InRange(head.rotation.eulerAngles.z, 80f, 100f);
 	}
 }
