@@ -132,12 +132,13 @@ public class Program
 			tk2dTextMesh text = go.GetComponents<tk2dTextMesh>().FirstOrDefault();
 			tk2dBaseSprite sprite = go.GetComponents<tk2dBaseSprite>().FirstOrDefault();
 			string spriteName = sprite != null && sprite.CurrentSprite != null ? sprite.CurrentSprite.name : "";
-			// Pooled things (enemies, shots) show where they are; a turned gauge shows its angle.
+			// Pooled things (enemies, shots) show where they are and, when turned, their angle; a
+			// turned gauge shows its angle.
 			Vector3 p = go.transform.position;
 			float angle = go.transform.rotation.eulerAngles.z;
-			string where = go.GetComponents<PoolObject>().Any(o => !string.IsNullOrEmpty(o.poolName)) ? string.Format(" at ({0:0.0}, {1:0.0})", p.x, p.y)
-				: Math.Abs(angle) > 0.5f && Math.Abs(angle - 360f) > 0.5f && !go.transform.root.GetComponents<PoolObject>().Any(o => !string.IsNullOrEmpty(o.poolName))
-				? string.Format(" turned {0:0}", angle) : "";
+			string turned = Math.Abs(angle) > 0.5f && Math.Abs(angle - 360f) > 0.5f ? string.Format(" turned {0:0}", angle) : "";
+			string where = go.GetComponents<PoolObject>().Any(o => !string.IsNullOrEmpty(o.poolName)) ? string.Format(" at ({0:0.0}, {1:0.0})", p.x, p.y) + turned
+				: !go.transform.root.GetComponents<PoolObject>().Any(o => !string.IsNullOrEmpty(o.poolName)) ? turned : "";
 			Engine.Print(Engine.PathOf(go.transform) + (spriteName.Length > 0 ? " [" + spriteName + "]" : "") + where + (text != null ? ": " + text.text : ""));
 		}
 	}

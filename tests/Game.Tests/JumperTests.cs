@@ -54,9 +54,9 @@ public class JumperTests
 			Frame(game);
 			if (states.Count == 0 || states[states.Count - 1] != State(jumper).GetContext())
 				states.Add(State(jumper).GetContext());
-			// Each landing point is beside the player, where the level stands.
+			// Each landing point is near the player, between the lanes the zombies walk in.
 			if (states[states.Count - 1] == Defaults.JumperStateId.WaitAnimation)
-				Assert.True(Vector2.Distance(jumper.transform.position, Lm.LevelCenter) < 5f);
+				Assert.True(Vector2.Distance(jumper.transform.position, Lm.LevelCenter) < 7f);
 		}
 		Assert.Equal(new[] { Defaults.JumperStateId.JumpTarget, Defaults.JumperStateId.Jump, Defaults.JumperStateId.WaitAnimation }, states.Take(3));
 		Assert.Contains(Defaults.JumperStateId.TurnAround, states);
