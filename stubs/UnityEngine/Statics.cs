@@ -235,7 +235,6 @@ namespace UnityEngine
 		EmailAddress = 7
 	}
 
-	// No network here: every request is finished at once with an error.
 	// A file:// address is read from disk, as Unity's WWW does; any other finishes at once with an error: no network here.
 	public class WWW : IDisposable
 	{
