@@ -42,7 +42,11 @@ public static class Scenes
 	{
 		Action build;
 		if (table.TryGetValue(name, out build))
+		{
+			// Each scene has its own page navigator and input lock: neither is kept across a load.
+			Root("Navigator", typeof(GameSettings), typeof(PageNavigator));
 			build();
+		}
 		else
 			Engine.Print("no scene " + name + " in the scene table");
 	}
@@ -52,8 +56,7 @@ public static class Scenes
 	static void BuildInit()
 	{
 		Root("Singletons", typeof(SaveManager), typeof(PlayerController), typeof(Localizer2), typeof(Localizer),
-			typeof(AnalyticsManager), typeof(ContentLoader), typeof(GameSettings), typeof(PageNavigator),
-			typeof(CheckpointManager), typeof(Preferences));
+			typeof(AnalyticsManager), typeof(ContentLoader), typeof(CheckpointManager), typeof(Preferences));
 		Root("InitScene", typeof(InitSceneLogic));
 	}
 

@@ -32,13 +32,10 @@ namespace Gameplay
 
 		/// <summary>
 		/// The flag asks for the loading screen, which is scene art these scripts do not have.
-		/// The pages left open belong to the scene that goes (each scene has its own navigator in
-		/// the game; here the one navigator lives on), so its history is dropped.
 		/// </summary>
 		public void LoadScene(string scene, bool showLoading)
 		{
 			previousScene = Application.loadedLevelName;
-			PageNavigator.Instance.ClearHistory();
 			Application.LoadLevel(scene);
 		}
 

@@ -139,8 +139,13 @@ public class PauseAndContinueTests
 		game.Run("press PauseGUIController menu");
 		Assert.True(Showing("ExitGameplayMessage"));
 		game.Run("press ExitGameplayMessage o");
-		game.Frames(5);
+		game.Frames(100);
 		Assert.Equal(StringTable.Get(352), Application.loadedLevelName);
+
+		// The menu takes input again: Play starts a level.
+		game.Run("press MainMenuSceneLogic 16639");
+		game.Frames(100);
+		Assert.Equal(StringTable.Get(17179), Application.loadedLevelName);
 	}
 
 	[Fact]
