@@ -5,7 +5,7 @@ public partial class Armory
 {
 	/// <summary>
 	/// Spends one explosion from the stock and sets the blast off; with none in stock nothing
-	/// happens. A bought explosion comes through PurchaseItem instead.
+	/// happens.
 	/// </summary>
 	public void TryUseExplosionPower()
 	{
@@ -16,6 +16,22 @@ public partial class Armory
 			// Start leaves the object inactive, so it is activated before RestoreState.
 			explosion.SetActive(true);
 			explosion.GetComponent<Explosion>().RestoreState();
+		}
+	}
+
+	/// <summary>
+	/// Answer of an explosion bought with gems: the bought one is used at once; a refused
+	/// purchase shows PurchaseItem's refusal.
+	/// </summary>
+	public void TryUseExplosionPower(Constants.ShopItemCategory pCategory, PurchaseResult pResult)
+	{
+		if (pResult == PurchaseResult.Success)
+		{
+			TryUseExplosionPower();
+		}
+		else
+		{
+			PurchaseItem(pCategory, pResult);
 		}
 	}
 

@@ -136,7 +136,7 @@ public partial class LevelGUIManager : GUIManager {
 							// power is used as the purchase callback; otherwise one in stock is
 							// used directly.
 							if (PlayerController.Instance.ExplosionCounter == 0) {
-								Data.Catalog.Purchase(explosionItem.ID, Merchant.Gems, LevelManager.Instance.Weapons.PurchaseItem);
+								Data.Catalog.Purchase(explosionItem.ID, Merchant.Gems, LevelManager.Instance.Weapons.TryUseExplosionPower);
 							} else {
 								LevelManager.Instance.Weapons.TryUseExplosionPower();
 							}

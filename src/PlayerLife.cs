@@ -126,6 +126,7 @@ public class PlayerLife : MonoBehaviour
 	{
 		CurrentHealth = Mathf.Clamp(pEnergy, 1, MaxHealth);
 		Lives = Mathf.Max(Lives, 1);
+		LevelManager.Instance.Hud.UpdateGaugeRotations();
 	}
 
 	public void UpdateNumLives(int pAmount)
@@ -137,6 +138,7 @@ public class PlayerLife : MonoBehaviour
 	{
 		CurrentHealth = MaxHealth;
 		CurrentShield = InitShieldPoints;
+		LevelManager.Instance.Hud.UpdateGaugeRotations();
 	}
 
 	/// <summary>
@@ -149,6 +151,7 @@ public class PlayerLife : MonoBehaviour
 			PlayerController.Instance.AddMediKits(-1);
 			CurrentHealth = MaxHealth;
 			LevelManager.Instance.Hud.UpdateMediKitText();
+			LevelManager.Instance.Hud.UpdateGaugeRotations();
 		}
 	}
 

@@ -236,8 +236,9 @@ namespace Gameplay
                 Store.Purchase(item.Name, delegate(bool paid)
                 {
                     if (paid)
-                        Grant(item);
-                    callback(item.Category, paid ? PurchaseResult.Success : PurchaseResult.Failed);
+                        Grant(item, callback);
+                    else
+                        callback(item.Category, PurchaseResult.Failed);
                 });
                 return;
             }
@@ -247,16 +248,21 @@ namespace Gameplay
                 return;
             }
             PlayerController.Instance.InventoryCounts[(int)item.Currency] -= item.Price;
-            Grant(item);
-            callback(item.Category, PurchaseResult.Success);
+            Grant(item, callback);
         }
 
-        private void Grant(ShopItem item)
+        /// <summary>
+        /// The answer runs before the save, so a medikit or bomb it uses at once is saved spent.
+        /// </summary>
+        private void Grant(ShopItem item, Data.PurchaseCallback callback)
         {
             PlayerController.Instance.NamedCounters[item.Name] = item.Level;
-            // A bought medikit goes to the stock, where its purchase's answer uses it.
+            // A bought medikit or bomb goes to the stock, where its purchase's answer uses it.
             if (item.Category == Constants.ShopItemCategory.Health)
                 PlayerController.Instance.AddMediKits(1);
+            if (item.Category == Constants.ShopItemCategory.GrenadeMagazine)
+                PlayerController.Instance.AddExplosions(1);
+            callback(item.Category, PurchaseResult.Success);
             SaveManager.Instance.Pages.LoadFromWorld();
             SaveManager.Instance.SavePrimary();
         }

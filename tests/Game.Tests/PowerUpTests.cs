@@ -49,11 +49,15 @@ public class PowerUpTests
 	public void AMedikitHealsAndTheBombKillsTheZombiesNearTheCentre()
 	{
 		Program game = Level();
+		Transform pointer = GameObject.Find(StringTable.Get(7631)).transform.FindChild(StringTable.Get(7698)).FindChild(StringTable.Get(7713)).FindChild(StringTable.Get(7728));
+		Quaternion full = pointer.rotation;
 		Lm.PlayerHealth.TakeDamage(50, InjureType.Normal);
+		Assert.NotEqual(full, pointer.rotation);
 		int medikits = PlayerController.Instance.MediKitCounter;
 		game.Run("press LevelGUIManager " + Constants.MEDIKIT_SECONDARY_STR);
 		Assert.Equal(Lm.PlayerHealth.MaxHealth, Lm.PlayerHealth.CurrentHealth);
 		Assert.Equal(medikits - 1, PlayerController.Instance.MediKitCounter);
+		Assert.Equal(full, pointer.rotation);
 
 		// The wave walks in from where it spawned; the bomb waits for the first zombies to come near.
 		List<GameObject> near = new List<GameObject>();
@@ -87,6 +91,23 @@ public class PowerUpTests
 
 		new Program(dataPath).Boot();
 		Assert.Equal(7, PlayerController.Instance.InventoryCounts[Constants.GEMS_INDEX]);
+	}
+
+	[Fact]
+	public void WithNoBombLeftGemsBuyOneThatGoesOffAtOnceAndLeavesNoneInStock()
+	{
+		Program game = Level();
+		int[] counts = PlayerController.Instance.InventoryCounts;
+		PlayerController.Instance.AddExplosions(-PlayerController.Instance.ExplosionCounter);
+		counts[Constants.GEMS_INDEX] = 20;
+		game.Run("press LevelGUIManager " + Constants.EXPLOSION_SECONDARY_STR);
+		Assert.Equal(15, counts[Constants.GEMS_INDEX]);
+		Assert.Equal(0, PlayerController.Instance.ExplosionCounter);
+		Assert.True(GameObject.Find("Explosion").activeSelf);
+
+		new Program(dataPath).Boot();
+		Assert.Equal(15, PlayerController.Instance.InventoryCounts[Constants.GEMS_INDEX]);
+		Assert.Equal(0, PlayerController.Instance.ExplosionCounter);
 	}
 
 	[Fact]
