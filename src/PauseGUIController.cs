@@ -56,7 +56,7 @@ public class PauseGUIController : AnimatedTextBase
 		{
 			SoundButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonSoundOff");
 		}
-		if (PlayerController.Instance.VibrationEnabled)
+		if (PlayerController.Instance.IsMuted)
 		{
 			VibrationButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonVibrationOn");
 		}
@@ -78,7 +78,7 @@ public class PauseGUIController : AnimatedTextBase
 		int coins = PlayerController.Instance.Score;
 		// Score is printed with group separators, e.g. 12345 becomes "12,345" under an English
 		// culture.
-		coinsLabel.text = coinsString + coinsFormat + coins.ToString("N0");
+		coinsLabel.text = coinsString + string.Format(coinsFormat, coins.ToString("N0"));
 		coinsButton.GetComponent<tk2dTextMesh>().Commit();
 		
 		tk2dTextMesh targetLabel = null;
@@ -173,7 +173,7 @@ public class PauseGUIController : AnimatedTextBase
 			}
 			break;
 		case "vibration":
-			if (PlayerController.Instance.VibrationEnabled)
+			if (PlayerController.Instance.IsMuted)
 			{
 				DeactifyVibration();
 			}
@@ -182,11 +182,14 @@ public class PauseGUIController : AnimatedTextBase
 				ActifyVibration();
 				// Vibrates once as feedback only after enabling, and only on devices that report
 				// vibration support.
-				if (PlayerController.Instance.VibrationEnabled && SystemInfo.supportsVibration)
+				if (PlayerController.Instance.IsMuted && SystemInfo.supportsVibration)
 				{
 					Handheld.Vibrate();
 				}
 			}
+			// Saved as the main menu's switch saves it: quitting the level reloads the save.
+			SaveManager.Instance.Pages.IsAutoAim = PlayerController.Instance.IsMuted;
+			SaveManager.Instance.SavePrimary();
 			break;
 		case "retry":
 			// Returns to the menu first, then pops this page from the navigator.
@@ -211,12 +214,12 @@ public class PauseGUIController : AnimatedTextBase
 	private void DeactifyVibration()
 	{
 		VibrationButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonVibrationOff");
-		PlayerController.Instance.VibrationEnabled = false;
+		PlayerController.Instance.IsMuted = false;
 	}
 	
 	private void ActifyVibration()
 	{
 		VibrationButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonVibrationOn");
-		PlayerController.Instance.VibrationEnabled = true;
+		PlayerController.Instance.IsMuted = true;
 	}
 }

@@ -106,11 +106,17 @@ public class PauseAndContinueTests
 		Program game = Level();
 		game.Run("key Escape");
 		bool sound = CheckpointManager.Instance.IsPrimaryUnlocked;
-		bool vibration = PlayerController.Instance.VibrationEnabled;
+		bool vibration = PlayerController.Instance.IsMuted;
+		bool doubleScore = PlayerController.Instance.VibrationEnabled;
 		game.Run("press PauseGUIController sound");
 		game.Run("press PauseGUIController vibration");
 		Assert.Equal(!sound, CheckpointManager.Instance.IsPrimaryUnlocked);
-		Assert.Equal(!vibration, PlayerController.Instance.VibrationEnabled);
+		// The main menu's vibration setting, kept in the save; the score bonus stays as it was.
+		Assert.Equal(!vibration, PlayerController.Instance.IsMuted);
+		Assert.Equal(!vibration, SaveManager.Instance.Pages.IsAutoAim);
+		Assert.Equal(doubleScore, PlayerController.Instance.VibrationEnabled);
+		Assert.Equal(StringTable.Get(17412) + " : " + PlayerController.Instance.Score.ToString("N0"),
+			GameObject.Find("LevelGUI/PausePanel/Coins").GetComponent<tk2dTextMesh>().text);
 		Assert.Equal(sound ? "ButtonSoundOff" : "ButtonSoundOn",
 			GameObject.Find("LevelGUI/PausePanel/VolumeButton/SpeakerSprite").GetComponent<tk2dSprite>().CurrentSprite.name);
 	}
