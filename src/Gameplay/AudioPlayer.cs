@@ -118,9 +118,13 @@ namespace Gameplay
 
 		/// <summary>
 		/// Retry: the game-over page was loaded from the level, so the previous scene is that level.
+		/// As the menu's Continue, the level backup written as the lost round began is loaded, so the
+		/// level starts at that round again.
 		/// </summary>
 		public void LoadLevel()
 		{
+			SaveManager.Instance.LoadBackup();
+			PlayerController.Instance.LoadSave();
 			Preferences.Instance.LoadScene(Preferences.Instance.PreviousScene, true);
 		}
 

@@ -77,6 +77,7 @@ public class GameOverTests
 		game.Run("press MainMenuSceneLogic 16639");
 		StartRound(game);
 		string level = Application.loadedLevelName;
+		int round = PlayerController.Instance.Score;
 		Lose(game);
 		// No round cleared: stage 0 is no new best.
 		Assert.Equal(5u, PlayerController.Instance.RandomSeed);
@@ -84,6 +85,7 @@ public class GameOverTests
 		game.Run("press GameOverGUIController 1332");
 		Assert.Equal(level, Application.loadedLevelName);
 		StartRound(game);
+		Assert.Equal(round, PlayerController.Instance.Score);
 		Lose(game);
 		game.Run("press GameOverGUIController 1361");
 		Assert.Equal(StringTable.Get(17179), Application.loadedLevelName);
