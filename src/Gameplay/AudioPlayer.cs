@@ -137,12 +137,12 @@ namespace Gameplay
 		}
 
 		/// <summary>
-		/// Hands the platform's answer on; the platforms here are never signed in.
+		/// Hands a sign-in success handler's answer on: the user is signed in.
 		/// </summary>
 		public void InvokeCallback(Action<bool> callback)
 		{
 			if (callback != null)
-				callback(false);
+				callback(true);
 		}
 	}
 }

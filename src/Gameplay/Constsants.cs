@@ -57,6 +57,7 @@ namespace Gameplay
 	public static class SceneKeys {
 		public static string MenuScene = "";
 		public static string GameScene = "";
+		public static string ScoreScene = "";
 		public static string StoreUrl = "https://play.google.com/store/apps/details?id=" + GameConfig.ApiKey;
 	}
 	

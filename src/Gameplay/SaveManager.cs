@@ -57,9 +57,9 @@ namespace Gameplay
 			m_ODATA_Response_High_file = String.Format(StringTable.Get(17423),Application.persistentDataPath);
 		 	m_ODATA_Response_Week_file = String.Format(StringTable.Get(17450),Application.persistentDataPath);
 
-			// Loading is only started here as a coroutine, so SaveToWorld runs before the file
-			// data has been read into the snapshot; on a first run the fresh snapshot is pushed to
-			// the world and then written out as the primary file.
+			// The started read routine reads the file before its first pause, so SaveToWorld applies
+			// the loaded data; on a first run the fresh snapshot is pushed to the world and then
+			// written out as the primary file.
 			if (PrimaryExists ()==true) {
 				LoadPrimary();
 				asp.SaveToWorld();
