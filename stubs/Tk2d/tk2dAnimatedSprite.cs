@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit 1.x's tk2dAnimatedSprite, written for this project: plays named clips by game time, with no frames.
+// Stand-in for 2D Toolkit 1.x's tk2dAnimatedSprite, written for this project: plays named clips by game time, showing the frames the host gives (else one blank frame named after the clip).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -17,7 +17,8 @@ public class tk2dAnimatedSprite : tk2dSprite
 	static readonly List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
 
 	// The clip library the art would give: a clip's frames by sprite name, spread over ClipSeconds. A
-	// clip with none listed (the host lists the ones the code reads frames of) shows no frames.
+	// clip with none listed (the host lists the ones the code reads frames of) shows one blank frame
+	// named after the clip.
 	public static readonly Dictionary<string, string[]> ClipFrames = new Dictionary<string, string[]>();
 
 	AnimationCompleteDelegate _onComplete;
@@ -65,6 +66,10 @@ public class tk2dAnimatedSprite : tk2dSprite
 			}
 			_clip = clips[_clipId];
 		}
+		// As tk2d, the clip's first frame shows at once; a clip the host gives no frames has one blank
+		// frame named after it.
+		string[] frames;
+		spriteId = GetSpriteIdByName(ClipFrames.TryGetValue(name, out frames) ? frames[0] : name);
 		_playing = true;
 		_paused = false;
 		_ends = false;

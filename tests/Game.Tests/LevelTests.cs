@@ -48,7 +48,7 @@ public class LevelTests
 		Assert.True(Lm.PlayerHealth.CurrentHealth < 100 || Lm.PlayerHealth.Lives < 3);
 		screen.Clear();
 		game.Run("show");
-		Assert.Contains(screen, line => line.StartsWith(StringTable.Get(9638) + " at ("));
+		Assert.Contains(screen, line => line.StartsWith(StringTable.Get(9638) + " [" + StringTable.Get(6968) + "] at ("));
 
 		for (int i = 0; i < 1500 && Lm.PlayerHealth.Lives > 0; i++)
 			game.Frames(1);
@@ -81,6 +81,24 @@ public class LevelTests
 		Assert.Equal(Constants.GameStateType.START_GAMEPLAY, Lm.GetGameState());
 		Assert.Equal(0u, Lm.PlayerStats.Stats.SecondaryCounter);
 		Assert.True(Enemies.Count > 0);
+		// The round's zombies are the first round's, taken again from the pool: they walk, not dead.
+		Assert.All(Enemies, e => Assert.Equal(StringTable.Get(6968), e.GetComponent<tk2dSprite>().CurrentSprite.name));
+	}
+
+	// Issue 23: the round the README names (the level save's Stage) opens with the wave that brings
+	// Zombie5 and the Jumper, so they walk in within seconds.
+	[Fact]
+	public void Round31BringsZombie5AndTheJumperInItsFirstSeconds()
+	{
+		Level();
+		string save = Path.Combine(dataPath, StringTable.Get(17450));
+		File.WriteAllText(save, File.ReadAllText(save).Replace("<Stage>1<", "<Stage>31<"));
+		Program game = Games.Pressed(dataPath, screen.Add, "16639");
+		game.Run("press RoundGUIController 1315");
+		game.Frames(450);
+		Assert.Equal(31, PlayerController.Instance.Score);
+		Assert.NotEmpty(PoolManager.Spawned(StringTable.Get(9696)));
+		Assert.NotEmpty(PoolManager.Spawned(StringTable.Get(1297)));
 	}
 
 	[Fact]
