@@ -13,9 +13,8 @@ int enterCount;
 public EffectTutorialStep() {
 	gameState = Constants.GameStateType.TUTORIAL_BREAK_GATE_STATE;
 	weaponSlot = GameObject.Find(StringTable.Get(3579)).transform.FindChild(StringTable.Get(1243));
-	// Starts at 1 and every OnEnter increments it, so the enterCount == 1 branches run only if
-	// OnEnter is never called.
-	enterCount = 1;
+	// Every OnEnter increments it, so the enterCount == 1 branches run on the first entry.
+	enterCount = 0;
 }
 
 public override void OnEnter() {
@@ -95,6 +94,7 @@ public override void OnExit() {
  
  
 public override void OnUpdate() {
+	base.OnUpdate();
 }
 
 }

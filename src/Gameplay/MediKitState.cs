@@ -81,6 +81,7 @@ namespace Gameplay {
 		}
 		
 		public override void OnUpdate() {
+			base.OnUpdate();
 		}
 	}
 }

@@ -169,7 +169,7 @@ namespace Gameplay
                 case DialogButtons.Right:
                     // Button slots sit above the bottom edge of the background by their half
                     // height plus Padding.
-                    RightSlot.localPosition = new Vector3(ValueTable.GetFloat(3224), -Background.renderer.bounds.extents.y + LeftSlot.renderer.bounds.extents.y + Padding, ValueTable.GetFloat(3228));
+                    RightSlot.localPosition = new Vector3(ValueTable.GetFloat(3224), -Background.renderer.bounds.extents.y + RightSlot.renderer.bounds.extents.y + Padding, ValueTable.GetFloat(3228));
                     break;
                 case DialogButtons.Left:
                     LeftSlot.localPosition = new Vector3(ValueTable.GetFloat(3232), -Background.renderer.bounds.extents.y + LeftSlot.renderer.bounds.extents.y + Padding, ValueTable.GetFloat(3236));

@@ -186,7 +186,8 @@ namespace Gameplay
             }
 
             // Only one menu is open at a time, so the previous one is hidden before it is
-            // replaced.
+            // replaced; the top page keeps the one scale it got with the first menu.
+            bool pageScaled = m_currentMenu != null;
             if (m_currentMenu != null)
             {
                 m_currentMenu.HideEffect();
@@ -208,7 +209,7 @@ namespace Gameplay
 
             GameSettings.Instance.RaiseLockLevel((InputLockLevel)ValueTable.GetInt(57723));
 
-            if (HasHistory == true)
+            if (HasHistory == true && pageScaled == false)
             {
                 ScaleTransform(m_pages.Peek().transform, ColorPalette.HighlightWidth);
             }

@@ -23,7 +23,7 @@ namespace Gameplay
 
 		    LevelManager.Instance.PlayerStats.ResetWave();
 
-		    if( PlayerController.Instance.Score == ValueTable.GetInt( 14496 ) )
+		    if( LevelManager.Instance.PlayerHealth.Lives == ValueTable.GetInt( 14496 ) )
 		    {
 			    AnalyticsManager.Instance.StartTracking();
 			    LevelManager.Instance.GuiManager.ShowOutOfLives();

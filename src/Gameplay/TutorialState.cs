@@ -48,7 +48,7 @@ namespace Gameplay {
     }
 
     public override void OnUpdate() {
-
+      base.OnUpdate();
     }
 
     private void CompleteTutorial() {

@@ -53,10 +53,9 @@ public override void OnExit() {
 }
 
 protected void GoToState(Constants.GameStateType nextState) {
-	// Marks the step as handled before the manager changes state; the nextState argument is not
-	// used.
+	// Marks the step as handled before the manager changes state.
 	effectPlaying = true;
-	((TutorialManager)LevelManager.Instance).ChangeState(gameState);
+	((TutorialManager)LevelManager.Instance).ChangeState(nextState);
 }
 
 protected void PulseAlpha(tk2dSprite sprite) {

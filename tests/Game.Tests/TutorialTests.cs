@@ -65,6 +65,9 @@ public class TutorialTests
 
 		Assert.Equal(new[] { "Tutorial", "TUTORIAL_SWIPE_STATE", "TUTORIAL_MEDIKIT_STATE", "TUTORIAL_EXPLOSION_STATE",
 			"TUTORIAL_POWER_UP_STATE", "START_GAMEPLAY", "TUTORIAL_AMMO_RESTORE_STATE", "Tutorial" }, Steps(screen));
+		// Each step left ends its timer, those with an OnUpdate of their own too.
+		Assert.Contains("analytics end Tutorial", screen);
+		Assert.Contains("analytics end TUTORIAL_MEDIKIT_STATE", screen);
 		Assert.Equal("Tutorial", Application.loadedLevelName);
 		Assert.Contains("saved " + StringTable.Get(17423), screen);
 
@@ -97,5 +100,17 @@ public class TutorialTests
 		game.Run("press TutorialGUIManager " + StringTable.Get(19710));
 		game.Frames(5);
 		Assert.Equal(Constants.GameStateType.START_GAMEPLAY, Lm.GetGameState());
+	}
+
+	// The gate step, first entered, hands the player its weapon and, after its wait, shows its message.
+	[Fact]
+	public void TheGateStepFirstEnteredGivesItsWeaponAndShowsItsMessage()
+	{
+		Program game = Tutorial();
+		PlayerController.Instance.InventoryCounts[3] = 0;
+		Lm.ChangeGameState(Constants.GameStateType.TUTORIAL_BREAK_GATE_STATE);
+		Assert.Equal(1, PlayerController.Instance.InventoryCounts[3]);
+		game.Frames(40);
+		Assert.True(PageNavigator.Instance.HasCurrentPage);
 	}
 }
