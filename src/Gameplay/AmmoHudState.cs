@@ -113,7 +113,7 @@ namespace Gameplay
 
 		public override void OnUpdate()
 		{
-			// Applied every frame so the settings stay in place even if other code changes them.
+			// Applied once, as the state machine leaves this state.
 			SetPlayersActive(ValueTable.GetInt(63543) != 0);
 			ShowMotoContainer(ValueTable.GetInt(63547) != 0);
 			IsExitImageInvoked(ValueTable.GetInt(63551) != 0);

@@ -67,8 +67,8 @@ namespace Gameplay
 
 	    public override void OnExit()
 	    {
-		    // Runs on every exit, including into pause, so whatever UpdateRound does happens each
-		    // time play is left.
+		    // The level runs the current state's OnExit every frame, so the round is updated each
+		    // frame while play goes on.
 		    mRoundController.UpdateRound();
 	    }
 

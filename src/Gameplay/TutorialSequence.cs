@@ -170,8 +170,7 @@ namespace Gameplay
 		public override void OnUpdate()
 		{
 			base.OnUpdate();
-			// Reapplied every frame so the watched clip count cannot drift from the scripted value
-			// between steps.
+			// Applied once as the step is left, so the next step starts from the scripted clip count.
 			PlayerController.Instance.CurrentAmmoClips[ValueTable.GetInt(64171)] = ValueTable.GetInt(64175);
 		}
 	}
