@@ -25,6 +25,7 @@ public partial class HUDManager : MonoBehaviour
 	private FXPlayer GreenBlinkFXplayer;
 
 	private bool BlinkState_b;
+	private bool Blinking_b;
 	private bool MedKitEnabled_b;
 
 	/// <summary>
@@ -163,9 +164,9 @@ public partial class HUDManager : MonoBehaviour
 		ShieldPointer_go.transform.rotation = Quaternion.Euler(Vector3.back * (ValueTable.GetFloat(7800) * (LevelManager.Instance.PlayerHealth.CurrentShield / Mathf.Max(LevelManager.Instance.PlayerHealth.InitShieldPoints, ValueTable.GetFloat(7804))) - ValueTable.GetFloat(7808)));
 		
 		bool medKitInteractable;
-		// When the medkit panel has been made non-interactive, the button's state is derived from
-		// whether health is below maximum. Otherwise a table value sets it directly.
-		if (!MedKitEnabled_b)
+		// While the medkit panel is interactive, the button's state is derived from whether health
+		// is below maximum. Otherwise a table value sets it directly.
+		if (MedKitEnabled_b)
 		{
 			medKitInteractable = (LevelManager.Instance.PlayerHealth.CurrentHealth < LevelManager.Instance.PlayerHealth.MaxHealth ? 1 : 0) == ValueTable.GetInt(7812);
 		}
@@ -175,8 +176,9 @@ public partial class HUDManager : MonoBehaviour
 		}
 		MedButton_b.Selected = !medKitInteractable;
 		
-		// BlinkState_b guards against starting a second MediKitBlink coroutine. It is set before
-		// StartCoroutine because the coroutine's loop reads it immediately.
+		// BlinkState_b keeps MediKitBlink going; Blinking_b, set while a loop still runs, guards
+		// against starting a second one. BlinkState_b is set before StartCoroutine because the
+		// coroutine's loop reads it immediately.
 		if (!BlinkState_b)
 		{
 			// The start and stop thresholds come from separate table entries, so blinking can use
@@ -184,7 +186,10 @@ public partial class HUDManager : MonoBehaviour
 			if (LevelManager.Instance.PlayerHealth.CurrentHealth <= LevelManager.Instance.PlayerHealth.MaxHealth * ValueTable.GetFloat(7820))
 			{
 				BlinkState_b = ValueTable.GetInt(7824) != 0;
-				StartCoroutine(MediKitBlink());
+				if (!Blinking_b)
+				{
+					StartCoroutine(MediKitBlink());
+				}
 			}
 		}
 		else
@@ -218,6 +223,7 @@ public partial class HUDManager : MonoBehaviour
 	/// red/normal cycle, so blinking stops after the current cycle finishes.
 	/// </summary>
 	private IEnumerator MediKitBlink() {
+		Blinking_b = true;
 		while (BlinkState_b)
 		{
 			tk2dSprite sprite = MedButton_b.GetComponent<tk2dSprite>();
@@ -244,6 +250,7 @@ public partial class HUDManager : MonoBehaviour
 			}
 			yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(75718), ValueTable.GetInt(75722) != 0));
 		}
+		Blinking_b = false;
 	}
 
 	public void ShowExplosionPanel() {

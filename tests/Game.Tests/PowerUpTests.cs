@@ -51,8 +51,12 @@ public class PowerUpTests
 		Program game = Level();
 		Transform pointer = GameObject.Find(StringTable.Get(7631)).transform.FindChild(StringTable.Get(7698)).FindChild(StringTable.Get(7713)).FindChild(StringTable.Get(7728));
 		Quaternion full = pointer.rotation;
+		// The medikit button is switched off at full health and on once hurt.
+		Button medikit = pointer.parent.parent.FindChild(StringTable.Get(7786)).GetComponent<Button>();
+		Assert.True(medikit.Selected);
 		Lm.PlayerHealth.TakeDamage(50, InjureType.Normal);
 		Assert.NotEqual(full, pointer.rotation);
+		Assert.False(medikit.Selected);
 		int medikits = PlayerController.Instance.MediKitCounter;
 		game.Run("press LevelGUIManager " + Constants.MEDIKIT_SECONDARY_STR);
 		Assert.Equal(Lm.PlayerHealth.MaxHealth, Lm.PlayerHealth.CurrentHealth);
@@ -111,12 +115,13 @@ public class PowerUpTests
 	}
 
 	[Fact]
-	public void OutsideTheTutorialTheShotgunCardOnlyAddsAmmunition()
+	public void OutsideTheTutorialTheShotgunCardsOnlyAddAmmunition()
 	{
 		Program game = Level();
 		int[] ammunition = Lm.Weapons.CurrentAmmunition;
 		ammunition[(int)Constants.WeaponTypes.CONVECTRON] = 0;
 
+		game.Run("press LevelGUIManager " + Constants.USE_CARD_3_2);
 		game.Run("press LevelGUIManager " + Constants.USE_CARD_4_1);
 
 		Assert.Equal(Constants.GameStateType.START_GAMEPLAY, Lm.GetGameState());
