@@ -78,6 +78,7 @@ public class GameOverGUIController : AnimatedTextBase
 		updateItems();
 		
 		//report the reached stage.
+		bShowHighScoresRetry = false;
 		if(hscore.Stage > PlayerController.Instance.RandomSeed)
 		{
 			// The stage is only reported when it passes PlayerController.Instance.RandomSeed, and

@@ -68,19 +68,19 @@ public class InsertNameGUIController : AnimatedTextBase
             InputText.text = oldText;
             InputText.maxChars = 22;
             InputText.Commit();
-            waitForKeyboard = true;
+            if (!waitForKeyboard)
+            {
+                waitForKeyboard = true;
 
-            StartCoroutine(ShowCounter());
+                StartCoroutine(ShowCounter());
+            }
         }
 
         // Assumes ShowEffect has already opened a keyboard; before that, keyboard is null.
         if (keyboard.done)
         {
-            if (CheckInput())
-            {
-                Close();
-            }
-            else
+            // CheckInput closes the dialog itself when it accepts the name.
+            if (!CheckInput())
             {
                 KeyboardDir = true;
             }
@@ -130,6 +130,7 @@ public class InsertNameGUIController : AnimatedTextBase
         {
             if (!InputText.text.Equals(string.Empty))
             {
+                waitForKeyboard = false;
                 Close();
                 if (_confirmCallback != null)
                     _confirmCallback(true);

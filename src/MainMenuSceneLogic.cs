@@ -677,7 +677,7 @@ public partial class MainMenuSceneLogic : GUIManager
 		while (true)
 		{
 			yield return StartCoroutine(Tweener.ScaleTo(_nameBadgeSprite.gameObject, _badgeEndScale, ValueTable.GetFloat(77202), (EaseType)ValueTable.GetInt(77206), ValueTable.GetFloat(77210), ValueTable.GetInt(77214) != 0));
-			yield return StartCoroutine(Tweener.ScaleTo(_nameBadgeSprite.gameObject, _badgeEndScale, ValueTable.GetFloat(77222), (EaseType)ValueTable.GetInt(77226), ValueTable.GetFloat(77230), ValueTable.GetInt(77234) != 0));
+			yield return StartCoroutine(Tweener.ScaleTo(_nameBadgeSprite.gameObject, _badgeStartScale, ValueTable.GetFloat(77222), (EaseType)ValueTable.GetInt(77226), ValueTable.GetFloat(77230), ValueTable.GetInt(77234) != 0));
 			// The wait puts a pause between each pair of scale tweens.
 			yield return new WaitForSeconds(ValueTable.GetFloat(77242));
 		}

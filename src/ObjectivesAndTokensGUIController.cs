@@ -283,7 +283,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
         // its objective's panel.
         foreach (KeyValuePair<Constants.ObjectiveType, Objective> kvp in GameData.Instance.ActiveObjectives)
         {
-            m_TrackedObjectives[slot].FindChild(StringTable.Get(2369)).FindChild(StringTable.Get(2553)).GetComponent<ProgressBar>().AnimateTo((float)kvp.Value.Tracker.Current / (float)kvp.Value.Tracker.Target, ValueTable.GetFloat(73070));
+            m_TrackedObjectives[slot].FindChild(StringTable.Get(2369)).FindChild(StringTable.Get(2553)).GetComponent<ProgressBar>().AnimateTo(kvp.Value.Tracker.Target > (uint)ValueTable.GetInt(1724) ? (float)kvp.Value.Tracker.Current / (float)kvp.Value.Tracker.Target : ValueTable.GetFloat(1728), ValueTable.GetFloat(73070));
             slot += ValueTable.GetInt(73074);
         }
 

@@ -212,8 +212,8 @@ namespace UnityEngine.SocialPlatforms
         {
             _localUser.Authenticate(null);
 
-            // Unlike the failure path, _callback is handed on without being cleared here.
-            Gameplay.AudioPlayer.Notifier.InvokeCallback(_callback);
+            // As on the failure path, _callback is cleared before it is called.
+            ExecuteCallback(true);
         }
 
         private void playerAliasFailedEvent(string error)
@@ -539,13 +539,13 @@ namespace UnityEngine.SocialPlatforms
         #region Events
 
         /// <summary>
-        /// Like the Amazon alias handler, this marks the user signed in and hands _callback on
-        /// without clearing it.
+        /// Like the Amazon alias handler, this marks the user signed in and hands _callback its
+        /// success, clearing it as every other result event does.
         /// </summary>
         private void authenticationSucceededEvent(string param)
         {
             _localUser.Authenticate(null);
-            Gameplay.AudioPlayer.Notifier.InvokeCallback(_callback);
+            ExecuteCallback(true);
         }
 
         private void authenticationFailedEvent(string error)
