@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -134,15 +133,6 @@ namespace Gameplay
 		public void LoadNextLevel()
 		{
 			Preferences.Instance.LoadScene(StringTable.Get(17179), true);
-		}
-
-		/// <summary>
-		/// Hands a sign-in success handler's answer on: the user is signed in.
-		/// </summary>
-		public void InvokeCallback(Action<bool> callback)
-		{
-			if (callback != null)
-				callback(true);
 		}
 	}
 }
