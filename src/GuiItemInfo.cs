@@ -72,9 +72,9 @@ public class GuiItemInfo : MonoBehaviour
 		int stepWidth = (int)transRatings.GetChild(0).renderer.bounds.size.x + 3;
 		
 		Vector3 tmp = transRatings.localPosition;
-		// This centres the row of visible dots. With max 5 and step 13, x = 4 * 13 / 2 = 26, plus
-		// XOffset. Integer division drops the half for even products.
-		tmp.x = (max - 1) * stepWidth / 2 + XOffset;
+		// This centres the row of visible dots. With max 5 and step 13, x = -(4 * 13 / 2) = -26,
+		// plus XOffset. Integer division drops the half for odd products.
+		tmp.x = XOffset - (max - 1) * stepWidth / 2;
 		transRatings.localPosition = tmp;
 		
 		for (int i= 0; i< transRatings.childCount; ++i)
@@ -111,6 +111,9 @@ public class GuiItemInfo : MonoBehaviour
 		
 		int i;
 		bool found = dictStatHeaders.TryGetValue(key, out i);
+		// Reset to the stored start position before any offset below, so repeated SetInfo
+		// calls do not keep the label moved upward.
+		labelNo.transform.localPosition = labelNoStartPos;
 		if (found && i == 0)
 		{
 			labelNo.text = string.Format(Localizer2.Instance.GetLocalizedString(key),
@@ -140,9 +143,6 @@ public class GuiItemInfo : MonoBehaviour
 			labelNo.text = string.Format(Localizer2.Instance.GetLocalizedString(key), statObj.Level.ToString(), Data.Catalog.CurrencyNames[(int)statObj.Currency]);
 			labelNo.maxChars = labelNo.text.Length;
 			labelNo.Commit();
-			// Reset to the stored start position before any offset below, so repeated SetInfo
-			// calls do not keep moving the label upward.
-			labelNo.transform.localPosition = labelNoStartPos;
 			
 			if (statObj.Price == 0)
 			{
@@ -179,6 +179,7 @@ public class GuiItemInfo : MonoBehaviour
 			if (c < stats.Length)
 			{
 				Transform stat = transStats.GetChild(c);
+				stat.gameObject.SetActive(true);
 				// Rows are stacked 26 units apart, and bars within a row are placed 20 units
 				// apart.
 				stat.localPosition = Vector3.down * 26 * c;
@@ -224,6 +225,8 @@ public class GuiItemInfo : MonoBehaviour
 	
 	void LogCurrency(ShopItem item, int have, int max)
 	{
+		// ShowLabelCurrency hides the label for a hidden price, so each item shows it again first.
+		labelOwned.gameObject.SetActive(true);
 		if (item.Shop == 0)
 		{
 			// Money always shows its price. Other shop-0 items show it only when the price is

@@ -152,4 +152,17 @@ public class ShopTests
 		Assert.Contains("url http://jordanpike.example/", screen);
 		Assert.Equal(StringTable.Get(352), Application.loadedLevelName);
 	}
+
+	// Issue 29: a bought one-level item shows its price beside the owned badge, though its label was
+	// hidden while the price was.
+	[Fact]
+	public void ABoughtItemShowsItsPriceBesideTheOwnedBadge()
+	{
+		Program game = Shop();
+		PlayerController.Instance.InventoryCounts[(int)CoroutineTarget.Coins] = 100;
+
+		game.Run("press ShopGUIController Revolver");
+
+		Assert.True(GameObject.Find("BuyGemsPopupManager/Revolver/anchorOwned/lblOwned").activeInHierarchy);
+	}
 }
