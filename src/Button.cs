@@ -11,8 +11,8 @@ public abstract class Button : MonoBehaviour
 	public bool Selected
 	{
 		get { return mDisabled; }
-		// Recolors only on change; ChangeColor scales the current color, so repeated calls would
-		// compound.
+		// Recolors only on change; selecting keeps the current color for deselecting to restore,
+		// so a repeated select would keep the dimmed one.
 		set { if (mDisabled != value) { mDisabled = value; ChangeColor(); } }
 	}
 	public bool IsActive { get { return Active; } }
@@ -229,25 +229,29 @@ public abstract class Button : MonoBehaviour
 	{
 		if (Sprite != null)
 		{
-			mColor = Sprite.color;
+			if (mDisabled)
+				mColor = Sprite.color;
+			Color color = mColor;
 
-			// Selected dims rgb to 40% and leaves alpha as is.
-			mColor.r = mColor.r * (mDisabled ? 0.4f : 1.0f);
-			mColor.g = mColor.g * (mDisabled ? 0.4f : 1.0f);
-			mColor.b = mColor.b * (mDisabled ? 0.4f : 1.0f);
+			// Selected dims the kept rgb to 40% and leaves alpha as is; deselected shows it again.
+			color.r = color.r * (mDisabled ? 0.4f : 1.0f);
+			color.g = color.g * (mDisabled ? 0.4f : 1.0f);
+			color.b = color.b * (mDisabled ? 0.4f : 1.0f);
 
 			// Update the color scheme
-			Sprite.color = mColor;
+			Sprite.color = color;
 		}
 		else if (Label != null)
 		{
-			mColor = Label.color;
+			if (mDisabled)
+				mColor = Label.color;
+			Color color = mColor;
 
-			mColor.r = mColor.r * (mDisabled ? 0.4f : 1.0f);
-			mColor.g = mColor.g * (mDisabled ? 0.4f : 1.0f);
-			mColor.b = mColor.b * (mDisabled ? 0.4f : 1.0f);
+			color.r = color.r * (mDisabled ? 0.4f : 1.0f);
+			color.g = color.g * (mDisabled ? 0.4f : 1.0f);
+			color.b = color.b * (mDisabled ? 0.4f : 1.0f);
 
-			Label.color = mColor;
+			Label.color = color;
 			Label.Commit();
 		}
 	}

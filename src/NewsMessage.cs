@@ -32,7 +32,6 @@ public class NewsMessage : MenuItem {
 		// Icon scale has to be set before sizing, since ComputeSize reads BackgroundSize from the
 		// picture.
 		ComputeSize();
-		ApplyLayout();
 
 		TitleMesh.transform.localPosition = new Vector3(ValueTable.GetFloat(3364),
 		                                                Background.renderer.bounds.extents.y - Mathf.Max(Padding, TitleSpacing),
@@ -49,7 +48,8 @@ public class NewsMessage : MenuItem {
 		                                                   - Mathf.Max(IconSpacing, SubtitleSpacing),
 		                                                   ValueTable.GetFloat(3392));
 		// Texts and picture are placed top to bottom: title under the top edge, then picture, then
-		// body text.
+		// body text. The buttons follow, as the left one is laid over the placed picture.
+		ApplyLayout();
 		PositionOnScreen();
 	}
 	

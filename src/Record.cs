@@ -67,7 +67,7 @@ public class Record : MonoBehaviour {
 
 		name.Commit();
 
-		tk2dTextMesh value = transform.FindChild("RecordStree<i>Value").GetComponent<tk2dTextMesh>();
+		tk2dTextMesh value = transform.FindChild("RecordValue").GetComponent<tk2dTextMesh>();
 		
 		if (thisRecordIndex==14 || PlayerController.Instance.UnlockedWeapons[thisRecordIndex]) {
 			value.gameObject.SetActive(false);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Gameplay;
 using UnityEngine;
 using Xunit;
@@ -164,5 +165,42 @@ public class MainMenuTests
 		game.Run("press MainMenuSceneLogic 3018");
 		game.Run("key Escape");
 		Assert.DoesNotContain(T(16502), Show(game));
+	}
+
+	// Issue 29: an options button switched off and on again shows its own colour, not the dimmed one.
+	[Fact]
+	public void AnOptionsButtonIsDimmedWhileOffAndBrightAgainWhenOn()
+	{
+		Program game = Menu();
+		for (int i = 0; i < 3; i++)
+		{
+			game.Run("press MainMenuSceneLogic 2708");
+			game.Frames(60);
+		}
+		Assert.Equal(Color.white, GameObject.Find(T(16891)).transform.FindChild(T(16947)).GetComponent<tk2dSprite>().color);
+	}
+
+	// Issue 29: a record shows its name, and its price on a label of its own.
+	[Fact]
+	public void ARecordShowsItsNameBesideItsPrice()
+	{
+		Program game = Menu();
+		PlayerController.Instance.GemCount = 12;
+		game.Run("press MainMenuSceneLogic 16159");
+		game.Frames(5);
+		Transform entry = Engine.Objects().Where(o => o.GetComponent<Record>() != null)
+			.Single(o => o.transform.FindChild("RecordValue").GetComponent<tk2dTextMesh>().text == "15").transform;
+		Assert.Equal(Localizer2.Instance.GetLocalizedString("RecordSysName2RecordStree<i>Value"),
+			entry.FindChild("RecordStree<i>Value").GetComponent<tk2dTextMesh>().text);
+	}
+
+	// Issue 29: the news's link button lies over its picture.
+	[Fact]
+	public void TheNewsLinkButtonCoversThePicture()
+	{
+		Menu();
+		Games.Menu(dataPath, screen.Add, true);
+		Transform news = GameObject.Find(T(16523)).transform;
+		Assert.Equal(news.FindChild("Picture").localPosition, news.FindChild("o_holder").localPosition);
 	}
 }
