@@ -25,8 +25,10 @@ public class HUDFPS : MonoBehaviour {
 	{
 	    // Interval ended - update GUI text and start new interval
 	    timeleft -= Time.deltaTime;
-		// Sums instantaneous frame rates, so the shown value is their average over the interval;
-		// with timeScale 0 it reads zero.
+		// Sums instantaneous frame rates, so the shown value is their average over the interval. A
+		// paused frame (timeScale 0, so deltaTime 0) has no rate to read and is not counted.
+		if (Time.deltaTime == 0)
+			return;
 		accum += Time.timeScale/Time.deltaTime;
 	    ++frames;
 		// With the default 0.5 s interval, about 30 frames at 60 FPS pass before each refresh.

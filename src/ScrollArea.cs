@@ -144,9 +144,9 @@ public partial class ScrollArea : MonoBehaviour
                     }
                     else
                     {
-                        // Max is signed, so any negative movement becomes DeadZone here. This
-                        // gives the multiplication a non-zero start to grow from.
-                        _movementAmount[_axis] = Mathf.Max( _movementAmount[_axis], DeadZone);
+                        // Movement smaller than DeadZone, or against the drift, starts at DeadZone in
+                        // the drift's direction. This gives the multiplication a non-zero start to grow from.
+                        _movementAmount[_axis] = _world < 0 ? Mathf.Min( _movementAmount[_axis], -DeadZone) : Mathf.Max( _movementAmount[_axis], DeadZone);
                         _movementAmount[_axis] = _movementAmount[_axis] * this.Damping;
                         if( Mathf.Abs( _movementAmount[_axis]) >  Mathf.Abs( _world))
                         {

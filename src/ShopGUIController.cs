@@ -16,7 +16,7 @@ public class ShopGUIController : GUIManager
 	private int xShopItemCount = 0;
 	private int headerButtonCount = 0;
 	private int buttonWidth;
-	private List<int> headerButtonX;
+	private Dictionary<int, int> headerButtonX;
 	private SortedList<int, int> levelButtonX;
 	
 	private tk2dTextMesh playerCoinTextMesh;
@@ -207,7 +207,7 @@ public class ShopGUIController : GUIManager
 		// headerButtonX and levelButtonX stay null when the catalog returned nothing, so both
 		// lookups are guarded.
 		if (headerButtonX != null && Data.Catalog.FocusCategory != ValueTable.GetInt(2360))
-			position = headerButtonX[Data.Catalog.FocusCategory];
+			headerButtonX.TryGetValue(Data.Catalog.FocusCategory, out position);
 		else if (levelButtonX != null && Data.Catalog.FocusItemId != ValueTable.GetInt(2364))
 			levelButtonX.TryGetValue(Data.Catalog.FocusItemId, out position);
 		// With nothing focused, the shop scrolls to the recommender's suggestion.
@@ -315,7 +315,7 @@ public class ShopGUIController : GUIManager
 	
 	void AddHeaderButton(ShopItemCategory shopitemCategory){
 		if(headerButtonX == null)
-			headerButtonX = new List<int>();
+			headerButtonX = new Dictionary<int, int>();
 		
 		var loadedObject = (GameObject) Instantiate(headerPrefab);
 		loadedObject.transform.parent = transform;
@@ -332,7 +332,7 @@ public class ShopGUIController : GUIManager
 		loadedObject.GetComponent<GUIHeader>().StartPosition = loadedObject.transform.localPosition;
         
 		currentShopItemCategory = shopitemCategory;
-		headerButtonX.Add((int) loadedObject.transform.localPosition.x);
+		headerButtonX[(int) shopitemCategory] = (int) loadedObject.transform.localPosition.x;
 		headerButtonCount += ValueTable.GetInt(2464);
 	}
 	

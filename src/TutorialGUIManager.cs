@@ -34,7 +34,8 @@ public class TutorialGUIManager : GUIManager
 
 	public void HideBanner( )
 	{
-		// Pushing the banner page to the navigator is what dismisses it.
+		// Pushing the banner page shows it, and its own routine then fades it, pops it and moves the
+		// tutorial on: the push is what dismisses it.
 		PageNavigator.Instance.Push( bannerGUIController );
 	}
 }
