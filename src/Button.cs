@@ -122,9 +122,9 @@ public abstract class Button : MonoBehaviour
 
 	protected virtual void Update()
     {
-		// Skips input while animating or selected, without an active manager, or when
-		// ignoreBlocking is set and the manager is disabled.
-		if (IsActive || Selected || (Manager == null || (!Manager.IsInputEnabled || (ignoreBlocking && Manager.InputBlocked)))) 
+		// Skips input while animating or selected, without a switched-on manager, or while the
+		// manager's input is blocked unless ignoreBlocking is set.
+		if (IsActive || Selected || (Manager == null || (!Manager.IsSwitchedOn || (!ignoreBlocking && Manager.InputBlocked)))) 
 			return;
 
 		// Execute the clicked sprite logic

@@ -11,6 +11,14 @@ public abstract partial class GUIManager
     }
 
     /// <summary>
+    /// True while the screen is switched on, whatever the input lock.
+    /// </summary>
+    public bool IsSwitchedOn
+    {
+        get { return IsEnabled; }
+    }
+
+    /// <summary>
     /// True while the input lock is at or above this screen's limit, for example under an open page.
     /// </summary>
     public bool InputBlocked

@@ -35,7 +35,7 @@ public class SliderButton : RectangleButton
 	{
 		// Only press and release transitions act below.
 		wasDown = isDown;
-		if (IsActive || Selected || Manager == null || !Manager.IsInputEnabled || (ignoreBlocking && Manager.InputBlocked))
+		if (IsActive || Selected || Manager == null || !Manager.IsSwitchedOn || (!ignoreBlocking && Manager.InputBlocked))
 		{
 			isDown = false;
 		}
