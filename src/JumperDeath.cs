@@ -10,7 +10,7 @@ public class JumperDeath : EnemyDeath
     private EnemyInfo enemyInfo;
     private ParticleSystem explosion;
 	private InjureType injureType = InjureType.None;
-	private Color whiteAlpha0 = new Color(1f, 1f, 1f, 0f);
+	private Color whiteAlpha1 = new Color(1f, 1f, 1f, 1f);
 	private ButtonId jumperColor = ButtonId.Clown;
 	
 	private void Start ()
@@ -65,7 +65,7 @@ public class JumperDeath : EnemyDeath
 		// Animation completion drives the body spawn, fade and FinishDeath in turn.
 		Sprite.animationCompleteDelegate = DeathAnimComplete;
 		
-		// Tints the explosion with the sprite colour; FinishDeath resets it to transparent white.
+		// Tints the explosion with the sprite colour; FinishDeath resets it to opaque white.
 		explosion.startColor = explosion.startColor * Sprite.color;
 		explosion.Play();
 	}
@@ -136,7 +136,7 @@ public class JumperDeath : EnemyDeath
 		GetComponent<Life>().SetLife(0);
 		jumperMovement.ResetState();
 
-        explosion.startColor = whiteAlpha0;
+        explosion.startColor = whiteAlpha1;
 
         GetComponent<PoolObject>().ReturnToPool();
 

@@ -77,7 +77,7 @@ public class RunnerDeath : EnemyDeath
 		// One unit toward +z while dying; FinishDeath moves it back one unit.
 		base.transform.position += Vector3.forward;
 		Color color = this.sprite.color;
-		color.a = 0f;
+		color.a = 1f;
 		this.sprite.color = color;
 		this.sprite.Resume();
 		this.sprite.animationCompleteDelegate = new tk2dAnimatedSprite.AnimationCompleteDelegate(this.OnEndDeath);

@@ -10,7 +10,7 @@ public class Zombie2Death : EnemyDeath {
 	private ParticleSystem _poo;
 	
 	private InjureType _injureType = InjureType.Pacman;
-	private Color _pooStartColor = new Color(208 / 255f, 208 / 255f, 208 / 255f, 0);
+	private Color _pooStartColor = new Color(208 / 255f, 208 / 255f, 208 / 255f, 1);
 
 	void Start() {
 		sprite = GetComponent<tk2dAnimatedSprite>();
@@ -50,14 +50,14 @@ public class Zombie2Death : EnemyDeath {
 		
 		//first, make it disappear gradually
 		Color objectColor = sprite.color;
-		objectColor.a = 0f;
+		objectColor.a = 1f;
 		sprite.color = objectColor;
 		sprite.Resume ();
 		
 		sprite.animationCompleteDelegate = HandleAnimationComplete;
 		
-		// Sprite alpha was just set to 0, so this also makes the particle start colour
-		// transparent; FinishDeath restores it.
+		// Tints the particles with the opaque sprite colour; FinishDeath restores the start colour
+		// so the tint does not build up across reuses.
 		_poo.startColor = _poo.startColor * sprite.color;
 		
 		_poo.Play ();

@@ -56,15 +56,15 @@ public class Zombie5Death : EnemyDeath{
 		transform.position += Vector3.forward;
 		
 		Color alpha = sprite.color;
-		alpha.a = 0.0f;
+		alpha.a = 1.0f;
 		sprite.color = alpha;
 		
 		sprite.Resume();
 		
 		sprite.animationCompleteDelegate = OnAlphaDeathAnimationCompleted;
 		
-		// sprite.color alpha is 0 here, so the multiply sets the particle alpha to 0; FinishDeath
-		// restores cachedLocalColor.
+		// Tints the particles with the opaque sprite colour; FinishDeath restores cachedLocalColor
+		// so the tint does not build up across reuses.
 		particles.startColor *= sprite.color;
 		particles.Play();
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Gameplay;
 using UnityEngine;
 using Xunit;
@@ -119,6 +120,35 @@ public class LevelTests
 		last.GetComponent<Life>().TakeDamage(100, InjureType.Normal);
 		game.Frames(200);
 		Assert.Equal(Constants.GameStateType.LEVEL_COMPLETE, Lm.GetGameState());
+	}
+
+	// Issue 30: each kind's death effect takes the sprite's opaque colour, on its first life and after
+	// the pool gives it again.
+	[Fact]
+	public void ADeathEffectIsSeenOnEveryLife()
+	{
+		Program game = Level();
+		foreach (int pool in new[] { 9651, 1284, 9696, 1297 })
+		{
+			GameObject first = PoolManager.Spawn(StringTable.Get(pool));
+			for (int life = 0; life < 2; life++)
+			{
+				// The second life is the same object, taken again from the pool.
+				GameObject enemy = life == 0 ? first : PoolManager.Spawn(StringTable.Get(pool));
+				Assert.Same(first, enemy);
+				enemy.transform.position = (Vector3)Lm.LevelCenter + new Vector3(-9f, 0.5f, 0f);
+				Lm.ProgressTracker.AddZombieToGameArea(enemy);
+				game.Frames(1);
+				EnemyDeath death = enemy.GetComponent<EnemyDeath>();
+				enemy.GetComponent<Life>().TakeDamage(10000, InjureType.BULLET);
+				ParticleSystem effect = (ParticleSystem)death.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+					.Single(f => f.FieldType == typeof(ParticleSystem)).GetValue(death);
+				Assert.Equal(1f, effect.startColor.a);
+				for (int i = 0; i < 200 && enemy.activeSelf; i++)
+					game.Frames(1);
+				Assert.False(enemy.activeSelf);
+			}
+		}
 	}
 
 	[Fact]
