@@ -98,15 +98,15 @@ public class Zombie3Death : EnemyDeath
         
         LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
         
-        // Any time scale other than 1 forces a Nuke drop with a chance of 100 instead of the
-        // enemy's own drop.
+        // Any time scale other than 1 reports the kill with no power-up drop instead of the enemy's
+        // own drop.
         if(Time.timeScale == 1)
         {
             LevelManager.Instance.HandleEnemyKilled((Vector2)transform.position, cachedInjureType == InjureType.Headshot, enemyInfo.ScoreValue, enemyInfo.EnemyType, enemyInfo.DropPowerUp, enemyInfo.DropChance, enemyInfo);
         }
         else
         {
-            LevelManager.Instance.HandleEnemyKilled((Vector2)transform.position, cachedInjureType == InjureType.Headshot, enemyInfo.ScoreValue, enemyInfo.EnemyType, Constants.PowerUpType.Nuke, 100f, enemyInfo);
+            LevelManager.Instance.HandleEnemyKilled((Vector2)transform.position, cachedInjureType == InjureType.Headshot, enemyInfo.ScoreValue, enemyInfo.EnemyType, Constants.PowerUpType.None, 0f, enemyInfo);
         }
         
         isDead = false;

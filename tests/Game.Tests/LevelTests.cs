@@ -151,6 +151,23 @@ public class LevelTests
 		}
 	}
 
+	// Issue 30: a Zombie3 killed in slowed time drops no bomb.
+	[Fact]
+	public void AZombie3KilledInSlowedTimeDropsNothing()
+	{
+		Program game = Level();
+		GameObject enemy = PoolManager.Spawn(StringTable.Get(9666));
+		enemy.transform.position = (Vector3)Lm.LevelCenter + new Vector3(-9f, 0.5f, 0f);
+		Lm.ProgressTracker.AddZombieToGameArea(enemy);
+		game.Frames(1);
+		Time.timeScale = 0.5f;
+		enemy.GetComponent<Life>().TakeDamage(10000, InjureType.BULLET);
+		for (int i = 0; i < 300 && enemy.activeSelf; i++)
+			game.Frames(1);
+		Assert.False(enemy.activeSelf);
+		Assert.Empty(PoolManager.Spawned(StringTable.Get(7420)));
+	}
+
 	[Fact]
 	public void AHitTakesTheShieldThenHealthAndADeathSpendsALife()
 	{
