@@ -60,6 +60,9 @@ public class Zombie4Death : EnemyDeath
 	}
 
 	void OnDeathAnimationComplete(tk2dAnimatedSprite animatedSprite, int clipId){
+		// The handler stays set after FinishDeath, so a clip ending on the living zombie is ignored.
+		if (!isDead)
+			return;
 		GameObject go = PoolManager.Spawn("Explosion1");
 		go.transform.position = transform.position + Vector3.forward * Constants.gridSize;
 		go.transform.RotateAround(Vector3.forward, Localizer.RandomUtil.Range(0, 360));

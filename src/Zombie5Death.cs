@@ -70,6 +70,10 @@ public class Zombie5Death : EnemyDeath{
 	}
 	
 	private void OnAlphaDeathAnimationCompleted(tk2dAnimatedSprite animSprite, int clipId) {
+		// The handler stays set after FinishDeath, so a clip ending on the living zombie is ignored.
+		if(!isDead){
+			return;
+		}
 		GameObject skeleton = PoolManager.Spawn("Skeleton");
 		// Placed 0.1 further along z so the skeleton draws behind the corpse.
 		skeleton.transform.position = transform.position + Vector3.forward * 0.1f;

@@ -168,6 +168,29 @@ public class LevelTests
 		Assert.Empty(PoolManager.Spawned(StringTable.Get(7420)));
 	}
 
+	// Issue 30: a Zombie4 or Zombie5 taken again from the pool lives on when its spawn clip ends.
+	[Fact]
+	public void APooledZombieOutlivesTheEndOfItsSpawnClip()
+	{
+		Program game = Level();
+		foreach (int pool in new[] { 9681, 9696 })
+		{
+			GameObject enemy = PoolManager.Spawn(StringTable.Get(pool));
+			game.Frames(1);
+			enemy.GetComponent<Life>().TakeDamage(10000, InjureType.BULLET);
+			for (int i = 0; i < 200 && enemy.activeSelf; i++)
+				game.Frames(1);
+			Assert.Same(enemy, PoolManager.Spawn(StringTable.Get(pool)));
+			uint kills = Lm.PlayerStats.Stats.SecondaryCounter;
+			// The spawn clip plays once: as tk2d, its end calls the sprite's handler.
+			tk2dAnimatedSprite sprite = enemy.GetComponent<tk2dAnimatedSprite>();
+			sprite.animationCompleteDelegate(sprite, 0);
+			game.Frames(30);
+			Assert.True(enemy.activeSelf);
+			Assert.Equal(kills, Lm.PlayerStats.Stats.SecondaryCounter);
+		}
+	}
+
 	[Fact]
 	public void AHitTakesTheShieldThenHealthAndADeathSpendsALife()
 	{
