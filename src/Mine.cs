@@ -180,10 +180,12 @@ public partial class Mine : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Returns the mine to the pool only once no explosion particles remain.
+	/// Returns the mine to the pool only once no explosion particles remain; the first frame is
+	/// waited, since the particles Play started are emitted only then.
 	/// </summary>
 	IEnumerator PlayParticles()
 	{
+		yield return null;
 		while(explosionPartSystem.particleCount > 0)
 			yield return null;
 		

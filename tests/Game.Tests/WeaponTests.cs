@@ -98,6 +98,10 @@ public class WeaponTests
 		mine.GetComponent<Mine>().Initialize(0);
 		mine.transform.localPosition = Lm.LevelCenter;
 
+		for (int i = 0; i < 600 && mine.renderer.enabled; i++)
+			game.Frames(1);
+		// It blows: its explosion plays out before it goes back to the pool.
+		Assert.True(mine.activeSelf);
 		for (int i = 0; i < 600 && mine.activeSelf; i++)
 			game.Frames(1);
 		Assert.False(mine.activeSelf);
