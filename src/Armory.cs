@@ -253,17 +253,17 @@ public partial class Armory : MonoBehaviour {
 		{
 			particlesArsenal [(int)Constants.WeaponTypes.ShotGun].renderer.enabled = true;
 			particlesArsenal [(int)Constants.WeaponTypes.Sniper].renderer.enabled = true;
-			// Each system that is started stops the other one, so when both are empty only the
-			// Sniper flare ends up playing.
+			// Starting either flare plays the other too (Play resumes a paused one), so both play
+			// together.
 			if(particlesArsenal [(int)Constants.WeaponTypes.ShotGun].particleCount == 0)
 			{
 				particlesArsenal [(int)Constants.WeaponTypes.ShotGun].Play ();
-				particlesArsenal [(int)Constants.WeaponTypes.Sniper].Stop ();
+				particlesArsenal [(int)Constants.WeaponTypes.Sniper].Play ();
 			}
 			if(particlesArsenal [(int)Constants.WeaponTypes.Sniper].particleCount == 0)
 			{
 				particlesArsenal [(int)Constants.WeaponTypes.Sniper].Play ();
-				particlesArsenal [(int)Constants.WeaponTypes.ShotGun].Stop ();
+				particlesArsenal [(int)Constants.WeaponTypes.ShotGun].Play ();
 			}
 		}
 		else

@@ -28,9 +28,9 @@ public class FlameHitter : MonoBehaviour {
     }
 
     private void OnDisable() {
-		// _startTime is never negative here, so the flame time is always reported when the hitbox
-		// turns off.
-		if (_startTime >= 0.0f)
+		// The flame time is reported when the hitbox turns off, unless the level or its stats are
+		// gone (as OnEnable checks).
+		if (LevelManager.Instance != null && LevelManager.Instance.PlayerStats != null && LevelManager.Instance.PlayerStats.Stats != null)
 		LevelManager.Instance.PlayerStats.Stats.AddWindowLength(
 				LevelManager.Instance.PlayerStats.Stats.ElapsedRoundTime - 
 				_startTime);
