@@ -56,20 +56,24 @@ public class Zombie5Death : EnemyDeath{
 		transform.position += Vector3.forward;
 		
 		Color alpha = sprite.color;
-		alpha.a = 0.0f;
+		alpha.a = 1.0f;
 		sprite.color = alpha;
 		
 		sprite.Resume();
 		
 		sprite.animationCompleteDelegate = OnAlphaDeathAnimationCompleted;
 		
-		// sprite.color alpha is 0 here, so the multiply sets the particle alpha to 0; FinishDeath
-		// restores cachedLocalColor.
+		// Tints the particles with the opaque sprite colour; FinishDeath restores cachedLocalColor
+		// so the tint does not build up across reuses.
 		particles.startColor *= sprite.color;
 		particles.Play();
 	}
 	
 	private void OnAlphaDeathAnimationCompleted(tk2dAnimatedSprite animSprite, int clipId) {
+		// The handler stays set after FinishDeath, so a clip ending on the living zombie is ignored.
+		if(!isDead){
+			return;
+		}
 		GameObject skeleton = PoolManager.Spawn("Skeleton");
 		// Placed 0.1 further along z so the skeleton draws behind the corpse.
 		skeleton.transform.position = transform.position + Vector3.forward * 0.1f;

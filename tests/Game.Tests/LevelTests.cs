@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Gameplay;
 using UnityEngine;
 using Xunit;
@@ -119,6 +120,75 @@ public class LevelTests
 		last.GetComponent<Life>().TakeDamage(100, InjureType.Normal);
 		game.Frames(200);
 		Assert.Equal(Constants.GameStateType.LEVEL_COMPLETE, Lm.GetGameState());
+	}
+
+	// Issue 30: each kind's death effect takes the sprite's opaque colour, on its first life and after
+	// the pool gives it again.
+	[Fact]
+	public void ADeathEffectIsSeenOnEveryLife()
+	{
+		Program game = Level();
+		foreach (int pool in new[] { 9651, 1284, 9696, 1297 })
+		{
+			GameObject first = PoolManager.Spawn(StringTable.Get(pool));
+			for (int life = 0; life < 2; life++)
+			{
+				// The second life is the same object, taken again from the pool.
+				GameObject enemy = life == 0 ? first : PoolManager.Spawn(StringTable.Get(pool));
+				Assert.Same(first, enemy);
+				enemy.transform.position = (Vector3)Lm.LevelCenter + new Vector3(-9f, 0.5f, 0f);
+				Lm.ProgressTracker.AddZombieToGameArea(enemy);
+				game.Frames(1);
+				EnemyDeath death = enemy.GetComponent<EnemyDeath>();
+				enemy.GetComponent<Life>().TakeDamage(10000, InjureType.BULLET);
+				ParticleSystem effect = (ParticleSystem)death.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+					.Single(f => f.FieldType == typeof(ParticleSystem)).GetValue(death);
+				Assert.Equal(1f, effect.startColor.a);
+				for (int i = 0; i < 200 && enemy.activeSelf; i++)
+					game.Frames(1);
+				Assert.False(enemy.activeSelf);
+			}
+		}
+	}
+
+	// Issue 30: a Zombie3 killed in slowed time drops no bomb.
+	[Fact]
+	public void AZombie3KilledInSlowedTimeDropsNothing()
+	{
+		Program game = Level();
+		GameObject enemy = PoolManager.Spawn(StringTable.Get(9666));
+		enemy.transform.position = (Vector3)Lm.LevelCenter + new Vector3(-9f, 0.5f, 0f);
+		Lm.ProgressTracker.AddZombieToGameArea(enemy);
+		game.Frames(1);
+		Time.timeScale = 0.5f;
+		enemy.GetComponent<Life>().TakeDamage(10000, InjureType.BULLET);
+		for (int i = 0; i < 300 && enemy.activeSelf; i++)
+			game.Frames(1);
+		Assert.False(enemy.activeSelf);
+		Assert.Empty(PoolManager.Spawned(StringTable.Get(7420)));
+	}
+
+	// Issue 30: a Zombie4 or Zombie5 taken again from the pool lives on when its spawn clip ends.
+	[Fact]
+	public void APooledZombieOutlivesTheEndOfItsSpawnClip()
+	{
+		Program game = Level();
+		foreach (int pool in new[] { 9681, 9696 })
+		{
+			GameObject enemy = PoolManager.Spawn(StringTable.Get(pool));
+			game.Frames(1);
+			enemy.GetComponent<Life>().TakeDamage(10000, InjureType.BULLET);
+			for (int i = 0; i < 200 && enemy.activeSelf; i++)
+				game.Frames(1);
+			Assert.Same(enemy, PoolManager.Spawn(StringTable.Get(pool)));
+			uint kills = Lm.PlayerStats.Stats.SecondaryCounter;
+			// The spawn clip plays once: as tk2d, its end calls the sprite's handler.
+			tk2dAnimatedSprite sprite = enemy.GetComponent<tk2dAnimatedSprite>();
+			sprite.animationCompleteDelegate(sprite, 0);
+			game.Frames(30);
+			Assert.True(enemy.activeSelf);
+			Assert.Equal(kills, Lm.PlayerStats.Stats.SecondaryCounter);
+		}
 	}
 
 	[Fact]
