@@ -104,6 +104,11 @@ public class GameOverTests
 		game.Frames(5);
 		Assert.Equal(StringTable.Get(16159), Application.loadedLevelName);
 		Assert.Equal(IndexTable.Values.Length, Engine.Objects().Count(o => o.GetComponents<Record>().Length > 0 && o.activeInHierarchy));
+		// A record shows its name, and its price on a label of its own (issue 29).
+		Transform entry = Engine.Objects().Where(o => o.GetComponents<Record>().Length > 0)
+			.Single(o => o.transform.FindChild("RecordValue").GetComponent<tk2dTextMesh>().text == "15").transform;
+		Assert.Equal(Localizer2.Instance.GetLocalizedString("RecordSysName2RecordStree<i>Value"),
+			entry.FindChild("RecordStree<i>Value").GetComponent<tk2dTextMesh>().text);
 
 		// Entry 2 costs 15 gems: its star is switched off.
 		game.Run("press RecordsSceneLogic Star2");

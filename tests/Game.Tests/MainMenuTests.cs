@@ -179,28 +179,4 @@ public class MainMenuTests
 		}
 		Assert.Equal(Color.white, GameObject.Find(T(16891)).transform.FindChild(T(16947)).GetComponent<tk2dSprite>().color);
 	}
-
-	// Issue 29: a record shows its name, and its price on a label of its own.
-	[Fact]
-	public void ARecordShowsItsNameBesideItsPrice()
-	{
-		Program game = Menu();
-		PlayerController.Instance.GemCount = 12;
-		game.Run("press MainMenuSceneLogic 16159");
-		game.Frames(5);
-		Transform entry = Engine.Objects().Where(o => o.GetComponent<Record>() != null)
-			.Single(o => o.transform.FindChild("RecordValue").GetComponent<tk2dTextMesh>().text == "15").transform;
-		Assert.Equal(Localizer2.Instance.GetLocalizedString("RecordSysName2RecordStree<i>Value"),
-			entry.FindChild("RecordStree<i>Value").GetComponent<tk2dTextMesh>().text);
-	}
-
-	// Issue 29: the news's link button lies over its picture.
-	[Fact]
-	public void TheNewsLinkButtonCoversThePicture()
-	{
-		Menu();
-		Games.Menu(dataPath, screen.Add, true);
-		Transform news = GameObject.Find(T(16523)).transform;
-		Assert.Equal(news.FindChild("Picture").localPosition, news.FindChild("o_holder").localPosition);
-	}
 }

@@ -111,6 +111,9 @@ public class MenuPopupTests
 		Menu();
 		Program game = Games.Menu(dataPath, screen.Add, true);
 		Assert.Contains(StringTable.Get(16523), Show(game));
+		// The link button lies over the picture (issue 29).
+		Transform news = GameObject.Find(StringTable.Get(16523)).transform;
+		Assert.Equal(news.FindChild("Picture").localPosition, news.FindChild("o_holder").localPosition);
 		game.Run("press NewsMessage o");
 		Assert.Contains("url https://example.com/news/1", screen);
 		Assert.DoesNotContain(StringTable.Get(16523), Show(game));
