@@ -59,6 +59,8 @@ namespace Gameplay
         {
             s_instance = this;
             m_defaultZoom = ValueTable.GetFloat(57675);
+            // The zoom root starts at the reset zoom, so the first ApplyZoom scales from a real value.
+            m_currentZoom = ValueTable.GetFloat(57727);
         }
 
         public void ClearHistory()
