@@ -244,7 +244,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
         label = section.FindChild(StringTable.Get(2532)).GetComponent<tk2dTextMesh>();
         // The currency name is taken from a catalog array indexed by the prize kind, so the prize
         // kind must be a valid index into it.
-        label.text = string.Format(Localizer2.Instance.GetLocalizedString(StringTable.Get(1397)), objective.Prize.Amount.ToString(), Data.Catalog.CurrencyNames[(int)objective.Prize.ObjectiveKind]);
+        label.text = string.Format(Localizer2.Instance.GetLocalizedString(StringTable.Get(1397)), objective.Prize.Amount.ToString(), Data.Catalog.CurrencyNames[(int)objective.Prize.Kind]);
         label.maxChars = label.text.Length;
         label.Commit();
         m_TrackedObjectives[orderID].FindChild(StringTable.Get(2394)).renderer.enabled = ValueTable.GetInt(1720) != 0;
@@ -454,7 +454,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
     {
         // Animates the HUD counter from the current inventory to the current amount plus the
         // prize. Example: 40 held and a prize of 15 counts from 40 to 55.
-        LevelManager.Instance.Hud.AnimateStatValue(objective.Prize.ObjectiveKind, PlayerController.Instance.InventoryCounts[(int)objective.Prize.ObjectiveKind], PlayerController.Instance.InventoryCounts[(int)objective.Prize.ObjectiveKind] + (int)objective.Prize.Amount, duration);
+        LevelManager.Instance.Hud.AnimateStatValue(objective.Prize.Kind, PlayerController.Instance.InventoryCounts[(int)objective.Prize.Kind], PlayerController.Instance.InventoryCounts[(int)objective.Prize.Kind] + (int)objective.Prize.Amount, duration);
     }
 
     /// <summary>

@@ -123,7 +123,7 @@ public class PauseGUIController : AnimatedTextBase
 				// Set the target progress
 				targetEntry = targetSpriteNumbers[row].FindChild("TargetProgress").gameObject;
 				targetLabel = targetEntry.GetComponent<tk2dTextMesh>();
-				targetLabel.text = string.Format(Localizer2.Instance.GetLocalizedString("ingame_gui_target_progress"), target.Value.Prize.Amount.ToString(), Data.Catalog.CurrencyNames[(int)target.Value.Prize.ObjectiveKind]);
+				targetLabel.text = string.Format(Localizer2.Instance.GetLocalizedString("ingame_gui_target_progress"), target.Value.Prize.Amount.ToString(), Data.Catalog.CurrencyNames[(int)target.Value.Prize.Kind]);
 				targetLabel.maxChars = targetLabel.text.Length;
 				targetLabel.Commit();
 				

@@ -138,7 +138,7 @@ namespace Gameplay
             Objective finished = activeObjectives[completed];
             int next = NextEntryIndex();
 
-            PlayerController.Instance.InventoryCounts[(int)finished.Prize.ObjectiveKind] += (int)finished.Prize.Amount;
+            PlayerController.Instance.InventoryCounts[(int)finished.Prize.Kind] += (int)finished.Prize.Amount;
             flags[(int)finished.Group] = true;
             activeObjectives.Remove(completed);
             finished.Dispose();

@@ -54,7 +54,7 @@ namespace Gameplay
             this.amount = amount;
         }
 
-        public CoroutineTarget ObjectiveKind { get { return kind; } }
+        public CoroutineTarget Kind { get { return kind; } }
         public uint Amount { get { return amount; } }
     }
 
