@@ -15,7 +15,7 @@ ProgressData = new Progress((uint)ValueTable.GetValue(12296), (uint)ValueTable.G
 /// Same four counter names as LookupScanObjective, but the array length, indices, threshold and
 /// step come from separate table entries, so the two can be tuned apart.
 /// </summary>
-private int CountStructures() {
+private int CountCountersAboveThreshold() {
 string[] names = new string[ValueTable.GetValue(12240)];
 names[ValueTable.GetValue(12244)] = StringTable.GetString(12580);
 names[ValueTable.GetValue(12248)] = StringTable.GetString(248);
@@ -31,9 +31,9 @@ return count;
 public override void Start() {
 // The count is cast to uint, so a negative result from the table-driven start or step would wrap
 // to a very large value.
-ProgressData.Increment = (uint)CountStructures();
+ProgressData.Increment = (uint)CountCountersAboveThreshold();
 }
 public override void Stop() {
-ProgressData.Increment = (uint)CountStructures();
+ProgressData.Increment = (uint)CountCountersAboveThreshold();
 }
 }}

@@ -13,9 +13,9 @@ ProgressData = new Progress((uint)ValueTable.GetValue(12228), (uint)ValueTable.G
 
 /// <summary>
 /// Counts how many of the four named counters are above the threshold, giving at most one step per
-/// structure kind, however many of that kind were built.
+/// counter, however high that counter is.
 /// </summary>
-private int CountStructures() {
+private int CountCountersAboveThreshold() {
 // The array length and every slot index come from the value table and must stay consistent; an
 // index past the length throws, and an unfilled slot stays null.
 string[] names = new string[ValueTable.GetValue(12172)];
@@ -33,9 +33,9 @@ return count;
 public override void Start() {
 // The count is cast to uint, so a negative result from the table-driven start or step would wrap
 // to a very large value.
-ProgressData.Increment = (uint)CountStructures();
+ProgressData.Increment = (uint)CountCountersAboveThreshold();
 }
 public override void Stop() {
-ProgressData.Increment = (uint)CountStructures();
+ProgressData.Increment = (uint)CountCountersAboveThreshold();
 }
 }}
