@@ -21,10 +21,9 @@ names[ValueTable.GetValue(12244)] = StringTable.GetString(12580);
 names[ValueTable.GetValue(12248)] = StringTable.GetString(248);
 names[ValueTable.GetValue(12252)] = StringTable.GetString(6012);
 names[ValueTable.GetValue(12256)] = StringTable.GetString(6034);
-string[] keys = names;
 int count = ValueTable.GetValue(12260);
 // Both the loop start and the step are read from the table; a step of zero never ends the loop.
-for (int i = ValueTable.GetValue(12264); i < keys.Length; i += ValueTable.GetValue(12276)) if (PlayerController.Instance.GetNamedCounter(keys[i]) > ValueTable.GetValue(12268)) count += ValueTable.GetValue(12272);
+for (int i = ValueTable.GetValue(12264); i < names.Length; i += ValueTable.GetValue(12276)) if (PlayerController.Instance.GetNamedCounter(names[i]) > ValueTable.GetValue(12268)) count += ValueTable.GetValue(12272);
 return count;
 }
 

@@ -23,10 +23,9 @@ names[ValueTable.GetValue(12176)] = StringTable.GetString(12580);
 names[ValueTable.GetValue(12180)] = StringTable.GetString(248);
 names[ValueTable.GetValue(12184)] = StringTable.GetString(6012);
 names[ValueTable.GetValue(12188)] = StringTable.GetString(6034);
-string[] keys = names;
 int count = ValueTable.GetValue(12192);
 // Both the loop start and the step are read from the table; a step of zero never ends the loop.
-for (int i = ValueTable.GetValue(12196); i < keys.Length; i += ValueTable.GetValue(12208)) if (PlayerController.Instance.GetNamedCounter(keys[i]) > ValueTable.GetValue(12200)) count += ValueTable.GetValue(12204);
+for (int i = ValueTable.GetValue(12196); i < names.Length; i += ValueTable.GetValue(12208)) if (PlayerController.Instance.GetNamedCounter(names[i]) > ValueTable.GetValue(12200)) count += ValueTable.GetValue(12204);
 return count;
 }
 
