@@ -20,7 +20,7 @@ namespace Gameplay
 		{
 			// Sets the increment to the current progress instead of a table value. This result
 			// depends on how far progress has already gone.
-			ProgressData.Increment = (uint)ProgressData.Current;
+			ProgressData.Increment = ProgressData.Current;
 		}
 	}
 }
