@@ -30,21 +30,21 @@ namespace Gameplay
 		private int CountCountersAboveThreshold()
 		{
 			// Slots not assigned below stay null, and an index past the size throws.
-			string[] array = new string[ValueTable.GetInt(12560)];
-			array[ValueTable.GetInt(12564)] = StringTable.GetString(12580);
-			array[ValueTable.GetInt(12568)] = StringTable.GetString(248);
-			array[ValueTable.GetInt(12572)] = StringTable.GetString(6012);
-			array[ValueTable.GetInt(12576)] = StringTable.GetString(6034);
-			int num = ValueTable.GetInt(12580);
+			string[] names = new string[ValueTable.GetInt(12560)];
+			names[ValueTable.GetInt(12564)] = StringTable.GetString(12580);
+			names[ValueTable.GetInt(12568)] = StringTable.GetString(248);
+			names[ValueTable.GetInt(12572)] = StringTable.GetString(6012);
+			names[ValueTable.GetInt(12576)] = StringTable.GetString(6034);
+			int count = ValueTable.GetInt(12580);
 			// Start index and step are table values; a step of zero never ends the loop.
-			for (int i = ValueTable.GetInt(12584); i < array.Length; i += ValueTable.GetInt(12596))
+			for (int i = ValueTable.GetInt(12584); i < names.Length; i += ValueTable.GetInt(12596))
 			{
-				if (PlayerController.Instance.GetNamedCounter(array[i]) > ValueTable.GetInt(12588))
+				if (PlayerController.Instance.GetNamedCounter(names[i]) > ValueTable.GetInt(12588))
 				{
-					num += ValueTable.GetInt(12592);
+					count += ValueTable.GetInt(12592);
 				}
 			}
-			return num;
+			return count;
 		}
 	}
 }
