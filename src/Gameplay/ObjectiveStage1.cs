@@ -1,7 +1,7 @@
 namespace Gameplay
 {
 	/// <summary>
-	/// Uses table keys 11228 to 11260, four apart. This is the lowest block among the stages shown.
+	/// Uses table keys 11228 to 11260, four apart. This is the lowest ObjectiveStage block.
 	/// </summary>
 	public sealed class ObjectiveStage1 : Objective
 	{

@@ -1,8 +1,8 @@
 namespace Gameplay
 {
 	/// <summary>
-	/// Uses table keys 11652 to 11684, four apart. This is the highest block among the stages
-	/// shown. Start reads 11652 and Stop reads 11656.
+	/// Uses table keys 11652 to 11684, four apart. This is the highest block of the ObjectiveStage
+	/// classes. Start reads 11652 and Stop reads 11656.
 	/// </summary>
 	public sealed class ObjectiveStage13 : Objective
 	{
