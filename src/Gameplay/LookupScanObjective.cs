@@ -13,9 +13,9 @@ ProgressData = new Progress((uint)ValueTable.GetValue(12228), (uint)ValueTable.G
 
 /// <summary>
 /// Counts how many of the four named counters are above the threshold, giving at most one step per
-/// structure kind, however many of that kind were built.
+/// counter, however high that counter is.
 /// </summary>
-private int CountStructures() {
+private int CountCountersAboveThreshold() {
 // The array length and every slot index come from the value table and must stay consistent; an
 // index past the length throws, and an unfilled slot stays null.
 string[] names = new string[ValueTable.GetValue(12172)];
@@ -23,19 +23,18 @@ names[ValueTable.GetValue(12176)] = StringTable.GetString(12580);
 names[ValueTable.GetValue(12180)] = StringTable.GetString(248);
 names[ValueTable.GetValue(12184)] = StringTable.GetString(6012);
 names[ValueTable.GetValue(12188)] = StringTable.GetString(6034);
-string[] keys = names;
 int count = ValueTable.GetValue(12192);
 // Both the loop start and the step are read from the table; a step of zero never ends the loop.
-for (int i = ValueTable.GetValue(12196); i < keys.Length; i += ValueTable.GetValue(12208)) if (PlayerController.Instance.GetNamedCounter(keys[i]) > ValueTable.GetValue(12200)) count += ValueTable.GetValue(12204);
+for (int i = ValueTable.GetValue(12196); i < names.Length; i += ValueTable.GetValue(12208)) if (PlayerController.Instance.GetNamedCounter(names[i]) > ValueTable.GetValue(12200)) count += ValueTable.GetValue(12204);
 return count;
 }
 
 public override void Start() {
 // The count is cast to uint, so a negative result from the table-driven start or step would wrap
 // to a very large value.
-ProgressData.Increment = (uint)CountStructures();
+ProgressData.Increment = (uint)CountCountersAboveThreshold();
 }
 public override void Stop() {
-ProgressData.Increment = (uint)CountStructures();
+ProgressData.Increment = (uint)CountCountersAboveThreshold();
 }
 }}
