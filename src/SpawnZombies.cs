@@ -55,11 +55,11 @@ public class SpawnZombies : MonoBehaviour {
 		for ( int i = ValueTable.GetInt( 8856 ); i < ValueTable.GetInt( 8868 ); i += ValueTable.GetInt( 8864 ) ) {
 			m_goWayPoints[ i ] = transform.FindChild( string.Format( "SpawnArm_{0}", i + ValueTable.GetInt( 8860 ) ) ).gameObject;
 		}
-		GameObject argument =  transform.parent.FindChild("Pool_Center" ).gameObject;
-		m_scRollingStone = argument.transform.FindChild( "1_RollingStone").GetComponent< FXPlayer >();
-		m_scMercury = argument.transform.FindChild( "2_MercuryBlob").GetComponent< FXPlayer >();
-		m_scDiscoball = argument.transform.FindChild( "3_Discoball").GetComponent< FXPlayer >();
-		m_scTNT = argument.transform.FindChild( "4_TNT").GetComponent< FXPlayer >();	
+		GameObject poolCenter =  transform.parent.FindChild("Pool_Center" ).gameObject;
+		m_scRollingStone = poolCenter.transform.FindChild( "1_RollingStone").GetComponent< FXPlayer >();
+		m_scMercury = poolCenter.transform.FindChild( "2_MercuryBlob").GetComponent< FXPlayer >();
+		m_scDiscoball = poolCenter.transform.FindChild( "3_Discoball").GetComponent< FXPlayer >();
+		m_scTNT = poolCenter.transform.FindChild( "4_TNT").GetComponent< FXPlayer >();	
 
 		m_nCount = ValueTable.GetInt( 8872 );
 		// First limit is drawn from the same range used after each reset.
@@ -76,7 +76,7 @@ public class SpawnZombies : MonoBehaviour {
 				// new coroutine and moves to the next segment; the coroutine's first step turns
 				// m_bSpawnEnabled off with its table value, which is what keeps a later frame from
 				// launching again.
-				StartCoroutine(LaunchAirPowerDole(m_clWavesManager.CurrentSegment.Current));
+				StartCoroutine(SpawnSegment(m_clWavesManager.CurrentSegment.Current));
 				// Advance only after the coroutine has been handed this segment's power-up, so the
 				// data it reads belongs to the segment just launched.
 				m_clWavesManager.UpdateSegment();
@@ -115,7 +115,7 @@ public class SpawnZombies : MonoBehaviour {
 	}
 
 	/////////////////////////////////////////////////////////////////////////////	
-	IEnumerator LaunchAirPowerDole(PowerUpData waveData) {
+	IEnumerator SpawnSegment(PowerUpData waveData) {
 		m_fTimeToNextSpawnCheck = ValueTable.GetFloat( 75950 );
 		m_bSpawnEnabled = ValueTable.GetInt( 75954 ) != 0;
 		for(int i = ValueTable.GetInt( 75958 ); i < waveData.Stacks; i += ValueTable.GetInt( 75970 )) {
@@ -136,10 +136,10 @@ public class SpawnZombies : MonoBehaviour {
 	}
 	
 	/////////////////////////////////////////////////////////////////////////////
-	void SpawnEnemy(PowerUpTier eWayPointId, ZombieKind eEnemyType, Constants.PowerUpType ePowerUpType, float fSpeed) {
-		// A restricted kind whose tier fails IsSpawnJamesLetter is swapped for a replacement kind
+	void SpawnEnemy(PowerUpTier eWayPointId, ZombieKind eEnemyType, Constants.PowerUpType ePowerUpType, float fDropChance) {
+		// A restricted kind whose tier fails IsSpawnAllowed is swapped for a replacement kind
 		// before the pool label and position are chosen, so both use the final kind.
-		if((int)eEnemyType == ValueTable.GetInt( 8896 ) && !IsSpawnJamesLetter(eWayPointId)) {
+		if((int)eEnemyType == ValueTable.GetInt( 8896 ) && !IsSpawnAllowed(eWayPointId)) {
 			eEnemyType = (ZombieKind)ValueTable.GetInt( 8900 );
 		}
 		GameObject goEnemy = PoolManager.Spawn(GetSpawnLabel(eEnemyType));
@@ -153,13 +153,13 @@ public class SpawnZombies : MonoBehaviour {
 			LevelManager.Instance.ProgressTracker.AddZombieToGameArea(goEnemy);
 			EnemyInfo eInfo = goEnemy.GetComponent<EnemyInfo>();
 			eInfo.DropPowerUp = ePowerUpType;
-			eInfo.DropChance = fSpeed;
+			eInfo.DropChance = fDropChance;
 			PlaySpawnFx( eEnemyType );
 		}
 	}
 	
 	/////////////////////////////////////////////////////////////////////////////
-	private bool IsSpawnJamesLetter(PowerUpTier eWayPointId) {
+	private bool IsSpawnAllowed(PowerUpTier eWayPointId) {
 		bool rv = ValueTable.GetInt( 8908 ) != 0;
 		Defaults.SpawnMode spawnMode = GetSpawnMode(eWayPointId);
 		// Each spawn mode has its own allow flag; a disallowed mode returns the table's refusal
@@ -240,13 +240,13 @@ public class SpawnZombies : MonoBehaviour {
 	/// Gets the name of the pool entry associated with the passed in type.
 	/// </summary>
 	/// <returns>The pool entry name.</returns>
-	/// <param name="a_poPoolName">Type of the spawned object.</param>
-	protected string GetSpawnLabel( ZombieKind a_poPoolName ) {
+	/// <param name="eEnemyType">Type of the spawned object.</param>
+	protected string GetSpawnLabel( ZombieKind eEnemyType ) {
 		string sPoolName = string.Empty;
 		
 		// This kind picks a random numbered pool; rolls not above the threshold fall back to the
 		// default entry.
-		if ( (int)a_poPoolName == ValueTable.GetInt( 8980 ) ) {
+		if ( (int)eEnemyType == ValueTable.GetInt( 8980 ) ) {
 			int nLimit = Localizer.RandomUtil.Range( ValueTable.GetInt( 8984 ), ValueTable.GetInt( 8988 ) );
 
 			if ( nLimit > ValueTable.GetInt( 8992 ) )
@@ -255,35 +255,35 @@ public class SpawnZombies : MonoBehaviour {
 				sPoolName = StringTable.Get( 9638 );
 		}
 		
-		else if( (int)a_poPoolName == ValueTable.GetInt( 8996 ) ) {
+		else if( (int)eEnemyType == ValueTable.GetInt( 8996 ) ) {
 			sPoolName = StringTable.Get( 9638 );
 		}
 		
-		else if( (int)a_poPoolName == ValueTable.GetInt( 9000 ) ) {
+		else if( (int)eEnemyType == ValueTable.GetInt( 9000 ) ) {
 			sPoolName = StringTable.Get( 9651 );
 		}
 		
-		else if( (int)a_poPoolName == ValueTable.GetInt( 9004 ) ) {
+		else if( (int)eEnemyType == ValueTable.GetInt( 9004 ) ) {
 			sPoolName = StringTable.Get( 9666 );
 		}
 		
-		else if( (int)a_poPoolName == ValueTable.GetInt( 9008 ) ) {
+		else if( (int)eEnemyType == ValueTable.GetInt( 9008 ) ) {
 			sPoolName = StringTable.Get( 9681 );
 		}
 		
-		else if( (int)a_poPoolName == ValueTable.GetInt( 9012 ) ) {
+		else if( (int)eEnemyType == ValueTable.GetInt( 9012 ) ) {
 			sPoolName = StringTable.Get( 9696 );
 		}
 		
-		else if( (int)a_poPoolName == ValueTable.GetInt( 9016 ) ) {
+		else if( (int)eEnemyType == ValueTable.GetInt( 9016 ) ) {
 			sPoolName = StringTable.Get( 1271 );
 		}
 		
-		else if( (int)a_poPoolName == ValueTable.GetInt( 9020 ) ) {
+		else if( (int)eEnemyType == ValueTable.GetInt( 9020 ) ) {
 			sPoolName = StringTable.Get( 1284 );
 		}
 		
-		else if( (int)a_poPoolName == ValueTable.GetInt( 9024 ) ) {
+		else if( (int)eEnemyType == ValueTable.GetInt( 9024 ) ) {
 			sPoolName = StringTable.Get( 1297 );
 		}
 
