@@ -8,6 +8,6 @@ public partial class Mine
 	/// </summary>
 	public void Initialize(int level)
 	{
-		duration = 1f + extraRadius * level;
+		radiusFactor = 1f + extraRadius * level;
 	}
 }

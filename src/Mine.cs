@@ -15,8 +15,8 @@ public partial class Mine : MonoBehaviour
 	ParticleSystem renderPartSystem;
 	ParticleSystem explosionPartSystem;
 	
-	float duration;
-	bool isExploding;
+	float radiusFactor;
+	bool isArmed;
 	
 	List<GameObject> enemies;
 	
@@ -35,7 +35,7 @@ public partial class Mine : MonoBehaviour
 	
 	Vector2 pos = Vector2.zero;
 	
-	bool explode;
+	bool hasExploded;
 	
 	List<int> IDs = new List<int>();
 	
@@ -62,9 +62,9 @@ public partial class Mine : MonoBehaviour
 		elapsed = 0;
 		explosionElapsed = 0;
 		
-		isExploding = false;
+		isArmed = false;
 		
-		explode = false;
+		hasExploded = false;
 		
 		gameObject.SetActive(true);
 		
@@ -81,21 +81,21 @@ public partial class Mine : MonoBehaviour
 		elapsed += Time.deltaTime;
 		
 		lightColor = Color.white;
-		float durr;
+		float blinkPeriod;
 		// Once armed, the blink period shrinks by alertSpeedFactor, so the light flashes faster
 		// before the blast.
-		if(isExploding)
-			durr = burstDelay / alertSpeedFactor;
+		if(isArmed)
+			blinkPeriod = burstDelay / alertSpeedFactor;
 		else 
-			durr = idlePeriod;
-		// Example: durr 0.5 and elapsed 0.75 give PingPong(1.5, 1), so alpha is 0.5.
-		lightColor.a = Mathf.PingPong(elapsed / durr, 1);
+			blinkPeriod = idlePeriod;
+		// Example: blinkPeriod 0.5 and elapsed 0.75 give PingPong(1.5, 1), so alpha is 0.5.
+		lightColor.a = Mathf.PingPong(elapsed / blinkPeriod, 1);
 		renderLight.color = lightColor;
 		
-		if(!isExploding)
+		if(!isArmed)
 		{
 			// The scan stops at the first enemy inside alertRadius.
-			for (int i = 0; i < enemies.Count && !isExploding; i++) 
+			for (int i = 0; i < enemies.Count && !isArmed; i++) 
 			{
 				pos = enemies[i].transform.position;
 				if(enemies[i].GetComponent<EnemyInfo>().type == Constants.WeaponTypes.DOG)
@@ -105,15 +105,15 @@ public partial class Mine : MonoBehaviour
 				
 				if(Vector2.Distance(pos, transform.position) < alertRadius)
 				{
-					isExploding = true;
+					isArmed = true;
 				}
 			}
 		}
 		else
 		{
 			explosionElapsed += Time.deltaTime;
-			// The explode flag keeps Explode from running more than once per activation.
-			if(explosionElapsed > burstDelay && !explode)
+			// hasExploded keeps Explode from running more than once per activation.
+			if(explosionElapsed > burstDelay && !hasExploded)
 			{
 				Explode();
 			}
@@ -122,7 +122,7 @@ public partial class Mine : MonoBehaviour
 	
 	void Explode()
 	{
-		explode = true;
+		hasExploded = true;
 		
 		IDs.Clear();
 		
@@ -136,7 +136,7 @@ public partial class Mine : MonoBehaviour
 				AlterDogPosition();
 			}
 			
-			if(Vector2.Distance(pos, transform.position) <= damageRadius * duration)
+			if(Vector2.Distance(pos, transform.position) <= damageRadius * radiusFactor)
 			{
 				IDs.Add(enemies[i].GetInstanceID());
 			}
@@ -145,20 +145,20 @@ public partial class Mine : MonoBehaviour
 		// Damage is applied in a second pass that looks each collected ID up again, so each hit
 		// goes to that enemy's index at that moment.
 		bool found = false;
-		int idCount = 0;
+		int index = 0;
 		for (int i = 0; i < IDs.Count; i++) 
 		{
 			for (int j = 0; j < enemies.Count && !found; j++) 
 			{
 				found = enemies[j].GetInstanceID() == IDs[i];
-				idCount = j;
+				index = j;
 			}
 			
 			if(found)
 			{
-				enemies[idCount].GetComponent<Life>().TakeDamage(damageAmount, InjureType.Explosion);
+				enemies[index].GetComponent<Life>().TakeDamage(damageAmount, InjureType.Explosion);
 				found = false;
-				idCount = 0;
+				index = 0;
 			}
 		}
 		
