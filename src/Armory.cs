@@ -114,7 +114,7 @@ public partial class Armory : MonoBehaviour {
 			b = true;
 			// Takes one clip, then refills the magazine to full through AddAmmunition.
 			ReduceAmmunition(CurrentWeapon, -1);
-			bool c = AddAmmunition(CurrentWeapon, shopItems[(int)CurrentWeapon].burstCount);
+			AddAmmunition(CurrentWeapon, shopItems[(int)CurrentWeapon].burstCount);
 		}
 		return b;
 	}

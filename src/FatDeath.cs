@@ -59,7 +59,7 @@ public class FatDeath : EnemyDeath
 		
 		// The handler checks isDead, so clips completing after FinishDeath are ignored.
 		sprite.animationCompleteDelegate = HandleStateAnimatorOnAnimationCompleteDelegate;
-		Coroutine routine = StartCoroutine(DoTimeChange(1.276f));
+		StartCoroutine(DoTimeChange(1.276f));
 	}
 	
 	private IEnumerator DoTimeChange(float freezeDuration)
@@ -81,7 +81,7 @@ public class FatDeath : EnemyDeath
 		obj.transform.position = new Vector3(transform.position.x, transform.position.y, 0);
 		obj.transform.rotation = transform.rotation;
 		obj.GetComponent<tk2dSprite>().color = sprite.color;
-		Coroutine routine = StartCoroutine(DoFade(0.3f));
+		StartCoroutine(DoFade(0.3f));
 	}
 	
 	private IEnumerator DoFade(float freezeDuration)

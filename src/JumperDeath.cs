@@ -76,7 +76,7 @@ public class JumperDeath : EnemyDeath
 		deathBody.transform.position = transform.position + Vector3.forward*0.001f;
 		deathBody.transform.rotation = transform.rotation;
 		deathBody.GetComponent<tk2dSprite>().color = Sprite.color;
-		Coroutine co = StartCoroutine(FadeDeadBody(0.7f));
+		StartCoroutine(FadeDeadBody(0.7f));
 		
 	}
 	

@@ -210,7 +210,7 @@ public class JumperMovement : EnemyMovement
         //verifyies if state change
         if (currentState.TryTransition(ref nextState))
         {
-            bool success = TrySwitchState(nextState);
+            TrySwitchState(nextState);
         }
     }
 
@@ -326,7 +326,7 @@ public class JumperMovement : EnemyMovement
     /// <param name="slideDuration">Slide duration.</param>
     public void SlideTo(Vector3 targetPosition, float slideDuration)
     {
-        var process = StartCoroutine(Slide(targetPosition, slideDuration));
+        StartCoroutine(Slide(targetPosition, slideDuration));
     }
 
     IEnumerator Slide(Vector3 targetPosition, float slideDuration)
@@ -354,9 +354,8 @@ public class JumperMovement : EnemyMovement
         animatedSprite.Play(StringTable.GetString(6547));
         animatedSprite.Resume();
 
-        Transform t = transform;
         // Moves the world position, unlike the local positions used elsewhere.
-        t.position += Vector3.forward * ValueTable.GetFloat(5572);
+        transform.position += Vector3.forward * ValueTable.GetFloat(5572);
 
         fxHandler.PlaySFX(_sfxId);
         fxHandler.AddFeedback(gameObject);
@@ -401,7 +400,7 @@ public class JumperMovement : EnemyMovement
             if (currentState != null)
             {
                 // Lets the outgoing state write into nextState before it is replaced.
-                bool success = currentState.TryTransition(ref nextState);
+                currentState.TryTransition(ref nextState);
             }
             
             currentState = states[newState];

@@ -245,7 +245,7 @@ public partial class LevelManager : MonoBehaviour
 		// reports state 0, after every object's Start has run.
 		if (gameStateMachine.GetGameState() == 0)
 		{
-			bool success = gameStateMachine.ChangeGameState(currentGameState);
+			gameStateMachine.ChangeGameState(currentGameState);
 		}
 
 		if (!m_isFinished)
@@ -330,7 +330,7 @@ public partial class LevelManager : MonoBehaviour
 	#region STATE MANAGEMENT
 	public void ChangeGameState(Constants.GameStateType pStateType)
 	{
-		bool success = gameStateMachine.ChangeGameState(pStateType);
+		gameStateMachine.ChangeGameState(pStateType);
 	}
 
 	public Constants.GameStateType GetGameState()
@@ -355,7 +355,7 @@ public partial class LevelManager : MonoBehaviour
 		{
 			// Moves the carried ammunition of the given slot into the target weapon before
 			// switching to it.
-			bool success = m_armory.AddAmmunition((Constants.WeaponTypes)ValueTable.GetInt(8460), m_armory.WeaponSlots[ValueTable.GetInt(8464)].burstCount);
+			m_armory.AddAmmunition((Constants.WeaponTypes)ValueTable.GetInt(8460), m_armory.WeaponSlots[ValueTable.GetInt(8464)].burstCount);
 			LevelManager.Instance.SetWeapon((Constants.WeaponTypes)ValueTable.GetInt(8468));
 		}
 		else

@@ -93,7 +93,7 @@ public class RunnerDeath : EnemyDeath
 		gameObject.GetComponent<tk2dSprite>().color = this.sprite.color;
 		// Damage lands when the death clip completes, not when Die is called.
 		this.ApplyDamage();
-		Coroutine value = base.StartCoroutine(this.UpdateFade(1f));
+		base.StartCoroutine(this.UpdateFade(1f));
 	}
 
 	private IEnumerator UpdateFade(float seconds)
@@ -143,7 +143,6 @@ public class RunnerDeath : EnemyDeath
 		this.isDead = false;
 		this.explosion.Stop();
 		this.explosion.Clear();
-		Transform transform = base.transform;
 		// 4 units down and one toward -z, undoing the +z from Die.
 		transform.position += Vector3.up * -4f + Vector3.back;
 		this.sprite.color = Color.black;

@@ -15,7 +15,6 @@ public class RunnerLife : EnemyLife {
 		base.TakeDamage (damage, type);
 	}
 	public void ShowDialogue(ButtonId buttonId){
-		FXPlayer fxPlayer = this.fxPlayer;
 		string audioName = "RunnerDeath";
 		string str;
 		if((int)buttonId == ValueTable.GetInt(6024)){

@@ -9,7 +9,7 @@ public class Spawner : MonoBehaviour
 	
 	void Start () 
 	{	
-		Coroutine c = StartCoroutine(SpawnerRoutine());	
+		StartCoroutine(SpawnerRoutine());	
 	}
 	
 	IEnumerator SpawnerRoutine() 

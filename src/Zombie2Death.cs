@@ -70,7 +70,7 @@ public class Zombie2Death : EnemyDeath {
 		lifeBG.transform.RotateAround (Vector3.forward, Localizer.RandomUtil.Range (0f, 360f));
 		
 		lifeBG.GetComponent<tk2dSprite>().color = sprite.color;
-		Coroutine whatever = StartCoroutine ( FadeCorpseSpriteRoutine(0.5f));
+		StartCoroutine ( FadeCorpseSpriteRoutine(0.5f));
 	}
 	
 	IEnumerator FadeCorpseSpriteRoutine(float duration) {

@@ -61,7 +61,7 @@ public class Zombie3Death : EnemyDeath
         splash.transform.position = transform.position + Vector3.forward *0.01f;
         splash.transform.RotateAround(Vector3.forward, Localizer.RandomUtil.Range(0,360));
         splash.GetComponent<tk2dSprite>().color = AnimatedSprite.color;
-        Coroutine c = StartCoroutine(DestroyUnlessClear(Constants.BLOOD_STAY_TIME));
+        StartCoroutine(DestroyUnlessClear(Constants.BLOOD_STAY_TIME));
     }
     
     IEnumerator DestroyUnlessClear(float time)

@@ -67,7 +67,7 @@ public class Zombie4Death : EnemyDeath
 		go.transform.position = transform.position + Vector3.forward * Constants.gridSize;
 		go.transform.RotateAround(Vector3.forward, Localizer.RandomUtil.Range(0, 360));
 		go.GetComponent<tk2dSprite>().color = sprite.color;
-		Coroutine co = StartCoroutine(RecoverColorFromTransparent(0.3f));
+		StartCoroutine(RecoverColorFromTransparent(0.3f));
 	}
 
 	IEnumerator RecoverColorFromTransparent(float time){

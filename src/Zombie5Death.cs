@@ -80,7 +80,7 @@ public class Zombie5Death : EnemyDeath{
 		skeleton.transform.RotateAround(Vector3.forward, Localizer.RandomUtil.Range(0.0f, 360.0f));
 		
 		skeleton.GetComponent<tk2dSprite>().color = sprite.color;
-		Coroutine skeletonFade = StartCoroutine(Fade(0.25f));
+		StartCoroutine(Fade(0.25f));
 	}
 	
 	private IEnumerator Fade(float time) {

@@ -51,7 +51,7 @@ public class ZombieDeath : EnemyDeath {
 		bloodSpread.transform.position = transform.position + Vector3.forward * ValueTable.GetFloat(6080);
 		bloodSpread.transform.RotateAround (Vector3.forward, Localizer.RandomUtil.Range(ValueTable.GetFloat(6084), ValueTable.GetFloat(6088)));
 		bloodSpread.GetComponent<tk2dSprite>().color = animatedSprite.color;
-		Coroutine fadeCoroutine = StartCoroutine (FadeOut (ValueTable.GetFloat(6092)));
+		StartCoroutine (FadeOut (ValueTable.GetFloat(6092)));
 	}
 	IEnumerator FadeOut(float duration){
 		float elapsed = ValueTable.GetFloat(75422);
@@ -92,7 +92,6 @@ public class ZombieDeath : EnemyDeath {
 		// Restores the blood colour that Die multiplied, so the next spawn does not darken it
 		// cumulatively.
 		bloodParticle.startColor = woundColor;
-		PoolObject poolObject = GetComponent<PoolObject> ();
-		poolObject.ReturnToPool();
+		GetComponent<PoolObject> ().ReturnToPool();
 	}
 }
