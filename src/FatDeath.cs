@@ -59,14 +59,14 @@ public class FatDeath : EnemyDeath
 		
 		// The handler checks isDead, so clips completing after FinishDeath are ignored.
 		sprite.animationCompleteDelegate = HandleStateAnimatorOnAnimationCompleteDelegate;
-		StartCoroutine(DoTimeChange(1.276f));
+		StartCoroutine(PlayDeathJuiceAfter(1.276f));
 	}
 	
-	private IEnumerator DoTimeChange(float freezeDuration)
+	private IEnumerator PlayDeathJuiceAfter(float delay)
 	{
 		_deathJuiceParticle.startColor = _deathJuiceParticle.startColor * sprite.color;
 
-		yield return new WaitForSeconds(freezeDuration);
+		yield return new WaitForSeconds(delay);
 
 		_deathJuiceParticle.Play();
 	}
@@ -84,23 +84,23 @@ public class FatDeath : EnemyDeath
 		StartCoroutine(DoFade(0.3f));
 	}
 	
-	private IEnumerator DoFade(float freezeDuration)
+	private IEnumerator DoFade(float duration)
 	{
 		float counter = 0;
 		Color lerpedColor = sprite.color;
 		
 		do
 		{
-			counter = Mathf.Min(counter + Time.deltaTime, freezeDuration);
+			counter = Mathf.Min(counter + Time.deltaTime, duration);
 			
 			// Alpha falls linearly from 1 to 0; with 0.3 s and a 0.1 s frame it is about 0.67
 			// after one frame.
-			lerpedColor.a = freezeDuration == 0 ? 0 : 1 - counter / freezeDuration;
+			lerpedColor.a = duration == 0 ? 0 : 1 - counter / duration;
 			sprite.color = lerpedColor;
 
 			yield return null;
 		}
-		while (counter < freezeDuration);
+		while (counter < duration);
 
 		FinishDeath();
 	}
@@ -142,7 +142,7 @@ public class FatDeath : EnemyDeath
 		_attack.enabled = false;
 		
 		GetComponent<Life>().SetLife(1);
-		// Resets the colour that DoTimeChange multiplied by the sprite colour.
+		// Resets the colour that PlayDeathJuiceAfter multiplied by the sprite colour.
 		_deathJuiceParticle.startColor = _brainColor;
 		transform.FindChild("DeathJuice").GetChild(0).GetComponent<ParticleSystem>().startColor = _brainColor;
 

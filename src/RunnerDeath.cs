@@ -23,7 +23,7 @@ public class RunnerDeath : EnemyDeath
 
 	private int instanceID;
 
-	private int currentIDAttack;
+	private int attackDamage;
 
 	private float distance;
 
@@ -35,13 +35,13 @@ public class RunnerDeath : EnemyDeath
 
 	private float maxExplosionDistance = Defaults.MaxExplosionDistance;
 
-	private Vector2 possitionRadius = Vector2.zero;
+	private Vector2 selfPosition = Vector2.zero;
 
 	private InjureType typeInjure = (InjureType)ValueTable.GetInt(6000);
 
 	private Color explosionStartColor = new Color(ValueTable.GetFloat(6004), ValueTable.GetFloat(6008), ValueTable.GetFloat(6012), ValueTable.GetFloat(6016));
 
-	private ButtonId dir = (ButtonId)ValueTable.GetInt(6020);
+	private ButtonId side = (ButtonId)ValueTable.GetInt(6020);
 
 	private void Start()
 	{
@@ -52,7 +52,7 @@ public class RunnerDeath : EnemyDeath
 		this.info = base.GetComponent<EnemyInfo>();
 		this.listEnemies = LevelManager.Instance.ProgressTracker.Enemies;
 		this.instanceID = base.gameObject.GetInstanceID();
-		this.currentIDAttack = base.gameObject.GetComponent<RunnerAttack>().Damage;
+		this.attackDamage = base.gameObject.GetComponent<RunnerAttack>().Damage;
 		this.explosion = base.transform.GetChild(ValueTable.GetInt(5864)).particleSystem;
 	}
 
@@ -67,9 +67,9 @@ public class RunnerDeath : EnemyDeath
 		this.isDead = true;
 		// The side is picked by comparing x with the level center; the effect name and the
 		// dialogue both follow it.
-		this.dir = ((base.transform.position.x < LevelManager.Instance.LevelCenter.x) ? (ButtonId)ValueTable.GetInt(5872) : (ButtonId)ValueTable.GetInt(5876));
-		base.GetComponent<FXPlayer>().Play(StringTable.GetString(6751) + (((int)this.dir == ValueTable.GetInt(5880)) ? StringTable.GetString(6198) : StringTable.GetString(6207)));
-		this.life.ShowDialogue(this.dir);
+		this.side = ((base.transform.position.x < LevelManager.Instance.LevelCenter.x) ? (ButtonId)ValueTable.GetInt(5872) : (ButtonId)ValueTable.GetInt(5876));
+		base.GetComponent<FXPlayer>().Play(StringTable.GetString(6751) + (((int)this.side == ValueTable.GetInt(5880)) ? StringTable.GetString(6198) : StringTable.GetString(6207)));
+		this.life.ShowDialogue(this.side);
 		this.movement.enabled = false;
 		this.attack.enabled = false;
 		LevelManager.Instance.ProgressTracker.RemoveEnemy(base.gameObject.GetInstanceID());
@@ -171,42 +171,42 @@ public class RunnerDeath : EnemyDeath
 			{
 				this.enemyPosition.x = this.listEnemies[i].transform.position.x;
 				this.enemyPosition.y = this.listEnemies[i].transform.position.y;
-				this.distance = Vector2.Distance(this.GetPossitionSelf(), this.enemyPosition);
+				this.distance = Vector2.Distance(this.GetSelfPosition(), this.enemyPosition);
 				if (this.distance <= this.maxExplosionDistance)
 				{
 					this.listIDEnemiesRange.Add(this.listEnemies[i].GetInstanceID());
 				}
 			}
 		}
-		bool flag = false;
+		bool found = false;
 		int index = 0;
 		for (int j = 0; j < this.listIDEnemiesRange.Count; j++)
 		{
 			// The search stops at the first match, leaving index on that enemy.
-			for (int k = 0; k < this.listEnemies.Count && !flag; k++)
+			for (int k = 0; k < this.listEnemies.Count && !found; k++)
 			{
-				flag = (this.listEnemies[k].GetInstanceID() == this.listIDEnemiesRange[j]);
+				found = (this.listEnemies[k].GetInstanceID() == this.listIDEnemiesRange[j]);
 				index = k;
 			}
-			if (flag)
+			if (found)
 			{
-				this.listEnemies[index].GetComponent<Life>().TakeDamage(this.currentIDAttack, (InjureType)ValueTable.GetInt(5980));
-				flag = false;
+				this.listEnemies[index].GetComponent<Life>().TakeDamage(this.attackDamage, (InjureType)ValueTable.GetInt(5980));
+				found = false;
 				index = 0;
 			}
 		}
 		// The player is taken to stand at the level center.
-		this.distance = Vector2.Distance(this.GetPossitionSelf(), LevelManager.Instance.LevelCenter);
+		this.distance = Vector2.Distance(this.GetSelfPosition(), LevelManager.Instance.LevelCenter);
 		if (this.distance <= this.maxExplosionDistance)
 		{
-			LevelManager.Instance.PlayerHealth.TakeDamage(this.currentIDAttack, (InjureType)ValueTable.GetInt(5996));
+			LevelManager.Instance.PlayerHealth.TakeDamage(this.attackDamage, (InjureType)ValueTable.GetInt(5996));
 		}
 	}
 
-	private Vector2 GetPossitionSelf()
+	private Vector2 GetSelfPosition()
 	{
-		this.possitionRadius.x = base.transform.position.x;
-		this.possitionRadius.y = base.transform.position.y;
-		return this.possitionRadius;
+		this.selfPosition.x = base.transform.position.x;
+		this.selfPosition.y = base.transform.position.y;
+		return this.selfPosition;
 	}
 }

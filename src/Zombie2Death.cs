@@ -64,12 +64,12 @@ public class Zombie2Death : EnemyDeath {
 	}
 
 	void HandleAnimationComplete (tk2dAnimatedSprite animatedSprite, int clipId) {
-		GameObject lifeBG = PoolManager.Spawn (StringTable.Get(6466));
-		lifeBG.transform.position = transform.position + (Vector3.forward * 0.1f);
+		GameObject remains = PoolManager.Spawn (StringTable.Get(6466));
+		remains.transform.position = transform.position + (Vector3.forward * 0.1f);
 		
-		lifeBG.transform.RotateAround (Vector3.forward, Localizer.RandomUtil.Range (0f, 360f));
+		remains.transform.RotateAround (Vector3.forward, Localizer.RandomUtil.Range (0f, 360f));
 		
-		lifeBG.GetComponent<tk2dSprite>().color = sprite.color;
+		remains.GetComponent<tk2dSprite>().color = sprite.color;
 		StartCoroutine ( FadeCorpseSpriteRoutine(0.5f));
 	}
 	

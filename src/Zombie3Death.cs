@@ -61,20 +61,20 @@ public class Zombie3Death : EnemyDeath
         splash.transform.position = transform.position + Vector3.forward *0.01f;
         splash.transform.RotateAround(Vector3.forward, Localizer.RandomUtil.Range(0,360));
         splash.GetComponent<tk2dSprite>().color = AnimatedSprite.color;
-        StartCoroutine(DestroyUnlessClear(Constants.BLOOD_STAY_TIME));
+        StartCoroutine(FadeOut(Constants.BLOOD_STAY_TIME));
     }
     
-    IEnumerator DestroyUnlessClear(float time)
+    IEnumerator FadeOut(float time)
     {
-        float startTime = 0;
+        float elapsed = 0;
         Color bloodColor = AnimatedSprite.color;
         do
         {
             // Clamped to time so alpha ends at exactly 0; a zero duration yields alpha 0 on the
             // first frame.
-            startTime = Mathf.Min(startTime + Time.deltaTime, time);
+            elapsed = Mathf.Min(elapsed + Time.deltaTime, time);
             
-            float targetAlpha = (time == 0) ? 0 : 1-startTime/time;
+            float targetAlpha = (time == 0) ? 0 : 1-elapsed/time;
             bloodColor.a = targetAlpha;
             
             AnimatedSprite.color = bloodColor;
@@ -83,12 +83,12 @@ public class Zombie3Death : EnemyDeath
             
             // FinishDeath runs after the final yield, one frame after alpha reaches 0, before the
             // loop exits.
-            if(startTime >= time)
+            if(elapsed >= time)
             {
                 FinishDeath();
             }
         }
-        while(startTime < time);
+        while(elapsed < time);
         
     }
     

@@ -11,7 +11,7 @@ public class Zombie4Death : EnemyDeath
 {
 	protected tk2dAnimatedSprite sprite;
 	private Zombie4Movement movement;
-	private Zombie4Attack attackAnimation;
+	private Zombie4Attack attack;
 	private EnemyInfo enemyInfo;
 	private ParticleSystem mDeathEffect;
 	private InjureType injureType = InjureType.NONE;
@@ -21,7 +21,7 @@ public class Zombie4Death : EnemyDeath
 	{
 		sprite = GetComponent<tk2dAnimatedSprite> ();
 		movement = GetComponent<Zombie4Movement> ();
-		attackAnimation = GetComponent<Zombie4Attack> ();
+		attack = GetComponent<Zombie4Attack> ();
 		enemyInfo = GetComponent<EnemyInfo> ();
 		mDeathEffect = transform.FindChild ("XXX").particleSystem;
 	}
@@ -38,7 +38,7 @@ public class Zombie4Death : EnemyDeath
 		this.GetComponent<FXPlayer>().Play("ZombieDeath" + (transform.position.x < LevelManager.Instance.LevelCenter.x ? "Left":"Right"));
 		
 		movement.enabled = false;
-		attackAnimation.enabled = false;
+		attack.enabled = false;
 		
 		LevelManager.Instance.ProgressTracker.RemoveEnemy(gameObject.GetInstanceID());
 
@@ -67,10 +67,10 @@ public class Zombie4Death : EnemyDeath
 		go.transform.position = transform.position + Vector3.forward * Constants.gridSize;
 		go.transform.RotateAround(Vector3.forward, Localizer.RandomUtil.Range(0, 360));
 		go.GetComponent<tk2dSprite>().color = sprite.color;
-		StartCoroutine(RecoverColorFromTransparent(0.3f));
+		StartCoroutine(FadeOut(0.3f));
 	}
 
-	IEnumerator RecoverColorFromTransparent(float time){
+	IEnumerator FadeOut(float time){
 		float t = 0;
 		Color c = sprite.color;
 		while(t < time)
@@ -123,7 +123,7 @@ public class Zombie4Death : EnemyDeath
 		enemyInfo.ResetEnemy ();
 		
 		movement.enabled = false;
-		attackAnimation.enabled = false;
+		attack.enabled = false;
 		
 		// Health is reset to 1 so a pooled zombie comes back alive.
 		GetComponent<Life> ().SetLife (1);

@@ -33,16 +33,16 @@ public class Zombie5Death : EnemyDeath{
 		cachedDamageElement = injureType;
 		isDead = true;
 		
-		FXPlayer cachedParticlePlayer = GetComponent<FXPlayer>();
-		string vs = "Zombie5HitEffect";
-		string prefix;
+		FXPlayer fxPlayer = GetComponent<FXPlayer>();
+		string prefix = "Zombie5HitEffect";
+		string side;
 		// Effect variant is chosen by which side of the level centre the zombie is on.
 		if(transform.position.x < LevelManager.Instance.LevelCenter.x){
-			prefix = "Right";
+			side = "Right";
 		}else{
-			prefix = "Left";
+			side = "Left";
 		}
-		cachedParticlePlayer.Play(vs + prefix + "Var");
+		fxPlayer.Play(prefix + side + "Var");
 		
 		zombieMovement.enabled = false;
 		zombieAttack.enabled = false;

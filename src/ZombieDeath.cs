@@ -39,14 +39,14 @@ public class ZombieDeath : EnemyDeath {
 		color.a = ValueTable.GetFloat(6076);
 		animatedSprite.color = color;
 		animatedSprite.Resume ();
-		// click runs when the death clip completes; it spawns the pooled blood spread and starts
+		// OnDeathClipComplete spawns the pooled blood spread and starts
 		// the fade.
-		animatedSprite.animationCompleteDelegate = click;
+		animatedSprite.animationCompleteDelegate = OnDeathClipComplete;
 		// Blood is tinted by the sprite colour after the alpha change, so it shares that alpha.
 		bloodParticle.startColor = bloodParticle.startColor * animatedSprite.color;
 		bloodParticle.Play();
 	}
-	void click(tk2dAnimatedSprite sprite, int clipId){
+	void OnDeathClipComplete(tk2dAnimatedSprite sprite, int clipId){
 		GameObject bloodSpread = PoolManager.Spawn("ZombieBloodSpread");
 		bloodSpread.transform.position = transform.position + Vector3.forward * ValueTable.GetFloat(6080);
 		bloodSpread.transform.RotateAround (Vector3.forward, Localizer.RandomUtil.Range(ValueTable.GetFloat(6084), ValueTable.GetFloat(6088)));
