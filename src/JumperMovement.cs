@@ -13,7 +13,7 @@ public class JumperMovement : EnemyMovement
     ActorState currentState;
 
     Defaults.JumperStateId nextState;
-    LevelProgress fxHandler;
+    LevelProgress progressTracker;
     bool fixState = false;
 
     int jumperId = ValueTable.GetInt(5600);
@@ -151,8 +151,8 @@ public class JumperMovement : EnemyMovement
     protected override void Start()
     {
         base.Start();
-        fxHandler = LevelManager.Instance.ProgressTracker;
-        // The instance id replaces the table default; Slide removes feedback by this id.
+        progressTracker = LevelManager.Instance.ProgressTracker;
+        // The instance id replaces the table default; Slide removes the jumper by this id.
         jumperId = gameObject.GetInstanceID();
         soundComponent = GetComponent<FXPlayer>();
         CalculateSidePositions();
@@ -331,10 +331,10 @@ public class JumperMovement : EnemyMovement
 
     IEnumerator Slide(Vector3 targetPosition, float slideDuration)
     {
-        // Feedback is cleared by id and by object before the move; Crossed adds it back for the
-        // object only.
-        fxHandler.RemoveFeedback(jumperId);
-        fxHandler.RemoveFeedback(gameObject);
+        // The jumper is taken off its landing point by id and by object before the move; Crossed
+        // adds it back by object only.
+        progressTracker.RemoveJumper(jumperId);
+        progressTracker.RemoveJumper(gameObject);
         // Waits for the tween to finish before Crossed runs; deactivating the GameObject stops the
         // coroutine, so Crossed is then skipped.
         yield return StartCoroutine(Tweener.MoveTo(gameObject, ValueTable.GetInt(75342) != 0, targetPosition,
@@ -357,8 +357,8 @@ public class JumperMovement : EnemyMovement
         // Moves the world position, unlike the local positions used elsewhere.
         transform.position += Vector3.forward * ValueTable.GetFloat(5572);
 
-        fxHandler.PlaySFX(_sfxId);
-        fxHandler.AddFeedback(gameObject);
+        progressTracker.PlaySFX(_sfxId);
+        progressTracker.AddJumper(gameObject);
 
         if ((int)currentState.GetContext() == ValueTable.GetInt(5576))
         {
@@ -376,8 +376,8 @@ public class JumperMovement : EnemyMovement
         animatedSprite.Play(StringTable.GetString(6547));
         animatedSprite.Resume();
 
-        fxHandler.PlaySFX(_sfxId);
-        fxHandler.AddFeedback(gameObject);
+        progressTracker.PlaySFX(_sfxId);
+        progressTracker.AddJumper(gameObject);
 
         if ((int)currentState.GetContext() == ValueTable.GetInt(5580))
         {

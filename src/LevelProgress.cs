@@ -44,17 +44,17 @@ public class LevelProgress
 		m_jumpers.Remove(pInstanceId);
 	}
 
-	public void AddFeedback(GameObject pJumper)
+	public void AddJumper(GameObject pJumper)
 	{
 		m_jumpers[pJumper.GetInstanceID()] = pJumper;
 	}
 
-	public void RemoveFeedback(GameObject pJumper)
+	public void RemoveJumper(GameObject pJumper)
 	{
-		RemoveFeedback(pJumper.GetInstanceID());
+		RemoveJumper(pJumper.GetInstanceID());
 	}
 
-	public void RemoveFeedback(int pInstanceId)
+	public void RemoveJumper(int pInstanceId)
 	{
 		m_jumpers.Remove(pInstanceId);
 	}

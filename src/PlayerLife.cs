@@ -37,12 +37,12 @@ public class PlayerLife : MonoBehaviour
 		get { return m_isBurning; }
 	}
 
-	public bool primaryFlag
+	public bool HasHealth
 	{
 		get { return CurrentHealth > 0; }
 	}
 
-	public bool secondaryFlag
+	public bool HasShield
 	{
 		get { return CurrentShield > 0f; }
 	}

@@ -94,11 +94,11 @@ namespace Gameplay
                 // When turning on, a signal is only touched if its health flag is set; otherwise
                 // it keeps whatever state it already had, including one left over from a previous
                 // call.
-                if (LevelManager.Instance.PlayerHealth.primaryFlag)
+                if (LevelManager.Instance.PlayerHealth.HasHealth)
                     signalA.renderer.enabled = ValueTable.GetInt (14112) != 0;
                 // One flag drives signals B to E together, so they change as a group and never one
                 // at a time.
-                if (LevelManager.Instance.PlayerHealth.secondaryFlag) {
+                if (LevelManager.Instance.PlayerHealth.HasShield) {
                     signalB.renderer.enabled = ValueTable.GetInt (14116) != 0;
                     signalC.renderer.enabled = ValueTable.GetInt (14120) != 0;
                     signalD.renderer.enabled = ValueTable.GetInt (14124) != 0;
