@@ -2,13 +2,13 @@ using UnityEngine;
 using Gameplay;
 
 /// <summary>
-/// Damages the player once when near the level center. The odd flag blocks repeat damage until
+/// Damages the player once when near the level center. The hasHit flag blocks repeat damage until
 /// Launch resets it.
 /// </summary>
 public class JumperBullet : Bullet {
 	//Variables
-	//Odd flag
-	private bool odd;
+	//Hit flag
+	private bool hasHit;
 
 	//Functions
 	//Update method
@@ -20,13 +20,13 @@ public class JumperBullet : Bullet {
 			LevelManager.Instance.LevelCenter) <
 			ValueTable.GetFloat(5316)) {
 			//Check if already activated
-			if (!odd) {
+			if (!hasHit) {
 				//Call the player
 				LevelManager.Instance.PlayerHealth
 					.TakeDamage(damage, 
 						(InjureType)ValueTable.GetInt(5320));
 				//Time to say good bye
-				odd = ValueTable.GetInt(5324) != 0;
+				hasHit = ValueTable.GetInt(5324) != 0;
 			}//fin if
 			//Bullet callback
 			ReturnToPool();
@@ -42,11 +42,11 @@ public class JumperBullet : Bullet {
 		Quaternion rotation) {
 		//Set moving flag
 		isMoving = ValueTable.GetInt(5328) != 0;
-		//Set odd flag
-		odd = ValueTable.GetInt(5332) != 0;
+		//Set hit flag
+		hasHit = ValueTable.GetInt(5332) != 0;
 		//Set position, rotation, damage
 		transform.position = position;
-		// Resetting odd above lets a pooled bullet hurt again.
+		// Resetting hasHit above lets a pooled bullet hurt again.
 		transform.rotation = rotation;
 		this.damage = damage;
 		//Piercing flag

@@ -15,8 +15,8 @@ public class LockOn : MonoBehaviour
     private float Max;
     private float Min;
     private TurretShoots tshoot;
-    private float cast;
-    private Vector2 castPos = Vector2.zero;
+    private float nearestDistance;
+    private Vector2 nearestPosition = Vector2.zero;
     private float current_angle;
     private float desired_angle;
     private float Delta_angle;
@@ -32,7 +32,7 @@ public class LockOn : MonoBehaviour
         // The starting sweep direction comes from the shared value table, so it is set before any
         // Update runs.
         wasRev = ValueTable.GetInt(56038) != 0;
-        castPos = Vector2.zero;
+        nearestPosition = Vector2.zero;
     }
 
     void Start()
@@ -65,30 +65,30 @@ public class LockOn : MonoBehaviour
 
     void Update()
     {
-        // cast starts as a sentinel distance each frame and is lowered to the nearest enemy's
+        // nearestDistance starts as a sentinel each frame and is lowered to the nearest enemy's
         // distance within lockRange.
-        cast = ValueTable.GetFloat(55958);
-        castPos = Vector2.zero;
+        nearestDistance = ValueTable.GetFloat(55958);
+        nearestPosition = Vector2.zero;
         current_angle = transform.rotation.eulerAngles.z;
 
         for (int i = ValueTable.GetInt(55962); i < enemyList.Count; i += ValueTable.GetInt(55966)) //Find Nearest Target
         {
-            float possibleTarget = Vector2.Distance(transform.position, enemyList[i].transform.position);
-            if (possibleTarget < lockRange)
+            float targetDistance = Vector2.Distance(transform.position, enemyList[i].transform.position);
+            if (targetDistance < lockRange)
             {
-                if (possibleTarget < cast)
+                if (targetDistance < nearestDistance)
                 {
-                    castPos = enemyList[i].transform.position;
-                    cast = possibleTarget;
+                    nearestPosition = enemyList[i].transform.position;
+                    nearestDistance = targetDistance;
                 }
             }
         }
 
-        // If cast still holds the sentinel value, no target was found this frame and the turret
+        // If nearestDistance still holds the sentinel, no target was found this frame and the turret
         // sweeps instead.
-        if (cast != ValueTable.GetFloat(55970))
+        if (nearestDistance != ValueTable.GetFloat(55970))
         {
-            desired_angle = Mathf.Atan2(castPos.x - this.transform.position.x, castPos.y - this.transform.position.y) * ValueTable.GetFloat(55974);
+            desired_angle = Mathf.Atan2(nearestPosition.x - this.transform.position.x, nearestPosition.y - this.transform.position.y) * ValueTable.GetFloat(55974);
             // The signed difference between the desired and current heading is reduced by the
             // modulo and folded into one half-range, so the head turns the shorter way.
             Delta_angle = (desired_angle + current_angle + ValueTable.GetFloat(55978)) % ValueTable.GetFloat(55982);

@@ -20,7 +20,7 @@ public class Turret : MonoBehaviour
         // back from the pool, reset the sprites and LockOn here.
         if (lockon != null)
         {
-            DoDestroyed(ValueTable.GetInt(56042) != 0);
+            SetVisible(ValueTable.GetInt(56042) != 0);
         }
     }
     // Use this for initialization
@@ -32,7 +32,7 @@ public class Turret : MonoBehaviour
         sprites[ValueTable.GetInt(56050)] = transform.FindChild("TurretHead").GetComponent<tk2dSprite>();
         // LockOn is expected on one of the two child sprites set just above.
         lockon = sprites[ValueTable.GetInt(56054)].GetComponent<LockOn>();
-        DoDestroyed(ValueTable.GetInt(56058) != 0);
+        SetVisible(ValueTable.GetInt(56058) != 0);
     }
 
 	public void StartRecycle()
@@ -47,7 +47,7 @@ public class Turret : MonoBehaviour
     /// </summary>
     private IEnumerator rePoolTurret()
     {
-        this.DoDestroyed(ValueTable.GetInt(76270) != 0);
+        this.SetVisible(ValueTable.GetInt(76270) != 0);
 
         sounds.Play();
         particle.Play();
@@ -61,15 +61,15 @@ public class Turret : MonoBehaviour
         GetComponent<PoolObject>().ReturnToPool();
     }
 
-    private void DoDestroyed(bool doDestroyed)
+    private void SetVisible(bool visible)
     {
         for (i = ValueTable.GetInt(56062); i < sprites.Length; i += ValueTable.GetInt(56066))
         {
             tk2dSprite temp = sprites[i];
             // Color.white - Color.black gives zero alpha, which hides the sprite.
-            temp.color = doDestroyed ? Color.white : Color.white - Color.black;
+            temp.color = visible ? Color.white : Color.white - Color.black;
         }
         // The sweep and targeting run only while the sprites are visible.
-        lockon.enabled = doDestroyed;
+        lockon.enabled = visible;
     }
 }

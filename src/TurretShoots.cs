@@ -4,11 +4,11 @@ using Gameplay;
 public class TurretShoots : WeaponBase
 {
     #region Private Data
-    private int SHOTS;
+    private int remainingShots;
     #endregion
 
     #region Private TK2D GFX Data
-    private tk2dAnimatedSprite shootspr;
+    private tk2dAnimatedSprite shootSprite;
     private tk2dAnimatedSprite sprite;
 
     #endregion
@@ -25,18 +25,18 @@ public class TurretShoots : WeaponBase
     {
         get
         {
-            return this.SHOTS;
+            return this.remainingShots;
         }
         set
         {
-            this.SHOTS = value;
+            this.remainingShots = value;
         }
     }
     #endregion
 
     void Start()
     {
-        shootspr = transform.FindChild("Shoot").GetComponent<tk2dAnimatedSprite>();
+        shootSprite = transform.FindChild("Shoot").GetComponent<tk2dAnimatedSprite>();
         sprite = GetComponent<tk2dAnimatedSprite>();
     }
 
@@ -53,12 +53,12 @@ public class TurretShoots : WeaponBase
 
         if (canShoot)
         {
-            SHOTS -= ValueTable.GetInt(56078);
+            remainingShots -= ValueTable.GetInt(56078);
             sprite.Play();
-            shootspr.Play();
-            // Recycling starts only when SHOTS equals exactly zero; the parent must have a Turret
+            shootSprite.Play();
+            // Recycling starts only when remainingShots is exactly zero; the parent must have a Turret
             // component.
-            if (SHOTS == 0)
+            if (remainingShots == 0)
             {
                 transform.parent.GetComponent<Turret>().StartRecycle();
             }
@@ -71,6 +71,6 @@ public class TurretShoots : WeaponBase
     {
         // The ammo count is the burst count of the weapon type for this level; the dictionary must
         // contain that level as a key.
-        SHOTS = PlayerController.Instance.SpecialLoadout.Levels[Level].burstCount;
+        remainingShots = PlayerController.Instance.SpecialLoadout.Levels[Level].burstCount;
     }
 }
