@@ -94,7 +94,7 @@ public partial class Armory : MonoBehaviour {
 		SelectWeapon (PlayerProfile.EquippedWeapon);
 	}
 	
-	bool Shoot ()
+	bool Reload ()
 	{
 		bool b = false;
 		// The SMG takes no clip and is reselected instead, so it counts as a successful reload.
@@ -134,11 +134,11 @@ public partial class Armory : MonoBehaviour {
 		CurrentAmmunition [(int)type] = Mathf.Min(Mathf.Max(CurrentAmmunition [(int)type] + n, 0), shopItems [(int)type].burstCount);
 		if(type == CurrentWeapon)
 		{
-			// Running empty on the current weapon triggers Shoot, which reloads from a clip or
-			// falls back to the SMG. Shoot can call back into here, but its refill is a positive
+			// Running empty on the current weapon triggers Reload, which reloads from a clip or
+			// falls back to the SMG. Reload can call back into here, but its refill is a positive
 			// amount and does not reach zero again.
 			if(CurrentAmmunition [(int)CurrentWeapon] == 0)
-				b = Shoot();
+				b = Reload();
 			else
 				LevelManager.Instance.Hud.RotateReloadRing(((float)CurrentAmmunition[(int)CurrentWeapon]) / shopItems[(int)CurrentWeapon].burstCount);
 		}

@@ -13,7 +13,7 @@ public class Explosion : MonoBehaviour {
     private uint _killCount;
     private bool _elapsedObjectiveCalled, _activityDisabled;
 
-    private List<GameObject> _playerList;
+    private List<GameObject> _enemyList;
     private Vector2 _enemyPosition = Vector2.zero , _explosionCentre = Vector3.zero;
     private List<int> _deathList = new List<int>();
 
@@ -23,7 +23,7 @@ public class Explosion : MonoBehaviour {
     /// </summary>
     private void Start() {
         _explosionCentre = LevelManager.Instance.LevelCenter;
-        _playerList = LevelManager.Instance.ProgressTracker.Enemies;
+        _enemyList = LevelManager.Instance.ProgressTracker.Enemies;
     }
 
     private void Update() {
@@ -34,17 +34,17 @@ public class Explosion : MonoBehaviour {
                 // Rebuilt every frame, so an enemy still inside the radius is damaged again each
                 // frame until Duration passes.
                 _deathList.Clear();
-                for (int i = 0; i < _playerList.Count; ++i) {
-                    _enemyPosition.x = _playerList[i].transform.position.x;
-                    _enemyPosition.y = _playerList[i].transform.position.y;
+                for (int i = 0; i < _enemyList.Count; ++i) {
+                    _enemyPosition.x = _enemyList[i].transform.position.x;
+                    _enemyPosition.y = _enemyList[i].transform.position.y;
 
-                    if (_playerList[i].GetComponent<EnemyInfo>().Type == Constants.ObjectiveType.KINGPIN)
+                    if (_enemyList[i].GetComponent<EnemyInfo>().Type == Constants.ObjectiveType.KINGPIN)
                         CorrectForKingpin();
 
                     // The kill radius grows linearly with time; with Radius 10 and Duration 2, at
                     // 0.5s it reaches 2.5.
                     if (Vector2.Distance(_enemyPosition, _explosionCentre) <= Radius * (_elapsedTime / Duration)) {
-                        _deathList.Add(_playerList[i].GetInstanceID());
+                        _deathList.Add(_enemyList[i].GetInstanceID());
                     }                
                 }
 
@@ -53,13 +53,13 @@ public class Explosion : MonoBehaviour {
                 // Each listed ID is looked up again in the player list and damaged at most once
                 // per frame.
                 for (int j = 0; j < _deathList.Count; ++j) {
-                    for (int i = 0; !found && i < _playerList.Count; ++i) {
-                        found = _playerList[i].GetInstanceID() == _deathList[j];
+                    for (int i = 0; !found && i < _enemyList.Count; ++i) {
+                        found = _enemyList[i].GetInstanceID() == _deathList[j];
                         index = i;
                     }
 
                     if (found) {
-                        _playerList[index].GetComponent<Life>().TakeDamage(Damage, InjureType.EXPLOSIVE);
+                        _enemyList[index].GetComponent<Life>().TakeDamage(Damage, InjureType.EXPLOSIVE);
                         // Counts hits, not confirmed deaths, so one enemy caught over several
                         // frames adds several times.
                         _killCount++;

@@ -7,7 +7,7 @@ using Gameplay;
 /// </summary>
 public class FlameHitter : MonoBehaviour {
     private int _damage;
-	private float _endTime;
+	private float _firstHitTime;
 	private float _startTime;
     private SortedDictionary<int, Life> _currentlyHitObjects = new SortedDictionary<int, Life>();
     private List<int> _objectsToRemove = new List<int>();
@@ -62,7 +62,7 @@ public class FlameHitter : MonoBehaviour {
        	{
 			// only start tracking after the first valid hit is recorded
 			if (_currentlyHitObjects.Count == 0)
-				_endTime = LevelManager.Instance.PlayerStats.Stats.ElapsedRoundTime;
+				_firstHitTime = LevelManager.Instance.PlayerStats.Stats.ElapsedRoundTime;
             // Assumes the entering collider has a Life; a null entry would fail in DamageTargets.
             _currentlyHitObjects.Add(other.gameObject.GetInstanceID(), other.GetComponent<Life>());
        	}
@@ -78,7 +78,7 @@ public class FlameHitter : MonoBehaviour {
 			if (_currentlyHitObjects.Count == 0)
 				LevelManager.Instance.PlayerStats.Stats.AddWindowElapsed(
 						LevelManager.Instance.PlayerStats.Stats.ElapsedRoundTime - 
-						_endTime);
+						_firstHitTime);
 		}
 	}
 }
