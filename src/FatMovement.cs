@@ -8,8 +8,8 @@ using Gameplay;
 public class FatMovement : EnemyMovement {
 	//Variables
 	private PlayerLife player;
-	//Vertical speed
-	private float verticalSpeed;
+	//Facing angle
+	private float angle;
 	//Amplitude
 	private float amplitude = Defaults.AmplitudeCoefficient;
 
@@ -73,11 +73,11 @@ public class FatMovement : EnemyMovement {
 			//Rotate to player position
 			RotateToPlayerPosition();
 			//Let's go
-			verticalSpeed = Mathf.Atan2(centerPosition.x - transform.position.x, centerPosition.y - transform.position.y) *
+			angle = Mathf.Atan2(centerPosition.x - transform.position.x, centerPosition.y - transform.position.y) *
 				ValueTable.GetFloat(5260);
 			// Atan2 gives radians, scaled by a table factor before use as degrees around
 			// Vector3.back.
-			transform.rotation = Quaternion.AngleAxis(verticalSpeed, Vector3.back);
+			transform.rotation = Quaternion.AngleAxis(angle, Vector3.back);
 		}  else if(player.IsBurning) {
 			// Assumes OnEnable left a current clip. The name check keeps the burn clip from
 			// restarting every frame.
@@ -96,16 +96,16 @@ public class FatMovement : EnemyMovement {
 		//Else stay close and attack
 		else {
 			// Vector2 for the offset from the center
-			Vector2 randomMovement = GetPosition() - playerPosition;
+			Vector2 offset = GetPosition() - playerPosition;
 			// Scale the offset
-			randomMovement.Normalize();
+			offset.Normalize();
 			// Offset (3,4) normalizes to (0.6,0.8). With amplitude 2 that is (1.2,1.6), keeping
 			// the same bearing at amplitude distance. A zero offset stays zero, so the enemy moves
 			// onto the center.
-			randomMovement *= amplitude;
+			offset *= amplitude;
 			//Move to the position at that distance from the center
 			MoveToPosition(playerPosition
-				+ randomMovement);
+				+ offset);
 
 			//Set enemyMovement state
 			enabled = ValueTable.GetInt(5268) != 0;

@@ -10,7 +10,7 @@ public class ImpactBlood : MonoBehaviour {
 	//Animated sprite of the enemy
 	protected tk2dAnimatedSprite sprite;
 	//Particle system of the enemy's impact blood
-	private ParticleSystem fatParticleSystem;
+	private ParticleSystem bloodParticles;
 	//Blood child transform
 	private Transform bloodChild;
 	//Angle rotation
@@ -22,7 +22,7 @@ public class ImpactBlood : MonoBehaviour {
 	//Travel direction
 	private Vector2 travelDirection = Vector2.zero;
 	//Vector2 own position
-	private Vector2 playerPos = Vector2.zero;
+	private Vector2 ownPosition = Vector2.zero;
 	//Vector3 blood position
 	private Vector3 bloodPosition = Vector3.zero;
 	//Last blood position distance
@@ -37,7 +37,7 @@ public class ImpactBlood : MonoBehaviour {
 		//Get the blood child
 		bloodChild = transform.FindChild (StringTable.GetString(6302));
 		//Get the particle system
-		fatParticleSystem = bloodChild.GetChild (ValueTable.GetInt(5276)).particleSystem;
+		bloodParticles = bloodChild.GetChild (ValueTable.GetInt(5276)).particleSystem;
 	}//fin function
 
 	//Attached to the enemy
@@ -79,21 +79,21 @@ public class ImpactBlood : MonoBehaviour {
 					Vector3.back);
 
 			//Particle system setting its transform
-			fatParticleSystem.startColor = color;
+			bloodParticles.startColor = color;
 			//Set the start color of the start color * every 
 			//sprite the color
-			fatParticleSystem.startColor *= 
+			bloodParticles.startColor *= 
 				sprite.color;
 			//Whenever it is required
 			//Play it
-			fatParticleSystem.Play ();
+			bloodParticles.Play ();
 			// Start colour is reset to the table colour before multiplying by the sprite colour,
 			// so tints don't accumulate across hits.
 			break;
 		//Default case
 		default:
 			//Set the loop of particle system
-			fatParticleSystem.loop = ValueTable.GetInt(5288) != 0;
+			bloodParticles.loop = ValueTable.GetInt(5288) != 0;
 			// Only the loop flag changes here, and nothing is played.
 			break;
 		}//fin switch
@@ -102,11 +102,11 @@ public class ImpactBlood : MonoBehaviour {
 	//Get the own position
 	private Vector2 GetPosition() {
 		//Set position
-		playerPos.x = transform.position.x;
+		ownPosition.x = transform.position.x;
 		// A reused field avoids allocation. Vector2 is a struct, so callers get a copy.
-		playerPos.y = transform.position.y;
+		ownPosition.y = transform.position.y;
 		//Return the position
-		return playerPos;
+		return ownPosition;
 	}//fin function
 
 	//Set blood positions

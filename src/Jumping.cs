@@ -13,11 +13,11 @@ public class Jumping : ActorState
 
 	private float jumpDestiny = Defaults.JumperJumpDestiny;
 
-	public Jumping(GameObject gameObj1, JumperMovement gameMove1)
+	public Jumping(GameObject gameObj, JumperMovement gameMove)
 	{
 		this.context = (Defaults.JumperStateId)ValueTable.GetInt(5852);
-		this.gameObj = gameObj1;
-		this.gameMove = gameMove1;
+		this.gameObj = gameObj;
+		this.gameMove = gameMove;
 		this.animatedSprite = this.gameObj.GetComponent<tk2dAnimatedSprite>();
 	}
 
@@ -54,11 +54,11 @@ public class Jumping : ActorState
 		this.animatedSprite.Play(StringTable.GetString(6695));
 		this.animatedSprite.Resume();
 		// Assigning replaces any completion callback set earlier on this sprite.
-		this.animatedSprite.animationCompleteDelegate = new tk2dAnimatedSprite.AnimationCompleteDelegate(this.EndFalDown);
+		this.animatedSprite.animationCompleteDelegate = new tk2dAnimatedSprite.AnimationCompleteDelegate(this.EndFallDown);
 		this.gameMove.SlideTo(this.gameMove.JumpDestiny, this.jumpDestiny);
 	}
 
-	private void EndFalDown(tk2dAnimatedSprite o, int i)
+	private void EndFallDown(tk2dAnimatedSprite o, int i)
 	{
 	}
 }

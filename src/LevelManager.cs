@@ -551,7 +551,7 @@ public partial class LevelManager : MonoBehaviour
 		lIntChecker = null;
 	}
 	
-	private void AddMine(GameObject pItem, int pListIndex, float pItemHeight, Vector3 pNewPosition)
+	private void AddMine(GameObject pItem, int pListIndex, float pAngle, Vector3 pNewPosition)
 	{
 		if (pItem != null)
 		{
@@ -560,8 +560,8 @@ public partial class LevelManager : MonoBehaviour
 
 			pItem.GetComponent<Mine>().Initialize(pListIndex);
 
-			// pItemHeight is used as a rotation angle around the local forward axis.
-			pItem.transform.RotateAroundLocal(Vector3.forward, pItemHeight);
+			// pAngle is used as a rotation angle around the local forward axis.
+			pItem.transform.RotateAroundLocal(Vector3.forward, pAngle);
 			pItem.transform.localPosition = pNewPosition;
 		}
 	}

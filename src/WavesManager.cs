@@ -263,8 +263,8 @@ public class WavesManager : MonoBehaviour
 				waveToBuild = MatrixTables.MatrixTable07;
 				break;
 		}
-		int length = Localizer.RandomUtil.Range(0, waveToBuild.Length);
-		waves.Add(new PowerUpCycle(ref waveToBuild[length]));
+		int index = Localizer.RandomUtil.Range(0, waveToBuild.Length);
+		waves.Add(new PowerUpCycle(ref waveToBuild[index]));
 	}
 
 	/// <summary>

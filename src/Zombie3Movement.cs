@@ -8,7 +8,7 @@ using Gameplay;
 /// </summary>
 public class Zombie3Movement : EnemyMovement
 {
-	float newTargetRotation;
+	float zRotation;
 	float lookRotation;
 	float attackDistance = Defaults.gridSize;
 	float detectDistance = Defaults.gridSize;
@@ -39,11 +39,11 @@ public class Zombie3Movement : EnemyMovement
 		// The range is rebuilt from detectDistance every frame so the grid-size cut below never
 		// accumulates.
 		attackDistance = detectDistance;
-		newTargetRotation = transform.rotation.eulerAngles.z;
+		zRotation = transform.rotation.eulerAngles.z;
 		// Facing roughly downward (z between 135 and 180 degrees) shortens the attack range by one
 		// grid size.
-		if((newTargetRotation >= 135 && newTargetRotation <= 180)
-		   || (newTargetRotation <= -135 && newTargetRotation >= -180)){
+		if((zRotation >= 135 && zRotation <= 180)
+		   || (zRotation <= -135 && zRotation >= -180)){
 			attackDistance -= Constants.gridSize;
 		}
 	}
