@@ -30,17 +30,17 @@ public static class PoolManager
 		GameObject prefab = (GameObject)Resources.Load(name);
 		if (prefab == null)
 			return null;
-		GameObject made = (GameObject)Object.Instantiate(prefab);
-		made.name = name;
-		PoolObject poolObject = made.GetComponent<PoolObject>();
+		GameObject created = (GameObject)Object.Instantiate(prefab);
+		created.name = name;
+		PoolObject poolObject = created.GetComponent<PoolObject>();
 		if (poolObject == null)
-			poolObject = made.AddComponent<PoolObject>();
+			poolObject = created.AddComponent<PoolObject>();
 		poolObject.poolName = name;
 		List<PoolObject> all;
-		if (!PoolManager.made.TryGetValue(name, out all))
-			PoolManager.made[name] = all = new List<PoolObject>();
+		if (!made.TryGetValue(name, out all))
+			made[name] = all = new List<PoolObject>();
 		all.Add(poolObject);
-		return made;
+		return created;
 	}
 
 	/// <summary>
