@@ -21,7 +21,7 @@ public abstract class EnemyMovement : MonoBehaviour
 	protected float tBase;
 	protected float rotationVelocity;
 	protected Vector2 _destinyPosition;
-	protected Vector2 helpVector;
+	protected Vector2 localPosition2D;
 	protected int _sfxId;
 
 	private Vector2 pendingStep;

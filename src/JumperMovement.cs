@@ -300,10 +300,10 @@ public class JumperMovement : EnemyMovement
     /// <returns>The XY position.</returns>
     public Vector2 GetCurrentPosition()
     {
-        // Vector2 is a struct, so callers get a copy and don't share helpVector.
-        helpVector.x = transform.localPosition.x;
-        helpVector.y = transform.localPosition.y;
-        return helpVector;
+        // Vector2 is a struct, so callers get a copy and don't share localPosition2D.
+        localPosition2D.x = transform.localPosition.x;
+        localPosition2D.y = transform.localPosition.y;
+        return localPosition2D;
     }
 
     /// <summary>

@@ -5,8 +5,8 @@ public class Zombie2Movement : EnemyMovement
 {
 	private float zRotation;
 	private float targetRotation;
-	private float currentMinDistance = Defaults.ARRIVE_MIN_DISTANCE;
-	private float maxMinDistance = Defaults.ARRIVE_MIN_DISTANCE;
+	private float savedStopDistance = Defaults.ARRIVE_MIN_DISTANCE;
+	private float currentStopDistance = Defaults.ARRIVE_MIN_DISTANCE;
 	private Vector2 myPos = Vector2.zero;
 
 	protected override void Start () 
@@ -34,20 +34,20 @@ public class Zombie2Movement : EnemyMovement
 	    animatedSprite.Pause();
 	}
 	
-	private void updateIgnoreDist()
+	private void UpdateStopDistance()
 	{
 	    myPos.x = transform.position.x;
 	    myPos.y = transform.position.y;
 	    
-	    // Reset from currentMinDistance every frame, so the one-unit reduction never accumulates.
-	    maxMinDistance = currentMinDistance;
+	    // Reset from savedStopDistance every frame, so the one-unit reduction never accumulates.
+	    currentStopDistance = savedStopDistance;
 	    
 	    zRotation = transform.rotation.eulerAngles.z;
 	    // Facing within 100 degrees of zero either way shrinks the stop distance by one unit, so
 	    // the zombie walks that much closer before attacking.
 	    if(zRotation <= 100 || zRotation >= 260)
 	    {
-            maxMinDistance -= 1.0f;
+            currentStopDistance -= 1.0f;
 	    }
 	}
 	
@@ -56,11 +56,11 @@ public class Zombie2Movement : EnemyMovement
 	    Vector2 target= LevelManager.Instance.LevelCenter;
 	    Vector2 targetForward = target;
 	    
-	    updateIgnoreDist();
+	    UpdateStopDistance();
 	    
 	    float distToPlayer = Vector2.Distance(target, GetPosition());
 	    
-	    if(distToPlayer > maxMinDistance)
+	    if(distToPlayer > currentStopDistance)
 	    {
 	        MoveStep(targetForward);
 	        AvoidProximityNodes();
@@ -71,11 +71,11 @@ public class Zombie2Movement : EnemyMovement
 	    }
 	    else
 	    {
-            // Snaps the wander point onto the circle of radius maxMinDistance around the target,
+            // Snaps the wander point onto the circle of radius currentStopDistance around the target,
             // on the side the zombie approached from.
             Vector2 dir = GetPosition() - target;
 	        dir.Normalize();
-	        dir *= maxMinDistance;
+	        dir *= currentStopDistance;
 	        MoveToPosition(target + dir);
 	        
 	        // Hands control to Zombie2Attack; this script stays disabled until something
