@@ -13,7 +13,7 @@ public class JumperMovement : EnemyMovement
     ActorState currentState;
 
     Defaults.JumperStateId nextState;
-    LevelProgress fxHandler;
+    LevelProgress progressTracker;
     bool fixState = false;
 
     int jumperId = ValueTable.GetInt(5600);
@@ -151,8 +151,8 @@ public class JumperMovement : EnemyMovement
     protected override void Start()
     {
         base.Start();
-        fxHandler = LevelManager.Instance.ProgressTracker;
-        // The instance id replaces the table default; Slide removes feedback by this id.
+        progressTracker = LevelManager.Instance.ProgressTracker;
+        // The instance id replaces the table default; Slide removes the jumper by this id.
         jumperId = gameObject.GetInstanceID();
         soundComponent = GetComponent<FXPlayer>();
         CalculateSidePositions();
@@ -210,7 +210,7 @@ public class JumperMovement : EnemyMovement
         //verifyies if state change
         if (currentState.TryTransition(ref nextState))
         {
-            bool success = TrySwitchState(nextState);
+            TrySwitchState(nextState);
         }
     }
 
@@ -300,10 +300,10 @@ public class JumperMovement : EnemyMovement
     /// <returns>The XY position.</returns>
     public Vector2 GetCurrentPosition()
     {
-        // Vector2 is a struct, so callers get a copy and don't share helpVector.
-        helpVector.x = transform.localPosition.x;
-        helpVector.y = transform.localPosition.y;
-        return helpVector;
+        // Vector2 is a struct, so callers get a copy and don't share localPosition2D.
+        localPosition2D.x = transform.localPosition.x;
+        localPosition2D.y = transform.localPosition.y;
+        return localPosition2D;
     }
 
     /// <summary>
@@ -326,15 +326,15 @@ public class JumperMovement : EnemyMovement
     /// <param name="slideDuration">Slide duration.</param>
     public void SlideTo(Vector3 targetPosition, float slideDuration)
     {
-        var process = StartCoroutine(Slide(targetPosition, slideDuration));
+        StartCoroutine(Slide(targetPosition, slideDuration));
     }
 
     IEnumerator Slide(Vector3 targetPosition, float slideDuration)
     {
-        // Feedback is cleared by id and by object before the move; Crossed adds it back for the
-        // object only.
-        fxHandler.RemoveFeedback(jumperId);
-        fxHandler.RemoveFeedback(gameObject);
+        // The jumper is taken off its landing point by id and by object before the move; Crossed
+        // adds it back by object only.
+        progressTracker.RemoveJumper(jumperId);
+        progressTracker.RemoveJumper(gameObject);
         // Waits for the tween to finish before Crossed runs; deactivating the GameObject stops the
         // coroutine, so Crossed is then skipped.
         yield return StartCoroutine(Tweener.MoveTo(gameObject, ValueTable.GetInt(75342) != 0, targetPosition,
@@ -354,12 +354,11 @@ public class JumperMovement : EnemyMovement
         animatedSprite.Play(StringTable.GetString(6547));
         animatedSprite.Resume();
 
-        Transform t = transform;
         // Moves the world position, unlike the local positions used elsewhere.
-        t.position += Vector3.forward * ValueTable.GetFloat(5572);
+        transform.position += Vector3.forward * ValueTable.GetFloat(5572);
 
-        fxHandler.PlaySFX(_sfxId);
-        fxHandler.AddFeedback(gameObject);
+        progressTracker.PlaySFX(_sfxId);
+        progressTracker.AddJumper(gameObject);
 
         if ((int)currentState.GetContext() == ValueTable.GetInt(5576))
         {
@@ -377,8 +376,8 @@ public class JumperMovement : EnemyMovement
         animatedSprite.Play(StringTable.GetString(6547));
         animatedSprite.Resume();
 
-        fxHandler.PlaySFX(_sfxId);
-        fxHandler.AddFeedback(gameObject);
+        progressTracker.PlaySFX(_sfxId);
+        progressTracker.AddJumper(gameObject);
 
         if ((int)currentState.GetContext() == ValueTable.GetInt(5580))
         {
@@ -401,7 +400,7 @@ public class JumperMovement : EnemyMovement
             if (currentState != null)
             {
                 // Lets the outgoing state write into nextState before it is replaced.
-                bool success = currentState.TryTransition(ref nextState);
+                currentState.TryTransition(ref nextState);
             }
             
             currentState = states[newState];

@@ -33,16 +33,16 @@ public class Zombie5Death : EnemyDeath{
 		cachedDamageElement = injureType;
 		isDead = true;
 		
-		FXPlayer cachedParticlePlayer = GetComponent<FXPlayer>();
-		string vs = "Zombie5HitEffect";
-		string prefix;
+		FXPlayer fxPlayer = GetComponent<FXPlayer>();
+		string prefix = "Zombie5HitEffect";
+		string side;
 		// Effect variant is chosen by which side of the level centre the zombie is on.
 		if(transform.position.x < LevelManager.Instance.LevelCenter.x){
-			prefix = "Right";
+			side = "Right";
 		}else{
-			prefix = "Left";
+			side = "Left";
 		}
-		cachedParticlePlayer.Play(vs + prefix + "Var");
+		fxPlayer.Play(prefix + side + "Var");
 		
 		zombieMovement.enabled = false;
 		zombieAttack.enabled = false;
@@ -80,7 +80,7 @@ public class Zombie5Death : EnemyDeath{
 		skeleton.transform.RotateAround(Vector3.forward, Localizer.RandomUtil.Range(0.0f, 360.0f));
 		
 		skeleton.GetComponent<tk2dSprite>().color = sprite.color;
-		Coroutine skeletonFade = StartCoroutine(Fade(0.25f));
+		StartCoroutine(Fade(0.25f));
 	}
 	
 	private IEnumerator Fade(float time) {
