@@ -51,20 +51,20 @@ Localizer2.Instance.Region);}return result;}protected
 // dropped.
 var minutesText=minutes.ToString(StringTable.Get(2066));var
  separator =StringTable.Get(5399);var
- seconds=(int)value%ValueTable.GetInt(3328);var
- clock=minutesText+separator+seconds.
+ seconds=(int)value%ValueTable.GetInt(3328);return
+ minutesText+separator+seconds.
 ToString(
-StringTable.Get(2066));return clock;}protected
+StringTable.Get(2066));}protected
  void StartTween(tk2dTextMesh label
 ,string format,float startValue,float
  endValue,float duration ,bool playEffect)
-{var coroutine=StartCoroutine(Tween(label,format,startValue,endValue,duration,playEffect));}protected
+{StartCoroutine(Tween(label,format,startValue,endValue,duration,playEffect));}protected
 
 
  void StartTween(ProgressBar bar,
 float startValue,float endValue,float
- duration ,bool playEffect){var
- coroutine=StartCoroutine(Tween(bar,startValue,endValue,duration,playEffect));}
+ duration ,bool playEffect){
+ StartCoroutine(Tween(bar,startValue,endValue,duration,playEffect));}
 private IEnumerator Tween(tk2dTextMesh label,
 string format,int startValue,int
  endValue,float duration ,bool playEffect){label.text=FormatValue(

@@ -44,9 +44,8 @@ public class BgLightEffect : MonoBehaviour
 			newBackgroundLight = (_currentBackgroundLight + ValueTable.GetInt(77326)) % ValueTable.GetInt(77330);
 			SetAlpha(_background[_currentBackgroundLight], ValueTable.GetFloat(77334));
 			SetAlpha(_background[newBackgroundLight], ValueTable.GetFloat(77338));
-			Coroutine _;
 			// The fade-out runs alongside; only the fade-in is awaited, so both fades overlap.
-			_ = StartCoroutine(Tweener.FadeTo(_background[_currentBackgroundLight].gameObject, ValueTable.GetFloat(77342), ValueTable.GetFloat(77346), (EaseType)ValueTable.GetInt(77350), ValueTable.GetFloat(77354), ValueTable.GetInt(77358) != 0));
+			StartCoroutine(Tweener.FadeTo(_background[_currentBackgroundLight].gameObject, ValueTable.GetFloat(77342), ValueTable.GetFloat(77346), (EaseType)ValueTable.GetInt(77350), ValueTable.GetFloat(77354), ValueTable.GetInt(77358) != 0));
 			yield return StartCoroutine(Tweener.FadeTo(_background[newBackgroundLight].gameObject, ValueTable.GetFloat(77362), ValueTable.GetFloat(77366), (EaseType)ValueTable.GetInt(77370), ValueTable.GetFloat(77374), ValueTable.GetInt(77378) != 0));
 			// The index wraps with modulo, so the lights repeat in a ring.
 			_currentBackgroundLight = (_currentBackgroundLight + ValueTable.GetInt(77386)) % ValueTable.GetInt(77390);

@@ -5,7 +5,7 @@ public class ExitSceneLogic : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Coroutine coQuit = this.StartCoroutine(QuitGame());
+		StartCoroutine(QuitGame());
 	}
 	
 		

@@ -35,8 +35,7 @@ public class HUDFPS : MonoBehaviour {
 		if( timeleft <= 0.0 )
 		{
 			float fps = accum/frames;
-			string format = System.String.Format ("{0:F2} FPS", fps);
-			_texto.text = format;
+			_texto.text = System.String.Format ("{0:F2} FPS", fps);
 			if(fps < 10)
 				_texto.renderer.material.color = Color.red;
 			else if (fps < 30)

@@ -145,7 +145,7 @@ public class InsertNameGUIController : AnimatedTextBase
         switch (action)
         {
             case "BackButton":
-                bool result = CheckInput();
+                CheckInput();
                 break;
             case "backbutton":
                 break;

@@ -72,7 +72,7 @@ public class RecordsSceneLogic : GUIManager
 			_examinedLevel = ValueTable.GetInt(57394);
 			// The level index is parsed from the action string after a fixed prefix; on parse
 			// failure TryParse leaves _examinedLevel at zero.
-			bool flag = int.TryParse(action.Substring(ValueTable.GetInt(57398)), out _examinedLevel);
+			int.TryParse(action.Substring(ValueTable.GetInt(57398)), out _examinedLevel);
 			if (_examinedLevel >= ValueTable.GetInt(57402))
 			{
 				IsEnabled = ValueTable.GetInt(57406) != 0;

@@ -21,7 +21,7 @@ public partial class WeaponSelectorGUIController : AnimatedTextBase {
             
         Transform primaryTrans = transform.FindChild(ViewIndexesTags.LockedPrimaryItem).FindChild(ViewIndexesTags.Sprite);
         tk2dSprite sprite = primaryTrans.GetComponent<tk2dSprite>();
-        bool result = sprite.SetSprite(isFree ? ShopTags.LeaderIcon : ShopTags.LockIcon);
+        sprite.SetSprite(isFree ? ShopTags.LeaderIcon : ShopTags.LockIcon);
 
         ApplyCorrection();
 
@@ -36,7 +36,7 @@ public partial class WeaponSelectorGUIController : AnimatedTextBase {
         // Scale is zeroed first so the tween grows the panel from nothing to full size over 0.3
         // seconds.
         transform.localScale = Vector3.zero;
-        Coroutine coroutine = StartCoroutine(Tweener.ScaleTo(gameObject, Vector3.one, 0.3f, EaseType.EaseOutQuad, 0f, true));
+        StartCoroutine(Tweener.ScaleTo(gameObject, Vector3.one, 0.3f, EaseType.EaseOutQuad, 0f, true));
     }
 
     public override void Action(string action) {

@@ -69,8 +69,8 @@ public class WelcomeBackGUIController : Gameplay.AnimatedTextBase
             Gameplay.PlayerController.Instance.DailyBonusReady = Gameplay.ValueTable.GetInt(2888) != 0;
             // This wait starts alongside the sequence and is not awaited, so it does not delay the
             // day animations.
-            UnityEngine.Coroutine waitRoutine = base.StartCoroutine(Gameplay.Tweener.WaitFor(Gameplay.ValueTable.GetFloat(2892), Gameplay.ValueTable.GetInt(2896) != 0));
-            UnityEngine.Coroutine sequenceRoutine = base.StartCoroutine(this.RunSequence());
+            base.StartCoroutine(Gameplay.Tweener.WaitFor(Gameplay.ValueTable.GetFloat(2892), Gameplay.ValueTable.GetInt(2896) != 0));
+            base.StartCoroutine(this.RunSequence());
         }
     }
     private void Update()
@@ -241,7 +241,7 @@ public class WelcomeBackGUIController : Gameplay.AnimatedTextBase
         // The pop label starts fading while its text is replaced below. The scale and colour
         // tweens run alongside it without being awaited, and only the second fade and the final
         // wait hold up the next day.
-        UnityEngine.Coroutine fadeIn = this.StartCoroutine(Gameplay.Tweener.FadeTo(this.streakPopTextMesh.gameObject, Gameplay.ValueTable.GetFloat(74706), Gameplay.ValueTable.GetFloat(74710), (Gameplay.EaseType)Gameplay.ValueTable.GetInt(74714), Gameplay.ValueTable.GetFloat(74718), Gameplay.ValueTable.GetInt(74722) != 0));
+        this.StartCoroutine(Gameplay.Tweener.FadeTo(this.streakPopTextMesh.gameObject, Gameplay.ValueTable.GetFloat(74706), Gameplay.ValueTable.GetFloat(74710), (Gameplay.EaseType)Gameplay.ValueTable.GetInt(74714), Gameplay.ValueTable.GetFloat(74718), Gameplay.ValueTable.GetInt(74722) != 0));
         string label = Gameplay.Localizer2.Instance.GetLocalizedString(Gameplay.StringTable.Get(22337)) + Gameplay.Localizer2.Instance.GetLocalizedString(string.Format(Gameplay.StringTable.Get(22384), day));
         this.streakPopTextMesh.text = label;
         // maxChars is set to the exact label length so the mesh allocates room for every character
@@ -250,8 +250,8 @@ public class WelcomeBackGUIController : Gameplay.AnimatedTextBase
         this.streakPopTextMesh.Commit();
         // The icon grows from its reduced starting scale back to full size and brightens from the
         // dim colour to white, marking the day as reached.
-        UnityEngine.Coroutine scaleRoutine = this.StartCoroutine(Gameplay.Tweener.ScaleTo(icon.gameObject, UnityEngine.Vector3.one, Gameplay.ValueTable.GetFloat(74726), (Gameplay.EaseType)Gameplay.ValueTable.GetInt(74730), Gameplay.ValueTable.GetFloat(74734), Gameplay.ValueTable.GetInt(74738) != 0));
-        UnityEngine.Coroutine colorRoutine = this.StartCoroutine(Gameplay.Tweener.ColorTo(icon.gameObject, UnityEngine.Color.white, Gameplay.ValueTable.GetFloat(74742), (Gameplay.EaseType)Gameplay.ValueTable.GetInt(74746), Gameplay.ValueTable.GetFloat(74750), Gameplay.ValueTable.GetInt(74754) != 0));
+        this.StartCoroutine(Gameplay.Tweener.ScaleTo(icon.gameObject, UnityEngine.Vector3.one, Gameplay.ValueTable.GetFloat(74726), (Gameplay.EaseType)Gameplay.ValueTable.GetInt(74730), Gameplay.ValueTable.GetFloat(74734), Gameplay.ValueTable.GetInt(74738) != 0));
+        this.StartCoroutine(Gameplay.Tweener.ColorTo(icon.gameObject, UnityEngine.Color.white, Gameplay.ValueTable.GetFloat(74742), (Gameplay.EaseType)Gameplay.ValueTable.GetInt(74746), Gameplay.ValueTable.GetFloat(74750), Gameplay.ValueTable.GetInt(74754) != 0));
         yield return this.StartCoroutine(Gameplay.Tweener.FadeTo(this.streakPopTextMesh.gameObject, Gameplay.ValueTable.GetFloat(74758), Gameplay.ValueTable.GetFloat(74762), (Gameplay.EaseType)Gameplay.ValueTable.GetInt(74766), Gameplay.ValueTable.GetFloat(74770), Gameplay.ValueTable.GetInt(74774) != 0));
         yield return this.StartCoroutine(Gameplay.Tweener.WaitFor(Gameplay.ValueTable.GetFloat(74782), Gameplay.ValueTable.GetInt(74786) != 0));
     }
