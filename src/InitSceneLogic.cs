@@ -4,19 +4,19 @@ using Gameplay;
 
 public class InitSceneLogic : MonoBehaviour {
 	public string DisplayName;
-	private string _day = string.Empty;
+	private string _sceneName = string.Empty;
 	// Use this for initialization
 	void Start () {
 		Application.targetFrameRate = 49;
 		// Both branches currently assign the same value, so the condition does not change which
 		// scene loads.
 		if(!SaveManager.Instance.Pages.TutorialSeen && PlayerController.Instance.StartDate == DateTime.Today) {
-			_day = "";
+			_sceneName = "";
 		} else {
-			_day = "";
+			_sceneName = "";
 		}
 
-		Preferences.Instance.LoadSceneFullScreen(_day, 1, true);
+		Preferences.Instance.LoadSceneFullScreen(_sceneName, 1, true);
 
 
 	}

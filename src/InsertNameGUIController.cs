@@ -22,7 +22,7 @@ public class InsertNameGUIController : AnimatedTextBase
 
     private Action<bool> _confirmCallback;
 
-    private bool KeyboardDir;
+    private bool reopenKeyboard;
 
 	void Start () {
         TouchScreenKeyboard.hideInput = true;
@@ -41,11 +41,11 @@ public class InsertNameGUIController : AnimatedTextBase
 
             // Reopens the keyboard only after it has closed and a retry was requested, so a
             // rejected name or a back key brings it back once instead of every frame.
-            if (KeyboardDir)
+            if (reopenKeyboard)
             {
                 
                 keyboard = TouchScreenKeyboard.Open("");
-                KeyboardDir = false;
+                reopenKeyboard = false;
             }
         }
         // While the keyboard shows non-empty text, that text replaces the field; the field cap is
@@ -72,7 +72,7 @@ public class InsertNameGUIController : AnimatedTextBase
             {
                 waitForKeyboard = true;
 
-                StartCoroutine(ShowCounter());
+                StartCoroutine(PulseInput());
             }
         }
 
@@ -82,14 +82,14 @@ public class InsertNameGUIController : AnimatedTextBase
             // CheckInput closes the dialog itself when it accepts the name.
             if (!CheckInput())
             {
-                KeyboardDir = true;
+                reopenKeyboard = true;
             }
             
         }
 
         if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Menu) || Input.GetKeyDown(KeyCode.Backspace))
         {
-            KeyboardDir = true;
+            reopenKeyboard = true;
         }
         return;
     }
@@ -116,7 +116,7 @@ public class InsertNameGUIController : AnimatedTextBase
         keyboard = TouchScreenKeyboard.Open("");
         waitForKeyboard = true;
 
-        StartCoroutine(ShowCounter());
+        StartCoroutine(PulseInput());
 
     }
 
@@ -166,7 +166,7 @@ public class InsertNameGUIController : AnimatedTextBase
     /// Fades the field out and back in, about 1.4 seconds per cycle, for as long as waitForKeyboard
     /// stays set.
     /// </summary>
-    private IEnumerator ShowCounter()
+    private IEnumerator PulseInput()
     {
         while (waitForKeyboard)
         {

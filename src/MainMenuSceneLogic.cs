@@ -14,7 +14,7 @@ public partial class MainMenuSceneLogic : GUIManager
 
 	private NewsMessage _newsMessage;
 
-	private TutorialGUIController _tutoialGUIController;
+	private TutorialGUIController _tutorialGUIController;
 
 	private GameObject _pressAnyKeyPanelGameObject;
 	private tk2dSprite _pressAnyKeyPanelSprite;
@@ -91,8 +91,8 @@ public partial class MainMenuSceneLogic : GUIManager
 		_restoreSubtitleTextMesh = GameObject.Find(StringTable.Get(16392)).GetComponent<tk2dTextMesh>();
 		_welcomeBackTextMesh = GameObject.Find(StringTable.Get(16419)).GetComponent<tk2dTextMesh>();
 
-		_tutoialGUIController = GameObject.Find(StringTable.Get(3018)).GetComponent<TutorialGUIController>();
-		_tutoialGUIController.HideEffect();
+		_tutorialGUIController = GameObject.Find(StringTable.Get(3018)).GetComponent<TutorialGUIController>();
+		_tutorialGUIController.HideEffect();
 
 		_welcomeBackGuiController = GameObject.Find(StringTable.Get(4669)).GetComponent<WelcomeBackGUIController>();
 		_welcomeBackGuiController.HideEffect();
@@ -290,7 +290,7 @@ public partial class MainMenuSceneLogic : GUIManager
 				SetFlagOff();
 				break;
 			case 9:
-				PageNavigator.Instance.Push(_tutoialGUIController);
+				PageNavigator.Instance.Push(_tutorialGUIController);
 				break;
 			case 10:
 				StartCoroutine(HideOptionsCoroutine());

@@ -11,7 +11,7 @@ public class PauseGUIController : AnimatedTextBase
 	/// <summary>
 	/// Only the first four slots are assigned, in Start, from children Objective1 to Objective4.
 	/// </summary>
-	private Transform[] targetSpriteNumbers = new Transform[100];
+	private Transform[] objectiveRows = new Transform[100];
 	
 	public PauseGUIController() : base()
 	{
@@ -38,7 +38,7 @@ public class PauseGUIController : AnimatedTextBase
 		Transform objectivesContainer = transform.FindChild("Objectives");
 		for (int i = 0; i < 4; i++)
 		{
-			targetSpriteNumbers[i] = objectivesContainer.FindChild("Objective" + (i + 1));
+			objectiveRows[i] = objectivesContainer.FindChild("Objective" + (i + 1));
 		}
 	}
 	
@@ -90,7 +90,7 @@ public class PauseGUIController : AnimatedTextBase
 		{
 			for (int i = 0; i < 4; i++)
 			{
-				targetSpriteNumbers[i].gameObject.SetActive(false);
+				objectiveRows[i].gameObject.SetActive(false);
 			}
 			objectiveCompleteGui.SetActive(true);
 		}
@@ -103,9 +103,9 @@ public class PauseGUIController : AnimatedTextBase
 			// Start.
 			foreach (KeyValuePair<Constants.ObjectiveType, Objective> target in GameData.Instance.ActiveObjectives)
 			{
-				targetSpriteNumbers[row].gameObject.SetActive(true);
+				objectiveRows[row].gameObject.SetActive(true);
 				// Set the title
-				targetEntry = targetSpriteNumbers[row].FindChild("Title").gameObject;
+				targetEntry = objectiveRows[row].FindChild("Title").gameObject;
 				targetLabel = targetEntry.GetComponent<tk2dTextMesh>();
 				targetLabel.text = target.Value.Title;
 				// maxChars is set to the text length so the mesh can hold the whole string before
@@ -114,21 +114,21 @@ public class PauseGUIController : AnimatedTextBase
 				targetLabel.Commit();
 				
 				// Set the explanation
-				targetEntry = targetSpriteNumbers[row].FindChild("Description").gameObject;
+				targetEntry = objectiveRows[row].FindChild("Description").gameObject;
 				targetLabel = targetEntry.GetComponent<tk2dTextMesh>();
 				targetLabel.text = target.Value.Description;
 				targetLabel.maxChars = targetLabel.text.Length;
 				targetLabel.Commit();
 				
 				// Set the target progress
-				targetEntry = targetSpriteNumbers[row].FindChild("TargetProgress").gameObject;
+				targetEntry = objectiveRows[row].FindChild("TargetProgress").gameObject;
 				targetLabel = targetEntry.GetComponent<tk2dTextMesh>();
 				targetLabel.text = string.Format(Localizer2.Instance.GetLocalizedString("ingame_gui_target_progress"), target.Value.Prize.Amount.ToString(), Data.Catalog.CurrencyNames[(int)target.Value.Prize.ObjectiveKind]);
 				targetLabel.maxChars = targetLabel.text.Length;
 				targetLabel.Commit();
 				
 				// Update the progress bar value
-				targetEntry = targetSpriteNumbers[row].FindChild("ProgressBar").gameObject;
+				targetEntry = objectiveRows[row].FindChild("ProgressBar").gameObject;
 				bar = targetEntry.GetComponent<ProgressBar>();
 				if ((int)target.Value.Tracker.Mode == (int)Constants.CounterType.Up)
 				{
@@ -147,7 +147,7 @@ public class PauseGUIController : AnimatedTextBase
 			// don't remain visible.
 			for (int i = row; i < 4; i++)
 			{
-				targetSpriteNumbers[i].gameObject.SetActive(false);
+				objectiveRows[i].gameObject.SetActive(false);
 			}
 		}
 	}
@@ -169,17 +169,17 @@ public class PauseGUIController : AnimatedTextBase
 			}
 			else
 			{
-				ActifySound();
+				ActivateSound();
 			}
 			break;
 		case "vibration":
 			if (PlayerController.Instance.IsMuted)
 			{
-				DeactifyVibration();
+				DeactivateVibration();
 			}
 			else
 			{
-				ActifyVibration();
+				ActivateVibration();
 				// Vibrates once as feedback only after enabling, and only on devices that report
 				// vibration support.
 				if (PlayerController.Instance.IsMuted && SystemInfo.supportsVibration)
@@ -205,19 +205,19 @@ public class PauseGUIController : AnimatedTextBase
 		CheckpointManager.Instance.DisablePrimary();
 	}
 	
-	private void ActifySound()
+	private void ActivateSound()
 	{
 		SoundButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonSoundOn");
 		CheckpointManager.Instance.EnablePrimary();
 	}
 	
-	private void DeactifyVibration()
+	private void DeactivateVibration()
 	{
 		VibrationButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonVibrationOff");
 		PlayerController.Instance.IsMuted = false;
 	}
 	
-	private void ActifyVibration()
+	private void ActivateVibration()
 	{
 		VibrationButtonSprite.GetComponent<tk2dSprite>().spriteId = guiSpriteData.GetSpriteIdByName("ButtonVibrationOn");
 		PlayerController.Instance.IsMuted = true;

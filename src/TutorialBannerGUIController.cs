@@ -11,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public class TutorialBannerGUIController : AnimatedTextBase
 {
-	private tk2dTextMesh threeDeepPlantsLabel;
+	private tk2dTextMesh bannerLabel;
 
 	public float fadeDuration;
 
@@ -19,14 +19,14 @@ public class TutorialBannerGUIController : AnimatedTextBase
 
 	private void Awake()
 	{
-		threeDeepPlantsLabel = transform.FindChild(StringTable.Get(1)).GetComponent<tk2dTextMesh>();
+		bannerLabel = transform.FindChild(StringTable.Get(1)).GetComponent<tk2dTextMesh>();
 		myFXPlayer = GetComponent<FXPlayer>();
 	}
 
 	public override void ShowEffect()
 	{
 		base.ShowEffect();
-		Localizer2.Instance.ApplyText(threeDeepPlantsLabel, StringTable.Get(3018));
+		Localizer2.Instance.ApplyText(bannerLabel, StringTable.Get(3018));
 		// Sets the label alpha before the routine starts so the fade begins from a known value.
 		FadeTextOut();
 		StartCoroutine(BannerRoutine());
@@ -35,10 +35,10 @@ public class TutorialBannerGUIController : AnimatedTextBase
 
 	private void FadeTextOut()
 	{
-		Color color = threeDeepPlantsLabel.color;
+		Color color = bannerLabel.color;
 		color.a = ValueTable.GetFloat(2500);
-		threeDeepPlantsLabel.color = color;
-		threeDeepPlantsLabel.Commit();
+		bannerLabel.color = color;
+		bannerLabel.Commit();
 	}
 
 	public override void Action(string name)
@@ -50,7 +50,7 @@ public class TutorialBannerGUIController : AnimatedTextBase
 		// Each wait and the fade take a share of fadeDuration, so changing it scales the whole
 		// sequence.
 		yield return StartCoroutine(Tweener.WaitFor(fadeDuration / ValueTable.GetFloat(74546), ValueTable.GetInt(74550) != 0));
-		yield return StartCoroutine(Tweener.FadeTo(threeDeepPlantsLabel.gameObject, ValueTable.GetFloat(74558), fadeDuration / ValueTable.GetFloat(74562), (EaseType)ValueTable.GetInt(74566), ValueTable.GetFloat(74570), ValueTable.GetInt(74574) != 0));
+		yield return StartCoroutine(Tweener.FadeTo(bannerLabel.gameObject, ValueTable.GetFloat(74558), fadeDuration / ValueTable.GetFloat(74562), (EaseType)ValueTable.GetInt(74566), ValueTable.GetFloat(74570), ValueTable.GetInt(74574) != 0));
 		yield return StartCoroutine(Tweener.WaitFor(fadeDuration / ValueTable.GetFloat(74582), ValueTable.GetInt(74586) != 0));
 		// The page is popped before the checkpoint and state change, so the banner is gone when
 		// the next state begins.

@@ -8,7 +8,7 @@ using UnityEngine;
 public partial class WeaponSelectorGUIController : AnimatedTextBase {
     private static Dictionary<string, int> WeaponSelectorActionsMapping;
 
-    private bool isDemoMode;
+    private bool pricesFilled;
     private bool isFree;
 
     public override void ShowEffect() {
@@ -25,7 +25,7 @@ public partial class WeaponSelectorGUIController : AnimatedTextBase {
 
         ApplyCorrection();
 
-        if (!isDemoMode) {
+        if (!pricesFilled) {
             FillPrices();
         }
         CornerFix[] cornerFixes = transform.GetComponentsInChildren<CornerFix>();
@@ -114,7 +114,7 @@ public partial class WeaponSelectorGUIController : AnimatedTextBase {
     private void FillPrices() {
         // Set before any lookup, so prices are filled only on the first ShowEffect; later shows
         // skip FillPrices even if this call stops partway.
-        isDemoMode = true;
+        pricesFilled = true;
 
         tk2dTextMesh textMesh = null;
         Transform weaponPos = null;
