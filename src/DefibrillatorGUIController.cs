@@ -173,7 +173,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 
 			if (i + ValueTable.GetInt(71346) > stepLimit)
 			{
-				_GOECGDotClonesRef_SetColor(_gameOverECGDotClones[i]);
+				FadeDot(_gameOverECGDotClones[i]);
 			}
 		}
 
@@ -254,10 +254,10 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		_healthTextMesh.maxChars = _healthTextMesh.text.Length;
 		_healthTextMesh.Commit();
 
-		int energyValue = _healthRemainingCalc();
+		int energyValue = ReviveHealth();
 		_playerLifeRef.Revive(energyValue);
 
-		_revivesTextMesh.text = string.Format(StringTable.Get(22084), Localizer2.Instance.GetLocalizedString(StringTable.Get(22105)), _floatCalc_ToInt(energyValue, LevelManager.Instance.PlayerHealth.MaxHealth));
+		_revivesTextMesh.text = string.Format(StringTable.Get(22084), Localizer2.Instance.GetLocalizedString(StringTable.Get(22105)), SharePercent(energyValue, LevelManager.Instance.PlayerHealth.MaxHealth));
 		_revivesTextMesh.maxChars = _revivesTextMesh.text.Length;
 		_revivesTextMesh.Commit();
 
@@ -468,7 +468,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 			}
 			else
 			{
-				StartCoroutine(GameOverECGFadeIn(_paddle2));
+				StartCoroutine(ShakePaddle(_paddle2));
 			}
 		}
 		else if (name == StringTable.Get(834))
@@ -479,7 +479,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 			}
 			else
 			{
-				StartCoroutine(GameOverECGFadeIn(_paddle1));
+				StartCoroutine(ShakePaddle(_paddle1));
 			}
 		}
 	}
@@ -516,9 +516,9 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 	/// Turns the charge position in _leaderboardScore into revive health. The position is rebased
 	/// by a different offset depending on the charge direction, then scaled into a percentage. That
 	/// percentage is applied to a max health value, which is itself first scaled by the weapon slot
-	/// value, both through _intCalc.
+	/// value, both through PercentOf.
 	/// </summary>
-	private int _healthRemainingCalc()
+	private int ReviveHealth()
 	{
 		int health = ValueTable.GetInt(1024);
 		int toDisplay = ValueTable.GetInt(1028);
@@ -541,26 +541,26 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 				score = _leaderboardScore - ValueTable.GetInt(1048);
 			}
 
-			// Here score times the factor acts as a percentage for _intCalc. For example, if the
+			// Here score times the factor acts as a percentage for PercentOf. For example, if the
 			// factor were 10, a rebased score of 7 would give 70, and with a max of 200 that is
 			// 200 * 70 / 100 = 140.
 			toDisplay = score * ValueTable.GetInt(1052);
 		}
 
-		maxHealth = _intCalc(LevelManager.Instance.PlayerHealth.MaxHealth, PlayerController.Instance.WeaponSlots[PlayerController.Instance.GetNamedCounter(StringTable.Get(890))]);
-		health = _intCalc(maxHealth, toDisplay);
+		maxHealth = PercentOf(LevelManager.Instance.PlayerHealth.MaxHealth, PlayerController.Instance.WeaponSlots[PlayerController.Instance.GetNamedCounter(StringTable.Get(890))]);
+		health = PercentOf(maxHealth, toDisplay);
 
 		return health;
 	}
 
-	private void _GOECGDotClonesRef_SetColor(tk2dSprite sprite)
+	private void FadeDot(tk2dSprite sprite)
 	{
 		Color color = sprite.color;
 		color.a = ValueTable.GetFloat(1056);
 		sprite.color = color;
 	}
 
-	private float _floatCalc(float value, float percent)
+	private float PercentOf(float value, float percent)
 	{
 		return (value * percent) / ValueTable.GetFloat(1060);
 	}
@@ -569,7 +569,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 	/// Integer division truncates, so small products round down to zero. value * percent can also
 	/// overflow int if both inputs are large.
 	/// </summary>
-	private int _intCalc(int value, int percent)
+	private int PercentOf(int value, int percent)
 	{
 		return (value * percent) / ValueTable.GetInt(1064);
 	}
@@ -579,7 +579,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 	/// already truncated value. This shows energy as a share of MaxHealth, and total must not be
 	/// zero.
 	/// </summary>
-	private int _floatCalc_ToInt(int value, int total)
+	private int SharePercent(int value, int total)
 	{
 		return Mathf.FloorToInt((value * ValueTable.GetInt(1068)) / total);
 	}
@@ -596,7 +596,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 	/// Shakes the paddle red with its button disabled, then restores the original colour and
 	/// position. The final assignment removes any drift the tweens leave behind.
 	/// </summary>
-	private IEnumerator GameOverECGFadeIn(tk2dSprite button)
+	private IEnumerator ShakePaddle(tk2dSprite button)
 	{
 		Vector3 oldPos = button.transform.position;
 

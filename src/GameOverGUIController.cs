@@ -22,11 +22,11 @@ public class GameOverGUIController : AnimatedTextBase
 	//our static highscore
 	private RoundStats hscore = null;
 	//if the stage was reported - show the badges otherwise dont
-	private bool bShowHighScoresRetry = false;
+	private bool showBadges = false;
 
 	//static lookup of the strings
 	static Dictionary<string,int> _Actions;
-	private string shareMsg = string.Empty;
+	private string scoreFormat = string.Empty;
 
 	// Use this for initialization
 	void Awake () 
@@ -78,18 +78,18 @@ public class GameOverGUIController : AnimatedTextBase
 		updateItems();
 		
 		//report the reached stage.
-		bShowHighScoresRetry = false;
+		showBadges = false;
 		if(hscore.Stage > PlayerController.Instance.RandomSeed)
 		{
 			// The stage is only reported when it passes PlayerController.Instance.RandomSeed, and
 			// only then can the badge sequence run.
 			AudioPlayer.Notifier.NotifyStage(hscore.Stage);
-			bShowHighScoresRetry = ValueTable.GetInt(1136) != 0;
+			showBadges = ValueTable.GetInt(1136) != 0;
 		}
 
 		// updateItems must run first: it zeroes the scales and reads hscore, which the coroutine
 		// uses without a null check.
-		StartCoroutine(doTransitionInning());
+		StartCoroutine(PlayTransition());
 	}
 	
 	public override void Action(string name)
@@ -172,23 +172,23 @@ public class GameOverGUIController : AnimatedTextBase
 		//build the format of the score texts
 		if(Localizer2.Instance.GetLocalizedString(StringTable.Get(1397))[ValueTable.GetInt(1180)] == ValueTable.GetInt(1184))
 		{
-			shareMsg = StringTable.Get(1422) + Data.Catalog.CurrencyNames[ValueTable.GetInt(1188)];
+			scoreFormat = StringTable.Get(1422) + Data.Catalog.CurrencyNames[ValueTable.GetInt(1188)];
 		}
 		else
 		{
-			shareMsg = Data.Catalog.CurrencyNames[ValueTable.GetInt(1192)] + StringTable.Get(1435);
+			scoreFormat = Data.Catalog.CurrencyNames[ValueTable.GetInt(1192)] + StringTable.Get(1435);
 		}
 		
 		//update the score
-		scoreText.text = FormatValue(PlayerController.Instance.InventoryCounts[ValueTable.GetInt(1196)] - hscore.PenaltyScore, shareMsg);
+		scoreText.text = FormatValue(PlayerController.Instance.InventoryCounts[ValueTable.GetInt(1196)] - hscore.PenaltyScore, scoreFormat);
 		scoreText.Commit();
 
 		//set the best score text
 		int best = PlayerController.Instance.InventoryCounts[ValueTable.GetInt(1200)];
 		string bestFormat;
-		// The best-score format is the reverse of shareMsg: if shareMsg begins with the currency
+		// The best-score format is the reverse of scoreFormat: if scoreFormat begins with the currency
 		// name, the name goes after the value here, and if not, before it.
-		if(shareMsg.Substring(ValueTable.GetInt(1204), ValueTable.GetInt(1208)).Equals(Data.Catalog.CurrencyNames[ValueTable.GetInt(1212)]))
+		if(scoreFormat.Substring(ValueTable.GetInt(1204), ValueTable.GetInt(1208)).Equals(Data.Catalog.CurrencyNames[ValueTable.GetInt(1212)]))
 		{
 			bestFormat = Data.Catalog.CurrencyNames[ValueTable.GetInt(1216)] + StringTable.Get(1435);
 		}
@@ -233,7 +233,7 @@ public class GameOverGUIController : AnimatedTextBase
 		next.Commit();
 	}
 
-	private IEnumerator doTransitionInning()
+	private IEnumerator PlayTransition()
 	{
 		//intro, small pop up
 		StartCoroutine(Tweener.ScaleTo(gameOverText.gameObject, Vector3.one, ValueTable.GetFloat(72198), (EaseType)ValueTable.GetInt(72202), ValueTable.GetFloat(72206), ValueTable.GetInt(72210) != 0));
@@ -277,7 +277,7 @@ public class GameOverGUIController : AnimatedTextBase
 		yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(72550), ValueTable.GetInt(72554) != 0));
 
 		//do the highscore badges
-		if(bShowHighScoresRetry)
+		if(showBadges)
 		{
 			// This is not yielded: the badge animation runs alongside the rest of the sequence.
 			StartCoroutine(transitionHighscoreBadges());
@@ -287,7 +287,7 @@ public class GameOverGUIController : AnimatedTextBase
 		//count the score up if there was a penalty
 		if(hscore.PenaltyScore > ValueTable.GetInt(72574))
 		{
-			StartTween(scoreText, shareMsg, PlayerController.Instance.InventoryCounts[ValueTable.GetInt(72578)] - hscore.PenaltyScore, PlayerController.Instance.InventoryCounts[ValueTable.GetInt(72582)], ValueTable.GetFloat(72586), ValueTable.GetInt(72590) != 0);
+			StartTween(scoreText, scoreFormat, PlayerController.Instance.InventoryCounts[ValueTable.GetInt(72578)] - hscore.PenaltyScore, PlayerController.Instance.InventoryCounts[ValueTable.GetInt(72582)], ValueTable.GetFloat(72586), ValueTable.GetInt(72590) != 0);
 			// This needs an FXPlayer on the score text, or the call throws and the coroutine
 			// stops.
 			scoreText.GetComponent<FXPlayer>().Play();

@@ -55,14 +55,14 @@ public class GuiItemInfo : MonoBehaviour
 		ItemSlot[] stats = Data.Catalog.GetItemSlots(item.Name);
 		if (stats == null)
 		{
-			LogStat(item.Name, item.Price);
+			ShowStat(item.Name, item.Price);
 		}
 		else
 		{
-			LogRatings(stats, have);
+			ShowRatings(stats, have);
 		}
 		
-		LogCurrency(item, have, max);
+		ShowOwnedLabel(item, have, max);
 	}
 	
 	void UpdateDotsAndLine(int alreadyHave, int max)
@@ -87,7 +87,7 @@ public class GuiItemInfo : MonoBehaviour
 		}
 	}
 	
-	void LogStat(string label, int stat)
+	void ShowStat(string label, int stat)
 	{			
 		string prefix = StringTable.Get(3597);
 		bool special = label.Substring(ValueTable.GetInt(62148), label.Length - ValueTable.GetInt(62152)).Equals("Lab3")
@@ -171,7 +171,7 @@ public class GuiItemInfo : MonoBehaviour
 		transStats.gameObject.SetActive(ValueTable.GetInt(62248) != 0);
 	}
 
-	void LogRatings(ItemSlot[] stats, int amount)
+	void ShowRatings(ItemSlot[] stats, int amount)
 	{
 		int c;
 		for (c = 0; c < transStats.childCount; ++c) 
@@ -223,7 +223,7 @@ public class GuiItemInfo : MonoBehaviour
 		labelExpand.gameObject.SetActive(ValueTable.GetInt(62304) != 0);
 	}
 	
-	void LogCurrency(ShopItem item, int have, int max)
+	void ShowOwnedLabel(ShopItem item, int have, int max)
 	{
 		// ShowLabelCurrency hides the label for a hidden price, so each item shows it again first.
 		labelOwned.gameObject.SetActive(true);
@@ -242,7 +242,7 @@ public class GuiItemInfo : MonoBehaviour
 		}
 		else if (item.Category == 0)
 		{
-			LogParsecs();
+			ShowParsecs();
 		}
 		else
 		{
@@ -252,13 +252,13 @@ public class GuiItemInfo : MonoBehaviour
 		objOwned.SetActive(have >= max && have == ValueTable.GetInt(62328));// Ownership
 	}
 
-	void ShowLabelCurrency(int alt, CoroutineTarget alt2, bool isPositive)
+	void ShowLabelCurrency(int price, CoroutineTarget currency, bool isPositive)
 	{
 		if(isPositive) // Positive currency showing
 		{ 
 			// N0 formats with group separators for the player's region, e.g. 12345 becomes
 			// "12,345" in en-US.
-			labelOwned.text = string.Format(Localizer2.Instance.GetLocalizedString("%s %s"), alt.ToString("N0", Localizer2.Instance.Region), Data.Catalog.CurrencyNames[(int)alt2]);
+			labelOwned.text = string.Format(Localizer2.Instance.GetLocalizedString("%s %s"), price.ToString("N0", Localizer2.Instance.Region), Data.Catalog.CurrencyNames[(int)currency]);
 
 			labelOwned.maxChars = labelOwned.text.Length;
 			labelOwned.Commit();
@@ -291,7 +291,7 @@ public class GuiItemInfo : MonoBehaviour
 
 		labelOwned.transform.localPosition = new Vector3(imageOwned.renderer.bounds.extents.x, 140, 21);
 	}
-	void LogParsecs() // item.Category 0
+	void ShowParsecs() // item.Category 0
 	{
 		Localizer2.Instance.ApplyText(labelOwned, "Parsecs");
 		labelOwned.transform.localPosition = new Vector3(imageOwned.renderer.bounds.extents.x, 171, 21);

@@ -21,8 +21,8 @@ public class ShopGUIController : GUIManager
 	
 	private tk2dTextMesh playerCoinTextMesh;
 	private tk2dTextMesh playerEvilCoinTextMesh;
-    private bool toShopCanceled = false;
-    private float toShopCanceledTime = 0;
+    private bool purchasePending = false;
+    private float purchasePendingTime = 0;
     private MenuItem popupItem;
 	
 	private ShopItemCategory currentShopItemCategory = (ShopItemCategory)ValueTable.GetInt(2496);
@@ -63,7 +63,7 @@ public class ShopGUIController : GUIManager
 	}
 	
 	void Update(){
-		if(!toShopCanceled){
+		if(!purchasePending){
 			// Offline exit applies only outside story mode, with no dialog open and in one game
 			// mode, so a dialog on screen delays leaving.
 			if(Input.GetKeyDown((KeyCode)ValueTable.GetInt(2192)) || (Application.internetReachability == NetworkReachability.NotReachable && !Data.Catalog.IsPlayingStory && !PageNavigator.Instance.HasCurrentPage && (int)Preferences.Instance.GameMode == ValueTable.GetInt(2196)))
@@ -79,12 +79,12 @@ public class ShopGUIController : GUIManager
 			}
 		}
 		
-		if(toShopCanceled){
-			toShopCanceledTime += Time.deltaTime;
+		if(purchasePending){
+			purchasePendingTime += Time.deltaTime;
 			// The purchase flow counts as stalled once the elapsed time since the begin message
 			// passes PurchaseTimeout; the timer restarts only in ShowPurchaseMessage.
-			if(toShopCanceledTime > PurchaseTimeout){
-				toShopCanceled = ValueTable.GetInt(2208) != 0;
+			if(purchasePendingTime > PurchaseTimeout){
+				purchasePending = ValueTable.GetInt(2208) != 0;
 				ShowPurchaseMessage((PurchaseMessageTypes)ValueTable.GetInt(2212));
 			}
 		}
@@ -189,7 +189,7 @@ public class ShopGUIController : GUIManager
 	{
 		// Clearing the pending flag here stops the timeout in Update from showing a message once
 		// items have loaded.
-		toShopCanceled = ValueTable.GetInt(2344) != 0;
+		purchasePending = ValueTable.GetInt(2344) != 0;
 		PageNavigator.Instance.Dismiss();
 		ShopItem item = null;
 		var merchant = (Merchant) ((Data.Catalog.IsPlayingStory) ? ValueTable.GetInt(2348) : ValueTable.GetInt(2352));
@@ -230,10 +230,10 @@ public class ShopGUIController : GUIManager
 		// Only a begin-type message starts the timeout; every other message sets the flag to its
 		// other table value.
 		if(message == PurchaseMessageTypes.Success_PurchaseBegin || (int)message == ValueTable.GetInt(2384)){
-			toShopCanceledTime = ValueTable.GetFloat(2388);
-			toShopCanceled = ValueTable.GetInt(2392) != 0;
+			purchasePendingTime = ValueTable.GetFloat(2388);
+			purchasePending = ValueTable.GetInt(2392) != 0;
 		}else{
-			toShopCanceled = ValueTable.GetInt(2396) != 0;
+			purchasePending = ValueTable.GetInt(2396) != 0;
 		}
 		
 		// Title and body text are built from the enum member name, so renaming a
