@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class BgLightEffect : MonoBehaviour
 {
-	private bool _start;
+	private bool _stopPulse;
 
 	private tk2dSprite[] _background = new tk2dSprite[ValueTable.GetInt(57498)];
 
@@ -25,7 +25,7 @@ public class BgLightEffect : MonoBehaviour
 			}
 		}
 		_currentBackgroundLight = ValueTable.GetInt(57466);
-		_start = ValueTable.GetInt(57470) != 0;
+		_stopPulse = ValueTable.GetInt(57470) != 0;
 	}
 
 	public void StartPulse()
@@ -37,9 +37,9 @@ public class BgLightEffect : MonoBehaviour
 	private System.Collections.IEnumerator LightEffect()
 	{
 		int newBackgroundLight;
-		// The loop runs while _start is false; DimInactiveLights sets it and stops the cycle after
+		// The loop runs while _stopPulse is false; DimInactiveLights sets it and stops the cycle after
 		// the current fade.
-		while (!_start)
+		while (!_stopPulse)
 		{
 			newBackgroundLight = (_currentBackgroundLight + ValueTable.GetInt(77326)) % ValueTable.GetInt(77330);
 			SetAlpha(_background[_currentBackgroundLight], ValueTable.GetFloat(77334));
@@ -65,7 +65,7 @@ public class BgLightEffect : MonoBehaviour
 	/// </summary>
 	public void DimInactiveLights()
 	{
-		_start = ValueTable.GetInt(57474) != 0;
+		_stopPulse = ValueTable.GetInt(57474) != 0;
 		for (int i = ValueTable.GetInt(57478); i < ValueTable.GetInt(57490); i += ValueTable.GetInt(57486))
 		{
 			if (i != _currentBackgroundLight)

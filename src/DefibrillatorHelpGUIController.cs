@@ -21,11 +21,11 @@ public class DefibrillatorHelpGUIController : AnimatedTextBase
 	/// </summary>
 	private tk2dSprite _exampleDyingGUI;
 
-	private float _lastEpoch;
+	private float _nextSwitchTime;
 	private int _cycle;// 2 animation cycles of sorts
-	private static Dictionary<string, int> _switchStringMappingDictionary;
+	private static Dictionary<string, int> _actionIndices;
 	private int[] _spriteIDArray = new int[2]; //2
-	private float _epochInterval = .75f;
+	private float _switchInterval = .75f;
 
 	void Start()
 	{
@@ -39,7 +39,7 @@ public class DefibrillatorHelpGUIController : AnimatedTextBase
 	{
 		// Time.realtimeSinceStartup ignores Time.timeScale, so the picture keeps switching even
 		// while game time is slowed or stopped behind this panel.
-		if (Time.realtimeSinceStartup >= _lastEpoch)
+		if (Time.realtimeSinceStartup >= _nextSwitchTime)
 		{	// the order matters if we are animating things
 			// Flips _cycle between 0 and 1, so each interval picks the other entry of
 			// _spriteIDArray.
@@ -47,9 +47,9 @@ public class DefibrillatorHelpGUIController : AnimatedTextBase
 
 			_exampleDyingGUI.spriteId = _spriteIDArray[_cycle];
 
-			// Schedules the next switch _epochInterval (0.75 s) from now rather than from the
+			// Schedules the next switch _switchInterval (0.75 s) from now rather than from the
 			// previous deadline, so a slow frame never causes several switches in a row.
-			_lastEpoch = Time.realtimeSinceStartup + _epochInterval;
+			_nextSwitchTime = Time.realtimeSinceStartup + _switchInterval;
 		}
 	}
 
@@ -79,17 +79,17 @@ public class DefibrillatorHelpGUIController : AnimatedTextBase
 		if (name != null)
 		{
 			// Static, so every instance shares one table, built on the first Action call.
-			if (_switchStringMappingDictionary == null) // static lazy load
+			if (_actionIndices == null) // static lazy load
 			{
-				_switchStringMappingDictionary = new Dictionary<string, int>(1);
-				_switchStringMappingDictionary.Add("btnBack", 0);
+				_actionIndices = new Dictionary<string, int>(1);
+				_actionIndices.Add("btnBack", 0);
 			}
 
-			int switchStringMappingDictionaryInt;
+			int actionIndex;
 			// Names missing from the table, and a null name, do nothing.
-			if (_switchStringMappingDictionary.TryGetValue(name, out switchStringMappingDictionaryInt))
+			if (_actionIndices.TryGetValue(name, out actionIndex))
 			{
-				switch(switchStringMappingDictionaryInt)
+				switch(actionIndex)
 				{
 					case 0:
 						//close gui
@@ -128,7 +128,7 @@ public class DefibrillatorHelpGUIController : AnimatedTextBase
 			title));
 
 		// Starts the interval timer from the moment the idle frame is shown.
-		_lastEpoch = Time.realtimeSinceStartup + _epochInterval;
+		_nextSwitchTime = Time.realtimeSinceStartup + _switchInterval;
 		_cycle = 1;
 	}
 }

@@ -22,7 +22,7 @@ public partial class ScrollArea : MonoBehaviour
     private float _max;
 
     private bool _scrollByDelta;
-    private float _world;
+    private float _drift;
     private int _otherAxis;
     
     public Vector2 AreaSize = Vector2.zero;
@@ -30,7 +30,7 @@ public partial class ScrollArea : MonoBehaviour
     /// This field is reused every frame to hold the current pointer position. The initial value
     /// only matters before the first Update.
     /// </summary>
-    private Vector2 _scrollExtents = new Vector2(ValueTable.GetFloat(3852), ValueTable.GetFloat(3856));
+    private Vector2 _pointerPosition = new Vector2(ValueTable.GetFloat(3852), ValueTable.GetFloat(3856));
     private Vector3 _movementAmount = Vector3.zero;
     private Vector2 _lastInput = Vector2.zero;
     
@@ -84,25 +84,25 @@ public partial class ScrollArea : MonoBehaviour
     private void Update()
     {
         // Drift is scaled by deltaTime so the glide speed does not depend on frame rate.
-        _world = ScrollSpeed * Time.deltaTime;
+        _drift = ScrollSpeed * Time.deltaTime;
         
         _scrollByDelta = ValueTable.GetInt(3720) != 0;
         
         if (GameSettings.Instance.LockLevel == InputLockLevel.None)
         {
-            _scrollExtents = new Vector2(ValueTable.GetFloat(3724), ValueTable.GetFloat(3728));
+            _pointerPosition = new Vector2(ValueTable.GetFloat(3724), ValueTable.GetFloat(3728));
             
             // The pointer is read only when the GUI is not blocking input. Otherwise the table
             // default position stays in place.
             if (!GuiManagerRef.InputBlocked)
-                _scrollExtents = GameSettings.Instance.GetTouchLocation(_lastInput);
+                _pointerPosition = GameSettings.Instance.GetTouchLocation(_lastInput);
             
-            if (float.IsNaN( _lastInput[_axis]) || float.IsNaN( _scrollExtents[ _axis]))
+            if (float.IsNaN( _lastInput[_axis]) || float.IsNaN( _pointerPosition[ _axis]))
             {
-                _lastInput = _scrollExtents;
+                _lastInput = _pointerPosition;
             }
             
-            if (IsValidMousePos(_scrollExtents))
+            if (IsValidMousePos(_pointerPosition))
             {
                 _scrollByDelta = ValueTable.GetInt(3732) != 0;
             }
@@ -112,20 +112,20 @@ public partial class ScrollArea : MonoBehaviour
         {
             // While dragging, the panel follows the pointer delta. Past an edge the delta is
             // divided by Deceleration, which gives the drag resistance.
-            _movementAmount[_axis] = (_scrollExtents[_axis] - _lastInput[_axis])/(IsInRange() ? ValueTable.GetFloat(3736) : Deceleration);
+            _movementAmount[_axis] = (_pointerPosition[_axis] - _lastInput[_axis])/(IsInRange() ? ValueTable.GetFloat(3736) : Deceleration);
         }
         else
         {
             if( IsInRange())
             {
-                float num = Mathf.Abs( _movementAmount[_axis]);
-                float num2 = Mathf.Abs( _world);
+                float movementSize = Mathf.Abs( _movementAmount[_axis]);
+                float driftSize = Mathf.Abs( _drift);
                 
                 // If the movement is within DeadZone of the drift, it snaps to the drift below.
                 // Otherwise it eases toward the drift through Damping.
-                if( Mathf.Abs( num - num2) > DeadZone)
+                if( Mathf.Abs( movementSize - driftSize) > DeadZone)
                 {
-                    if( Mathf.Abs( _movementAmount[_axis]) > DeadZone && ((_movementAmount[_axis] > ValueTable.GetFloat(3740)) ^ ((_world < ValueTable.GetFloat(3744) ? 1 : 0) == ValueTable.GetInt(3748))))
+                    if( Mathf.Abs( _movementAmount[_axis]) > DeadZone && ((_movementAmount[_axis] > ValueTable.GetFloat(3740)) ^ ((_drift < ValueTable.GetFloat(3744) ? 1 : 0) == ValueTable.GetInt(3748))))
                     {
                         _movementAmount[_axis] = _movementAmount[_axis] / this.Damping;
                         if( Mathf.Abs( _movementAmount[_axis]) < DeadZone)
@@ -133,33 +133,33 @@ public partial class ScrollArea : MonoBehaviour
                             this._movementAmount[ this._axis] = ValueTable.GetFloat(3752);
                         }
                     }
-                    else if( Mathf.Abs( _movementAmount[_axis]) >  Mathf.Abs( _world))
+                    else if( Mathf.Abs( _movementAmount[_axis]) >  Mathf.Abs( _drift))
                     {
                         _movementAmount[_axis] = _movementAmount[_axis] / this.Damping;
                         
-                        if( Mathf.Abs( _movementAmount[_axis]) < Mathf.Abs( _world))
+                        if( Mathf.Abs( _movementAmount[_axis]) < Mathf.Abs( _drift))
                         {
-                            this._movementAmount[ this._axis] = this._world;
+                            this._movementAmount[ this._axis] = this._drift;
                         }
                     }
                     else
                     {
                         // Movement smaller than DeadZone, or against the drift, starts at DeadZone in
                         // the drift's direction. This gives the multiplication a non-zero start to grow from.
-                        _movementAmount[_axis] = _world < 0 ? Mathf.Min( _movementAmount[_axis], -DeadZone) : Mathf.Max( _movementAmount[_axis], DeadZone);
+                        _movementAmount[_axis] = _drift < 0 ? Mathf.Min( _movementAmount[_axis], -DeadZone) : Mathf.Max( _movementAmount[_axis], DeadZone);
                         _movementAmount[_axis] = _movementAmount[_axis] * this.Damping;
-                        if( Mathf.Abs( _movementAmount[_axis]) >  Mathf.Abs( _world))
+                        if( Mathf.Abs( _movementAmount[_axis]) >  Mathf.Abs( _drift))
                         {
-                            this._movementAmount[ this._axis] = this._world;
+                            this._movementAmount[ this._axis] = this._drift;
                         }
                     }
                 }
                 else
                 {
-                    if ((this.AxisPosition > ValueTable.GetFloat(3756) || _world >= ValueTable.GetFloat(3760)) &&
-                        (this.AxisPosition < this._max || _world <= ValueTable.GetFloat(3764)))
+                    if ((this.AxisPosition > ValueTable.GetFloat(3756) || _drift >= ValueTable.GetFloat(3760)) &&
+                        (this.AxisPosition < this._max || _drift <= ValueTable.GetFloat(3764)))
                     {
-                        this._movementAmount[ this._axis] = this._world;
+                        this._movementAmount[ this._axis] = this._drift;
                     }
                 }
                 
@@ -197,7 +197,7 @@ public partial class ScrollArea : MonoBehaviour
         
         transform.position += _movementAmount;
         // The next frame's drag delta is measured against this position.
-        _lastInput = _scrollExtents;
+        _lastInput = _pointerPosition;
     }
     
     public void UpdateScreenBounds()

@@ -9,7 +9,7 @@ public class SliderButton : RectangleButton
 
 	private bool wasDown;
 
-	private bool wasCanceled;
+	private bool wasReleased;
 
 	private Vector3 dragStart = Vector3.zero;
 
@@ -77,8 +77,7 @@ public class SliderButton : RectangleButton
 	private bool UpdateState()
 	{
 		isDown = false;
-		Touch[] array = Input.touches;
-		foreach (Touch touch in array)
+		foreach (Touch touch in Input.touches)
 		{
 			if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
 			{
@@ -93,19 +92,18 @@ public class SliderButton : RectangleButton
 
 	private bool CheckTouch()
 	{
-		wasCanceled = false;
-		Touch[] array = Input.touches;
-		foreach (Touch touch in array)
+		wasReleased = false;
+		foreach (Touch touch in Input.touches)
 		{
 			if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 			{
 				if (HitTest(GameSettings.Instance.GetTouchWorldPosition(touch)))
 				{
-					wasCanceled = true;
+					wasReleased = true;
 				}
 			}
 		}
-		return wasCanceled;
+		return wasReleased;
 	}
 
 	private IEnumerator ClickButton()
