@@ -29,7 +29,7 @@ public partial class LevelGUIManager
 	{
 		if (LevelManager.Instance.PlayerHealth.Defibrillators > 0)
 		{
-			CloseDefibrillatorGui();
+			OpenDefibrillatorGui();
 		}
 		else
 		{

@@ -268,16 +268,15 @@ public partial class LevelGUIManager : GUIManager {
 	}
 
 	/// <summary>
-	/// Despite the name, this pushes the panel onto the navigator and disables the HUD controls
-	/// rather than closing anything.
+	/// Pushes the panel onto the navigator and disables the HUD controls.
 	/// </summary>
-	public void CloseDefibrillatorGui() {
+	public void OpenDefibrillatorGui() {
 		PageNavigator.Instance.Push(defibrillatorGUIController);
 		LevelManager.Instance.Hud.DisableControls();
 		LevelManager.Instance.Hud.HidePowerUps();
 	}
 
-	public void CloseDefibrillatorHelpGui() {
+	public void OpenDefibrillatorHelpGui() {
 		PageNavigator.Instance.Push(defibrillatorHelpGUIController);
 		LevelManager.Instance.Hud.DisableControls();
 		LevelManager.Instance.Hud.HidePowerUps();
