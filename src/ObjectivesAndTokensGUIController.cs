@@ -566,8 +566,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
     /// </summary>
     public override void Action(string name)
     {
-        string text = name;
-        if (text != null)
+        if (name != null)
         {
             if (s_actionIndices == null)
             {
@@ -580,7 +579,7 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
             }
 
             int caseSelection;
-            if (s_actionIndices.TryGetValue(text, out caseSelection))
+            if (s_actionIndices.TryGetValue(name, out caseSelection))
             {
                 switch (caseSelection)
                 {

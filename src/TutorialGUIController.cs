@@ -117,8 +117,7 @@ public class TutorialGUIController : AnimatedTextBase
 
 	public override void Action(string name)
 	{
-		string text = name;
-		if (text != null)
+		if (name != null)
 		{
 			// The action map is built once on first use and shared by all instances, since it is
 			// static.
@@ -131,7 +130,7 @@ public class TutorialGUIController : AnimatedTextBase
 				actionMap = dictionary;
 			}
 			int num;
-			if (actionMap.TryGetValue(text, out num))
+			if (actionMap.TryGetValue(name, out num))
 			{
 				switch (num)
 				{

@@ -83,10 +83,9 @@ public class WelcomeBackGUIController : Gameplay.AnimatedTextBase
             }
         }
     }
-    public override void Action(string name)
+    public override void Action(string action)
     {
         {
-            string action = name;
             switch (action)
             {
             case null:
