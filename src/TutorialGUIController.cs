@@ -5,7 +5,7 @@ using Gameplay;
 using UnityEngine;
 
 /// <summary>
-/// Paged tutorial over filling types: one title, description, highlighter and image per page, with
+/// Paged tutorial: one title, description, highlighter and image per page, with
 /// previous and next buttons.
 /// </summary>
 public class TutorialGUIController : AnimatedTextBase
@@ -14,20 +14,20 @@ public class TutorialGUIController : AnimatedTextBase
 
 	private tk2dTextMesh descriptionLabel;
 
-	private tk2dSprite fillingTypeImageSprite;
+	private tk2dSprite imageSprite;
 
 	private Button previousButton;
 
 	private Button nextButton;
 
-	private int fillingTypesCount = ValueTable.GetInt(2628);
+	private int pageCount = ValueTable.GetInt(2628);
 
-	private int selectedFillingTypeDataIndex;
+	private int selectedPageIndex;
 
 	/// <summary>
 	/// This value marks "no previous page", so the first page shown has no highlighter to reset.
 	/// </summary>
-	private int previousFillingTypeDataIndex = ValueTable.GetInt(2632);
+	private int previousPageIndex = ValueTable.GetInt(2632);
 
 	/// <summary>
 	/// Page order follows this array; its entries also build the lookup keys for the localized text
@@ -38,9 +38,9 @@ public class TutorialGUIController : AnimatedTextBase
 		StringTable.Get(4135), StringTable.Get(4162), StringTable.Get(4193), StringTable.Get(4222), StringTable.Get(4253), StringTable.Get(4288), StringTable.Get(4317), StringTable.Get(4354)
 	};
 
-	private tk2dSprite[] fillingTypeHighlighters = new tk2dSprite[ValueTable.GetInt(2672)];
+	private tk2dSprite[] pageHighlighters = new tk2dSprite[ValueTable.GetInt(2672)];
 
-	private Vector3 originalFillingTypeHighlighterScale = Vector3.zero;
+	private Vector3 originalHighlighterScale = Vector3.zero;
 
 	private tk2dSpriteCollectionData tutorialImagesSpriteCollectionData;
 
@@ -64,19 +64,19 @@ public class TutorialGUIController : AnimatedTextBase
 	{
 		titleLabel = transform.FindChild(StringTable.Get(1)).GetComponent<tk2dTextMesh>();
 		descriptionLabel = transform.FindChild(StringTable.Get(917)).GetComponent<tk2dTextMesh>();
-		fillingTypeImageSprite = transform.FindChild(StringTable.Get(940)).GetComponent<tk2dSprite>();
-		tutorialImagesSpriteCollectionData = fillingTypeImageSprite.Collection;
+		imageSprite = transform.FindChild(StringTable.Get(940)).GetComponent<tk2dSprite>();
+		tutorialImagesSpriteCollectionData = imageSprite.Collection;
 		previousButton = transform.FindChild(StringTable.Get(3969)).GetComponent<Button>();
 		nextButton = transform.FindChild(StringTable.Get(3994)).GetComponent<Button>();
-		for (int i = ValueTable.GetInt(2504); i < fillingTypeHighlighters.Length; i += ValueTable.GetInt(2512))
+		for (int i = ValueTable.GetInt(2504); i < pageHighlighters.Length; i += ValueTable.GetInt(2512))
 		{
 			// Child names are built from the loop index plus an offset, so the scene hierarchy
 			// must use matching names.
-			fillingTypeHighlighters[i] = transform.FindChild(StringTable.Get(4011)).FindChild(string.Format(StringTable.Get(4032), i + ValueTable.GetInt(2508))).GetComponent<tk2dSprite>();
+			pageHighlighters[i] = transform.FindChild(StringTable.Get(4011)).FindChild(string.Format(StringTable.Get(4032), i + ValueTable.GetInt(2508))).GetComponent<tk2dSprite>();
 		}
 		// The scale is read from a single highlighter and used to restore every highlighter, so
 		// they must all share it.
-		originalFillingTypeHighlighterScale = fillingTypeHighlighters[ValueTable.GetInt(2516)].transform.localScale;
+		originalHighlighterScale = pageHighlighters[ValueTable.GetInt(2516)].transform.localScale;
 	}
 
 	private void Update()
@@ -89,7 +89,7 @@ public class TutorialGUIController : AnimatedTextBase
 			{
 				// Cycles through a fixed number of frames and wraps back to the first.
 				currentAnimatedImageIndex = (currentAnimatedImageIndex + ValueTable.GetInt(2520)) % ValueTable.GetInt(2524);
-				fillingTypeImageSprite.spriteId = tutorialImagesSpriteIds[currentAnimatedImageIndex];
+				imageSprite.spriteId = tutorialImagesSpriteIds[currentAnimatedImageIndex];
 				animateImageCheckTimer = Time.realtimeSinceStartup + animateImageCheckInterval;
 			}
 		}
@@ -103,16 +103,16 @@ public class TutorialGUIController : AnimatedTextBase
 
 	private void InitializeUIPanel()
 	{
-		selectedFillingTypeDataIndex = ValueTable.GetInt(2528);
-		previousFillingTypeDataIndex = ValueTable.GetInt(2532);
+		selectedPageIndex = ValueTable.GetInt(2528);
+		previousPageIndex = ValueTable.GetInt(2532);
 		// Every highlighter is reset on each show, so a page selected during an earlier visit does
 		// not stay marked.
-		for (int i = ValueTable.GetInt(2536); i < fillingTypeHighlighters.Length; i += ValueTable.GetInt(2540))
+		for (int i = ValueTable.GetInt(2536); i < pageHighlighters.Length; i += ValueTable.GetInt(2540))
 		{
-			fillingTypeHighlighters[i].color = Color.white;
-			fillingTypeHighlighters[i].gameObject.transform.localScale = originalFillingTypeHighlighterScale;
+			pageHighlighters[i].color = Color.white;
+			pageHighlighters[i].gameObject.transform.localScale = originalHighlighterScale;
 		}
-		SetTutorialByIndex(selectedFillingTypeDataIndex);
+		SetTutorialByIndex(selectedPageIndex);
 	}
 
 	public override void Action(string name)
@@ -154,19 +154,19 @@ public class TutorialGUIController : AnimatedTextBase
 		Localizer2.Instance.ApplyText(descriptionLabel, string.Format(StringTable.Get(4064), tutorialTitles[tutorialIndex]));
 		// The new page is highlighted before the old one is reset; if both are the same index, the
 		// reset wins and the highlight is lost.
-		fillingTypeHighlighters[tutorialIndex].color = ColorPalette.Highlight;
-		fillingTypeHighlighters[tutorialIndex].gameObject.transform.localScale = Vector3.one;
-		if (previousFillingTypeDataIndex != ValueTable.GetInt(2560))
+		pageHighlighters[tutorialIndex].color = ColorPalette.Highlight;
+		pageHighlighters[tutorialIndex].gameObject.transform.localScale = Vector3.one;
+		if (previousPageIndex != ValueTable.GetInt(2560))
 		{
-			fillingTypeHighlighters[previousFillingTypeDataIndex].color = Color.white;
-			fillingTypeHighlighters[previousFillingTypeDataIndex].gameObject.transform.localScale = originalFillingTypeHighlighterScale;
+			pageHighlighters[previousPageIndex].color = Color.white;
+			pageHighlighters[previousPageIndex].gameObject.transform.localScale = originalHighlighterScale;
 		}
 		// The buttons are disabled at the first and last page, which also re-enables them after a
 		// page change turned both off.
 		previousButton.Selected = (tutorialIndex == ValueTable.GetInt(2564));
-		nextButton.Selected = (tutorialIndex == fillingTypesCount - ValueTable.GetInt(2568));
+		nextButton.Selected = (tutorialIndex == pageCount - ValueTable.GetInt(2568));
 		tutorialImagesSpriteIds[ValueTable.GetInt(2572)] = tutorialImagesSpriteCollectionData.GetSpriteIdByName(string.Format(StringTable.Get(4085), tutorialTitles[tutorialIndex]));
-		fillingTypeImageSprite.spriteId = tutorialImagesSpriteIds[ValueTable.GetInt(2576)];
+		imageSprite.spriteId = tutorialImagesSpriteIds[ValueTable.GetInt(2576)];
 		// Two pages have only one image, so their second frame is skipped and animation is
 		// switched off.
 		if (tutorialIndex != ValueTable.GetInt(2580) && tutorialIndex != ValueTable.GetInt(2584))
@@ -184,26 +184,26 @@ public class TutorialGUIController : AnimatedTextBase
 
 	private void ChangeToNextTutorial()
 	{
-		if (selectedFillingTypeDataIndex < fillingTypesCount - ValueTable.GetInt(2604))
+		if (selectedPageIndex < pageCount - ValueTable.GetInt(2604))
 		{
 			// Both buttons are disabled before the page changes; SetTutorialByIndex then
 			// re-enables the ones that still apply.
 			SetPreviousNextButtonsDisabled(ValueTable.GetInt(2608) != 0);
-			previousFillingTypeDataIndex = selectedFillingTypeDataIndex;
-			selectedFillingTypeDataIndex += ValueTable.GetInt(2612);
-			SetTutorialByIndex(selectedFillingTypeDataIndex);
+			previousPageIndex = selectedPageIndex;
+			selectedPageIndex += ValueTable.GetInt(2612);
+			SetTutorialByIndex(selectedPageIndex);
 		}
 	}
 
 	private void ChangeToPreviousTutorial()
 	{
 		// The lower bound keeps the index from going below the first page.
-		if (selectedFillingTypeDataIndex > ValueTable.GetInt(2616))
+		if (selectedPageIndex > ValueTable.GetInt(2616))
 		{
 			SetPreviousNextButtonsDisabled(ValueTable.GetInt(2620) != 0);
-			previousFillingTypeDataIndex = selectedFillingTypeDataIndex;
-			selectedFillingTypeDataIndex -= ValueTable.GetInt(2624);
-			SetTutorialByIndex(selectedFillingTypeDataIndex);
+			previousPageIndex = selectedPageIndex;
+			selectedPageIndex -= ValueTable.GetInt(2624);
+			SetTutorialByIndex(selectedPageIndex);
 		}
 	}
 
