@@ -48,7 +48,7 @@ public partial class MainMenuSceneLogic : GUIManager
 	private tk2dSprite _nameBadgeSprite;
 	private bool _nameBadgeShown;
 
-	private static Dictionary<string, int> _switchDictionary;
+	private static Dictionary<string, int> _actionIndices;
 
 	/// <summary>
 	/// These scales are read from the value table when the component is constructed, before Awake
@@ -183,9 +183,9 @@ public partial class MainMenuSceneLogic : GUIManager
 		// The table is static and built lazily on the first action, so every instance shares one
 		// copy. A duplicate string among the keys would make the initializer throw, and no action
 		// would be handled after that.
-		if(_switchDictionary == null)
+		if(_actionIndices == null)
 		{
-			_switchDictionary = new Dictionary<string, int>(){
+			_actionIndices = new Dictionary<string, int>(){
 				{StringTable.Get(1315), 0},
 				{StringTable.Get(16639), 1},
 				{StringTable.Get(16159), 2},
@@ -203,7 +203,7 @@ public partial class MainMenuSceneLogic : GUIManager
 		}
 
 		int value;
-		if(_switchDictionary.TryGetValue(action, out value))
+		if(_actionIndices.TryGetValue(action, out value))
 		{
 			switch(value)
 			{

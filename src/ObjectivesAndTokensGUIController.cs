@@ -511,12 +511,12 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
         }
 
         Localizer2.Instance.ApplyText(m_tokenCountLabel, string.Format(StringTable.Get(22251), rankText));
-        int hudPopIndex = ValueTable.GetInt(73702);
+        int labelIndex = ValueTable.GetInt(73702);
         // The child labels repeat the same text as the main label.
-        while (hudPopIndex < m_tokenCountLabelsScalable.Length)
+        while (labelIndex < m_tokenCountLabelsScalable.Length)
         {
-            Localizer2.Instance.ApplyText(m_tokenCountLabelsScalable[hudPopIndex], string.Format(StringTable.Get(22251), rankText));
-            hudPopIndex += ValueTable.GetInt(73706);
+            Localizer2.Instance.ApplyText(m_tokenCountLabelsScalable[labelIndex], string.Format(StringTable.Get(22251), rankText));
+            labelIndex += ValueTable.GetInt(73706);
         }
 
         if (FxPlayer == null)
