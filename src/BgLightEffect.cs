@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class BgLightEffect : MonoBehaviour
 {
-	private bool _start;
+	private bool _stopPulse;
 
 	private tk2dSprite[] _background = new tk2dSprite[ValueTable.GetInt(57498)];
 
@@ -25,7 +25,7 @@ public class BgLightEffect : MonoBehaviour
 			}
 		}
 		_currentBackgroundLight = ValueTable.GetInt(57466);
-		_start = ValueTable.GetInt(57470) != 0;
+		_stopPulse = ValueTable.GetInt(57470) != 0;
 	}
 
 	public void StartPulse()
@@ -37,16 +37,15 @@ public class BgLightEffect : MonoBehaviour
 	private System.Collections.IEnumerator LightEffect()
 	{
 		int newBackgroundLight;
-		// The loop runs while _start is false; DimInactiveLights sets it and stops the cycle after
+		// The loop runs while _stopPulse is false; DimInactiveLights sets it and stops the cycle after
 		// the current fade.
-		while (!_start)
+		while (!_stopPulse)
 		{
 			newBackgroundLight = (_currentBackgroundLight + ValueTable.GetInt(77326)) % ValueTable.GetInt(77330);
 			SetAlpha(_background[_currentBackgroundLight], ValueTable.GetFloat(77334));
 			SetAlpha(_background[newBackgroundLight], ValueTable.GetFloat(77338));
-			Coroutine _;
 			// The fade-out runs alongside; only the fade-in is awaited, so both fades overlap.
-			_ = StartCoroutine(Tweener.FadeTo(_background[_currentBackgroundLight].gameObject, ValueTable.GetFloat(77342), ValueTable.GetFloat(77346), (EaseType)ValueTable.GetInt(77350), ValueTable.GetFloat(77354), ValueTable.GetInt(77358) != 0));
+			StartCoroutine(Tweener.FadeTo(_background[_currentBackgroundLight].gameObject, ValueTable.GetFloat(77342), ValueTable.GetFloat(77346), (EaseType)ValueTable.GetInt(77350), ValueTable.GetFloat(77354), ValueTable.GetInt(77358) != 0));
 			yield return StartCoroutine(Tweener.FadeTo(_background[newBackgroundLight].gameObject, ValueTable.GetFloat(77362), ValueTable.GetFloat(77366), (EaseType)ValueTable.GetInt(77370), ValueTable.GetFloat(77374), ValueTable.GetInt(77378) != 0));
 			// The index wraps with modulo, so the lights repeat in a ring.
 			_currentBackgroundLight = (_currentBackgroundLight + ValueTable.GetInt(77386)) % ValueTable.GetInt(77390);
@@ -66,7 +65,7 @@ public class BgLightEffect : MonoBehaviour
 	/// </summary>
 	public void DimInactiveLights()
 	{
-		_start = ValueTable.GetInt(57474) != 0;
+		_stopPulse = ValueTable.GetInt(57474) != 0;
 		for (int i = ValueTable.GetInt(57478); i < ValueTable.GetInt(57490); i += ValueTable.GetInt(57486))
 		{
 			if (i != _currentBackgroundLight)

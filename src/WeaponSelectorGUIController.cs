@@ -8,7 +8,7 @@ using UnityEngine;
 public partial class WeaponSelectorGUIController : AnimatedTextBase {
     private static Dictionary<string, int> WeaponSelectorActionsMapping;
 
-    private bool isDemoMode;
+    private bool pricesFilled;
     private bool isFree;
 
     public override void ShowEffect() {
@@ -21,11 +21,11 @@ public partial class WeaponSelectorGUIController : AnimatedTextBase {
             
         Transform primaryTrans = transform.FindChild(ViewIndexesTags.LockedPrimaryItem).FindChild(ViewIndexesTags.Sprite);
         tk2dSprite sprite = primaryTrans.GetComponent<tk2dSprite>();
-        bool result = sprite.SetSprite(isFree ? ShopTags.LeaderIcon : ShopTags.LockIcon);
+        sprite.SetSprite(isFree ? ShopTags.LeaderIcon : ShopTags.LockIcon);
 
         ApplyCorrection();
 
-        if (!isDemoMode) {
+        if (!pricesFilled) {
             FillPrices();
         }
         CornerFix[] cornerFixes = transform.GetComponentsInChildren<CornerFix>();
@@ -36,7 +36,7 @@ public partial class WeaponSelectorGUIController : AnimatedTextBase {
         // Scale is zeroed first so the tween grows the panel from nothing to full size over 0.3
         // seconds.
         transform.localScale = Vector3.zero;
-        Coroutine coroutine = StartCoroutine(Tweener.ScaleTo(gameObject, Vector3.one, 0.3f, EaseType.EaseOutQuad, 0f, true));
+        StartCoroutine(Tweener.ScaleTo(gameObject, Vector3.one, 0.3f, EaseType.EaseOutQuad, 0f, true));
     }
 
     public override void Action(string action) {
@@ -114,7 +114,7 @@ public partial class WeaponSelectorGUIController : AnimatedTextBase {
     private void FillPrices() {
         // Set before any lookup, so prices are filled only on the first ShowEffect; later shows
         // skip FillPrices even if this call stops partway.
-        isDemoMode = true;
+        pricesFilled = true;
 
         tk2dTextMesh textMesh = null;
         Transform weaponPos = null;
