@@ -37,7 +37,7 @@ public sealed partial class ContentLoader : MonoBehaviour
 	{
 		get
 		{
-			return (source == null ? 1 : 0) == ValueTable.c2203773c4419de1609ad72cb1f33b6eb(59272);
+			return (source == null ? 1 : 0) == ValueTable.GetInt(59272);
 		}
 	}
 

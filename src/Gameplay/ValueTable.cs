@@ -48,10 +48,6 @@ namespace Gameplay {
             return GetInt(key);
         }
 
-        public static int c2203773c4419de1609ad72cb1f33b6eb(int key) {
-            return GetInt(key);
-        }
-
         public static void Fill(Array array, int key) {
             FillArray(array, key);
         }
