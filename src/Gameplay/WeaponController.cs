@@ -7,29 +7,29 @@ namespace Gameplay
 {
 	public sealed class WeaponController : IDisposable
 	{
-		Dictionary<BalanceSettings.FireOrientation, ChoiceStrategy> powerUpsManager;
+		Dictionary<BalanceSettings.FireOrientation, ChoiceStrategy> strategies;
 		
 		Armory refArmory;
 		
-		float AF_fireRate = ValueTable.GetFloat(14664);
+		float chargeLevel = ValueTable.GetFloat(14664);
 
 		// Upper bound of the charge level
-		float maxFireRate = BalanceSettings.PrimaryDamage;
+		float maxChargeLevel = BalanceSettings.PrimaryDamage;
 		
 		// Lower bound of the charge level
-		float minFireRate = BalanceSettings.SecondaryDamage;
+		float minChargeLevel = BalanceSettings.SecondaryDamage;
 						
 		public WeaponController()
 		{
 			refArmory = LevelManager.Instance.Weapons;
 
-			powerUpsManager = new Dictionary<BalanceSettings.FireOrientation, ChoiceStrategy>();
+			strategies = new Dictionary<BalanceSettings.FireOrientation, ChoiceStrategy>();
 								
-			powerUpsManager.Add((BalanceSettings.FireOrientation)ValueTable.GetInt(14668), new ObjectCountChoice());			
-			powerUpsManager.Add((BalanceSettings.FireOrientation)ValueTable.GetInt(14672), new TrailDirectionChoice());
+			strategies.Add((BalanceSettings.FireOrientation)ValueTable.GetInt(14668), new ObjectCountChoice());			
+			strategies.Add((BalanceSettings.FireOrientation)ValueTable.GetInt(14672), new TrailDirectionChoice());
 			
 			// Prepare every strategy
-			foreach (KeyValuePair<BalanceSettings.FireOrientation, ChoiceStrategy> keyValuePair in powerUpsManager)
+			foreach (KeyValuePair<BalanceSettings.FireOrientation, ChoiceStrategy> keyValuePair in strategies)
 			{
 				keyValuePair.Value.Setup();
 			}
@@ -41,26 +41,26 @@ namespace Gameplay
 			{
 				// Only while the current weapon differs from one specific weapon is the
 				// accumulated charge reported; that weapon gets a fixed value.
-				return (int)refArmory.CurrentWeapon != ValueTable.GetInt(14632) ? AF_fireRate : ValueTable.GetFloat(14636);
+				return (int)refArmory.CurrentWeapon != ValueTable.GetInt(14632) ? chargeLevel : ValueTable.GetFloat(14636);
 			}
 		}		
 		
 		public void Dispose()
 		{
-			powerUpsManager.Clear();
+			strategies.Clear();
 			
 			// After Dispose the dictionary is null, so any further input, charge or reset call
 			// throws NullReferenceException.
-			powerUpsManager = null;
+			strategies = null;
 		}
 		
 		public void RouteAimInput(Vector2 endPos)
 		{
-			if (powerUpsManager.ContainsKey((BalanceSettings.FireOrientation)ValueTable.GetInt(14640)))
+			if (strategies.ContainsKey((BalanceSettings.FireOrientation)ValueTable.GetInt(14640)))
 			{
 				// The cast relies on the entry under this key being a TrailDirectionChoice;
 				// another strategy type there throws InvalidCastException.
-				if (((TrailDirectionChoice)powerUpsManager[(BalanceSettings.FireOrientation)ValueTable.GetInt(14644)]).AddSample(endPos))
+				if (((TrailDirectionChoice)strategies[(BalanceSettings.FireOrientation)ValueTable.GetInt(14644)]).AddSample(endPos))
 				{
 					AccumulateCharge();
 				}
@@ -69,56 +69,56 @@ namespace Gameplay
 		
 		public void AccumulateCharge()
 		{
-			float fAF_ShouldFire = ValueTable.GetFloat(14648);	
+			float gain = ValueTable.GetFloat(14648);	
 			
-			foreach (KeyValuePair<BalanceSettings.FireOrientation, ChoiceStrategy> keyValuePair in powerUpsManager)
+			foreach (KeyValuePair<BalanceSettings.FireOrientation, ChoiceStrategy> keyValuePair in strategies)
 			{
 				// The value is reset before each strategy because TryDecide writes through ref and
 				// one strategy's gain must not carry into the next.
-				fAF_ShouldFire = ValueTable.GetFloat(14652);
+				gain = ValueTable.GetFloat(14652);
 				
-				if (keyValuePair.Value.TryDecide(ref fAF_ShouldFire))
+				if (keyValuePair.Value.TryDecide(ref gain))
 				{
-					AF_fireRate += fAF_ShouldFire;
+					chargeLevel += gain;
 					
 					// Max value for charge level
-					AF_fireRate = Mathf.Min(AF_fireRate, maxFireRate);
+					chargeLevel = Mathf.Min(chargeLevel, maxChargeLevel);
 					
 					// Min value for charge level
-					AF_fireRate = Mathf.Max(AF_fireRate, minFireRate);
+					chargeLevel = Mathf.Max(chargeLevel, minChargeLevel);
 				}
 			}
 		}
 		
 		public void ResetHandlers()
 		{
-			if (powerUpsManager.ContainsKey((BalanceSettings.FireOrientation)ValueTable.GetInt(14656)))			
+			if (strategies.ContainsKey((BalanceSettings.FireOrientation)ValueTable.GetInt(14656)))			
 			{
-				((TrailDirectionChoice)powerUpsManager[(BalanceSettings.FireOrientation)ValueTable.GetInt(14660)]).ResetHistory();
+				((TrailDirectionChoice)strategies[(BalanceSettings.FireOrientation)ValueTable.GetInt(14660)]).ResetHistory();
 			}
 		}
 	}
 	
 	public sealed class PowerUpCycle
 	{
-		PowerUpData[] _mHapData;
+		PowerUpData[] _mEntries;
 		
 		// Current index
 		int _mCurrentIndex;
 		
 		// Value of current index
-		PowerUpData _mCurrentHapValue;
+		PowerUpData _mCurrent;
 								
 		public PowerUpCycle(ref float[,] data)
 		{
 			// The grid is read as rows of a fixed column count, so Length divided by that count
 			// gives the row count; a trailing partial row is dropped by integer division.
 			int rows = data.Length / ValueTable.GetInt(14724);
-			_mHapData = new PowerUpData[rows];
+			_mEntries = new PowerUpData[rows];
 			
 			for (int i = ValueTable.GetInt(14728); i < rows; i += ValueTable.GetInt(14756))
 			{				
-				_mHapData[i] = new PowerUpData((PowerUpTier)(int)data[i, ValueTable.GetInt(14732)], 
+				_mEntries[i] = new PowerUpData((PowerUpTier)(int)data[i, ValueTable.GetInt(14732)], 
 											(ZombieKind)(int)data[i, ValueTable.GetInt(14736)], 
 											(Constants.PowerUpType)(int)data[i, ValueTable.GetInt(14740)], 
 											data[i, ValueTable.GetInt(14744)], 
@@ -129,7 +129,7 @@ namespace Gameplay
 			_mCurrentIndex = ValueTable.GetInt(14760);
 			// An empty grid leaves the array empty and this indexing throws, so the grid needs at
 			// least one full row.
-			_mCurrentHapValue = _mHapData[_mCurrentIndex];
+			_mCurrent = _mEntries[_mCurrentIndex];
 
 		}
 		
@@ -138,7 +138,7 @@ namespace Gameplay
 		{
 			get
 			{
-				return _mCurrentHapValue;
+				return _mCurrent;
 			}
 		}
 		
@@ -147,7 +147,7 @@ namespace Gameplay
 		{
 			get
 			{
-				return _mHapData.Length;
+				return _mEntries.Length;
 			}
 		}
 		
@@ -158,15 +158,15 @@ namespace Gameplay
 
 			// Guarding the step keeps the index inside the array, so calling again at the last
 			// entry leaves Current unchanged.
-			if (_mCurrentIndex < _mHapData.Length - ValueTable.GetInt(14680))
+			if (_mCurrentIndex < _mEntries.Length - ValueTable.GetInt(14680))
 			{
 				_mCurrentIndex += ValueTable.GetInt(14684);
-				_mCurrentHapValue = _mHapData[_mCurrentIndex];
+				_mCurrent = _mEntries[_mCurrentIndex];
 			}
 			
 			// The result is decided after the step, so the call that lands on the final entry
 			// already reports it.
-			if (_mCurrentIndex == _mHapData.Length - ValueTable.GetInt(14688))
+			if (_mCurrentIndex == _mEntries.Length - ValueTable.GetInt(14688))
 			{			
 				isValid = ValueTable.GetInt(14692) != 0;
 			}
@@ -182,26 +182,26 @@ namespace Gameplay
 			if (_mCurrentIndex > ValueTable.GetInt(14696))
 			{
 				_mCurrentIndex -= ValueTable.GetInt(14700);
-				_mCurrentHapValue = _mHapData[_mCurrentIndex];
+				_mCurrent = _mEntries[_mCurrentIndex];
 			}
 		}
 		
 		// Roll through entire map summing weighted stacks
 		public float ComputeTotalValue()
 		{
-			float fireRateTotal = ValueTable.GetFloat(14704);
+			float weightedTotal = ValueTable.GetFloat(14704);
 
-			for (int i = ValueTable.GetInt(14708); i < _mHapData.Length; i += ValueTable.GetInt(14720))
+			for (int i = ValueTable.GetInt(14708); i < _mEntries.Length; i += ValueTable.GetInt(14720))
 			{
 				// One multiplier value is swapped for a fixed weight before weighting, so entries
 				// holding it still add to the total.
-				float fTempFlag = _mHapData[i].Multiplier == ValueTable.GetFloat(14712) ? ValueTable.GetFloat(14716) : _mHapData[i].Multiplier;
+				float weight = _mEntries[i].Multiplier == ValueTable.GetFloat(14712) ? ValueTable.GetFloat(14716) : _mEntries[i].Multiplier;
 				
 				// Each entry adds weight times Stacks; a weight of 1.5 with 4 stacks adds 6.
-				fireRateTotal += fTempFlag * _mHapData[i].Stacks;
+				weightedTotal += weight * _mEntries[i].Stacks;
 			}
 
-			return fireRateTotal;
+			return weightedTotal;
 		}
 	}
 	
