@@ -11,7 +11,7 @@ namespace Gameplay
 		// Check when to apply a step
 		// Returns true if a step should be applied
 		// Sets the step amount to apply
-		public abstract bool TryDecide(ref float deltaPopularity);
+		public abstract bool TryDecide(ref float step);
 		
 		// Called to prepare the strategy to be used
 		// Called right after creation
@@ -61,7 +61,7 @@ namespace Gameplay
 			nowPos = LevelManager.Instance.LevelCenter;
 		}
 		
-		public override bool TryDecide(ref float deltaPopularity)
+		public override bool TryDecide(ref float step)
 		{
 			bool b = false;
 			float dist = 0;
@@ -70,7 +70,7 @@ namespace Gameplay
 			int near_range = 0;
 			int far_range = 0;
 			
-			deltaPopularity = 0;
+			step = 0;
 			
 			// Decides nothing until the history holds exactly nTrackPositions samples, so it
 			// returns false with a zero step while samples are still being collected.
@@ -93,13 +93,13 @@ namespace Gameplay
 				// in, 2 near, 1 far counts as near and applies no step.
 				if (in_range > near_range && in_range > far_range) {
 					b = true;
-					deltaPopularity = stepSize;
+					step = stepSize;
 				} else if (near_range >= in_range && near_range >= far_range) {
 					b = false;
-					deltaPopularity = 0;
+					step = 0;
 				} else {
 					b = true;
-					deltaPopularity = -stepSize;
+					step = -stepSize;
 				}
 			}
 			
@@ -143,8 +143,8 @@ namespace Gameplay
 	public sealed class ObjectCountChoice : ChoiceStrategy
 	{
 		private List<GameObject> trackedObjects;
-		private int jailtouch = BalanceSettings.ShotStats.ShotPriority;
-		private int closetouch = BalanceSettings.ShotStats.ShotCount;
+		private int stepUpCount = BalanceSettings.ShotStats.ShotPriority;
+		private int stepDownCount = BalanceSettings.ShotStats.ShotCount;
 
 		public ObjectCountChoice() : base()
 		{
@@ -159,22 +159,22 @@ namespace Gameplay
 			trackedObjects = LevelManager.Instance.ProgressTracker.Enemies;
 		}
 		
-		public override bool TryDecide(ref float deltaPopularity)
+		public override bool TryDecide(ref float step)
 		{
 			bool b = false;
 			
-			// Below the threshold no decision is made and deltaPopularity is left untouched, not
+			// Below the threshold no decision is made and step is left untouched, not
 			// zeroed.
 			if (trackedObjects.Count > ValueTable.GetInt(14612)) {
 				// The upper bound is checked first, so if the two limits overlap a step up wins.
-				if (trackedObjects.Count >= jailtouch) {
+				if (trackedObjects.Count >= stepUpCount) {
 					b = true;
-					deltaPopularity = stepSize;
-				} else if (trackedObjects.Count <= closetouch) {
+					step = stepSize;
+				} else if (trackedObjects.Count <= stepDownCount) {
 					b = true;
-					deltaPopularity = -stepSize;
+					step = -stepSize;
 				} else {
-					deltaPopularity = 0;
+					step = 0;
 				}
 			}
 
