@@ -15,7 +15,7 @@ namespace Gameplay
     	/// Chooses which branch applies in OnEnter, OnExit and FindStaticImages; it is compared
     	/// against several table values.
     	/// </summary>
-    	private int _factoryDifferentiator;
+    	private int _variant;
 
 		private tk2dSprite _worldImage;
 		private float _startTime;
@@ -23,7 +23,7 @@ namespace Gameplay
 		public AmmoHudState()
 		{
 			gameState = (Constants.GameStateType)ValueTable.GetInt(63651);
-			_factoryDifferentiator = ValueTable.GetInt(63655);
+			_variant = ValueTable.GetInt(63655);
 		}
 
 	    public override void OnEnter()
@@ -31,7 +31,7 @@ namespace Gameplay
 	    	base.OnEnter();
 			// Added on every entry, so re-entering this state shifts the value again instead of
 			// resetting it.
-			_factoryDifferentiator += ValueTable.GetInt(63463);
+			_variant += ValueTable.GetInt(63463);
 		    playersRoot = GameObject.Find(StringTable.Get(67));
 		    weaponSlot = GameObject.Find(StringTable.Get(3579)).transform.FindChild(StringTable.Get(1243));
 		    leftSpawn = GameObject.Find(StringTable.Get(13470)).transform;
@@ -49,8 +49,8 @@ namespace Gameplay
 			_startTime = Time.realtimeSinceStartup;
 
 			SetPlayersActive(ValueTable.GetInt(63471) != 0);
-			ShowMotoContainer(ValueTable.GetInt(63475) != 0);
-			IsExitImageInvoked(ValueTable.GetInt(63479) != 0);
+			ShowSideContainers(ValueTable.GetInt(63475) != 0);
+			ShowExitContainer(ValueTable.GetInt(63479) != 0);
 			SetLightsEnabled(ValueTable.GetInt(63483) != 0);
 			SetLevelSubsystemsEnabled(ValueTable.GetInt(63487) != 0);
 			feedback.Hide();
@@ -63,10 +63,10 @@ namespace Gameplay
 			_exitImage = GameObject.Find(StringTable.Get(19891)).GetComponent<tk2dSprite>();
 
 			// Each sprite's visibility depends on whether the counter matches its own table value.
-			_restartImage.renderer.enabled = _factoryDifferentiator == ValueTable.GetInt(63491)
+			_restartImage.renderer.enabled = _variant == ValueTable.GetInt(63491)
 				? ValueTable.GetInt(63495) != 0
 				: ValueTable.GetInt(63499) != 0;
-			_exitImage.renderer.enabled = _factoryDifferentiator == ValueTable.GetInt(63503)
+			_exitImage.renderer.enabled = _variant == ValueTable.GetInt(63503)
 				? ValueTable.GetInt(63507) != 0
 				: ValueTable.GetInt(63511) != 0;
 		}
@@ -75,15 +75,15 @@ namespace Gameplay
 		{
 			// Each check returns early, so only one flash runs per call and the button reset and
 			// pulse below are skipped that frame.
-			if (_factoryDifferentiator == ValueTable.GetInt(63515))
+			if (_variant == ValueTable.GetInt(63515))
 			{
 				if (PlayerController.Instance.ExplosionCounter == 0)
 				{
-					FlashImage();
+					FlashRestartImage();
 					return;
 				}
 			}
-			if (_factoryDifferentiator == ValueTable.GetInt(63519))
+			if (_variant == ValueTable.GetInt(63519))
 			{
 				// Both the player's clip count and the level's current ammunition must be zero
 				// before the exit sprite flashes.
@@ -91,7 +91,7 @@ namespace Gameplay
 				{
 					if (LevelManager.Instance.Weapons.CurrentAmmunition[ValueTable.GetInt(63527)] == 0)
 					{
-						FlashImageOfDeath();
+						FlashExitImage();
 						return;
 					}
 				}
@@ -115,8 +115,8 @@ namespace Gameplay
 		{
 			// Applied once, as the state machine leaves this state.
 			SetPlayersActive(ValueTable.GetInt(63543) != 0);
-			ShowMotoContainer(ValueTable.GetInt(63547) != 0);
-			IsExitImageInvoked(ValueTable.GetInt(63551) != 0);
+			ShowSideContainers(ValueTable.GetInt(63547) != 0);
+			ShowExitContainer(ValueTable.GetInt(63551) != 0);
 			SetLightsEnabled(ValueTable.GetInt(63555) != 0);
 			SetLevelSubsystemsEnabled(ValueTable.GetInt(63559) != 0);
 			Time.timeScale = ValueTable.GetFloat(63563);
@@ -154,7 +154,7 @@ namespace Gameplay
 
 			// Then enables or disables one child of the back container by index, depending on the
 			// variant.
-			if (_factoryDifferentiator == ValueTable.GetInt(63599))
+			if (_variant == ValueTable.GetInt(63599))
 			{
 				_worldImage = backContainer.GetChild(ValueTable.GetInt(63603)).GetComponent<tk2dSprite>();
 				_worldImage.GetComponent<Button>().Selected = ValueTable.GetInt(63607) == 0;
@@ -177,7 +177,7 @@ namespace Gameplay
 				* ValueTable.GetFloat(63627), ValueTable.GetFloat(63631)));
 		}
 
-		private void FlashImage()
+		private void FlashRestartImage()
 		{
 			var color = _restartImage.color;
 			// PingPong keeps alpha between 0 and the range, rising and falling linearly with real
@@ -187,7 +187,7 @@ namespace Gameplay
 			_restartImage.color = color;
 		}
 
-		private void FlashImageOfDeath()
+		private void FlashExitImage()
 		{
 			var color = _exitImage.color;
 			color.a = Mathf.PingPong((Time.realtimeSinceStartup - _startTime) 

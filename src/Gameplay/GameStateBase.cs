@@ -67,13 +67,13 @@ namespace Gameplay
         }
 
         //These methods show or hide the side, exit and GUI containers of the tutorial
-        protected void ShowMotoContainer(bool status)
+        protected void ShowSideContainers(bool status)
         {
             leftSpawn.gameObject.SetActive(status);
             rightSpawn.gameObject.SetActive(status);
         }
 
-        protected void IsExitImageInvoked(bool status)
+        protected void ShowExitContainer(bool status)
         {
             exitPoint.gameObject.SetActive(status);
         }
