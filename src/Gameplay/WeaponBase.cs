@@ -34,10 +34,9 @@ namespace Gameplay
 			{
 				if(elapsedTime >= item.fireInterval)
 				{
-					bool didsho = SpawnBullet(item, side, newRot, 0, isAuto);
+					SpawnBullet(item, side, newRot, 0, isAuto);
 					// Without autoReload, the weapon stays locked until ResetCooldown is called.
 					canFire = item.autoReload;
-					WeaponBase that = this;
 					float newElapsed;
 					if(elapsedTime / item.fireInterval == 1)
 					{
@@ -47,7 +46,7 @@ namespace Gameplay
 					{
 						newElapsed = 0;
 					}
-					that.elapsedTime = newElapsed;
+					elapsedTime = newElapsed;
 					didShoot = true;
 
 				}
@@ -64,22 +63,22 @@ namespace Gameplay
 		{
 			// The pool key is the projectile type's enum name. A null result means the pool had
 			// nothing to give.
-			GameObject temp = PoolManager.Spawn(item.projectileType.ToString());
-			if(temp != null)
+			GameObject bullet = PoolManager.Spawn(item.projectileType.ToString());
+			if(bullet != null)
 			{
 				// The spawn point sits one unit forward on z from the weapon.
-				temp.GetComponent<Bullet>().StartMoving(transform.position + UnityEngine.Vector3.forward, zRot, side, item.weaponType, item.pierceCount, item.isHoming, ComputeSpreadRotation(item, finalZOffSet), isAuto);
+				bullet.GetComponent<Bullet>().StartMoving(transform.position + UnityEngine.Vector3.forward, zRot, side, item.weaponType, item.pierceCount, item.isHoming, ComputeSpreadRotation(item, finalZOffSet), isAuto);
 			}
 			
-			return (temp != null);
+			return (bullet != null);
 		}
 		
 		protected Quaternion ComputeSpreadRotation(FireSettings item, float finalZOffSet)
 		{
 			// Example: maxAngle 10 and aimAngleOffset 0.25 give a random tilt within ±7.5 degrees.
 			// An offset of 1 removes the spread.
-			float oy = WeaponSpread.maxAngle*(1f - item.aimAngleOffset);
-			Quaternion rot = transform.rotation * Quaternion.Euler(Vector3.forward * (Localizer.RandomUtil.Range(oy, -oy) + (finalZOffSet)));
+			float spread = WeaponSpread.maxAngle*(1f - item.aimAngleOffset);
+			Quaternion rot = transform.rotation * Quaternion.Euler(Vector3.forward * (Localizer.RandomUtil.Range(spread, -spread) + (finalZOffSet)));
 			
 			return rot;
 		}
