@@ -27,13 +27,13 @@ namespace Gameplay {
             ValueTable.Fill(baseDamage, 56304);
             BaseDamage = baseDamage;
 
-            int[] levelBonus = new int[ValueTable.GetInt(56325)];
-            ValueTable.Fill(levelBonus, 56329);
-            BonusPageWeights = levelBonus;
+            int[] bonusPageWeights = new int[ValueTable.GetInt(56325)];
+            ValueTable.Fill(bonusPageWeights, 56329);
+            BonusPageWeights = bonusPageWeights;
 
-            int[] criticalRange = new int[ValueTable.GetInt(56350)];
-            ValueTable.Fill(criticalRange, 56354);
-            KillRewards = criticalRange;
+            int[] killRewards = new int[ValueTable.GetInt(56350)];
+            ValueTable.Fill(killRewards, 56354);
+            KillRewards = killRewards;
         }
     }
 }

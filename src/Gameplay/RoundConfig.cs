@@ -8,13 +8,13 @@ namespace Gameplay {
         public static float[] StarTimes;
 
         static RoundConfig() {
-            float[] speedSteps = new float[ValueTable.GetInt(56411)];
-            ValueTable.Fill(speedSteps, 56415);
-            Scores = speedSteps;
+            float[] scores = new float[ValueTable.GetInt(56411)];
+            ValueTable.Fill(scores, 56415);
+            Scores = scores;
 
-            float[] delaySteps = new float[ValueTable.GetInt(56436)];
-            ValueTable.Fill(delaySteps, 56440);
-            StarTimes = delaySteps;
+            float[] starTimes = new float[ValueTable.GetInt(56436)];
+            ValueTable.Fill(starTimes, 56440);
+            StarTimes = starTimes;
         }
     }
 }
