@@ -3,22 +3,22 @@ using UnityEngine;
 namespace Gameplay {  
 	public sealed class ImageEntry {
 	
-		private string _smallUrl = string.Empty;
-		private string _bigUrl = string.Empty;
+		private string _title = string.Empty;
+		private string _link = string.Empty;
 		private string _caption = string.Empty;
 		private Texture2D _texture = null;
-		private int _idScore;
+		private int _id;
 		private float _vwidth;
 		private float _vheight;
 		
 		/// <summary>
 		/// url is only used to start the texture load; it is not stored.
 		/// </summary>
-		public ImageEntry(int idScore, string smallUrl, string bigUrl, string url, string caption, float vwidth, float vheight) {
-			_smallUrl = smallUrl;
-			_bigUrl = bigUrl;
+		public ImageEntry(int id, string title, string link, string url, string caption, float vwidth, float vheight) {
+			_title = title;
+			_link = link;
 			_caption = caption;
-			_idScore = idScore;
+			_id = id;
 			_vwidth = vwidth;
 			_vheight = vheight;
 			// Starts the load from the constructor, so Texture stays null until the callback runs.
@@ -28,17 +28,17 @@ namespace Gameplay {
 				
 		public int Id
 		{			
-			get { return _idScore; }			
+			get { return _id; }			
 		}
 		
 		public string Name
 		{			
-			get { return _smallUrl; }			
+			get { return _title; }			
 		}
 		
 		public string FilePath
 		{			
-			get { return _bigUrl; }			
+			get { return _link; }			
 		}
 
 		
