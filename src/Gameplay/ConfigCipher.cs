@@ -9,7 +9,7 @@ namespace Gameplay
 	public sealed class ConfigCipher : MonoBehaviour
 	{
 		private static ConfigCipher instance = null;
-		private static string _InitVector = "PASSWORD_PLACEHOLDER";
+		private static string _Password = "PASSWORD_PLACEHOLDER";
 		private static uint _EncSpecialCharacter = 0;
 		private static byte[] _Salt = new byte[16];
 
@@ -31,22 +31,20 @@ namespace Gameplay
 		public string Encrypt( string text ) {
 			byte[] value = Encoding.Unicode.GetBytes( text );
 			
-			Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes( _InitVector, _Salt );
+			Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes( _Password, _Salt );
 			
 			byte[] encryptedValue = Encrypt( value, pdb.GetBytes( 32 ), pdb.GetBytes( 16 ) );
-			string _encryptedValue = Convert.ToBase64String( encryptedValue );
-			return _encryptedValue;
+			return Convert.ToBase64String( encryptedValue );
 		}
 		
 		public string Decrypt( string text )
 		{
 			byte[] encryptedValue = Convert.FromBase64String( text );
 			
-			Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes( _InitVector, _Salt );
+			Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes( _Password, _Salt );
 			
 			byte[] value = Decrypt( encryptedValue, pdb.GetBytes( 32 ), pdb.GetBytes( 16 ) );
-			string _value = Encoding.Unicode.GetString( value );
-			return	_value;
+			return Encoding.Unicode.GetString( value );
 		}
 
 		public static string XorString(string b64String)
@@ -79,9 +77,7 @@ namespace Gameplay
 				cs.Write( clearText, 0, clearText.Length );
 				cs.FlushFinalBlock();
 				
-				byte[] encryptedBytes = ms.ToArray();
-				
-				return encryptedBytes;
+				return ms.ToArray();
 			} catch {
 				return null;
 			} finally {
@@ -104,9 +100,7 @@ namespace Gameplay
 				cs.Write( encryptedText, 0, encryptedText.Length );
 				cs.FlushFinalBlock();
 				
-				byte[] decryptedText = ms.ToArray();
-				
-				return decryptedText;
+				return ms.ToArray();
 			} catch {
 				return null;
 			} finally {
