@@ -52,10 +52,10 @@ namespace Gameplay
             if (UnityEngine.Vector2.Distance(this.movement.Destiny, this.movement.GetCurrentPosition()) > 0.1f)
             {
                 this.movement.MoveTowardDestiny();
-                // Atan2 takes x first, so the angle is measured from up, and 57.29578 converts
+                // Atan2 takes x first, so the angle is measured from up, and Rad2Deg converts
                 // radians to degrees. With Destiny straight to the right, atan2(1, 0) gives 90
                 // degrees, which about Vector3.back turns the up axis to face right.
-                float angle = UnityEngine.Mathf.Atan2(this.movement.Destiny.x - this.owner.transform.localPosition.x, this.movement.Destiny.y - this.owner.transform.localPosition.y) * 57.29578f;
+                float angle = UnityEngine.Mathf.Atan2(this.movement.Destiny.x - this.owner.transform.localPosition.x, this.movement.Destiny.y - this.owner.transform.localPosition.y) * UnityEngine.Mathf.Rad2Deg;
                 this.owner.transform.rotation = UnityEngine.Quaternion.AngleAxis(angle, UnityEngine.Vector3.back);
             }
             else
