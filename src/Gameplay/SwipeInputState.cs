@@ -8,9 +8,9 @@ namespace Gameplay
     /// </summary>
     public sealed class SwipeInputState : TutorialStepBase
     {
-		private int _explosiveDestructionState;
-		private bool _useTempAmmmunition;
-		private int _timesToDestroyExplosives = ValueTable.GetInt(63775);
+		private int _swipeCount;
+		private bool _touchHeld;
+		private int _swipesNeeded = ValueTable.GetInt(63775);
 		private Vector2 _cachedPosition = Vector2.zero;
 
 		public SwipeInputState()
@@ -21,8 +21,8 @@ namespace Gameplay
 		public override void OnEnter()
 		{
 	    	base.OnEnter();
-			_explosiveDestructionState = ValueTable.GetInt(63691);
-			_useTempAmmmunition = ValueTable.GetInt(63695) != 0;
+			_swipeCount = ValueTable.GetInt(63691);
+			_touchHeld = ValueTable.GetInt(63695) != 0;
 			waitDuration = ValueTable.GetFloat(63699);
 			playersRoot = GameObject.Find(StringTable.Get(67));
 			SetPlayersActive(ValueTable.GetInt(63703) != 0);
@@ -35,7 +35,7 @@ namespace Gameplay
 			{
 				// Checked before the effect test, so reaching the count leaves this state even
 				// while an effect is still playing.
-				if (_explosiveDestructionState >= _timesToDestroyExplosives)
+				if (_swipeCount >= _swipesNeeded)
 				{
 					LevelManager.Instance.ChangeGameState((Constants.GameStateType)ValueTable.GetInt(63707));
 				}
@@ -58,21 +58,21 @@ namespace Gameplay
 					// Swipes are counted only at this exact time scale.
 					if (Time.timeScale == ValueTable.GetFloat(63719))
 					{
-						if (IsMultitouch())
+						if (IsTouching())
 						{
-							_useTempAmmmunition = ValueTable.GetInt(63723) != 0;
+							_touchHeld = ValueTable.GetInt(63723) != 0;
 						}
-						else if (_useTempAmmmunition)
+						else if (_touchHeld)
 						{
-							_useTempAmmmunition = ValueTable.GetInt(63727) != 0;
-							_explosiveDestructionState += ValueTable.GetInt(63731);
+							_touchHeld = ValueTable.GetInt(63727) != 0;
+							_swipeCount += ValueTable.GetInt(63731);
 						}
 					}
 				}
 			}
 		}
 
-		private bool IsMultitouch()
+		private bool IsTouching()
         {
 			bool result = ValueTable.GetInt(63735) != 0;
 			var cachedCenter = new Vector2(ValueTable.GetFloat(63739), ValueTable.GetFloat(63743));
