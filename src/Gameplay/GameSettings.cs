@@ -20,7 +20,7 @@ namespace Gameplay
 		private Vector2[] m_LastTouches = new Vector2[ValueTable.GetInt(59208)];
 		private Vector2 m_Loc = Vector2.zero;
 		private Vector2 m_OtherLoc = Vector2.zero;
-		private Vector2 min_sqrDistance = Vector2.zero;
+		private Vector2 closest_Position = Vector2.zero;
 		private Vector2 curr_Position = Vector2.zero;
 
 		private static GameSettings instance = null;
@@ -40,25 +40,25 @@ namespace Gameplay
 		{
 			get
 			{
-				InputLockLevel I_MinLock = inputLock;
-				int I_Lock2;
+				InputLockLevel storedLock = inputLock;
+				int pageLock;
 
 				if (PageNavigator.Instance.HasCurrentPage)
 				{
-					I_Lock2 = ValueTable.GetInt(59072);
+					pageLock = ValueTable.GetInt(59072);
 				}
 				else if (PageNavigator.Instance.HasHistory)
 				{
-					I_Lock2 = ValueTable.GetInt(59076);
+					pageLock = ValueTable.GetInt(59076);
 				}
 				else
 				{
-					I_Lock2 = ValueTable.GetInt(59080);
+					pageLock = ValueTable.GetInt(59080);
 				}
 
 				// The page-dependent level can only raise the stored lock, never lower it, because
 				// the higher of the two wins.
-				return (InputLockLevel)(Mathf.Max((int)I_MinLock, I_Lock2));
+				return (InputLockLevel)(Mathf.Max((int)storedLock, pageLock));
 			}
 		}
 
@@ -143,21 +143,21 @@ namespace Gameplay
 
 		/// <summary>
 		/// Returns the qualifying touch nearest m_Loc. If no touch qualifies, it returns the
-		/// starting value of min_sqrDistance.
+		/// starting value of closest_Position.
 		/// </summary>
 		private Vector2 GetClosestLocation(Vector2 current, Side side, bool skipSideCheck, Vector2 last, float radius, Vector2 noPos)
 		{
-			min_sqrDistance.x = ValueTable.GetFloat(59160);
-			min_sqrDistance.y = ValueTable.GetFloat(59164);
+			closest_Position.x = ValueTable.GetFloat(59160);
+			closest_Position.y = ValueTable.GetFloat(59164);
 
 			min_MinDistance = ValueTable.GetFloat(59168);
 
 			Touch touch;
 			Touch[] touches = Input.touches;
 
-			for (int I_Iter = ValueTable.GetInt(59172); I_Iter < touches.Length; I_Iter += ValueTable.GetInt(59184))
+			for (int i = ValueTable.GetInt(59172); i < touches.Length; i += ValueTable.GetInt(59184))
 			{
-				touch = touches[I_Iter];
+				touch = touches[i];
 				curr_Position = GetTouchWorldPosition(touch);
 				if (!curr_Position.Equals(noPos))
 				{
@@ -177,14 +177,14 @@ namespace Gameplay
 							if (min_Distance < min_MinDistance)
 							{
 								min_MinDistance = min_Distance;
-								min_sqrDistance = curr_Position;
+								closest_Position = curr_Position;
 							}
 						}
 					}
 				}
 			}
 
-			return min_sqrDistance;
+			return closest_Position;
 		}
 
 		public bool IsTouchOnSide(Side side, Vector2 pos, Vector2 last, float radius)
