@@ -12,10 +12,10 @@ namespace Gameplay
 	{
 		IEnumerator ReadPrimaryRoutine()
 		{
-			if (File.Exists(m_ODATA_Response_High_file))
+			if (File.Exists(primaryPath))
 			{
-				READ_HIGHSCORE = new StreamReader(m_ODATA_Response_High_file);
-				asp = (PlayerSnapshot)new XmlSerializer(typeof(PlayerSnapshot)).Deserialize(READ_HIGHSCORE);
+				primaryReader = new StreamReader(primaryPath);
+				playerSnapshot = (PlayerSnapshot)new XmlSerializer(typeof(PlayerSnapshot)).Deserialize(primaryReader);
 				ClosePrimaryStreams();
 			}
 			yield return null;
@@ -23,18 +23,18 @@ namespace Gameplay
 
 		IEnumerator WritePrimaryRoutine()
 		{
-			OUTGOING_HIGHSCORE = new StreamWriter(m_ODATA_Response_High_file);
-			OUTGOING_HIGHSCORE.Write(SerializeToString(asp));
+			primaryWriter = new StreamWriter(primaryPath);
+			primaryWriter.Write(SerializeToString(playerSnapshot));
 			ClosePrimaryStreams();
 			yield return null;
 		}
 
 		IEnumerator ReadBackupRoutine()
 		{
-			if (File.Exists(m_ODATA_Response_Week_file))
+			if (File.Exists(backupPath))
 			{
-				READ_WEEKSCORE = new StreamReader(m_ODATA_Response_Week_file);
-				php = (LevelSnapshot)new XmlSerializer(typeof(LevelSnapshot)).Deserialize(READ_WEEKSCORE);
+				backupReader = new StreamReader(backupPath);
+				levelSnapshot = (LevelSnapshot)new XmlSerializer(typeof(LevelSnapshot)).Deserialize(backupReader);
 				CloseBackupStreams();
 			}
 			yield return null;
@@ -42,8 +42,8 @@ namespace Gameplay
 
 		IEnumerator WriteBackupRoutine()
 		{
-			OUTGOING_WEEKSCORE = new StreamWriter(m_ODATA_Response_Week_file);
-			OUTGOING_WEEKSCORE.Write(SerializeToString(php));
+			backupWriter = new StreamWriter(backupPath);
+			backupWriter.Write(SerializeToString(levelSnapshot));
 			CloseBackupStreams();
 			yield return null;
 		}

@@ -8,13 +8,13 @@ namespace Gameplay
 {
 	public sealed partial class SaveManager : MonoBehaviour
 	{
-		private StreamReader READ_HIGHSCORE, READ_WEEKSCORE;
-		private StreamWriter OUTGOING_HIGHSCORE, OUTGOING_WEEKSCORE;
-		private bool coroutine_phpst_stop,coroutine_phpst_para_stop;
-		private PlayerSnapshot asp;
-		private LevelSnapshot php;
-		private StringContainer html;
-		private string m_ODATA_Response_High_file=string.Empty,m_ODATA_Response_Week_file=string.Empty;
+		private StreamReader primaryReader, backupReader;
+		private StreamWriter primaryWriter, backupWriter;
+		private bool deletingPrimary,deletingBackup;
+		private PlayerSnapshot playerSnapshot;
+		private LevelSnapshot levelSnapshot;
+		private StringContainer scores;
+		private string primaryPath=string.Empty,backupPath=string.Empty;
 
 		public SaveManager()
 		{
@@ -27,15 +27,15 @@ namespace Gameplay
 		}
 	
 		public PlayerSnapshot Pages {
-			get {return asp;}
+			get {return playerSnapshot;}
 		}
 	
 		public LevelSnapshot Items {
-			get {return php;}
+			get {return levelSnapshot;}
 		}
 	
 		public StringContainer Scores {
-			get {return html;}
+			get {return scores;}
 		}
 
 		void Awake()
@@ -49,22 +49,22 @@ namespace Gameplay
 		// Use this for initialization
 		void Start ()
 		{
-			asp = new PlayerSnapshot();
-			php = new LevelSnapshot();
-			html = new StringContainer();
+			playerSnapshot = new PlayerSnapshot();
+			levelSnapshot = new LevelSnapshot();
+			scores = new StringContainer();
 			// Both paths are built only in Start, so PrimaryExists and BackupExists test empty
 			// paths until Start has run.
-			m_ODATA_Response_High_file = String.Format(StringTable.Get(17423),Application.persistentDataPath);
-		 	m_ODATA_Response_Week_file = String.Format(StringTable.Get(17450),Application.persistentDataPath);
+			primaryPath = String.Format(StringTable.Get(17423),Application.persistentDataPath);
+		 	backupPath = String.Format(StringTable.Get(17450),Application.persistentDataPath);
 
 			// The started read routine reads the file before its first pause, so SaveToWorld applies
 			// the loaded data; on a first run the fresh snapshot is pushed to the world and then
 			// written out as the primary file.
 			if (PrimaryExists ()==true) {
 				LoadPrimary();
-				asp.SaveToWorld();
+				playerSnapshot.SaveToWorld();
 			} else {
-				asp.SaveToWorld();
+				playerSnapshot.SaveToWorld();
 				SavePrimary();
 			}
 		}
@@ -101,12 +101,12 @@ namespace Gameplay
 
 		public bool PrimaryExists()
 		{
-			return File.Exists (m_ODATA_Response_High_file);
+			return File.Exists (primaryPath);
 		}
 
 		public bool BackupExists()
 		{
-			return File.Exists (m_ODATA_Response_Week_file);
+			return File.Exists (backupPath);
 		}
 
 		public void DeletePrimary()
@@ -135,29 +135,29 @@ namespace Gameplay
 
 		void ClosePrimaryStreams()
 		{
-			if (READ_HIGHSCORE != null)
+			if (primaryReader != null)
 			{
-				READ_HIGHSCORE.Close ();
-				READ_HIGHSCORE = null;
+				primaryReader.Close ();
+				primaryReader = null;
 			}
-			if (OUTGOING_HIGHSCORE != null)
+			if (primaryWriter != null)
 			{
-				OUTGOING_HIGHSCORE.Close ();
-				OUTGOING_HIGHSCORE = null;
+				primaryWriter.Close ();
+				primaryWriter = null;
 			}
 		}
 
 		void CloseBackupStreams()
 		{
-			if (READ_WEEKSCORE != null)
+			if (backupReader != null)
 			{
-				READ_WEEKSCORE.Close ();
-				READ_WEEKSCORE = null;
+				backupReader.Close ();
+				backupReader = null;
 			}
-			if (OUTGOING_WEEKSCORE != null)
+			if (backupWriter != null)
 			{
-				OUTGOING_WEEKSCORE.Close ();
-				OUTGOING_WEEKSCORE = null;
+				backupWriter.Close ();
+				backupWriter = null;
 			}
 		}
 
@@ -177,18 +177,18 @@ namespace Gameplay
 
 		IEnumerator DeletePrimaryRoutine()
 		{
-			if(!coroutine_phpst_stop)
+			if(!deletingPrimary)
 			{
-				if(File.Exists(m_ODATA_Response_High_file))
+				if(File.Exists(primaryPath))
 				{
 					 // The flag makes a second delete request for the same file a no-op until this
 					 // one has closed the open streams and removed the file.
-					 coroutine_phpst_stop = true;
+					 deletingPrimary = true;
 					 // Open reader or writer handles on the file are closed first, so no stream
 					 // still holds the file while File.Delete runs.
 					 ClosePrimaryStreams();
-					 File.Delete(m_ODATA_Response_High_file);
-					 coroutine_phpst_stop = false;
+					 File.Delete(primaryPath);
+					 deletingPrimary = false;
 				}
 			}
 			yield return null;
@@ -196,14 +196,14 @@ namespace Gameplay
 
 		IEnumerator DeleteBackupRoutine()
 		{
-			if(!coroutine_phpst_para_stop)
+			if(!deletingBackup)
 			{
-				if(File.Exists(m_ODATA_Response_Week_file))
+				if(File.Exists(backupPath))
 				{
-					 coroutine_phpst_para_stop = true;
+					 deletingBackup = true;
 					 CloseBackupStreams();
-					 File.Delete(m_ODATA_Response_Week_file);
-					 coroutine_phpst_para_stop = false;
+					 File.Delete(backupPath);
+					 deletingBackup = false;
 				}
 			}
 			yield return null;
