@@ -162,7 +162,7 @@ namespace Gameplay {
     }
 
     public void StartConfigDownload() {
-      Coroutine coroutine = StartCoroutine(DownloadConfig());
+      StartCoroutine(DownloadConfig());
     }
 
     public void StartTracking() {

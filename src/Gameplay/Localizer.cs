@@ -9,7 +9,7 @@ namespace Gameplay
 	public sealed class Localizer : MonoBehaviour 
 	{
 		private int size = ValueTable.GetInt(59268);
-		private float size2;
+		private float indexScale;
 
 		private float[] sinTable;
 		private float[] cosTable;
@@ -55,8 +55,8 @@ namespace Gameplay
 			sinTable = new float[size];
 			cosTable = new float[size];
 
-			// size2 scales an angle into a table index.
-			size2 = size / ValueTable.GetFloat(59240);
+			// indexScale scales an angle into a table index.
+			indexScale = size / ValueTable.GetFloat(59240);
 
 			float angle = ValueTable.GetFloat(59244);
 			for (int i = ValueTable.GetInt(59248); i < size; i += ValueTable.GetInt(59256))
@@ -71,13 +71,13 @@ namespace Gameplay
 		{
 			// C# % keeps the sign of the dividend, so a negative angle gives a negative index, and
 			// adding size brings it back into range.
-			indexVal = (int)(angle * size2) % size;
+			indexVal = (int)(angle * indexScale) % size;
 			return indexVal < ValueTable.GetInt(59260) ? sinTable[indexVal + size] : sinTable[indexVal];
 		}
 
 		public float SampleCos(float angle)
 		{
-			indexVal = (int)(angle * size2) % size;
+			indexVal = (int)(angle * indexScale) % size;
 			return indexVal < ValueTable.GetInt(59264) ? cosTable[indexVal + size] : cosTable[indexVal];
 		}
 	}

@@ -118,7 +118,7 @@ namespace Gameplay
 			string value = defaultVal;
 
 			//Ok, if the localization dictionary has the key, search for it. Otherwise, return defaultVal
-			bool containsKey = this.dictionary.TryGetValue(key, out value);
+			this.dictionary.TryGetValue(key, out value);
 
 			// Brings back defaultVal for both missing keys and empty entries.
 			if (string.IsNullOrEmpty(value))

@@ -6,7 +6,7 @@ namespace Gameplay
 {
 	public static class Tweener
 	{
-		private static Vector3Ease[] tpowLib;
+		private static Vector3Ease[] tlibVector;
 		private static ColorEase[] tlibColor;
 		private static FloatEase[] tlibAlpha;
 
@@ -16,7 +16,7 @@ namespace Gameplay
 			// its curve with (int)easeType; an out-of-range value throws IndexOutOfRangeException.
 			// The three tables hold the same curve names, and each delegate type picks the
 			// overload whose signature it matches.
-			tpowLib = new Vector3Ease[]
+			tlibVector = new Vector3Ease[]
 			{
 				tlerpLin,
 				tlerpPow,
@@ -63,7 +63,7 @@ namespace Gameplay
 			tk2dSprite sprite = target.GetComponent<tk2dSprite>();
 			float startTime = Time.realtimeSinceStartup;
 			float elapsed = ValueTable.GetFloat(74838);
-			Vector3Ease ease = tpowLib[(int) easeType];
+			Vector3Ease ease = tlibVector[(int) easeType];
 			// The start value is read once, so changes made to the object by other code during the
 			// tween are overwritten every frame.
 			Vector3 startScale = sprite == null ? target.transform.localScale : sprite.scale;
@@ -108,7 +108,7 @@ namespace Gameplay
 	    {
 			float startTime = Time.realtimeSinceStartup;
 			float elapsed = ValueTable.GetFloat(74874);
-			Vector3Ease ease = tpowLib[(int) easeType];
+			Vector3Ease ease = tlibVector[(int) easeType];
 
 			Vector3 startPosition = Vector3.zero;
 			// local chooses localPosition or world position, and the same space is used for the
