@@ -481,11 +481,11 @@ namespace Gameplay
             // NamedCounters is copied into a local so it can be passed by ref. CopyToDictionary
             // only clears and fills it and never reassigns it, so the live dictionary itself is
             // overwritten.
-            var explosionPowerDict = PlayerController.Instance.NamedCounters;
+            var namedCounters = PlayerController.Instance.NamedCounters;
 
             CopyToDictionary(
                 killCounts, ref 
-                    explosionPowerDict
+                    namedCounters
             );
             // Stats are restored after the counters and before the event queues, the same order
             // used when capturing.
@@ -493,16 +493,16 @@ namespace Gameplay
 
             // Both notifier queues are taken as locals for the ref parameters. The live queues are
             // cleared and refilled in place with the stored event lists.
-            var accessesCodeQueue = AudioPlayer.Notifier.PendingEvents;
-            var accessesSectorQueue = AudioPlayer.Notifier.CompletedEvents;
+            var pendingQueue = AudioPlayer.Notifier.PendingEvents;
+            var completedQueue = AudioPlayer.Notifier.CompletedEvents;
 
             CopyListToQueue(
                 pendingEvents,
-                ref accessesCodeQueue
+                ref pendingQueue
             );
             CopyListToQueue(
                 completedEvents,
-                ref accessesSectorQueue
+                ref completedQueue
             );
 
             PlayerController.Instance.RandomSeed = seed;
