@@ -69,25 +69,25 @@ namespace Gameplay
 		{
 			get
 			{
-				int a = ValueTable.GetInt(7484);
+				int score = ValueTable.GetInt(7484);
 				for (int i = ValueTable.GetInt(7488); i < pageValues.Length; i += ValueTable.GetInt(7492))
 				{
 					// Multiplies in long, then truncates to int. AmmoStock is read at the same
 					// index, so it must be at least as long as pageValues.
-					a += (int)((long)pageValues[i] * PlayerController.Instance.AmmoStock[i]);
+					score += (int)((long)pageValues[i] * PlayerController.Instance.AmmoStock[i]);
 				}
-				a += (int)(ProgressValue * DamageTable.ProgressScoreFactor);
-				a += (int)(Efficiency * DamageTable.EfficiencyScoreFactor);
+				score += (int)(ProgressValue * DamageTable.ProgressScoreFactor);
+				score += (int)(Efficiency * DamageTable.EfficiencyScoreFactor);
 				if (PlayerController.Instance.GetNamedCounter(StringTable.GetString(7593)) == ValueTable.GetInt(7496))
 				{
-					a *= ValueTable.GetInt(7500);
+					score *= ValueTable.GetInt(7500);
 				}
 				if (PlayerController.Instance.VibrationEnabled)
 				{
 					// The multiplier is the numeric value of the layer id constant.
-					a *= LayerIds.WallLayer;
+					score *= LayerIds.WallLayer;
 				}
-				return a;
+				return score;
 			}
 		}
 
@@ -95,22 +95,22 @@ namespace Gameplay
 		{
 			get
 			{
-				int a = ValueTable.GetInt(7504);
+				int score = ValueTable.GetInt(7504);
 				// With the bonus off, only the starting value is returned, and the page and ratio
 				// terms are skipped.
 				if (!bonusActive)
 				{
-					return a;
+					return score;
 				}
 				for (int i = ValueTable.GetInt(7508); i < pageValues.Length; i += ValueTable.GetInt(7512))
 				{
 					// BonusPageWeights is read at the same index, so it must be at least as long
 					// as pageValues.
-					a += (int)((long)pageValues[i] * DamageTable.BonusPageWeights[i]);
+					score += (int)((long)pageValues[i] * DamageTable.BonusPageWeights[i]);
 				}
-				a += (int)(ProgressValue * DamageTable.BonusProgressFactor);
-				a += (int)(Efficiency * DamageTable.BonusEfficiencyFactor);
-				return a;
+				score += (int)(ProgressValue * DamageTable.BonusProgressFactor);
+				score += (int)(Efficiency * DamageTable.BonusEfficiencyFactor);
+				return score;
 			}
 		}
 
@@ -118,19 +118,19 @@ namespace Gameplay
 		{
 			get
 			{
-				int a = ValueTable.GetInt(7516);
-				a += (int)(ProgressValue * DamageTable.PenaltyProgressFactor);
-				a += (int)(Efficiency * DamageTable.PenaltyEfficiencyFactor);
+				int score = ValueTable.GetInt(7516);
+				score += (int)(ProgressValue * DamageTable.PenaltyProgressFactor);
+				score += (int)(Efficiency * DamageTable.PenaltyEfficiencyFactor);
 				if (PlayerController.Instance.GetNamedCounter(StringTable.GetString(7580)) == ValueTable.GetInt(7520))
 				{
-					a *= ValueTable.GetInt(7524);
+					score *= ValueTable.GetInt(7524);
 				}
 				if (PlayerController.Instance.NotificationsEnabled)
 				{
 					// The multiplier is the numeric value of the layer id constant.
-					a *= LayerIds.PickupLayer;
+					score *= LayerIds.PickupLayer;
 				}
-				return a;
+				return score;
 			}
 		}
 
