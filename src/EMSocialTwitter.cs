@@ -9,7 +9,7 @@ public class EMSocialTwitter
 
     public EMSocialTwitter()
     {
-        TwitterAndroid.init(AssetNames.LogoTexture, AssetNames.ButtonTexture);
+        TwitterAndroid.init(AssetNames.TwitterConsumerKey, AssetNames.TwitterConsumerSecret);
     }
 
     public void RegisterEvents()

@@ -83,7 +83,7 @@ namespace Gameplay
 		public void NotifyStage(int stage)
 		{
 			ReportedStage = stage;
-			Platform.ReportScore(stage, ObjectNames.SceneName, null);
+			Platform.ReportScore(stage, ObjectNames.LeaderboardId, null);
 			PlayerController.Instance.RandomSeed = (uint)stage;
 			SaveManager.Instance.Pages.LoadFromWorld();
 			SaveManager.Instance.SavePrimary();

@@ -39,12 +39,12 @@ namespace Gameplay
 	}
 	
 	public static class ObjectNames {
-		public static string SceneName = "";
+		public static string LeaderboardId = "";
 	}
 	
 	public static class AssetNames {
-		public static string LogoTexture = "";
-		public static string ButtonTexture = "";
+		public static string TwitterConsumerKey = "";
+		public static string TwitterConsumerSecret = "";
 		public static string BackgroundTexture = "";
 		public static string IconTexture = "";
 	}

@@ -461,7 +461,7 @@ namespace UnityEngine.SocialPlatforms
         {
             // The scene name is passed where the leaderboard id is expected, with the all-time
             // scope.
-            PlayGameServices.showLeaderboard(Gameplay.ObjectNames.SceneName, GPGLeaderboardTimeScope.AllTime);
+            PlayGameServices.showLeaderboard(Gameplay.ObjectNames.LeaderboardId, GPGLeaderboardTimeScope.AllTime);
         }
 
         public ILeaderboard CreateLeaderboard()
