@@ -118,7 +118,7 @@ public class EMSocialFacebook
             // changes no saved state.
             if (Application.loadedLevelName.Equals(StringTable.Get(2651)))
             {
-                SaveManager.Instance.Pages.SocialTime = DateTime.Now;
+                SaveManager.Instance.Player.SocialTime = DateTime.Now;
                 Data.Catalog.SetEMMessage(StringTable.Get(17477));
                 Data.Catalog.ShowMessage(PurchaseMessageTypes.OK);
                 Data.Catalog.SetHideCallback(StringTable.Get(17477));

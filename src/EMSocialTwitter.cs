@@ -88,7 +88,7 @@ public class EMSocialTwitter
         // The time, message and save apply only on the social screen, as for Facebook.
         if (Application.loadedLevelName.Equals(StringTable.Get(2651)))
         {
-            SaveManager.Instance.Pages.TwitterTime = DateTime.Now;
+            SaveManager.Instance.Player.TwitterTime = DateTime.Now;
             Data.Catalog.SetEMMessage(StringTable.Get(17502));
             Data.Catalog.ShowMessage(PurchaseMessageTypes.OK);
             Data.Catalog.SetHideCallback(StringTable.Get(17502));

@@ -10,7 +10,7 @@ public class ExitGameplayMessage : MenuItem
 		if ((int)LevelManager.Instance.GetGameState() == ValueTable.GetInt(3332))
         {
             SaveManager.Instance.LoadPrimary();
-            SaveManager.Instance.Pages.SaveToWorld();
+            SaveManager.Instance.Player.SaveToWorld();
             CheckpointManager.Instance.ResetCheckpoints();
             Preferences.Instance.LoadScene(StringTable.Get(352), ValueTable.GetInt(3336) != 0);
 		}

@@ -10,7 +10,7 @@ public class InitSceneLogic : MonoBehaviour {
 		Application.targetFrameRate = 49;
 		// Both branches currently assign the same value, so the condition does not change which
 		// scene loads.
-		if(!SaveManager.Instance.Pages.TutorialSeen && PlayerController.Instance.StartDate == DateTime.Today) {
+		if(!SaveManager.Instance.Player.TutorialSeen && PlayerController.Instance.StartDate == DateTime.Today) {
 			_sceneName = "";
 		} else {
 			_sceneName = "";

@@ -67,7 +67,7 @@ public class LanguageGUIController : AnimatedTextBase {
         // Applies, stores and persists the language before the menu refresh so the refreshed
         // layout reads the new setting.
         Localizer2.Instance.SetLanguage(Language);
-        SaveManager.Instance.Pages.LastSceneName = Language;
+        SaveManager.Instance.Player.LastSceneName = Language;
         SaveManager.Instance.SavePrimary();
         // Set in ShowEffect; Action before ShowEffect would hit a null reference here.
         mainmenuscenelogic.RefreshLayout();

@@ -8,8 +8,8 @@ public partial class LevelGUIManager
 	/// </summary>
 	public void ShowRespawnMenu()
 	{
-		SaveManager.Instance.Pages.LoadFromWorld();
-		SaveManager.Instance.Items.Refresh();
+		SaveManager.Instance.Player.LoadFromWorld();
+		SaveManager.Instance.Level.Refresh();
 		SaveManager.Instance.SaveAll();
 		OpenNextRoundGui();
 	}

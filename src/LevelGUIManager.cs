@@ -292,8 +292,8 @@ public partial class LevelGUIManager : GUIManager {
 	/// </summary>
 	IEnumerator LevelIntroRoutine() {
 		LevelManager.Instance.BeginRingSpin();
-		SaveManager.Instance.Pages.LoadFromWorld();
-		SaveManager.Instance.Items.Refresh();
+		SaveManager.Instance.Player.LoadFromWorld();
+		SaveManager.Instance.Level.Refresh();
 
 		yield return StartCoroutine(SaveManager.Instance.SaveAllRoutine());
 		yield return null;

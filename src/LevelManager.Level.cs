@@ -45,7 +45,7 @@ public partial class LevelManager
 		{
 			m_playerStats.ResetWave();
 			// A level started anew opens with its intro (PlayingState).
-			SaveManager.Instance.Pages.Pending = true;
+			SaveManager.Instance.Player.Pending = true;
 		}
 
 		m_playerStats.StartNextRound();

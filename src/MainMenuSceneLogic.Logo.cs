@@ -33,13 +33,13 @@ public partial class MainMenuSceneLogic
 			{
 				PageNavigator.Instance.Push(_welcomeBackGuiController);
 			}
-			else if (SaveManager.Instance.Pages.PlayerName == StringTable.GetString(5766))
+			else if (SaveManager.Instance.Player.PlayerName == StringTable.GetString(5766))
 			{
 				// A player still under the default name is asked for one; the typed name is saved.
 				PageNavigator.Instance.Push(_insertNameGuiController);
 				_insertNameGuiController.SetResultCallback(delegate(bool confirmed)
 				{
-					SaveManager.Instance.Pages.PlayerName = _insertNameGuiController.transform.FindChild("NameDialog").FindChild("NameInput").GetComponent<tk2dTextMesh>().text;
+					SaveManager.Instance.Player.PlayerName = _insertNameGuiController.transform.FindChild("NameDialog").FindChild("NameInput").GetComponent<tk2dTextMesh>().text;
 					SaveManager.Instance.SavePrimary();
 				});
 			}

@@ -310,7 +310,7 @@ public partial class MainMenuSceneLogic : GUIManager
 				}
 				// The state is read back after the toggle, so the save stores the new value, not
 				// the one that decided the branch.
-				SaveManager.Instance.Pages.IsSoundOn = CheckpointManager.Instance.IsPrimaryUnlocked;
+				SaveManager.Instance.Player.IsSoundOn = CheckpointManager.Instance.IsPrimaryUnlocked;
 				SaveManager.Instance.SavePrimary();
 				break;
 			case 12:
@@ -334,7 +334,7 @@ public partial class MainMenuSceneLogic : GUIManager
 				}
 				// The value is saved only after the toggle and the pulse, so it matches what the
 				// button now shows.
-				SaveManager.Instance.Pages.IsAutoAim = PlayerController.Instance.IsMuted;
+				SaveManager.Instance.Player.IsAutoAim = PlayerController.Instance.IsMuted;
 				SaveManager.Instance.SavePrimary();
 				break;
 			}
@@ -378,7 +378,7 @@ public partial class MainMenuSceneLogic : GUIManager
 
 		// The flag written depends on whether the intro has already been seen in the saved pages.
 		// For a new game this reflects the state after ResetState.
-		if (SaveManager.Instance.Pages.IntroPlayed)
+		if (SaveManager.Instance.Player.IntroPlayed)
 		{
 			Preferences.Instance.LoadScene(StringTable.Get(17179), ValueTable.GetInt(76462) != 0);
 		}

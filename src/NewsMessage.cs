@@ -132,7 +132,7 @@ public class NewsMessage : MenuItem {
 		// Release and save happen on both buttons, so a dismissed news item is also stored as
 		// seen.
 		ContentLoader.Instance.SavePositionAndRelease();
-		SaveManager.Instance.Pages.LoadFromWorld();
+		SaveManager.Instance.Player.LoadFromWorld();
 		SaveManager.Instance.SavePrimary();
 	}
 }

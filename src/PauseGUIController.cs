@@ -188,7 +188,7 @@ public class PauseGUIController : AnimatedTextBase
 				}
 			}
 			// Saved as the main menu's switch saves it: quitting the level reloads the save.
-			SaveManager.Instance.Pages.IsAutoAim = PlayerController.Instance.IsMuted;
+			SaveManager.Instance.Player.IsAutoAim = PlayerController.Instance.IsMuted;
 			SaveManager.Instance.SavePrimary();
 			break;
 		case "retry":

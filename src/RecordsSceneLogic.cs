@@ -81,9 +81,9 @@ public class RecordsSceneLogic : GUIManager
 				if (!PlayerController.Instance.UnlockedWeapons[_examinedLevel])
 				{
 					PlayerController.Instance.UnlockedWeapons[_examinedLevel] = ValueTable.GetInt(57410) != 0;
-					// Pages are saved before the primary save so the primary save follows the page
-					// data.
-					SaveManager.Instance.Pages.LoadFromWorld();
+					// The player snapshot is refreshed before the primary save, so that save holds the
+					// unlock.
+					SaveManager.Instance.Player.LoadFromWorld();
 					SaveManager.Instance.SavePrimary();
 				}
 				// Input stays disabled until ShowRecords finishes and re-enables it.

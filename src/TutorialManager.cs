@@ -96,8 +96,8 @@ public partial class TutorialManager : LevelManager
 		{
 			m_dialogBox.IsOpen = false;
 			m_finishing = true;
-			SaveManager.Instance.Pages.TutorialSeen = true;
-			SaveManager.Instance.Pages.IntroPlayed = true;
+			SaveManager.Instance.Player.TutorialSeen = true;
+			SaveManager.Instance.Player.IntroPlayed = true;
 			ChangeGameState(Constants.GameStateType.Tutorial);
 			Time.timeScale = 1f;
 		}

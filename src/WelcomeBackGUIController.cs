@@ -345,9 +345,9 @@ public class WelcomeBackGUIController : Gameplay.AnimatedTextBase
                 }
             }
 
-            // Pages are refreshed before the save so the saved state includes the rewards just
+            // The player snapshot is refreshed before the save so the saved state includes the rewards just
             // granted.
-            Gameplay.SaveManager.Instance.Pages.LoadFromWorld();
+            Gameplay.SaveManager.Instance.Player.LoadFromWorld();
             Gameplay.SaveManager.Instance.SavePrimary();
         }
     }

@@ -85,7 +85,7 @@ namespace Gameplay
 			ReportedStage = stage;
 			Platform.ReportScore(stage, ObjectNames.LeaderboardId, null);
 			PlayerController.Instance.RandomSeed = (uint)stage;
-			SaveManager.Instance.Pages.LoadFromWorld();
+			SaveManager.Instance.Player.LoadFromWorld();
 			SaveManager.Instance.SavePrimary();
 		}
 

@@ -263,7 +263,7 @@ namespace Gameplay
             if (item.Category == Constants.ShopItemCategory.GrenadeMagazine)
                 PlayerController.Instance.AddExplosions(1);
             callback(item.Category, PurchaseResult.Success);
-            SaveManager.Instance.Pages.LoadFromWorld();
+            SaveManager.Instance.Player.LoadFromWorld();
             SaveManager.Instance.SavePrimary();
         }
 

@@ -215,7 +215,7 @@ namespace Gameplay
 
         private void Commit()
         {
-            SaveManager.Instance.Pages.LoadFromWorld();
+            SaveManager.Instance.Player.LoadFromWorld();
             SaveManager.Instance.SavePrimary();
         }
 

@@ -257,8 +257,8 @@ namespace Gameplay
 
             // The pending flag is overwritten before the first screen is shown, so that screen
             // does not depend on the flag staying set.
-            if (SaveManager.Instance.Pages.Pending) {
-                SaveManager.Instance.Pages.Pending = ValueTable.GetInt (14260) != 0;
+            if (SaveManager.Instance.Player.Pending) {
+                SaveManager.Instance.Player.Pending = ValueTable.GetInt (14260) != 0;
                 LevelManager.Instance.GuiManager.StartLevelIntro ();
             } else {
                 LevelManager.Instance.Hud.StartPanelCycle ();
@@ -307,7 +307,7 @@ namespace Gameplay
             CheckpointManager.Instance.ResetCheckpoints();
             LevelManager.Instance.PlayerStats.Reset ();
             SaveManager.Instance.DeleteBackup ();
-            SaveManager.Instance.Pages.ResetToDefaults ();
+            SaveManager.Instance.Player.ResetToDefaults ();
             SaveManager.Instance.SavePrimary ();
             // This preference is written after the save and on its own, so it is stored separately
             // from the primary save.

@@ -21,7 +21,7 @@ namespace Gameplay
 		    // values.
 		    RunLevelUpdate();
 
-		    if( SaveManager.Instance.Pages.CurrentPage == ValueTable.GetInt( 14436 ) )
+		    if( SaveManager.Instance.Player.CurrentPage == ValueTable.GetInt( 14436 ) )
 			    LevelManager.Instance.GuiManager.OpenObjectivesGui();
 		    else
 			    LevelManager.Instance.GuiManager.OpenObjectivesGui();

@@ -37,7 +37,7 @@ namespace Gameplay
 
 	    private void RestoreLevel()
 	    {
-		    LevelSnapshot snapshot = SaveManager.Instance.Items;
+		    LevelSnapshot snapshot = SaveManager.Instance.Level;
 		    LevelManager.Instance.PlayerHealth.Health = snapshot.Seed;
 		    // HealthCheck is a companion value for Health, built from a named counter plus a table
 		    // offset minus the saved seed; the uint cast wraps rather than failing if the result

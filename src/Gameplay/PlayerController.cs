@@ -115,7 +115,7 @@ namespace Gameplay {
 
                     // The event carries the new rank name and the current page index of the save
                     // manager.
-                    AnalyticsManager.Instance.LogEvent(StringTable.Get(17362), rank.ToString(), SaveManager.Instance.Pages.CurrentIndex.ToString());
+                    AnalyticsManager.Instance.LogEvent(StringTable.Get(17362), rank.ToString(), SaveManager.Instance.Player.CurrentIndex.ToString());
                 }
             }
         }
@@ -315,7 +315,7 @@ namespace Gameplay {
                 playerSave.ResetRound();
             }
 
-            LevelSnapshot snapshot = SaveManager.Instance.Items;
+            LevelSnapshot snapshot = SaveManager.Instance.Level;
 
             // The snapshot fields map across names: Stage goes into score, Lives into
             // playerSave.Stage.

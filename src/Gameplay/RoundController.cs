@@ -103,7 +103,7 @@ public sealed partial class RoundController {
 			this.transitionTimer += Time.deltaTime;
 			if(this.transitionTimer >= GameTuning.TransitionDelay) {
 				this.transitionStarted = ValueTable.GetInt(7224) != 0;
-				SaveManager.Instance.Pages.Health +=
+				SaveManager.Instance.Player.Health +=
 					ValueTable.GetInt(7228);
 				// Copied before the double-score flag is cleared, so analytics sees the state of
 				// the wave that just ended.

@@ -26,11 +26,11 @@ namespace Gameplay
 			get {return instance;}
 		}
 	
-		public PlayerSnapshot Pages {
+		public PlayerSnapshot Player {
 			get {return playerSnapshot;}
 		}
 	
-		public LevelSnapshot Items {
+		public LevelSnapshot Level {
 			get {return levelSnapshot;}
 		}
 	

@@ -70,8 +70,8 @@ namespace Gameplay {
       PlayerController.Instance.NamedCounters.Clear();
 
       // Marked dirty, and the restored values are captured before SavePrimary writes them.
-      SaveManager.Instance.Pages.IsDirty = true;
-      SaveManager.Instance.Pages.LoadFromWorld();
+      SaveManager.Instance.Player.IsDirty = true;
+      SaveManager.Instance.Player.LoadFromWorld();
       SaveManager.Instance.SavePrimary();
 
       CheckpointManager.Instance.ResetCheckpoints();

@@ -19,7 +19,7 @@ public class GameOverTests
 		Engine.Output = screen.Add;
 		Program game = new Program(dataPath);
 		game.Boot();
-		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
+		SaveManager.Instance.Player.IntroPlayed = true;   // the tutorial done: Play leads to the level
 		return game;
 	}
 

@@ -39,7 +39,7 @@ static class Games
 		Engine.Output = output;
 		Program game = new Program(dataPath);
 		game.Boot();
-		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
+		SaveManager.Instance.Player.IntroPlayed = true;   // the tutorial done: Play leads to the level
 		game.Run("press MainMenuSceneLogic 16639");
 		game.Frames(100);
 		game.Run("press RoundGUIController 1315");

@@ -89,7 +89,7 @@ public class MenuPopupTests
 		game.Run("type ");
 		game.Frames(3);
 		Assert.True(TouchScreenKeyboard.visible);
-		Assert.Equal(StringTable.GetString(5766), SaveManager.Instance.Pages.PlayerName);
+		Assert.Equal(StringTable.GetString(5766), SaveManager.Instance.Player.PlayerName);
 
 		game.Run("type Bob");
 		game.Frames(3);

@@ -113,7 +113,7 @@ public class PauseAndContinueTests
 		Assert.Equal(!sound, CheckpointManager.Instance.IsPrimaryUnlocked);
 		// The main menu's vibration setting, kept in the save; the score bonus stays as it was.
 		Assert.Equal(!vibration, PlayerController.Instance.IsMuted);
-		Assert.Equal(!vibration, SaveManager.Instance.Pages.IsAutoAim);
+		Assert.Equal(!vibration, SaveManager.Instance.Player.IsAutoAim);
 		Assert.Equal(doubleScore, PlayerController.Instance.VibrationEnabled);
 		Assert.Equal(StringTable.Get(17412) + " : " + PlayerController.Instance.Score.ToString("N0"),
 			GameObject.Find("LevelGUI/PausePanel/Coins").GetComponent<tk2dTextMesh>().text);

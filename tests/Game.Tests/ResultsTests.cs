@@ -126,7 +126,7 @@ public class ResultsTests
 
 		game = new Program(dataPath);
 		game.Boot();
-		SaveManager.Instance.Pages.IntroPlayed = true;   // the tutorial done: Play leads to the level
+		SaveManager.Instance.Player.IntroPlayed = true;   // the tutorial done: Play leads to the level
 		game.Run("press MainMenuSceneLogic 16639");
 		game.Frames(100);
 		Assert.Equal(Constants.GameStateType.LEVEL_RESTORE, Lm.GetGameState());

@@ -30,8 +30,8 @@ public class SocialTests
 		game.Frames(5);
 		ShopMessage popup = GameObject.Find(StringTable.Get(3556)).GetComponent<ShopMessage>();
 		game.Run("press ShopMessage t");   // the online catalogue's error
-		DateTime socialTime = SaveManager.Instance.Pages.SocialTime;
-		DateTime twitterTime = SaveManager.Instance.Pages.TwitterTime;
+		DateTime socialTime = SaveManager.Instance.Player.SocialTime;
+		DateTime twitterTime = SaveManager.Instance.Player.TwitterTime;
 
 		game.Run("press ShopGUIController " + StringTable.Get(17502));
 
@@ -41,8 +41,8 @@ public class SocialTests
 		// The Facebook login fails too; its failure path only logs out and shows nothing.
 		game.Run("press ShopGUIController " + StringTable.Get(17477));
 		Assert.False(PageNavigator.Instance.HasCurrentPage);
-		Assert.Equal(socialTime, SaveManager.Instance.Pages.SocialTime);
-		Assert.Equal(twitterTime, SaveManager.Instance.Pages.TwitterTime);
+		Assert.Equal(socialTime, SaveManager.Instance.Player.SocialTime);
+		Assert.Equal(twitterTime, SaveManager.Instance.Player.TwitterTime);
 		Assert.Equal(0, PlayerController.Instance.GetNamedCounter(StringTable.Get(17502)));
 	}
 

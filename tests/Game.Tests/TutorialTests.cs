@@ -73,8 +73,8 @@ public class TutorialTests
 
 		// A restart reads the save: Play goes past the tutorial to the core game scene.
 		new Program(dataPath).Boot();
-		Assert.True(SaveManager.Instance.Pages.IntroPlayed);
-		Assert.True(SaveManager.Instance.Pages.TutorialSeen);
+		Assert.True(SaveManager.Instance.Player.IntroPlayed);
+		Assert.True(SaveManager.Instance.Player.TutorialSeen);
 		game.Run("press MainMenuSceneLogic 16639");
 		game.Frames(100);
 		Assert.Equal(StringTable.Get(17179), Application.loadedLevelName);
