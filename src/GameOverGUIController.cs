@@ -64,7 +64,7 @@ public class GameOverGUIController : AnimatedTextBase
 		base.ShowEffect();
 
 		//if our hs is null, do nothing.
-		if(PlayerController.Instance.playerSave == null)
+		if(PlayerController.Instance.roundStats == null)
 		{
 			// Nothing is tracked or animated on this path; the texts and scales keep whatever the
 			// previous run left.
@@ -160,10 +160,10 @@ public class GameOverGUIController : AnimatedTextBase
 		buttonShare.localPosition = buttonBack.localPosition + (Vector3.down * ValueTable.GetFloat(1176));
 		
 		//get a reference to our highscore in the storage.
-		hscore = PlayerController.Instance.playerSave;
+		hscore = PlayerController.Instance.roundStats;
 		
 		//reset the storage
-		PlayerController.Instance.playerSave = null;
+		PlayerController.Instance.roundStats = null;
 		
 		//update the title with the score
 		gameOverText.text = Localizer2.Instance.GetLocalizedString(StringTable.Get(1172)) + StringTable.Get(1394) + PlayerController.Instance.Score;

@@ -14,9 +14,9 @@ public partial class LevelGUIManager
 	/// </summary>
 	public void ShowGameOver()
 	{
-		if (PlayerController.Instance.playerSave == null)
+		if (PlayerController.Instance.roundStats == null)
 		{
-			PlayerController.Instance.playerSave = LevelManager.Instance.PlayerStats.Stats;
+			PlayerController.Instance.roundStats = LevelManager.Instance.PlayerStats.Stats;
 		}
 		Preferences.Instance.LoadScene(GameOverScene, false);
 	}

@@ -51,9 +51,9 @@ public partial class LevelManager
 		m_playerStats.StartNextRound();
 		// As RespawnState and ShowGameOver do: the first round's stats stand for the save until a
 		// round ends (the intro's capture reads them).
-		if (PlayerController.Instance.playerSave == null)
+		if (PlayerController.Instance.roundStats == null)
 		{
-			PlayerController.Instance.playerSave = m_playerStats.Stats;
+			PlayerController.Instance.roundStats = m_playerStats.Stats;
 		}
 	}
 }

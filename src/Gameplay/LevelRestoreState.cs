@@ -86,7 +86,7 @@ namespace Gameplay
 			    LevelManager.Instance.Hud.RotateReloadRing( ( float ) LevelManager.Instance.Weapons.CurrentAmmunition[ ValueTable.GetInt( 14392 ) ] / ( float ) LevelManager.Instance.Weapons.WeaponSlots[ ValueTable.GetInt( 14396 ) ].burstCount );
 		    }
 
-		    LevelManager.Instance.PlayerStats.Stats = PlayerController.Instance.playerSave;
+		    LevelManager.Instance.PlayerStats.Stats = PlayerController.Instance.roundStats;
 	    }
 
 	    /// <summary>

@@ -205,8 +205,8 @@ namespace Gameplay
             lives = LevelManager.Instance.PlayerStats.Stats.Stage;
             // Copies every kind's running total into the 200 saved entries (LoadSave reads them
             // back the same way).
-            for (int i = 0; i < PlayerController.Instance.playerSave.pageWeights.Length; i = i + 1)
-                itemIds[i] = PlayerController.Instance.playerSave.pageWeights[i];
+            for (int i = 0; i < PlayerController.Instance.roundStats.pageWeights.Length; i = i + 1)
+                itemIds[i] = PlayerController.Instance.roundStats.pageWeights[i];
             seed = LevelManager.Instance.PlayerHealth.Seed;
             difficulty = LevelManager.Instance.CurrentIndex;
             // Copies the first five shuffled indices; the source must have at least five entries.

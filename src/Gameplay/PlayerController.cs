@@ -44,7 +44,7 @@ namespace Gameplay {
 
         private WeaponLoadout specialLoadout;
 
-        public RoundStats playerSave;
+        public RoundStats roundStats;
 
         private int mediKitCounter;
         private int[] currentAmmoClips;
@@ -294,10 +294,10 @@ namespace Gameplay {
         public void ResetState() {
             score = ValueTable.GetInt(58891);
 
-            // playerSave can be null before LoadSave has run; ResetState then skips the round
+            // roundStats can be null before LoadSave has run; ResetState then skips the round
             // reset.
-            if (playerSave != null) {
-                playerSave.ResetRound();
+            if (roundStats != null) {
+                roundStats.ResetRound();
             }
             // Loading the base stock first overwrites earlier bonuses, so the rank bonus is
             // applied once, not piled on top of the previous values.
@@ -309,22 +309,22 @@ namespace Gameplay {
 
         public void LoadSave() {
             // Creates the round stats on first load and reuses them afterwards.
-            if (playerSave == null) {
-                playerSave = new RoundStats();
+            if (roundStats == null) {
+                roundStats = new RoundStats();
             } else {
-                playerSave.ResetRound();
+                roundStats.ResetRound();
             }
 
             LevelSnapshot snapshot = SaveManager.Instance.Level;
 
             // The snapshot fields map across names: Stage goes into score, Lives into
-            // playerSave.Stage.
+            // roundStats.Stage.
             score = snapshot.Stage;
-            playerSave.Stage = snapshot.Lives;
-            // Copies as many entries as playerSave.pageWeights holds, so snapshot.ItemIds must be
+            roundStats.Stage = snapshot.Lives;
+            // Copies as many entries as roundStats.pageWeights holds, so snapshot.ItemIds must be
             // at least that long.
-            for (int i = ValueTable.GetInt(58895); i < playerSave.pageWeights.Length; i += ValueTable.GetInt(58899)) {
-                playerSave.pageWeights[i] = snapshot.ItemIds[i];
+            for (int i = ValueTable.GetInt(58895); i < roundStats.pageWeights.Length; i += ValueTable.GetInt(58899)) {
+                roundStats.pageWeights[i] = snapshot.ItemIds[i];
             }
 
             LoadBaseStock();

@@ -34,8 +34,8 @@ namespace Gameplay
 			    RunLevelUpdate();
 
 			    // Gives a later restore a stats save to use when none exists yet.
-			    if( PlayerController.Instance.playerSave == null )
-				    PlayerController.Instance.playerSave = LevelManager.Instance.PlayerStats.Stats;
+			    if( PlayerController.Instance.roundStats == null )
+				    PlayerController.Instance.roundStats = LevelManager.Instance.PlayerStats.Stats;
 
 			    LevelManager.Instance.GuiManager.ShowRespawnMenu();
 		    }

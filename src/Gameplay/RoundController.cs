@@ -169,8 +169,8 @@ public sealed partial class RoundController {
 		PlayerController.Instance.Experience += this.stats.BonusScore;
 		if((Int32)LevelManager.Instance.GetGameState() == ValueTable.GetInt(7288)) {
 			// This stores a reference to the same stats object, not a copy, so later changes to
-			// stats also show through playerSave.
-			PlayerController.Instance.playerSave =
+			// stats also show through roundStats.
+			PlayerController.Instance.roundStats =
 				this.stats;
 		}
 	}
