@@ -167,55 +167,55 @@ public sealed class ReportData : IDisposable
 		_tracker.Add(StringTable.Get(19118), ((int)(_size * ValueTable.GetFloat(63103))).ToString());
 		_tracker.Add(StringTable.Get(19135), _ratio.ToString());
 
-        string s4 = StringTable.Get(19158);
-        string s5;
+        string firstFlagKey = StringTable.Get(19158);
+        string firstFlagValue;
         // The three indices come from the value table and must be below the flags array length, or
         // this throws IndexOutOfRangeException.
         if (_flags[ValueTable.GetInt(63107)])
         {
-            s5 = StringTable.Get(19185);
+            firstFlagValue = StringTable.Get(19185);
         }
         else
         {
-            s5 = StringTable.Get(19188);
+            firstFlagValue = StringTable.Get(19188);
         }
-		_tracker.Add(s4, s5);
+		_tracker.Add(firstFlagKey, firstFlagValue);
 			
-        string s4b = StringTable.Get(19191);
-        string s5b;
+        string secondFlagKey = StringTable.Get(19191);
+        string secondFlagValue;
         if (_flags[ValueTable.GetInt(63111)])
         {
-            s5b = StringTable.Get(19185);
+            secondFlagValue = StringTable.Get(19185);
         }
         else
         {
-            s5b = StringTable.Get(19188);
+            secondFlagValue = StringTable.Get(19188);
         }
-		_tracker.Add(s4b, s5b);
+		_tracker.Add(secondFlagKey, secondFlagValue);
 			
-        string s4c = StringTable.Get(19210);
-        string s5c;
+        string thirdFlagKey = StringTable.Get(19210);
+        string thirdFlagValue;
         if (_flags[ValueTable.GetInt(63115)])
         {
-            s5c = StringTable.Get(19185);
+            thirdFlagValue = StringTable.Get(19185);
         }
         else
         {
-            s5c = StringTable.Get(19188);
+            thirdFlagValue = StringTable.Get(19188);
         }
-		_tracker.Add(s4c, s5c);
+		_tracker.Add(thirdFlagKey, thirdFlagValue);
 
-        string s6 = StringTable.Get(19233);
-        string s7;
+        string enabledKey = StringTable.Get(19233);
+        string enabledValue;
         if (_enabled)
         {
-            s7 = StringTable.Get(19185);
+            enabledValue = StringTable.Get(19185);
         }
         else
         {
-            s7 = StringTable.Get(19188);
+            enabledValue = StringTable.Get(19188);
         }
-        _tracker.Add(s6, s7);
+        _tracker.Add(enabledKey, enabledValue);
         _tracker.Add(StringTable.Get(19262), _score.ToString());
         _tracker.Add(StringTable.Get(19285), _coins.ToString());
         _tracker.Add(StringTable.Get(19310), _lives.ToString());
@@ -226,17 +226,17 @@ public sealed class ReportData : IDisposable
         _tracker.Add(StringTable.Get(19419), _speed.ToString());
         _tracker.Add(StringTable.Get(19444), _armor.ToString());
 
-        string s8 = StringTable.Get(19483);
-        string s9;
+        string mutedKey = StringTable.Get(19483);
+        string mutedValue;
         if (_muted)
         {
-            s9 = StringTable.Get(19185);
+            mutedValue = StringTable.Get(19185);
         }
         else
         {
-            s9 = StringTable.Get(19188);
+            mutedValue = StringTable.Get(19188);
         }
-        _tracker.Add(s8, s9);
+        _tracker.Add(mutedKey, mutedValue);
         return _tracker;
     }
 
