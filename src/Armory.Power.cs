@@ -41,7 +41,7 @@ public partial class Armory
 	/// </summary>
 	public void ResetWeapons()
 	{
-		LoadShopItems();
+		LoadFireSettings();
 		SelectWeapon(PlayerProfile.EquippedWeapon);
 	}
 }

@@ -16,7 +16,7 @@ public partial class Armory : MonoBehaviour {
 
 	public float ZoomLevel;
 	
-	FireSettings[] shopItems;
+	FireSettings[] fireSettings;
 	
 	int[] currentAmmunition;
 
@@ -43,7 +43,7 @@ public partial class Armory : MonoBehaviour {
 			// The HUD temperature is the current ammo as a fraction of burstCount, from 0 to 1.
 			// Example: 3 of 12 gives 0.25. The cast to float keeps the division from truncating to
 			// 0.
-			LevelManager.Instance.Hud.RotateReloadRing(((float)CurrentAmmunition[(int)CurrentWeapon]) / shopItems[(int)CurrentWeapon].burstCount);
+			LevelManager.Instance.Hud.RotateReloadRing(((float)CurrentAmmunition[(int)CurrentWeapon]) / fireSettings[(int)CurrentWeapon].burstCount);
 			LevelManager.Instance.Hud.UpdateAmmoText();
 		}
 	}
@@ -64,7 +64,7 @@ public partial class Armory : MonoBehaviour {
 	{
 		get
 		{
-			return shopItems;
+			return fireSettings;
 		}
 	}
 	
@@ -74,9 +74,9 @@ public partial class Armory : MonoBehaviour {
 		// Start deactivates it afterwards through StopExplosionEffects.
 		explosion = GameObject.Find("Explosion");
 		
-		// This runs in Awake so shopItems and the ammo array exist before Start, where
+		// This runs in Awake so fireSettings and the ammo array exist before Start, where
 		// SelectWeapon reads them through CurrentWeapon.
-		LoadShopItems ();	
+		LoadFireSettings ();	
 	}
 	
 	void Start () 
@@ -114,7 +114,7 @@ public partial class Armory : MonoBehaviour {
 			b = true;
 			// Takes one clip, then refills the magazine to full through AddAmmunition.
 			ReduceAmmunition(CurrentWeapon, -1);
-			AddAmmunition(CurrentWeapon, shopItems[(int)CurrentWeapon].burstCount);
+			AddAmmunition(CurrentWeapon, fireSettings[(int)CurrentWeapon].burstCount);
 		}
 		return b;
 	}
@@ -131,7 +131,7 @@ public partial class Armory : MonoBehaviour {
 		bool b = false;
 		// Ammo is clamped to between 0 and burstCount, so a negative n drains the weapon and an
 		// oversized n fills it.
-		CurrentAmmunition [(int)type] = Mathf.Min(Mathf.Max(CurrentAmmunition [(int)type] + n, 0), shopItems [(int)type].burstCount);
+		CurrentAmmunition [(int)type] = Mathf.Min(Mathf.Max(CurrentAmmunition [(int)type] + n, 0), fireSettings [(int)type].burstCount);
 		if(type == CurrentWeapon)
 		{
 			// Running empty on the current weapon triggers Reload, which reloads from a clip or
@@ -140,7 +140,7 @@ public partial class Armory : MonoBehaviour {
 			if(CurrentAmmunition [(int)CurrentWeapon] == 0)
 				b = Reload();
 			else
-				LevelManager.Instance.Hud.RotateReloadRing(((float)CurrentAmmunition[(int)CurrentWeapon]) / shopItems[(int)CurrentWeapon].burstCount);
+				LevelManager.Instance.Hud.RotateReloadRing(((float)CurrentAmmunition[(int)CurrentWeapon]) / fireSettings[(int)CurrentWeapon].burstCount);
 		}
 		return b;
 	}
@@ -333,16 +333,16 @@ public partial class Armory : MonoBehaviour {
 		particlesWeapons [(int)Constants.WeaponTypes.Sniper].transform.GetChild(0).particleSystem.Clear();
 	}
 	
-	private void LoadShopItems()
+	private void LoadFireSettings()
 	{
-		shopItems = new FireSettings[PlayerController.Instance.WeaponPresets.Length];
+		fireSettings = new FireSettings[PlayerController.Instance.WeaponPresets.Length];
 
-		for(int i = 0; i < shopItems.Length; i++)
-			shopItems[i] = PlayerController.Instance.WeaponPresets[i].Levels [PlayerController.Instance.GetNamedCounter(PlayerController.Instance.WeaponPresets[i].WeaponType.ToString())];
+		for(int i = 0; i < fireSettings.Length; i++)
+			fireSettings[i] = PlayerController.Instance.WeaponPresets[i].Levels [PlayerController.Instance.GetNamedCounter(PlayerController.Instance.WeaponPresets[i].WeaponType.ToString())];
 
-		CurrentAmmunition = new int [shopItems.Length];
+		CurrentAmmunition = new int [fireSettings.Length];
 		for(int i = 0; i < CurrentAmmunition.Length; i++)
-			CurrentAmmunition[i] = shopItems[i].burstCount;
+			CurrentAmmunition[i] = fireSettings[i].burstCount;
 		// The GrenadeMagazine category value is used as an index into the weapon ammo array, so
 		// that slot starts at 6 instead of its burstCount.
 		CurrentAmmunition[(int)Constants.ShopItemCategory.GrenadeMagazine] = 6;
