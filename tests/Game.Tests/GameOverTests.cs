@@ -6,7 +6,7 @@ using Gameplay;
 using UnityEngine;
 using Xunit;
 
-// Issue 11: the game-over page with score, best and stage, its three ways out, and the records screen.
+// The game-over page with score, best and stage, its three ways out, and the records screen.
 public class GameOverTests
 {
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "gameover-" + Guid.NewGuid().ToString("N"));
@@ -104,7 +104,7 @@ public class GameOverTests
 		game.Frames(5);
 		Assert.Equal(StringTable.Get(16159), Application.loadedLevelName);
 		Assert.Equal(IndexTable.Values.Length, Engine.Objects().Count(o => o.GetComponents<Record>().Length > 0 && o.activeInHierarchy));
-		// A record shows its name, and its price on a label of its own (issue 29).
+		// A record shows its name, and its price on a label of its own.
 		Transform entry = Engine.Objects().Where(o => o.GetComponents<Record>().Length > 0)
 			.Single(o => o.transform.FindChild("RecordValue").GetComponent<tk2dTextMesh>().text == "15").transform;
 		Assert.Equal(Localizer2.Instance.GetLocalizedString("RecordSysName2RecordStree<i>Value"),

@@ -7,7 +7,7 @@ using Gameplay;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the Jumper jumps between points, turns, aims, shoots at the player and dies like the others.
+// The Jumper jumps between points, turns, aims, shoots at the player and dies like the others.
 public class JumperTests
 {
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "jumper-" + Guid.NewGuid().ToString("N"));

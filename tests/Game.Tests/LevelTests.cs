@@ -7,7 +7,7 @@ using Gameplay;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: a level played from the main menu's Play: waves walk in and attack, die, rounds follow.
+// A level played from the main menu's Play: waves walk in and attack, die, rounds follow.
 public class LevelTests
 {
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "level-" + Guid.NewGuid().ToString("N"));
@@ -54,7 +54,7 @@ public class LevelTests
 		for (int i = 0; i < 1500 && Lm.PlayerHealth.Lives > 0; i++)
 			game.Frames(1);
 		Assert.Equal(0, Lm.PlayerHealth.Lives);
-		// Out of lives: the defibrillator panel is up (its game is another issue's).
+		// Out of lives: the defibrillator panel is up (PauseAndContinueTests plays it).
 		Assert.Contains(Engine.Objects(), o => o.name == "DefibrillatorPanel" && o.activeInHierarchy);
 	}
 
@@ -86,7 +86,7 @@ public class LevelTests
 		Assert.All(Enemies, e => Assert.Equal(StringTable.Get(6968), e.GetComponent<tk2dSprite>().CurrentSprite.name));
 	}
 
-	// Issue 23: the round the README names (the level save's Stage) opens with the wave that brings
+	// The round the README names (the level save's Stage) opens with the wave that brings
 	// Zombie5 and the Jumper, so they walk in within seconds.
 	[Fact]
 	public void Round31BringsZombie5AndTheJumperInItsFirstSeconds()
@@ -122,7 +122,7 @@ public class LevelTests
 		Assert.Equal(Constants.GameStateType.LEVEL_COMPLETE, Lm.GetGameState());
 	}
 
-	// Issue 30: each kind's death effect takes the sprite's opaque colour, on its first life and after
+	// Each kind's death effect takes the sprite's opaque colour, on its first life and after
 	// the pool gives it again.
 	[Fact]
 	public void ADeathEffectIsSeenOnEveryLife()
@@ -151,7 +151,7 @@ public class LevelTests
 		}
 	}
 
-	// Issue 30: a Zombie3 killed in slowed time drops no bomb.
+	// A Zombie3 killed in slowed time drops no bomb.
 	[Fact]
 	public void AZombie3KilledInSlowedTimeDropsNothing()
 	{
@@ -168,7 +168,7 @@ public class LevelTests
 		Assert.Empty(PoolManager.Spawned(StringTable.Get(7420)));
 	}
 
-	// Issue 30: a Zombie4 or Zombie5 taken again from the pool lives on when its spawn clip ends.
+	// A Zombie4 or Zombie5 taken again from the pool lives on when its spawn clip ends.
 	[Fact]
 	public void APooledZombieOutlivesTheEndOfItsSpawnClip()
 	{

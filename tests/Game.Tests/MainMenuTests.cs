@@ -5,7 +5,7 @@ using Gameplay;
 using UnityEngine;
 using Xunit;
 
-// Issue 3: the main menu's jobs, typed as a player would after the title tap.
+// The main menu's jobs, typed as a player would after the title tap.
 public class MainMenuTests
 {
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid().ToString("N"));
@@ -166,7 +166,7 @@ public class MainMenuTests
 		Assert.DoesNotContain(T(16502), Show(game));
 	}
 
-	// Issue 29: an options button switched off and on again shows its own colour, not the dimmed one.
+	// An options button switched off and on again shows its own colour, not the dimmed one.
 	[Fact]
 	public void AnOptionsButtonIsDimmedWhileOffAndBrightAgainWhenOn()
 	{

@@ -6,7 +6,7 @@ using Gameplay;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the pop-ups of the main menu's start sequence.
+// The pop-ups of the main menu's start sequence.
 public class MenuPopupTests
 {
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "popup-" + Guid.NewGuid().ToString("N"));
@@ -111,7 +111,7 @@ public class MenuPopupTests
 		Menu();
 		Program game = Games.Menu(dataPath, screen.Add, true);
 		Assert.Contains(StringTable.Get(16523), Show(game));
-		// The link button lies over the picture (issue 29).
+		// The link button lies over the picture.
 		Transform news = GameObject.Find(StringTable.Get(16523)).transform;
 		Assert.Equal(news.FindChild("Picture").localPosition, news.FindChild("o_holder").localPosition);
 		game.Run("press NewsMessage o");

@@ -6,7 +6,7 @@ using Gameplay;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: the defibrillator continue, the pause menu, the in-level weapon selector, leaving a level.
+// The defibrillator continue, the pause menu, the in-level weapon selector, leaving a level.
 public class PauseAndContinueTests
 {
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "pause-" + Guid.NewGuid().ToString("N"));

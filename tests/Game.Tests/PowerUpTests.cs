@@ -6,7 +6,7 @@ using Gameplay;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: power-up drops, the medikit, the bomb and their gem purchases, from the host.
+// Power-up drops, the medikit, the bomb and their gem purchases, from the host.
 public class PowerUpTests
 {
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "powerup-" + Guid.NewGuid().ToString("N"));

@@ -6,7 +6,7 @@ using Gameplay;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: a round's results (objectives, tokens, rank, prizes), the objectives system, and
+// A round's results (objectives, tokens, rank, prizes), the objectives system, and
 // continuing a level from its backup.
 public class ResultsTests
 {

@@ -6,7 +6,7 @@ using Gameplay;
 using UnityEngine;
 using Xunit;
 
-// Issue 12: the shop, its catalogue and purchase rules, the recommender, credits and records.
+// The shop, its catalogue and purchase rules, the recommender, credits and records.
 public class ShopTests
 {
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N"));
@@ -153,7 +153,7 @@ public class ShopTests
 		Assert.Equal(StringTable.Get(352), Application.loadedLevelName);
 	}
 
-	// Issue 29: a bought one-level item shows its price beside the owned badge, though its label was
+	// A bought one-level item shows its price beside the owned badge, though its label was
 	// hidden while the price was.
 	[Fact]
 	public void ABoughtItemShowsItsPriceBesideTheOwnedBadge()

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
 
-// Issue 13: sharing from the shop and the leaderboard platform, on a phone with no accounts.
+// Sharing from the shop and the leaderboard platform, on a phone with no accounts.
 public class SocialTests
 {
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "social-" + Guid.NewGuid().ToString("N"));

@@ -6,7 +6,7 @@ using Gameplay;
 using UnityEngine;
 using Xunit;
 
-// Issue 14: a new player's first Play is the tutorial level (scene 3579): banner, steps, and its
+// A new player's first Play is the tutorial level (scene 3579): banner, steps, and its
 // end marking the save.
 public class TutorialTests
 {

@@ -7,7 +7,7 @@ using Gameplay;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: the player's weapons from the host: touches shoot, ammo falls and reloads, a switch
+// The player's weapons from the host: touches shoot, ammo falls and reloads, a switch
 // changes weapon, a mine kills, a turret turns and kills.
 public class WeaponTests
 {
