@@ -195,29 +195,29 @@ public partial class ObjectivesAndTokensGUIController : AnimatedTextBase
             // Slots are filled in the order the objectives dictionary enumerates, and that order
             // is recorded in m_objectiveSortOrder. Adding a type that is already present would
             // throw.
-            int num = ValueTable.GetInt(1692);
+            int slot = ValueTable.GetInt(1692);
             m_objectiveSortOrder.Clear();
             m_Tease.renderer.enabled = ValueTable.GetInt(1696) != 0;
             tk2dTextMesh label = null;
             foreach (KeyValuePair<Constants.ObjectiveType, Objective> kvp in GameData.Instance.ActiveObjectives)
             {
-                m_TrackedObjectives[num].gameObject.SetActive(ValueTable.GetInt(1700) != 0);
-                SetupObjectiveDetails(num, kvp.Value);
+                m_TrackedObjectives[slot].gameObject.SetActive(ValueTable.GetInt(1700) != 0);
+                SetupObjectiveDetails(slot, kvp.Value);
 
-                label = m_TrackedObjectives[num].FindChild(StringTable.Get(2346)).FindChild(StringTable.Get(2462)).GetComponent<tk2dTextMesh>();
+                label = m_TrackedObjectives[slot].FindChild(StringTable.Get(2346)).FindChild(StringTable.Get(2462)).GetComponent<tk2dTextMesh>();
                 // Resets the title and description to white, in case an earlier showing left them
                 // grayed or highlighted.
                 label.color = Color.white;
                 label.Commit();
-                label = m_TrackedObjectives[num].FindChild(StringTable.Get(2346)).FindChild(StringTable.Get(2491)).GetComponent<tk2dTextMesh>();
+                label = m_TrackedObjectives[slot].FindChild(StringTable.Get(2346)).FindChild(StringTable.Get(2491)).GetComponent<tk2dTextMesh>();
                 label.color = Color.white;
                 label.Commit();
-                m_objectiveSortOrder.Add(kvp.Key, num);
-                num += ValueTable.GetInt(1704);
+                m_objectiveSortOrder.Add(kvp.Key, slot);
+                slot += ValueTable.GetInt(1704);
             }
 
             // Deactivates every slot past the last one filled, up to the configured slot count.
-            for (int i = num; i < ValueTable.GetInt(1716); i += ValueTable.GetInt(1712))
+            for (int i = slot; i < ValueTable.GetInt(1716); i += ValueTable.GetInt(1712))
             {
                 m_TrackedObjectives[i].gameObject.SetActive(ValueTable.GetInt(1708) != 0);
             }

@@ -129,10 +129,10 @@ public class TutorialGUIController : AnimatedTextBase
 				dictionary.Add(StringTable.Get(3969), ValueTable.GetInt(2556));
 				actionMap = dictionary;
 			}
-			int num;
-			if (actionMap.TryGetValue(name, out num))
+			int actionIndex;
+			if (actionMap.TryGetValue(name, out actionIndex))
 			{
-				switch (num)
+				switch (actionIndex)
 				{
 				case 0:
 					PageNavigator.Instance.Pop();
