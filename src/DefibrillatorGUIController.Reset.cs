@@ -27,11 +27,11 @@ public partial class DefibrillatorGUIController
 			_gameOverECGDotClones[i].color = Color.white;
 		}
 
-		for (int i = 0; i < _gameOverLeaderboardEntries.Length; i++)
+		for (int i = 0; i < _chargeMeterEntries.Length; i++)
 		{
-			Color color = _gameOverLeaderboardEntries[i].color;
+			Color color = _chargeMeterEntries[i].color;
 			color.a = ValueTable.GetFloat(684);
-			_gameOverLeaderboardEntries[i].color = color;
+			_chargeMeterEntries[i].color = color;
 		}
 
 		_revivesTextMesh.gameObject.transform.localScale = Vector3.one;

@@ -20,15 +20,15 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 	private ECGAnimation               _ecgAnimation;
 	private tk2dTextMesh               _healthTextMesh;
 	private tk2dTextMesh               _revivesTextMesh;
-	private GameObject                 _leaderboardObj;
-	private int                        _leaderboardScore                 = 0;
+	private GameObject                 _chargeMeterObj;
+	private int                        _chargePosition                 = 0;
 
 	private bool                       _isBlinking;
-	private bool                       _leaderboardPosIsLow;
+	private bool                       _chargeIsRising;
 
-	private tk2dSprite[]        		_gameOverLeaderboardEntries;
+	private tk2dSprite[]        		_chargeMeterEntries;
 
-	private FXPlayer                    _FXPlayerRef,_FXLeaderBoard;
+	private FXPlayer                    _FXPlayerRef,_FXChargeMeter;
 
 	private float[]                    _realtimeTimestamps;
 
@@ -45,7 +45,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		// Array sizes come from the value table. Start and GameOverShowGUI assume the scene holds
 		// that many matching children.
 		_gameOverECGDotClones   = new tk2dSprite[ValueTable.GetInt(1072)];
-		_leaderboardPosIsLow    = ValueTable.GetInt(1076) != 0;
+		_chargeIsRising    = ValueTable.GetInt(1076) != 0;
 		_realtimeTimestamps     = new float[ValueTable.GetInt(1080)];
 	}
 
@@ -89,23 +89,23 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		_ecgAnimation   = transform.FindChild(StringTable.Get(712)).GetComponent<ECGAnimation>();
 		_healthTextMesh = transform.FindChild(StringTable.Get(712)).transform.FindChild(StringTable.Get(719)).GetComponent<tk2dTextMesh>();
 		_revivesTextMesh = transform.FindChild(StringTable.Get(1)).GetComponent<tk2dTextMesh>();
-		_leaderboardObj = transform.FindChild(StringTable.Get(746)).gameObject;
-		_FXLeaderBoard = _leaderboardObj.GetComponent<FXPlayer>();
+		_chargeMeterObj = transform.FindChild(StringTable.Get(746)).gameObject;
+		_FXChargeMeter = _chargeMeterObj.GetComponent<FXPlayer>();
 
-		_gameOverLeaderboardEntries = new tk2dSprite[ValueTable.GetInt(664)];
+		_chargeMeterEntries = new tk2dSprite[ValueTable.GetInt(664)];
 		// Both the loop bounds and the array index are offset, so the meter positions run over a
 		// shifted range. The child name prefix changes partway through that range.
-		for(int i = ValueTable.GetInt(668); i < _gameOverLeaderboardEntries.Length + ValueTable.GetInt(692); i += ValueTable.GetInt(688))
+		for(int i = ValueTable.GetInt(668); i < _chargeMeterEntries.Length + ValueTable.GetInt(692); i += ValueTable.GetInt(688))
 		{
 			if (i < ValueTable.GetInt(672))
 			{
-				_gameOverLeaderboardEntries[i - ValueTable.GetInt(676)] = _leaderboardObj.transform.FindChild(StringTable.Get(763) + i).gameObject.GetComponent<tk2dSprite>();
+				_chargeMeterEntries[i - ValueTable.GetInt(676)] = _chargeMeterObj.transform.FindChild(StringTable.Get(763) + i).gameObject.GetComponent<tk2dSprite>();
 			}
 			else
 			{
-				_gameOverLeaderboardEntries[i - ValueTable.GetInt(680)] = _leaderboardObj.transform.FindChild(StringTable.Get(782) + i).gameObject.GetComponent<tk2dSprite>();
+				_chargeMeterEntries[i - ValueTable.GetInt(680)] = _chargeMeterObj.transform.FindChild(StringTable.Get(782) + i).gameObject.GetComponent<tk2dSprite>();
 			}
-			SetLeaderboardEntryAlpha(i, ValueTable.GetFloat(684));
+			SetChargeMeterEntryAlpha(i, ValueTable.GetFloat(684));
 		}
 
 		_FXPlayerRef = GetComponent<FXPlayer>();
@@ -219,7 +219,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 
 	private IEnumerator ShowYellowOverHealth()
 	{
-		if (_leaderboardPosIsLow)
+		if (_chargeIsRising)
 		{
 			Localizer2.Instance.ApplyText(_revivesTextMesh, StringTable.Get(22011));
 			StartCoroutine(ResetCharge());
@@ -279,13 +279,13 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 	private IEnumerator Charge()
 	{
 		int targetStep;
-		if (!_leaderboardPosIsLow && _leaderboardScore != ValueTable.GetInt(71606))
+		if (!_chargeIsRising && _chargePosition != ValueTable.GetInt(71606))
 		{
-			targetStep = _leaderboardScore - ValueTable.GetInt(71610);
+			targetStep = _chargePosition - ValueTable.GetInt(71610);
 		}
 		else
 		{
-			targetStep = _leaderboardScore;
+			targetStep = _chargePosition;
 		}
 
 		StartCoroutine(Tweener.ScaleTo(_revivesTextMesh.gameObject, Vector3.one * ValueTable.GetFloat(71614), ValueTable.GetFloat(71618), (EaseType)ValueTable.GetInt(71622), ValueTable.GetFloat(71626), ValueTable.GetInt(71630) != 0));
@@ -294,7 +294,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		{
 			for (int stepIndex = ValueTable.GetInt(71638); stepIndex <= targetStep; stepIndex += ValueTable.GetInt(71654))
 			{
-				SetLeaderboardEntryAlpha(stepIndex, stepCounter % ValueTable.GetInt(71642) == 0 ? ValueTable.GetFloat(71646) : ValueTable.GetFloat(71650));
+				SetChargeMeterEntryAlpha(stepIndex, stepCounter % ValueTable.GetInt(71642) == 0 ? ValueTable.GetFloat(71646) : ValueTable.GetFloat(71650));
 			}
 
 			SetRevivesTextAlpha(stepCounter % ValueTable.GetInt(71658) == 0 ? ValueTable.GetFloat(71662) : ValueTable.GetFloat(71666));
@@ -307,8 +307,8 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 
 	private IEnumerator ResetCharge()
 	{
-		_leaderboardScore = ValueTable.GetInt(71714);
-		_leaderboardPosIsLow = ValueTable.GetInt(71718) != 0;
+		_chargePosition = ValueTable.GetInt(71714);
+		_chargeIsRising = ValueTable.GetInt(71718) != 0;
 		_isBlinking = ValueTable.GetInt(71722) != 0;
 
 		// Runs ChargeStep repeatedly until a successful paddle sync sets _isSequenceDone. Each
@@ -317,7 +317,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		{
 			yield return StartCoroutine(ChargeStep());
 
-			if (_leaderboardPosIsLow)
+			if (_chargeIsRising)
 			{
 				yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(71730), ValueTable.GetInt(71734) != 0));
 			}
@@ -338,44 +338,44 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 	/// </summary>
 	private IEnumerator ChargeStep()
 	{
-		if (_leaderboardPosIsLow)
+		if (_chargeIsRising)
 		{
-			_leaderboardScore += ValueTable.GetInt(71782);
-			SetLeaderboardEntryAlpha(_leaderboardScore, ValueTable.GetFloat(71786));
+			_chargePosition += ValueTable.GetInt(71782);
+			SetChargeMeterEntryAlpha(_chargePosition, ValueTable.GetFloat(71786));
 
-			if (_leaderboardScore == ValueTable.GetInt(71790))
+			if (_chargePosition == ValueTable.GetInt(71790))
 			{
-				_FXLeaderBoard.Play(StringTable.Get(22126));
+				_FXChargeMeter.Play(StringTable.Get(22126));
 				Localizer2.Instance.ApplyText(_revivesTextMesh, StringTable.Get(22011));
 			}
-			else if (_leaderboardScore == ValueTable.GetInt(71794))
+			else if (_chargePosition == ValueTable.GetInt(71794))
 			{
 				_isBlinking = ValueTable.GetInt(71798) != 0;
 				_FXPlayerRef.Play(StringTable.Get(22151));
 				StartCoroutine(HideTimer());
 			}
-			else if (_leaderboardScore == ValueTable.GetInt(71802))
+			else if (_chargePosition == ValueTable.GetInt(71802))
 			{
-				_leaderboardPosIsLow = ValueTable.GetInt(71806) != 0;
+				_chargeIsRising = ValueTable.GetInt(71806) != 0;
 				yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(71810), ValueTable.GetInt(71814) != 0));
 
-				SetLeaderboardEntryAlpha(_leaderboardScore, ValueTable.GetFloat(71822));
+				SetChargeMeterEntryAlpha(_chargePosition, ValueTable.GetFloat(71822));
 				yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(71826), ValueTable.GetInt(71830) != 0));
 			}
 		}
 		else
 		{
-			_leaderboardScore -= ValueTable.GetInt(71838);
-			SetLeaderboardEntryAlpha(_leaderboardScore, ValueTable.GetFloat(71842));
+			_chargePosition -= ValueTable.GetInt(71838);
+			SetChargeMeterEntryAlpha(_chargePosition, ValueTable.GetFloat(71842));
 
-			if (_leaderboardScore == ValueTable.GetInt(71846))
+			if (_chargePosition == ValueTable.GetInt(71846))
 			{
 				_isBlinking = ValueTable.GetInt(71850) != 0;
 				StartCoroutine(ShowYellowOverHealth());
 			}
-			else if (_leaderboardScore == ValueTable.GetInt(71854))
+			else if (_chargePosition == ValueTable.GetInt(71854))
 			{
-				_leaderboardPosIsLow = ValueTable.GetInt(71858) != 0;
+				_chargeIsRising = ValueTable.GetInt(71858) != 0;
 				LevelManager.Instance.PlayerHealth.Defibrillators -= (uint)ValueTable.GetInt(71862);
 				LevelManager.Instance.PlayerHealth.DefibrillatorsUsed += (uint)ValueTable.GetInt(71866);
 
@@ -390,14 +390,14 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 				}
 				else
 				{
-					_FXLeaderBoard.Play(StringTable.Get(22126));
+					_FXChargeMeter.Play(StringTable.Get(22126));
 					Localizer2.Instance.ApplyText(_revivesTextMesh, StringTable.Get(22011));
 					// The revive count is used directly as an index into the dot clones, so it
 					// must be less than the array length.
 					StartCoroutine(GameOverECGDecreaseClone(_gameOverECGDotClones[LevelManager.Instance.PlayerHealth.Defibrillators].gameObject));
 					yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(71882), ValueTable.GetInt(71886) != 0));
 
-					SetLeaderboardEntryAlpha(_leaderboardScore, ValueTable.GetFloat(71894));
+					SetChargeMeterEntryAlpha(_chargePosition, ValueTable.GetFloat(71894));
 					yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(71898), ValueTable.GetInt(71902) != 0));
 				}
 			}
@@ -410,11 +410,11 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 	/// index is a meter position, not an array index. It is shifted by a table offset, so callers
 	/// must pass positions that stay inside the entries array after the shift.
 	/// </summary>
-	private void SetLeaderboardEntryAlpha(int index, float alpha)
+	private void SetChargeMeterEntryAlpha(int index, float alpha)
 	{
-		Color color = _gameOverLeaderboardEntries[index - ValueTable.GetInt(896)].color;
+		Color color = _chargeMeterEntries[index - ValueTable.GetInt(896)].color;
 		color.a = alpha;
-		_gameOverLeaderboardEntries[index - ValueTable.GetInt(900)].color = color;
+		_chargeMeterEntries[index - ValueTable.GetInt(900)].color = color;
 	}
 
 	private void SetRevivesTextAlpha(float alpha)
@@ -435,13 +435,13 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 
 		_isArmed = ValueTable.GetInt(904) != 0;
 		_isSequenceDone = ValueTable.GetInt(908) != 0;
-		_leaderboardPosIsLow = ValueTable.GetInt(912) != 0;
+		_chargeIsRising = ValueTable.GetInt(912) != 0;
 
 		ResetState();
 
 		_paddle1.gameObject.SetActive(ValueTable.GetInt(916) != 0);
 		_paddle2.gameObject.SetActive(ValueTable.GetInt(920) != 0);
-		_leaderboardObj.SetActive(ValueTable.GetInt(924) != 0);
+		_chargeMeterObj.SetActive(ValueTable.GetInt(924) != 0);
 
 		StartCoroutine(GameOverShowGUI());
 
@@ -503,7 +503,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 			_isSequenceDone = ValueTable.GetInt(1004) != 0;
 			StartCoroutine(Charge());
 			_isBlinking = ValueTable.GetInt(1008) != 0;
-			_FXLeaderBoard.Stop();
+			_FXChargeMeter.Stop();
 			_paddle1.GetComponent<Button>().Selected = ValueTable.GetInt(1012) == 0;
 			_paddle2.GetComponent<Button>().Selected = ValueTable.GetInt(1016) == 0;
 			_FXPlayerRef.Play(StringTable.Get(867));
@@ -513,7 +513,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 	}
 
 	/// <summary>
-	/// Turns the charge position in _leaderboardScore into revive health. The position is rebased
+	/// Turns the charge position in _chargePosition into revive health. The position is rebased
 	/// by a different offset depending on the charge direction, then scaled into a percentage. That
 	/// percentage is applied to a max health value, which is itself first scaled by the weapon slot
 	/// value, both through PercentOf.
@@ -524,7 +524,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		int toDisplay = ValueTable.GetInt(1028);
 		int maxHealth = ValueTable.GetInt(1032);
 
-		if (_leaderboardScore == ValueTable.GetInt(1036))
+		if (_chargePosition == ValueTable.GetInt(1036))
 		{
 			toDisplay = ValueTable.GetInt(1040);
 		}
@@ -532,13 +532,13 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		{
 			int score;
 
-			if (_leaderboardPosIsLow)
+			if (_chargeIsRising)
 			{
-				score = _leaderboardScore - ValueTable.GetInt(1044);
+				score = _chargePosition - ValueTable.GetInt(1044);
 			}
 			else
 			{
-				score = _leaderboardScore - ValueTable.GetInt(1048);
+				score = _chargePosition - ValueTable.GetInt(1048);
 			}
 
 			// Here score times the factor acts as a percentage for PercentOf. For example, if the
