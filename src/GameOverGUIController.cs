@@ -19,8 +19,8 @@ public class GameOverGUIController : AnimatedTextBase
 	//the rainbow2
 	private Transform rainbow2;
 	private GameObject hiFiveButtonPanel;
-	//our static highscore
-	private RoundStats hscore = null;
+	//the stats of the round just played
+	private RoundStats roundStats = null;
 	//if the stage was reported - show the badges otherwise dont
 	private bool showBadges = false;
 
@@ -79,15 +79,15 @@ public class GameOverGUIController : AnimatedTextBase
 		
 		//report the reached stage.
 		showBadges = false;
-		if(hscore.Stage > PlayerController.Instance.RandomSeed)
+		if(roundStats.Stage > PlayerController.Instance.RandomSeed)
 		{
 			// The stage is only reported when it passes PlayerController.Instance.RandomSeed, and
 			// only then can the badge sequence run.
-			AudioPlayer.Notifier.NotifyStage(hscore.Stage);
+			AudioPlayer.Notifier.NotifyStage(roundStats.Stage);
 			showBadges = ValueTable.GetInt(1136) != 0;
 		}
 
-		// updateItems must run first: it zeroes the scales and reads hscore, which the coroutine
+		// updateItems must run first: it zeroes the scales and reads roundStats, which the coroutine
 		// uses without a null check.
 		StartCoroutine(PlayTransition());
 	}
@@ -159,8 +159,8 @@ public class GameOverGUIController : AnimatedTextBase
 		buttonNext.localPosition = buttonHome.localPosition + (Vector3.down * ValueTable.GetFloat(1172));
 		buttonShare.localPosition = buttonBack.localPosition + (Vector3.down * ValueTable.GetFloat(1176));
 		
-		//get a reference to our highscore in the storage.
-		hscore = PlayerController.Instance.playerSave;
+		//get a reference to the round's stats in the storage.
+		roundStats = PlayerController.Instance.playerSave;
 		
 		//reset the storage
 		PlayerController.Instance.playerSave = null;
@@ -180,7 +180,7 @@ public class GameOverGUIController : AnimatedTextBase
 		}
 		
 		//update the score
-		scoreText.text = FormatValue(PlayerController.Instance.InventoryCounts[ValueTable.GetInt(1196)] - hscore.PenaltyScore, scoreFormat);
+		scoreText.text = FormatValue(PlayerController.Instance.InventoryCounts[ValueTable.GetInt(1196)] - roundStats.PenaltyScore, scoreFormat);
 		scoreText.Commit();
 
 		//set the best score text
@@ -200,7 +200,7 @@ public class GameOverGUIController : AnimatedTextBase
 		bestScore.Commit();
 
 		//update the title with the reached stage
-		titleBestScore.text = FormatValue(hscore.Stage, StringTable.Get(1448));
+		titleBestScore.text = FormatValue(roundStats.Stage, StringTable.Get(1448));
 		titleBestScore.Commit();
 		
 		//update all textes that are available
@@ -258,16 +258,16 @@ public class GameOverGUIController : AnimatedTextBase
 		yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(72390), ValueTable.GetInt(72394) != 0));
 
 		//now update the texts on the sideways buttons
-		if(hscore.pageWeights[ValueTable.GetInt(72402)] > (uint)ValueTable.GetInt(72406)
-			|| hscore.pageWeights[ValueTable.GetInt(72410)] > (uint)ValueTable.GetInt(72414)
-			|| hscore.pageWeights[ValueTable.GetInt(72418)] > (uint)ValueTable.GetInt(72422)
-			|| hscore.pageWeights[ValueTable.GetInt(72426)] > (uint)ValueTable.GetInt(72430))
+		if(roundStats.pageWeights[ValueTable.GetInt(72402)] > (uint)ValueTable.GetInt(72406)
+			|| roundStats.pageWeights[ValueTable.GetInt(72410)] > (uint)ValueTable.GetInt(72414)
+			|| roundStats.pageWeights[ValueTable.GetInt(72418)] > (uint)ValueTable.GetInt(72422)
+			|| roundStats.pageWeights[ValueTable.GetInt(72426)] > (uint)ValueTable.GetInt(72430))
 		{
 			// The uint weight is cast to int, so a value above int.MaxValue would turn negative.
-			StartTween(buttonHome.GetComponentInChildren<tk2dTextMesh>(), StringTable.Get(1500), ValueTable.GetFloat(72434), (int)hscore.pageWeights[ValueTable.GetInt(72438)], ValueTable.GetFloat(72442), ValueTable.GetInt(72446) != 0);
-			StartTween(buttonBack.GetComponentInChildren<tk2dTextMesh>(), StringTable.Get(1500), ValueTable.GetFloat(72450), (int)hscore.pageWeights[ValueTable.GetInt(72454)], ValueTable.GetFloat(72458), ValueTable.GetInt(72462) != 0);
-			StartTween(buttonNext.GetComponentInChildren<tk2dTextMesh>(), StringTable.Get(1500), ValueTable.GetFloat(72466), (int)hscore.pageWeights[ValueTable.GetInt(72470)], ValueTable.GetFloat(72474), ValueTable.GetInt(72478) != 0);
-			StartTween(buttonShare.GetComponentInChildren<tk2dTextMesh>(), StringTable.Get(1500), ValueTable.GetFloat(72482), (int)hscore.pageWeights[ValueTable.GetInt(72486)], ValueTable.GetFloat(72490), ValueTable.GetInt(72494) != 0);
+			StartTween(buttonHome.GetComponentInChildren<tk2dTextMesh>(), StringTable.Get(1500), ValueTable.GetFloat(72434), (int)roundStats.pageWeights[ValueTable.GetInt(72438)], ValueTable.GetFloat(72442), ValueTable.GetInt(72446) != 0);
+			StartTween(buttonBack.GetComponentInChildren<tk2dTextMesh>(), StringTable.Get(1500), ValueTable.GetFloat(72450), (int)roundStats.pageWeights[ValueTable.GetInt(72454)], ValueTable.GetFloat(72458), ValueTable.GetInt(72462) != 0);
+			StartTween(buttonNext.GetComponentInChildren<tk2dTextMesh>(), StringTable.Get(1500), ValueTable.GetFloat(72466), (int)roundStats.pageWeights[ValueTable.GetInt(72470)], ValueTable.GetFloat(72474), ValueTable.GetInt(72478) != 0);
+			StartTween(buttonShare.GetComponentInChildren<tk2dTextMesh>(), StringTable.Get(1500), ValueTable.GetFloat(72482), (int)roundStats.pageWeights[ValueTable.GetInt(72486)], ValueTable.GetFloat(72490), ValueTable.GetInt(72494) != 0);
 			yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(72498), ValueTable.GetInt(72502) != 0));
 		}
 
@@ -285,9 +285,9 @@ public class GameOverGUIController : AnimatedTextBase
 		yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(72562), ValueTable.GetInt(72566) != 0));
 
 		//count the score up if there was a penalty
-		if(hscore.PenaltyScore > ValueTable.GetInt(72574))
+		if(roundStats.PenaltyScore > ValueTable.GetInt(72574))
 		{
-			StartTween(scoreText, scoreFormat, PlayerController.Instance.InventoryCounts[ValueTable.GetInt(72578)] - hscore.PenaltyScore, PlayerController.Instance.InventoryCounts[ValueTable.GetInt(72582)], ValueTable.GetFloat(72586), ValueTable.GetInt(72590) != 0);
+			StartTween(scoreText, scoreFormat, PlayerController.Instance.InventoryCounts[ValueTable.GetInt(72578)] - roundStats.PenaltyScore, PlayerController.Instance.InventoryCounts[ValueTable.GetInt(72582)], ValueTable.GetFloat(72586), ValueTable.GetInt(72590) != 0);
 			// This needs an FXPlayer on the score text, or the call throws and the coroutine
 			// stops.
 			scoreText.GetComponent<FXPlayer>().Play();
