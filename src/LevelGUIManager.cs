@@ -23,7 +23,7 @@ public partial class LevelGUIManager : GUIManager {
 	private ShopItem mediKitItem;
 	private FXPlayer fxPlayer;
 
-	private static Dictionary<string, int> animMessages;
+	private static Dictionary<string, int> actionIndices;
 
 	/// <summary>
 	/// Every panel is found by child name and hidden at start; a renamed child makes FindChild
@@ -100,32 +100,32 @@ public partial class LevelGUIManager : GUIManager {
 	public override void Action(string name) {
 		// The name-to-index table is built once on first use and shared by every instance, since
 		// it is static; each constant must be distinct or Add throws.
-		if (animMessages == null) {
-			animMessages = new Dictionary<string, int>(16);
-			animMessages.Add(Constants.EXPLOSION_SECONDARY_STR, 0);
-			animMessages.Add(Constants.MEDIKIT_SECONDARY_STR, 1);
-			animMessages.Add(Constants.PUNCH_UP, 2);
-			animMessages.Add(Constants.PUNCH_DOWN, 3);
-			animMessages.Add(Constants.PAUSE, 4);
-			animMessages.Add(Constants.SELECT_WEAPON_0, 5);
-			animMessages.Add(Constants.SELECT_WEAPON_1, 6);
-			animMessages.Add(Constants.SELECT_WEAPON_2, 7);
-			animMessages.Add(Constants.SELECT_WEAPON_3, 8);
-			animMessages.Add(Constants.SELECT_WEAPON_4, 9);
-			animMessages.Add(Constants.USE_PASSIVE, 10);
-			animMessages.Add(Constants.USE_CARD_1, 11);
-			animMessages.Add(Constants.USE_CARD_2, 12);
-			animMessages.Add(Constants.USE_CARD_3, 13);
-			animMessages.Add(Constants.USE_CARD_3_2, 14);
-			animMessages.Add(Constants.USE_CARD_4_1, 15);
-			animMessages.Add(Constants.USE_CARD_4_2, 16);
+		if (actionIndices == null) {
+			actionIndices = new Dictionary<string, int>(16);
+			actionIndices.Add(Constants.EXPLOSION_SECONDARY_STR, 0);
+			actionIndices.Add(Constants.MEDIKIT_SECONDARY_STR, 1);
+			actionIndices.Add(Constants.PUNCH_UP, 2);
+			actionIndices.Add(Constants.PUNCH_DOWN, 3);
+			actionIndices.Add(Constants.PAUSE, 4);
+			actionIndices.Add(Constants.SELECT_WEAPON_0, 5);
+			actionIndices.Add(Constants.SELECT_WEAPON_1, 6);
+			actionIndices.Add(Constants.SELECT_WEAPON_2, 7);
+			actionIndices.Add(Constants.SELECT_WEAPON_3, 8);
+			actionIndices.Add(Constants.SELECT_WEAPON_4, 9);
+			actionIndices.Add(Constants.USE_PASSIVE, 10);
+			actionIndices.Add(Constants.USE_CARD_1, 11);
+			actionIndices.Add(Constants.USE_CARD_2, 12);
+			actionIndices.Add(Constants.USE_CARD_3, 13);
+			actionIndices.Add(Constants.USE_CARD_3_2, 14);
+			actionIndices.Add(Constants.USE_CARD_4_1, 15);
+			actionIndices.Add(Constants.USE_CARD_4_2, 16);
 		}
 
 		int index;
 
 		// The lookup maps a button name to a case index; a null name or one not in the table does
 		// nothing.
-		if (name != null && animMessages.TryGetValue(name, out index)) {
+		if (name != null && actionIndices.TryGetValue(name, out index)) {
 			switch (index) {
 				case 0:
 					// Explosion and medikit only work while the player has more lives than the
