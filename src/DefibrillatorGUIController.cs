@@ -42,7 +42,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 	// default
 	public DefibrillatorGUIController()
 	{
-		// Array sizes come from the value table. Start and GameOverShowGUI assume the scene holds
+		// Array sizes come from the value table. Start and SpendRevive assume the scene holds
 		// that many matching children.
 		_gameOverECGDotClones   = new tk2dSprite[ValueTable.GetInt(1072)];
 		_chargeIsRising    = ValueTable.GetInt(1076) != 0;
@@ -155,9 +155,9 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 
 	/// <summary>
 	/// Entry sequence: it hides the dots beyond the current revive count, spends one revive, and
-	/// shrinks the dot for the revive just used. GameOverShowGUI2 then continues the chain.
+	/// shrinks the dot for the revive just used. ShowReviveStatus then continues the chain.
 	/// </summary>
-	private IEnumerator GameOverShowGUI()
+	private IEnumerator SpendRevive()
 	{
 		// The count is captured before the decrement below, so it indexes the dot of the revive
 		// being spent. If the count is zero, the cast and subtraction make the index fall outside
@@ -182,12 +182,12 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		LevelManager.Instance.PlayerHealth.DefibrillatorsUsed += (uint)ValueTable.GetInt(71358);
 
 		yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(71362), ValueTable.GetInt(71366) != 0));
-		yield return StartCoroutine(GameOverECGDecreaseClone(_gameOverECGDotClones[(int)stepLimit - ValueTable.GetInt(71374)].gameObject));
+		yield return StartCoroutine(ShrinkDot(_gameOverECGDotClones[(int)stepLimit - ValueTable.GetInt(71374)].gameObject));
 
-		StartCoroutine(GameOverShowGUI2());
+		StartCoroutine(ShowReviveStatus());
 	}
 
-	private IEnumerator GameOverShowGUI2()
+	private IEnumerator ShowReviveStatus()
 	{
 		_revivesTextMesh.gameObject.SetActive(ValueTable.GetInt(71402) != 0);
 		Localizer2.Instance.ApplyText(_revivesTextMesh, StringTable.Get(21965));
@@ -394,7 +394,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 					Localizer2.Instance.ApplyText(_revivesTextMesh, StringTable.Get(22011));
 					// The revive count is used directly as an index into the dot clones, so it
 					// must be less than the array length.
-					StartCoroutine(GameOverECGDecreaseClone(_gameOverECGDotClones[LevelManager.Instance.PlayerHealth.Defibrillators].gameObject));
+					StartCoroutine(ShrinkDot(_gameOverECGDotClones[LevelManager.Instance.PlayerHealth.Defibrillators].gameObject));
 					yield return StartCoroutine(Tweener.WaitFor(ValueTable.GetFloat(71882), ValueTable.GetInt(71886) != 0));
 
 					SetChargeMeterEntryAlpha(_chargePosition, ValueTable.GetFloat(71894));
@@ -443,7 +443,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		_paddle2.gameObject.SetActive(ValueTable.GetInt(920) != 0);
 		_chargeMeterObj.SetActive(ValueTable.GetInt(924) != 0);
 
-		StartCoroutine(GameOverShowGUI());
+		StartCoroutine(SpendRevive());
 
 		PageNavigator.Instance.ZoomLevel = ValueTable.GetFloat(928);
 		SetRevivesTextAlpha(ValueTable.GetFloat(932));
@@ -584,7 +584,7 @@ public partial class DefibrillatorGUIController : AnimatedTextBase
 		return Mathf.FloorToInt((value * ValueTable.GetInt(1068)) / total);
 	}
 
-	private IEnumerator GameOverECGDecreaseClone(GameObject target)
+	private IEnumerator ShrinkDot(GameObject target)
 	{
 		_FXPlayerRef.Play(StringTable.Get(22174));
 

@@ -61,7 +61,7 @@ public partial class LevelGUIManager
 	/// <summary>
 	/// Turns the level GUI's buttons off when they are on and on when they are off.
 	/// </summary>
-	public void ToggleGameMenuArenaExitState()
+	public void ToggleEnabled()
 	{
 		IsEnabled = !IsEnabled;
 	}

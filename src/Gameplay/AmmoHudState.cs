@@ -54,7 +54,7 @@ namespace Gameplay
 			SetLightsEnabled(ValueTable.GetInt(63483) != 0);
 			SetLevelSubsystemsEnabled(ValueTable.GetInt(63487) != 0);
 			feedback.Hide();
-			LevelManager.Instance.GuiManager.ToggleGameMenuArenaExitState();
+			LevelManager.Instance.GuiManager.ToggleEnabled();
 			FindStaticImages();
 
 			// Must run after FindStaticImages, which leaves _worldImage on the last sprite it

@@ -29,7 +29,7 @@ namespace Gameplay
 			{
 				if (!effectPlaying)
 				{
-					LevelManager.Instance.GuiManager.ToggleGameMenuArenaExitState();
+					LevelManager.Instance.GuiManager.ToggleEnabled();
 					GoToState(gameState);
 				}
 				else if (GameSettings.Instance.ControlScheme == 0)

@@ -247,11 +247,11 @@ namespace Gameplay
 
             SetPlayersActive(ValueTable.GetInt (14224) != 0);
             SetSpawningEnabled (ValueTable.GetInt (14228) != 0);
-            ToggleGroupA (ValueTable.GetInt (14232) != 0);
-            ToggleGroupB (ValueTable.GetInt (14236) != 0);
-            ToggleGroupC (ValueTable.GetInt (14240) != 0);
-            ToggleGroupD (ValueTable.GetInt (14244) != 0);
-            ToggleGroupE (ValueTable.GetInt (14248) != 0);
+            ShowLeftSpawn (ValueTable.GetInt (14232) != 0);
+            ShowRightSpawn (ValueTable.GetInt (14236) != 0);
+            ShowTopSpawn (ValueTable.GetInt (14240) != 0);
+            ShowBottomSpawn (ValueTable.GetInt (14244) != 0);
+            ShowExitAndEntrance (ValueTable.GetInt (14248) != 0);
             SetLightsEnabled (ValueTable.GetInt (14252) != 0);
             SetLevelSubsystemsEnabled (ValueTable.GetInt (14256) != 0);
 
@@ -294,11 +294,11 @@ namespace Gameplay
         {
             // The level groups, lights and subsystems are switched before progress is reset, so
             // the menu never shows a running level with reset data.
-            ToggleGroupA (ValueTable.GetInt (14272) != 0);
-            ToggleGroupB (ValueTable.GetInt (14276) != 0);
-            ToggleGroupC (ValueTable.GetInt (14280) != 0);
-            ToggleGroupD (ValueTable.GetInt (14284) != 0);
-            ToggleGroupE (ValueTable.GetInt (14288) != 0);
+            ShowLeftSpawn (ValueTable.GetInt (14272) != 0);
+            ShowRightSpawn (ValueTable.GetInt (14276) != 0);
+            ShowTopSpawn (ValueTable.GetInt (14280) != 0);
+            ShowBottomSpawn (ValueTable.GetInt (14284) != 0);
+            ShowExitAndEntrance (ValueTable.GetInt (14288) != 0);
             SetLightsEnabled (ValueTable.GetInt (14292) != 0);
             SetLevelSubsystemsEnabled (ValueTable.GetInt (14296) != 0);
 

@@ -6,28 +6,28 @@ namespace Gameplay
     // helpers.
     public abstract partial class GameStateBase
     {
-        //These methods show or hide one group of level objects each
-        protected void ToggleGroupA(bool status)
+        //These methods show or hide one spawn point each, or the exit and entrance together
+        protected void ShowLeftSpawn(bool status)
         {
             leftSpawn.gameObject.SetActive(status);
         }
 
-        protected void ToggleGroupB(bool status)
+        protected void ShowRightSpawn(bool status)
         {
             rightSpawn.gameObject.SetActive(status);
         }
 
-        protected void ToggleGroupC(bool status)
+        protected void ShowTopSpawn(bool status)
         {
             topSpawn.gameObject.SetActive(status);
         }
 
-        protected void ToggleGroupD(bool status)
+        protected void ShowBottomSpawn(bool status)
         {
             bottomSpawn.gameObject.SetActive(status);
         }
 
-        protected void ToggleGroupE(bool status)
+        protected void ShowExitAndEntrance(bool status)
         {
             exitPoint.gameObject.SetActive(status);
             entrancePoint.gameObject.SetActive(status);
