@@ -19,6 +19,7 @@ public static partial class Constants
 
         // Other names the code gives the same drops: the bombs forced in slowed time, the tutorial's
         // ammo clip and a score drop that pays in gems.
+        Nuke = Bomb,
         BOMBXTIME = Bomb,
         GRENADE_2 = Bomb,
         AMMO = RandomClip,
